@@ -1,0 +1,263 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace SELVOLIN.MSS.Model.Device
+{
+    /// <summary>
+    /// 设备信息模型
+    /// </summary>
+    public class DeviceInfoResponseTableData: BaseResponseDataID
+    {
+        /// <summary>
+        /// 设备编号
+        /// </summary>
+        [Display(Name = "设备编号")]
+        public string B002001 { get; set; }
+
+        /// <summary>
+        /// 设备名称
+        /// </summary>
+        [Display(Name = "设备名称")]
+        public string B002002 { get; set; }
+
+        /// <summary>
+        /// 设备描述
+        /// </summary>
+        [Display(Name = "设备描述")]
+        public string B002003 { get; set; }
+
+        /// <summary>
+        /// 序列号
+        /// </summary>
+        [Display(Name = "序列号")]
+        public string B002004 { get; set; }
+
+        /// <summary>
+        /// 授权码
+        /// </summary>
+        [Display(Name = "授权码")]
+        public string B002005 { get; set; }
+
+        /// <summary>
+        /// 功能类型
+        /// </summary>
+        [Display(Name = "功能类型")]
+        public int B002006 { get; set; }
+
+        /// <summary>
+        /// 联网模式
+        /// </summary>
+        [Display(Name = "联网模式")]
+        public int B002007 { get; set; }
+
+        /// <summary>
+        /// 设备IP
+        /// </summary>
+        [Display(Name = "设备IP")]
+        public string B002008 { get; set; }
+
+        /// <summary>
+        /// 服务器IP
+        /// </summary>
+        [Display(Name = "服务器IP")]
+        public string B002009 { get; set; }
+
+        /// <summary>
+        /// 子网掩码
+        /// </summary>
+        [Display(Name = "子网掩码")]
+        public string B002010 { get; set; }
+
+        /// <summary>
+        /// 网关地址
+        /// </summary>
+        [Display(Name = "网关地址")]
+        public string B002011 { get; set; }
+
+        /// <summary>
+        /// WEB端口
+        /// </summary>
+        [Display(Name = "WEB端口")]
+        public int B002012 { get; set; }
+
+        /// <summary>
+        /// MAC地址
+        /// </summary>
+        [Display(Name = "MAC地址")]
+        public string B002013 { get; set; }
+
+        /// <summary>
+        /// 通讯密码
+        /// </summary>
+        [Display(Name = "通讯密码")]
+        public string B002014 { get; set; }
+
+        /// <summary>
+        /// SOCKET端口
+        /// </summary>
+        [Display(Name = "SOCKET端口")]
+        public int B002015 { get; set; }
+
+        /// <summary>
+        /// 所属区域
+        /// </summary>
+        [Display(Name = "所属区域")]
+        public string B002016 { get; set; }
+
+        /// <summary>
+        /// 交换机位置
+        /// </summary>
+        [Display(Name = "交换机位置")]
+        public string B002017 { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        [Display(Name = "备注")]
+        public string B002018 { get; set; }
+
+        /// <summary>
+        /// 启用状态
+        /// </summary>
+        [Display(Name = "启用状态")]
+        public int B002019 { get; set; }
+
+        /// <summary>
+        /// 最后连接时间
+        /// </summary>
+        [Display(Name = "最后连接时间")]
+        public DateTime? B002020 { get; set; }
+
+        /// <summary>
+        /// 网络状态
+        /// </summary>
+        [Display(Name = "网络状态")]
+        public int B002021 { get; set; }
+
+        /// <summary>
+        /// 设备系列
+        /// </summary>
+        [Display(Name = "设备系列")]
+        public int B002022 { get; set; }
+
+        /// <summary>
+        /// 设备型号
+        /// </summary>
+        [Display(Name = "设备型号")]
+        public int B002023 { get; set; }
+
+        /// <summary>
+        /// 权限认证
+        /// </summary>
+        [Display(Name = "权限认证")]
+        public int B002025 { get; set; }
+
+        /// <summary>
+        /// 刷卡方式
+        /// </summary>
+        [Display(Name = "刷卡方式")]
+        public int B003001 { get; set; }
+
+        /// <summary>
+        /// 屏幕标题
+        /// </summary>
+        [Display(Name = "屏幕标题")]
+        public string B003002 { get; set; }
+
+        /// <summary>
+        /// 屏幕提示1
+        /// </summary>
+        [Display(Name = "屏幕提示1")]
+        public string B003003 { get; set; }
+
+        /// <summary>
+        /// 屏幕提示2
+        /// </summary>
+        [Display(Name = "屏幕提示2")]
+        public string B003004 { get; set; }
+
+        /// <summary>
+        /// 下载有效名单
+        /// </summary>
+        [Display(Name = "下载有效名单")]
+        public int B003005 { get; set; }
+
+        /// <summary>
+        /// 同步时间/分
+        /// </summary>
+        [Display(Name = "同步时间/分")]
+        public int B003006 { get; set; }
+
+        /// <summary>
+        /// 参数重传
+        /// </summary>
+        [Display(Name = "参数重传")]
+        public int B003007 { get; set; }
+
+        /// <summary>
+        /// 脱机记录方式
+        /// </summary>
+        [Display(Name = "脱机记录方式")]
+        public int B003008 { get; set; }
+
+        /// <summary>
+        /// 数据发送方式
+        /// </summary>
+        [Display(Name = "数据发送方式")]
+        public int B003009 { get; set; }
+
+        /// <summary>
+        /// 开门检查
+        /// </summary>
+        [Display(Name = "开门检查")]
+        public int B003010 { get; set; }
+
+        /// <summary>
+        /// 验证方式
+        /// </summary>
+        [Display(Name = "验证方式")]
+        public int B003011 { get; set; }
+
+        /// <summary>
+        /// 读卡方式
+        /// </summary>
+        [Display(Name = "读卡方式")]
+        public int B003012 { get; set; }
+
+        /// <summary>
+        /// 实时设备标志
+        /// </summary>
+        [Display(Name = "实时设备标志")]
+        public int B003013 { get; set; }
+
+        /// <summary>
+        /// 进出标志
+        /// </summary>
+        [Display(Name = "进出标志")]
+        public int B003040 { get; set; }
+
+        /// <summary>
+        /// 是否授权
+        /// </summary>
+        [Display(Name = "是否授权")]
+        public int IsAuthorize { get; set; }
+
+        /// <summary>
+        /// 待处理指令
+        /// </summary>
+        [Display(Name = "待处理指令")]
+        public int WaitNum { get; set; }
+
+        /// <summary>
+        /// 授权人数
+        /// </summary>
+        [Display(Name = "授权人数")]
+        public int AuthorizeNum { get; set; }
+
+        /// <summary>
+        /// 是否用于考勤
+        /// </summary>
+        [Display(Name = "是否用于考勤")]
+        public int IsForAttendance { get; set; }
+    }
+}

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+
+namespace SELVOLIN.MSS.Model.Device
+{
+    /// <summary>
+    /// Response list of video source settings per device, with the same fields as the save request
+    /// below.
+    /// </summary>
+    public class VideoSourceApplyResponseModel : BaseTableResponseModel
+    {
+        public List<VideoSourceApplyResponseData> data { get; set; }
+    }
+
+    public class VideoSourceApplyResponseData : BaseResponseDataID
+    {
+        [Display(Name = "设备ID")]
+        public int B002ID { get; set; }
+
+        [Display(Name = "设备品牌")]
+        public int B027001 { get; set; }
+
+        [Display(Name = "应用类型")]
+        public int B027002 { get; set; }
+
+        /// <summary>
+        /// Device and relay endpoints are held as an IP string plus an int port, each pair stored
+        /// separately.
+        /// </summary>
+        [Display(Name = "设备IP")]
+        public string B027003 { get; set; }
+
+        [Display(Name = "设备端口")]
+        public int B027004 { get; set; }
+
+        [Display(Name = "账户号")]
+        public string B027005 { get; set; }
+
+        /// <summary>
+        /// The password travels in plain text in this response.
+        /// </summary>
+        [Display(Name = "密码")]
+        public string B027006 { get; set; }
+
+        /// <summary>
+        /// IP channel is a string, while the channel count below is an int.
+        /// </summary>
+        [Display(Name = "IP通道")]
+        public string B027007 { get; set; }
+
+        [Display(Name = "分享端口")]
+        public int B027008 { get; set; }
+
+        [Display(Name = "回调刷卡前")]
+        public int B027009 { get; set; }
+
+        [Display(Name = "回调刷卡后")]
+        public int B027010 { get; set; }
+
+        [Display(Name = "中转服务IP")]
+        public string B027011 { get; set; }
+
+        [Display(Name = "中转服务端口")]
+        public int B027012 { get; set; }
+
+        [Display(Name = "通道数")]
+        public int B027013 { get; set; }
+    }
+}

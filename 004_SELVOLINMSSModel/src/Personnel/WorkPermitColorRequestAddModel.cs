@@ -1,0 +1,65 @@
+using SELVOLIN.MSS.Common;
+
+namespace SELVOLIN.MSS.Model.Personnel
+{
+    using System.ComponentModel.DataAnnotations;
+    
+    /// <summary>
+    /// 工作证颜色主题添加接口
+    /// </summary>
+    public class WorkPermitColorRequestAddModel : BaseRequestModel
+    {
+        /// <summary>
+        /// data数据
+        /// </summary>
+        public WorkPermitColorRequestAddData data { get; set; }
+    }
+
+    /// <summary>
+    /// 工作证颜色添加接口-数据
+    /// </summary>
+    public class WorkPermitColorRequestAddData
+    {
+        /// <summary>
+        /// 颜色编号
+        /// </summary>
+        [Display(Name = "颜色编号")]
+        [IsRequired(true)]
+        public string C026001 { get; set; }
+
+        /// <summary>
+        /// 颜色名称
+        /// </summary>
+        [Display(Name = "颜色名称")]
+        [IsRequired(true)]
+        public string C026002 { get; set; }
+
+        /// <summary>
+        /// R
+        /// </summary>
+        [Display(Name = "R值")]
+        
+        public string C026003 { get; set; }
+
+        /// <summary>
+        /// G
+        /// </summary>
+        [Display(Name = "G值")]
+        
+        public string C026004 { get; set; }
+
+        /// <summary>
+        /// B
+        /// </summary>
+        [Display(Name = "B值")]
+        
+        public string C026005 { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        [Display(Name = "备注")]
+        
+        public string C026006 { get; set; }
+    }
+}

@@ -1,0 +1,65 @@
+using SELVOLIN.MSS.Common;
+
+namespace SELVOLIN.MSS.Model.Personnel
+{
+    using System.ComponentModel.DataAnnotations;
+
+    /// <summary>
+    /// 工作证颜色详情返回数据
+    /// </summary>
+    public class WorkPermitColorResponseGetModel : BaseResponseModel
+    {
+        /// <summary>
+        /// data数据
+        /// </summary>
+        public WorkPermitColorResponseGetData data { get; set; }
+    }
+
+    /// <summary>
+    /// 工作证颜色详情返回数据-数据
+    /// </summary>
+    public class WorkPermitColorResponseGetData : BaseResponseDataID
+    {
+        /// <summary>
+        /// 颜色编号
+        /// </summary>
+        [Display(Name = "颜色编号")]
+        [IsRequired(true)]
+        public string C026001 { get; set; }
+
+        /// <summary>
+        /// 颜色名称
+        /// </summary>
+        [Display(Name = "颜色名称")]
+        [IsRequired(true)]
+        public string C026002 { get; set; }
+
+        /// <summary>
+        /// R
+        /// </summary>
+        [Display(Name = "R值")]
+        
+        public string C026003 { get; set; }
+
+        /// <summary>
+        /// G
+        /// </summary>
+        [Display(Name = "G值")]
+        
+        public string C026004 { get; set; }
+
+        /// <summary>
+        /// B
+        /// </summary>
+        [Display(Name = "B值")]
+        
+        public string C026005 { get; set; }
+
+        /// <summary>
+        /// 备注
+        /// </summary>
+        [Display(Name = "备注")]
+        
+        public string C026006 { get; set; }
+    }
+}

@@ -1,0 +1,74 @@
+namespace SELVOLIN.MSS.Model.Personnel
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations;
+
+    using SELVOLIN.MSS.Common;
+
+    /// <summary>
+    /// 工作证制作表格返回数据
+    /// </summary>
+    public class WorkPermitMakeResponseTableModel : BaseTableResponseModel
+    {
+        /// <summary>
+        /// data数据
+        /// </summary>
+        public List<WorkPermitMakeResponseTableData> data { get; set; }
+    }
+
+    /// <summary>
+    /// 工作证制作表格-数据
+    /// </summary>
+    public class WorkPermitMakeResponseTableData : BaseResponseDataID
+    {
+        /// <summary>
+        /// 人员编号
+        /// </summary>
+        [Display(Name = "人员编号")]
+        
+        public string C002001 { get; set; }
+
+        /// <summary>
+        /// 姓名
+        /// </summary>
+        [Display(Name = "姓名")]
+        
+        public string C002002 { get; set; }
+
+        /// <summary>
+        /// 部门编号
+        /// </summary>
+        [Display(Name = "部门编号")]
+        
+        public string C001001 { get; set; }
+
+        /// <summary>
+        /// 部门名称
+        /// </summary>
+        [Display(Name = "部门名称")]
+        
+        public string C001002 { get; set; }
+
+        /// <summary>
+        /// 入职日期
+        /// </summary>
+        [Display(Name = "入职日期")]
+        
+        public DateTime? C003004 { get; set; }
+
+        /// <summary>
+        /// 职位
+        /// </summary>
+        [Display(Name = "职位")]
+        
+        public string C003012 { get; set; }
+
+        /// <summary>
+        /// 工作证照
+        /// </summary>
+        [Display(Name = "工作证图片")]
+        
+        public string C002027 { get; set; }
+    }
+}

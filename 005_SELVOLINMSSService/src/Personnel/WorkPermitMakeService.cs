@@ -1,0 +1,55 @@
+using SELVOLIN.MSS.Common;
+using SELVOLIN.MSS.Context;
+using SELVOLIN.MSS.Entity.Personnel;
+using SELVOLIN.MSS.IService.Personnel;
+using SELVOLIN.MSS.Model;
+using SELVOLIN.MSS.Model.Personnel;
+using System.Data.SqlClient;
+using System.Linq;
+
+namespace SELVOLIN.MSS.Service.Personnel
+{
+    /// <summary>
+    /// 工作票制作人业务实体类
+    /// </summary>
+    public class WorkPermitMakeService : IWorkPermitMakeService
+    {
+        #region 工作票制作人列表信息
+        /// <summary>
+        /// 工作票制作人列表信息
+        /// </summary>
+        /// <param name="where">查询条件</param>
+        /// <param name="parameters">SqlParameters</param>
+        /// <param name="pageIndex">分页号</param>
+        /// <param name="pageSize">分页条数</param>
+        /// <returns></returns>
+        public string GetWorkPermitMakeTable(string where, SqlParameter[] parameters, int pageIndex, int pageSize)
+        {
+            using (NHDbContext context = new NHDbContext())
+            {
+                int totalRecords = 0;
+                string sql = @"SELECT 
+		                              a.ID,
+                                      a.C002001,
+	                                  a.C002002,
+                                      a.C002027,    
+	                                  b.C003004,
+	                                  b.C003012,
+                                      c.C001001,
+                                      c.C001002
+                                  FROM dbo.C002(NOLOCK) a
+                                  LEFT JOIN dbo.C003(NOLOCK) b ON b.C002ID = a.ID 
+                                  LEFT JOIN dbo.C001(NOLOCK) c ON a.C001ID = c.ID" + where;
+
+                var _data = SQLHelper<WorkPermitMakeResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
+                WorkPermitMakeResponseTableModel _ret = new WorkPermitMakeResponseTableModel();
+                _ret.pageIndex = pageIndex;
+                _ret.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
+                _ret.totalRecords = totalRecords;
+                _ret.data = _data;
+                return JsonHelper.JsonConvertString(_ret);
+            }
+        }
+        #endregion
+    }
+}
