@@ -202,12 +202,12 @@ namespace SELVOLIN.MSS.Service
                     return ResponseBaseInfo(999, "00000024");
                 }
                 // Returns the password-expired code when A004005 is later than now.
-                if (user.A004005 > System.DateTime.Now)
+                if (user.A004005 > global::System.DateTime.Now)
                 {
                     //密碼過期
                     return ResponseBaseInfo(999, "00000025");
                 }
-                if(user.A004006 < System.DateTime.Now)
+                if(user.A004006 < global::System.DateTime.Now)
                 {
                     //賬號過期
                     return ResponseBaseInfo(999, "00000026");

@@ -40,13 +40,13 @@ namespace SELVOLIN.MSS.Entity.Device
         public string B008008 { get; set; }
 
         [Display(Name = "允许开始时间")]
-        public System.DateTime? B008009 { get; set; }
+        public global::System.DateTime? B008009 { get; set; }
 
         [Display(Name = "执行时间")]
-        public System.DateTime? B008010 { get; set; }
+        public global::System.DateTime? B008010 { get; set; }
 
         [Display(Name = "执行完成时间")]
-        public System.DateTime? B008011 { get; set; }
+        public global::System.DateTime? B008011 { get; set; }
 
         [Display(Name = "执行状态")]
         public int B008012 { get; set; }

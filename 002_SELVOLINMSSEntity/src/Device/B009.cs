@@ -42,13 +42,13 @@ namespace SELVOLIN.MSS.Entity.Device
         /// These nullable times stay null until the command is allowed, started or finished.
         /// </summary>
         [Display(Name = "允许开始时间")]
-        public System.DateTime? B009009 { get; set; }
+        public global::System.DateTime? B009009 { get; set; }
 
         [Display(Name = "执行时间")]
-        public System.DateTime? B009010 { get; set; }
+        public global::System.DateTime? B009010 { get; set; }
 
         [Display(Name = "执行完成时间")]
-        public System.DateTime? B009011 { get; set; }
+        public global::System.DateTime? B009011 { get; set; }
 
         [Display(Name = "执行状态")]
         public int B009012 { get; set; }

@@ -27,7 +27,7 @@ namespace SELVOLIN.MSS.Entity.Device
         public string B010004 { get; set; }
 
         [Display(Name = "刷卡时间")]
-        public System.DateTime B010005 { get; set; }
+        public global::System.DateTime B010005 { get; set; }
 
         [Display(Name = "卡号")]
         public string B010006 { get; set; }

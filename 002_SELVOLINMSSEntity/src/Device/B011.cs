@@ -27,7 +27,7 @@ namespace SELVOLIN.MSS.Entity.Device
         public string B011004 { get; set; }
 
         [Display(Name = "刷卡时间")]
-        public System.DateTime B011005 { get; set; }
+        public global::System.DateTime B011005 { get; set; }
 
         [Display(Name = "卡号")]
         public string B011006 { get; set; }

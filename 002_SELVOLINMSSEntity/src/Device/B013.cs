@@ -9,7 +9,7 @@ namespace SELVOLIN.MSS.Entity.Device
     public class B013 : EntityBase
     {
         [Display(Name = "B018插入时间")]
-        public System.DateTime B013001 { get; set; }
+        public global::System.DateTime B013001 { get; set; }
 
         [Display(Name = "设备序列号")]
         public string B013002 { get; set; }
@@ -36,7 +36,7 @@ namespace SELVOLIN.MSS.Entity.Device
         public string B013009 { get; set; }
 
         [Display(Name = "分析完成时间")]
-        public System.DateTime B013010 { get; set; }
+        public global::System.DateTime B013010 { get; set; }
 
         [Display(Name = "分析结果")]
         public string B013011 { get; set; }

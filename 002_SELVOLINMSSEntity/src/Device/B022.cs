@@ -15,10 +15,10 @@ namespace SELVOLIN.MSS.Entity.Device
         public int B022001 { get; set; }
 
         [Display(Name = "开始时间")]
-        public System.DateTime B022002 { get; set; }
+        public global::System.DateTime B022002 { get; set; }
 
         [Display(Name = "结束时间")]
-        public System.DateTime B022003 { get; set; }
+        public global::System.DateTime B022003 { get; set; }
 
         [Display(Name = "备注")]
         public string B022004 { get; set; }

@@ -21,10 +21,10 @@ namespace SELVOLIN.MSS.Entity.Device
         public int B023001 { get; set; }
 
         [Display(Name = "开始时间")]
-        public System.DateTime B023002 { get; set; }
+        public global::System.DateTime B023002 { get; set; }
 
         [Display(Name = "结束时间")]
-        public System.DateTime B023003 { get; set; }
+        public global::System.DateTime B023003 { get; set; }
 
         [Display(Name = "备注")]
         public string B023004 { get; set; }

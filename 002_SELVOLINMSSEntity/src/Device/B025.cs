@@ -21,13 +21,13 @@ namespace SELVOLIN.MSS.Entity.Device
         public int B025002 { get; set; }
 
         [Display(Name = "报警时间")]
-        public System.DateTime B025003 { get; set; }
+        public global::System.DateTime B025003 { get; set; }
 
         [Display(Name = "处理状态")]
         public int B025004 { get; set; }
 
         [Display(Name = "处理时间")]
-        public System.DateTime B025005 { get; set; }
+        public global::System.DateTime B025005 { get; set; }
 
         [Display(Name = "处理员")]
         public string B025006 { get; set; }

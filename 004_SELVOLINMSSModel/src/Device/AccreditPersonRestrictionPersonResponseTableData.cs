@@ -45,5 +45,14 @@ namespace SELVOLIN.MSS.Model.Device
         [Display(Name = "员工状态")]
 
         public int C003001 { get; set; }
+
+        /// <summary>
+        /// 限制开始、结束时间：由服务填写，是字段而非属性，所以不在 GetModeColumns 生成的查询列中
+        /// </summary>
+        [Display(Name = "开始时间")]
+        public string B023009;
+
+        [Display(Name = "结束时间")]
+        public string B023010;
     }
 }

@@ -1,9 +1,10 @@
 using SELVOLIN.MSS.Common;
+using SELVOLIN.MSS.Model.Personnel;
 
 namespace SELVOLIN.MSS.Model.Employee
 {
     /// <summary>
-    /// Its data type is not defined among the shapes here.
+    /// 离职请求，数据类型在 SELVOLIN.MSS.Model.Personnel
     /// </summary>
     public class EmployeeDepartureRequestModifyModel:BaseRequestModel
     {

@@ -1,7 +1,7 @@
 namespace SELVOLIN.MSS.Model.Personnel
 {
-    using System;
-    using System.ComponentModel.DataAnnotations;
+    using global::System;
+    using global::System.ComponentModel.DataAnnotations;
 
     using SELVOLIN.MSS.Common;
 

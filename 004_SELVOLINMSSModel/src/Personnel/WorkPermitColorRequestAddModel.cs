@@ -2,7 +2,7 @@ using SELVOLIN.MSS.Common;
 
 namespace SELVOLIN.MSS.Model.Personnel
 {
-    using System.ComponentModel.DataAnnotations;
+    using global::System.ComponentModel.DataAnnotations;
     
     /// <summary>
     /// 工作证颜色主题添加接口

@@ -1,8 +1,8 @@
 namespace SELVOLIN.MSS.Model.Personnel
 {
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel.DataAnnotations;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel.DataAnnotations;
 
     using SELVOLIN.MSS.Common;
 

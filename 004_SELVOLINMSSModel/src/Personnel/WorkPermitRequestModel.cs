@@ -1,6 +1,6 @@
 namespace SELVOLIN.MSS.Model.Personnel
 {
-    using System.ComponentModel.DataAnnotations;
+    using global::System.ComponentModel.DataAnnotations;
 
     using SELVOLIN.MSS.Common;
 

@@ -2,7 +2,7 @@ using SELVOLIN.MSS.Common;
 
 namespace SELVOLIN.MSS.Model.Personnel
 {
-    using System.ComponentModel.DataAnnotations;
+    using global::System.ComponentModel.DataAnnotations;
 
     /// <summary>
     /// 工作证模板详情返回数据

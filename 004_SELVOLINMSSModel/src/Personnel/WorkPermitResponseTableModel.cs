@@ -1,7 +1,7 @@
 namespace SELVOLIN.MSS.Model.Personnel
 {
-    using System.Collections.Generic;
-    using System.ComponentModel.DataAnnotations;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel.DataAnnotations;
 
     using SELVOLIN.MSS.Common;
 

@@ -1,4 +1,4 @@
-    using System.ComponentModel.DataAnnotations;
+    using global::System.ComponentModel.DataAnnotations;
 using SELVOLIN.MSS.Common;
 
 namespace SELVOLIN.MSS.Model.System

@@ -9,7 +9,6 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Collections.Generic;
-using SELVOLIN.MSS.Model.Refresh;
 using System.Data;
 using System.IO;
 

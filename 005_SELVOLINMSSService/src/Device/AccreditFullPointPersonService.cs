@@ -36,7 +36,7 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C001(NOLOCK) d ON c.C003015=d.C001001" + where, tableColumns);
 
                 SqlQuery = SqlQuery.Replace("dbo.", UnionNameDB);//替换联合数据库
-                var list = SQLHelper<AccreditFullPointPersonResponseTableData>.sqlQueryString(nhdbContext, SqlQuery, where, out totalCount, parameters).ToList();
+                var list = SQLHelper<AccreditFullPointPersonResponseTableData>.sqlQueryString(nhdbContext, SqlQuery, where, ref totalCount, parameters).ToList();
                 AccreditFullPointPersonResponseTableModel model = new AccreditFullPointPersonResponseTableModel()
                 {
                     pageIndex = pageIndex,
@@ -77,7 +77,7 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C003(NOLOCK) c ON b.ID=c.C002ID
                                                 LEFT JOIN dbo.C001(NOLOCK) d ON c.C003015=d.C001001" + where, columns.TrimEnd(','));
                 SqlQuery = SqlQuery.Replace("dbo.", UnionNameDB);//替换联合数据库
-                System.Data.DataTable dt = SQLHelper.sqlQueryString(nhdbContext.Database, SqlQuery, parameters);
+                global::System.Data.DataTable dt = SQLHelper.sqlQueryString(nhdbContext.Database, SqlQuery, parameters);
                 if (dt == null || dt.Rows.Count < 1)
                 {
                     return CommonService.ResponseErrorInfo("00000006");
@@ -114,7 +114,7 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C003 b ON a.ID=b.C002ID
                                                 LEFT JOIN dbo.C001 c ON b.C003015=c.C001001" + cWhere, tableColumns);
                 SqlQuery = SqlQuery.Replace("dbo.", UnionNameDB);//替换联合数据库
-                var list = SQLHelper<AccreditFullPointPersonSelectResponseTableData>.sqlQueryString(nhdbContext, SqlQuery, where, out totalCount, parameters).ToList();
+                var list = SQLHelper<AccreditFullPointPersonSelectResponseTableData>.sqlQueryString(nhdbContext, SqlQuery, where, ref totalCount, parameters).ToList();
                 AccreditFullPointPersonSelectResponseTableModel model = new AccreditFullPointPersonSelectResponseTableModel()
                 {
                     pageIndex = pageIndex,

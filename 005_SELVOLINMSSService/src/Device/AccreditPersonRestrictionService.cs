@@ -1,11 +1,8 @@
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity;
-using SELVOLIN.MSS.Entity.Access;
 using SELVOLIN.MSS.Entity.Device;
 using SELVOLIN.MSS.IService.Device;
 using SELVOLIN.MSS.Model;
-using SELVOLIN.MSS.Model.Access;
-using SELVOLIN.MSS.Model.Department;
 using SELVOLIN.MSS.Model.Device;
 using SELVOLIN.MSS.Model.Personnel;
 using SELVOLIN.MSS.Service.Personnel;

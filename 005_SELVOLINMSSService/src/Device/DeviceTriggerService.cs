@@ -44,7 +44,7 @@ namespace SELVOLIN.MSS.Service.Device
             B002 b002 = db.B002.Where(x => x.ID == macid).FirstOrDefault();
             if (b002 != null)
             {
-                int B002004 = b002.B002004;
+                string B002004 = b002.B002004;
                 sql = "SELECT C002ID FROM B024(NOLOCK) WHERE B016ID=@sbdid AND ID>=@ryid";
                 List<int> ryidList = db.Database.SqlQuery<int>(sql, parameter.ToArray()).ToList();
                 if (ryidList.Count > 0)
@@ -102,31 +102,31 @@ namespace SELVOLIN.MSS.Service.Device
             if (adflag == "A")
             {
                 sql = string.Format("DELETE B024 WHERE B016ID=@sbdid AND C002ID IN ({0})", string.Join(",", ryidList.ToArray()));
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                 sql = string.Format("INSERT INTO B024(Creator,CreateTime,C002ID,B016ID,B024001,B024002) " +
                                          "SELECT @operators,GETDATE(),a.ID,@sbdid,0,@sjdbh FROM dbo.C002 a WHERE a.ID IN({0})", string.Join(",", ryidList.ToArray()));
                 sql = sql.Replace("dbo.", UnionNameDB);
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                 if (allflag == "T")
                 {
                     sql = string.Format("DELETE B019 WHERE B016ID=@sbdid AND C002ID IN ({0})", string.Join(",", ryidList.ToArray()));
-                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     sql = string.Format("INSERT INTO B019(Creator,CreateTime,C002ID,B016ID,B019001,B019002) " +
                                              "SELECT @operators,GETDATE(),a.ID,@sbdid,0,1 FROM dbo.C002(NOLOCK) a LEFT JOIN C003(NOLOCK) b ON a.ID=b.C002ID WHERE b.C003001=1 " +
                                              "AND a.ID IN ({0}) AND a.ID NOT IN (SELECT C002ID FROM B019 WHERE B016ID=@sbdid)", string.Join(",", ryidList.ToArray()));
 
                     sql = sql.Replace("dbo.", UnionNameDB);
-                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                 }
             }
             else
             {
                 sql = string.Format("DELETE B024 WHERE B016ID=@sbdid AND C002ID IN ({0})", string.Join(",", ryidList.ToArray()));
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                 if (allflag == "T")
                 {
                     sql = string.Format("DELETE B019 WHERE B016ID=@sbdid AND C002ID IN ({0})", string.Join(",", ryidList.ToArray()));
-                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                 }
             }
             sql = "SELECT B002ID FROM B017 WHERE B016ID=@sbdid";
@@ -157,7 +157,7 @@ namespace SELVOLIN.MSS.Service.Device
                                          "SELECT @operators,GETDATE(),b.ID,a.ID,a.B002004,0,a.B002024 FROM B002(NOLOCK) a,dbo.C002(NOLOCK) b WHERE a.ID ={0} AND b.ID IN({1})", macid, string.Join(",", ryidList.ToArray()));
 
                 sql = sql.Replace("dbo.", UnionNameDB);
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
             }
             else
             {
@@ -167,7 +167,7 @@ namespace SELVOLIN.MSS.Service.Device
                 if (db.Database.SqlQuery<int>("SELECT B002025 FROM B002(NOLOCK) WHERE ID=@macid", new SqlParameter("@macid", macid)).FirstOrDefault() == 1)
                 {
                     sql = string.Format("DELETE B021 WHERE B002ID=@macid AND C002ID IN ({0})", string.Join(",", ryidList.ToArray()));
-                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                    db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                 }
             }
             if (ryidList != null || ryidList.Count == 0)
@@ -196,7 +196,7 @@ namespace SELVOLIN.MSS.Service.Device
             if (macidList == null || macidList.Count == 0) { return; }
             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                          SELECT @Creator,GETDATE(),ID,0,B002004,0,'ADDTIME',0,0,0,'','',0,0,0 FROM B002 WHERE B002022=2 AND ID IN({0})", string.Join(",", macidList.ToArray()));
-            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
             sql = string.Format(@"SELECT TOP 1 'SunTime1='+convert(varchar(10),convert(int,dbo.f_hex2int(right('0000'+dbo.f_int2hex(substring(B001007,1,4)),4)+right('0000'+dbo.f_int2hex(substring(B001007,5,4)),4))))+char(9)+
                                     'SunTime2='+convert(varchar(10),convert(int,dbo.f_hex2int(right('0000'+dbo.f_int2hex(substring(B001007,9,4)),4)+right('0000'+dbo.f_int2hex(substring(B001007,13,4)),4))))+char(9)+
                                     'SunTime3='+convert(varchar(10),convert(int,dbo.f_hex2int(right('0000'+dbo.f_int2hex(substring(B001007,17,4)),4)+right('0000'+dbo.f_int2hex(substring(B001007,21,4)),4))))+char(9)+
@@ -228,11 +228,11 @@ namespace SELVOLIN.MSS.Service.Device
                                     'Hol3Time2='+convert(varchar(10),convert(int,dbo.f_hex2int(right('0000'+dbo.f_int2hex(substring(B001007,225,4)),4)+right('0000'+dbo.f_int2hex(substring(B001007,229,4)),4))))+char(9)+
                                     'Hol3Time3='+convert(varchar(10),convert(int,dbo.f_hex2int(right('0000'+dbo.f_int2hex(substring(B001007,233,4)),4)+right('0000'+dbo.f_int2hex(substring(B001007,237,4)),4))))+char(9)[D002002]
                                     FROM B001 WHERE B001001=@sjdbh");
-            string D002002 = db.Database.SqlQuery<string>(sql, parameter.Select(x => x.Clone()).ToArray()).FirstOrDefault();
+            string D002002 = db.Database.SqlQuery<string>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault();
             string cmd = @"DATA UPDATE timezone " + (D002002 ?? "").Replace("'", "''") + @"TimezoneId='+ convert(nvarchar(10)," + sjdbh + @")+'";
             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                      SELECT @Creator,GETDATE(),ID,0,B002004,0,'ADDTIME',0,0,0,'','" + cmd + "',0,0,0 FROM B002 WHERE B002022=3 AND ID IN({0})", string.Join(",", macidList.ToArray()));
-            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
             cmd = "";
             sql = @"select id tid,B001001 tCode,B001002 tName,B001007 tContent from B001 where B001005=5;";
             List<SELVOLIN.MSS.Model.SignalingPush.SendPassageTimesRequestDataContent> times = db.Database.SqlQuery<SELVOLIN.MSS.Model.SignalingPush.SendPassageTimesRequestDataContent>(sql).ToList<SendPassageTimesRequestDataContent>();
@@ -241,7 +241,7 @@ namespace SELVOLIN.MSS.Service.Device
                 sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                      SELECT @Creator,GETDATE(),ID,0,B002004,0,'8',0,0,0,'',@cmd,0,0,0 FROM B002 WHERE B002022=5 AND ID IN({0})", string.Join(",", macidList.ToArray()));
                 parameter.Add(new SqlParameter("@cmd", cmd));
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
             }
         }
         public static void right_command(NHDbContext db, int sbdid, string adflag, string operators, int macid, List<int> ryidList)
@@ -344,14 +344,14 @@ namespace SELVOLIN.MSS.Service.Device
                 sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                 SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,@macsn,0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
                 sql = sql.Replace("dbo.", UnionNameDB);
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
             }
             else
             {
                 sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                 SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,@macsn,0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
                 sql = sql.Replace("dbo.", UnionNameDB);
-                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
             }
         }
         public static void right_command_zk_push(NHDbContext db, int sbdid, int macid, string macsn, string adflag, string operators, List<int> ryidList)
@@ -446,20 +446,20 @@ namespace SELVOLIN.MSS.Service.Device
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                          SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
                         sql = sql.Replace("dbo.", UnionNameDB);
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         if (B003011 == 1 || B003011 == 3 || B003011 == 5 || B003011 == 6)
                         {
                             ip = "DATA UPDATE FINGERTMP PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C008001)+char(9)+'Size='+convert(nvarchar(10),len(C008002))+char(9)+'Valid=1'+char(9)+'TMP='+C008002+'";
                             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                     SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFINGER',0,0,0,'','" + ip + "',0,0,0 FROM C008(NOLOCK) WHERE C002ID=@ryid order by C008001 ");
-                            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         }
                         if (B003011 == 2 || B003011 == 4 || B003011 == 5 || B003011 == 6)
                         {
                             ip = "DATA UPDATE FACE PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C009001)+char(9)+'SIZE='+convert(nvarchar(10),C009002)+char(9)+'VAlLD=1'+char(9)+'TMP='+C009003+'";
                             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                     SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFACE',0,0,0,'','" + ip + "',0,0,0 FROM C009(NOLOCK) WHERE C002ID=@ryid and C009002>0 and C009001<>99 order by C009002");
-                            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                            db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         }
                     }
 
@@ -516,19 +516,19 @@ namespace SELVOLIN.MSS.Service.Device
                     };
                     sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.ID FROM B017,B002 
                                WHERE B017.B002ID = B002.ID and B002024 = @sjdbh and B017002<> @macjz) a left join B024 on a.ID = B024.B016ID and B024.C002ID = @ryid where B024.C002ID is not null";
-                    if (db.Database.SqlQuery<int>(sql, parameter.Select(x => x.Clone()).ToArray()).FirstOrDefault() == 0)
+                    if (db.Database.SqlQuery<int>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault() == 0)
                     {
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                              SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'DELUSER',0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
                         sql = sql.Replace("dbo.", UnionNameDB);
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                     else
                     {
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                              SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'DELMK',0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
                         sql = sql.Replace("dbo.", UnionNameDB);
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                 }
             }
@@ -602,7 +602,7 @@ namespace SELVOLIN.MSS.Service.Device
                         ip = @"DATA UPDATE user CardNo='+CONVERT(varchar," + card + @")+char(9)+'Pin='+convert(nvarchar(10),@ryid)+char(9)+'Password='+char(9)+'Group=0'+char(9)+'StartTime=0'+char(9)+'EndTime=0";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0)");
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         if (macjz == 3)
                         {
                             hk_flag = 4;
@@ -618,11 +618,11 @@ namespace SELVOLIN.MSS.Service.Device
                         ip = @"DATA UPDATE userauthorize AuthorizeDoorid='+convert(nvarchar(1)," + hk_flag + @")+char(9)+'AuthorizeTimezoneId='+convert(nvarchar(2)," + B006003 + @")+char(9)+'Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDMK',0,0,0,'','" + ip + "',0,0,0)");
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         ip = @"DATA UPDATE userauthorize AuthorizeDoorid='+convert(nvarchar(1),2)+char(9)+'AuthorizeTimezoneId='+convert(nvarchar(2)," + B006003 + @")+char(9)+'Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDMK',0,0,0,'','" + ip + "',0,0,0)");
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                 }
             }
@@ -649,16 +649,16 @@ namespace SELVOLIN.MSS.Service.Device
                     int xhdlpd = 0;
                     sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.ID FROM B017,B002 
                                WHERE B017.B002ID = B002.ID and B002024 = @sjdbh and B017002<> @macjz) a left join B024 on a.ID = B024.B016ID and B024.C002ID = @ryid where B024.C002ID is not null";
-                    if (db.Database.SqlQuery<int>(sql, parameter.Select(x => x.Clone()).ToArray()).FirstOrDefault() == 0)
+                    if (db.Database.SqlQuery<int>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault() == 0)
                     {
                         ip = @"DATA DELETE userauthorize Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELMK',0,0,0,'','" + ip + "',0,0,0)");
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         ip = @"DATA DELETE user Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELUSER',0,0,0,'','" + ip + "',0,0,0)");
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                     else
                     {
@@ -677,7 +677,7 @@ namespace SELVOLIN.MSS.Service.Device
                         ip = @"DATA DELETE userauthorize Pin='+convert(nvarchar(10)," + ryid + @")+char(9)+'AuthorizeDoorid='+convert(nvarchar(10)," + xhdlpd + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELMK',0,0,0,'','" + ip + "',0,0,0)");
-                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => x.Clone()).ToArray());
+                        db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                 }
             }

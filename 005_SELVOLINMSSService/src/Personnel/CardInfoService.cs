@@ -6,8 +6,6 @@ using SELVOLIN.MSS.IService.Personnel;
 using SELVOLIN.MSS.Model;
 using System.Data.SqlClient;
 using SELVOLIN.MSS.Model.Personnel;
-using SELVOLIN.MSS.Entity._LIBRARY;
-using SELVOLIN.MSS.Context.RepositoryFactory;
 using SELVOLIN.MSS.Entity.Personnel;
 using SELVOLIN.MSS.Entity;
 using System.Linq;

@@ -464,9 +464,9 @@ namespace SELVOLIN.MSS.Service.Personnel
         {
             using (NHDbContext db = new NHDbContext())
             {
-                List<Model.Personnel.DisabledFieldResponseTableData> disabledList = db.Database.SqlQuery<Model.Personnel.DisabledFieldResponseTableData>("SELECT * FROM dbo.A021 a LEFT JOIN dbo.A020 b ON a.A020ID=b.ID WHERE b.A020001=1").ToList();
+                List<Model.Permission.DisabledFieldResponseTableData> disabledList = db.Database.SqlQuery<Model.Permission.DisabledFieldResponseTableData>("SELECT * FROM dbo.A021 a LEFT JOIN dbo.A020 b ON a.A020ID=b.ID WHERE b.A020001=1").ToList();
                 //获取数据
-                return Common.JsonHelper.JsonConvertString(new Model.Personnel.DisabledFieldResponseTableModel()
+                return Common.JsonHelper.JsonConvertString(new Model.Permission.DisabledFieldResponseTableModel()
                 {
                     data = disabledList
                 });

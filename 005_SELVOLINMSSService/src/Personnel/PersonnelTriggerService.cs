@@ -120,7 +120,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     sql = @"Select B016ID From B020(NOLOCK) where C001ID=@tempid2 and 
                                     (B016ID not in(select distinct ID FROM B016 where B016016=0)) and
                                     (B016ID not in(select distinct B016ID FROM B019 where C002ID=@ryid))";
-                    List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                    List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
                     foreach (int doorId in doorIdList)
@@ -133,7 +133,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     sql = @"Select B016ID From B020(NOLOCK) where C001ID=@tempid1 and 
                                     (B016ID not in(select distinct ID FROM B016 where B016016=0)) and
                                     (B016ID not in(select distinct B016ID FROM B019 where C002ID=@ryid))";
-                    List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                    List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
                     foreach (int doorId in doorIdList1)
@@ -175,7 +175,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     sql = @"Select B002ID from B006 where C002ID=@ryid and ID>=@tempid1 and
                                B006001 in(select B002004 from B002 a left join b003 b on a.ID=b.B002ID where B003011=0 or B003011=3 or B003011=4 or B003011=6)";
-                    List<int> controllerIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                    List<int> controllerIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
                     foreach (int controllerId in controllerIdList)
@@ -188,7 +188,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     // Type 3 uses B003011 in 1, 3, 5 or 6.
                     sql = @" Select B002ID from B006 where C002ID=@ryid and ID>=@tempid1 and
                             B006001 in(select B002004 from B002 a left join b003 b on a.ID=b.B002ID where B003011=1 or B003011=3 or B003011=5 or B003011=6)";
-                    List<int> controllerIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                    List<int> controllerIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
                     foreach (int controllerId in controllerIdList)
@@ -203,7 +203,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     sql = @" Select B002ID from B006 where C002ID=@ryid and
                             B006001 in(select B002004 from B002 a left join b003 b on a.ID=b.B002ID
                             WHERE ((B003011=2 or B003011=4 or B003011=5 or B003011=6) and @tempid1<100) or (B002022=0 or B002022=5))";
-                    List<int> controllerIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                    List<int> controllerIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
                     foreach (int controllerId in controllerIdList)
@@ -215,7 +215,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     // "All" pushes every door whose B016003 matches, with the caller's adflag.
                     sql = @"Select ID FROM B016 WHERE B016003=@B016003";
-                    List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                    List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
                     foreach (int doorId in doorIdList)
@@ -231,7 +231,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     if (adflag == "A")
                     {
                         sql = @"Select ID FROM B016 WHERE B016003=@B016003";
-                        List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                        List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                         List<int> C002IdList = new List<int>();
                         C002IdList.Add(ryid);
                         //先对门禁权限做减法
@@ -241,7 +241,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         }
                         //再对门禁权限进行加法
                         sql = @"Select B016ID FROM B023 WHERE B023001=@B016003 AND C002ID=@ryid AND B023006=0";
-                        List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                        List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                         C002IdList = new List<int>();
                         C002IdList.Add(ryid);
                         foreach (int doorId in doorIdList1)
@@ -253,7 +253,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     {
                         // When removing, only the B023 rows with B023006=2 are revoked.
                         sql = @"Select B016ID FROM B023 WHERE B023001=@B016003 AND C002ID=@ryid AND B023006=2";
-                        List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => x.Clone()).ToArray()).ToList();
+                        List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                         List<int> C002IdList = new List<int>();
                         C002IdList.Add(ryid);
                         foreach (int doorId in doorIdList1)

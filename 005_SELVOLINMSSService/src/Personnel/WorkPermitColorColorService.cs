@@ -46,7 +46,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         var sql = string.Format("INSERT INTO dbo.C026 " + insertColumn);
                         // The same parameters were used by the count query, so they are cloned
                         // before reuse.
-                        if (data.Database.ExecuteSqlCommand(sql, parameters.Select(x => x.Clone()).ToArray()) <= 0)
+                        if (data.Database.ExecuteSqlCommand(sql, parameters.Select(x => ((ICloneable)x).Clone()).ToArray()) <= 0)
                         {
                             LogHelper.Error("AddWorkPermitColor===》" + sql);
                             return CommonService.ResponseErrorInfo("00000009");
@@ -100,7 +100,7 @@ namespace SELVOLIN.MSS.Service.Personnel
 
                 // updateColumn and where are put into the SQL as is. This method runs without a
                 // transaction.
-                int result = data.Database.ExecuteSqlCommand("UPDATE dbo.C026 SET " + updateColumn + where, parameters.Select(x => x.Clone()).ToArray());
+                int result = data.Database.ExecuteSqlCommand("UPDATE dbo.C026 SET " + updateColumn + where, parameters.Select(x => ((ICloneable)x).Clone()).ToArray());
                 if (result <= 0)
                 {
                     LogHelper.Error("ModifyWorkPermitColor===》" + result);

@@ -4,14 +4,9 @@ using System.Linq;
 using SELVOLIN.MSS.Common;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Device;
-using SELVOLIN.MSS.Entity.Flow;
-using SELVOLIN.MSS.Entity.RightManage;
 using SELVOLIN.MSS.Entity.System;
 using SELVOLIN.MSS.IService.SignalingPush;
 using System.Data.SqlClient;
-using SELVOLIN.MSS.Model.RightManage.RoleCategoryModel;
-using SELVOLIN.MSS.Model.RightManage.FunctionCategoryModel;
-using SELVOLIN.MSS.Model.HR;
 using System.Linq.Expressions;
 using SELVOLIN.MSS.Model.SignalingPush;
 

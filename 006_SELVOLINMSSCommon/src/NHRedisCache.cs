@@ -1,0 +1,29 @@
+using StackExchange.Redis;
+using System;
+
+namespace SELVOLIN.MSS.Common
+{
+    /// <summary>
+    /// Redis 缓存（数据库 0），地址取自 appSettings 的 RedisServer
+    /// </summary>
+    public static class NHRedisCache
+    {
+        private static readonly Lazy<ConnectionMultiplexer> connection = new Lazy<ConnectionMultiplexer>(
+            () => ConnectionMultiplexer.Connect(ConfigurationHelper.GetConfigurationValue("RedisServer")));
+
+        internal static ConnectionMultiplexer Connection
+        {
+            get { return connection.Value; }
+        }
+
+        public static string Get(string key)
+        {
+            return Connection.GetDatabase().StringGet(key);
+        }
+
+        public static bool Insert(string key, string value, int seconds)
+        {
+            return Connection.GetDatabase().StringSet(key, value, TimeSpan.FromSeconds(seconds));
+        }
+    }
+}

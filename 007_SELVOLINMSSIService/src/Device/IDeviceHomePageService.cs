@@ -1,0 +1,6 @@
+namespace SELVOLIN.MSS.IService.Device
+{
+    public interface IDeviceHomePageService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SELVOLIN.MSS.IService.Personnel
+{
+    public interface IMediumInfoService
+    {
+    }
+}

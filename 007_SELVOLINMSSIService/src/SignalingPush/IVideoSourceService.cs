@@ -1,0 +1,6 @@
+namespace SELVOLIN.MSS.IService.SignalingPush
+{
+    public interface IVideoSourceService
+    {
+    }
+}

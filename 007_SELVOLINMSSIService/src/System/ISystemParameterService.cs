@@ -1,0 +1,6 @@
+namespace SELVOLIN.MSS.IService.System
+{
+    public interface ISystemParameterService
+    {
+    }
+}
