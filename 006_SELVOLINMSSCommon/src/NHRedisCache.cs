@@ -1,5 +1,6 @@
 using StackExchange.Redis;
 using System;
+using System.Threading;
 
 namespace SELVOLIN.MSS.Common
 {
@@ -9,7 +10,7 @@ namespace SELVOLIN.MSS.Common
     public static class NHRedisCache
     {
         private static readonly Lazy<ConnectionMultiplexer> connection = new Lazy<ConnectionMultiplexer>(
-            () => ConnectionMultiplexer.Connect(ConfigurationHelper.GetConfigurationValue("RedisServer")));
+            () => ConnectionMultiplexer.Connect(ConfigurationHelper.GetConfigurationValue("RedisServer")), LazyThreadSafetyMode.PublicationOnly);
 
         internal static ConnectionMultiplexer Connection
         {

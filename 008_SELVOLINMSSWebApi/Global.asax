@@ -1,0 +1,1 @@
+<%@ Application Inherits="SELVOLIN.MSS.WebApi.Global" Language="C#" %>
