@@ -45,10 +45,10 @@ runtests() {
     local packages runner out sqlport redisport config
     mkdir -p "$RUN"
     sqlport="$(freeport)"; redisport="$(freeport)"
-    rm -f "$RUN/test.db"
+    rm -f "$RUN"/test.db*
     sqlserver "$sqlport" "$RUN/test.db" "$RUN/test-sqlserver.log"
     redis "$redisport"
-    trap 'kill "$(cat "$RUN/sqlserver-$sqlport.pid")" "$(cat "$RUN/redis-$redisport.pid")" 2>/dev/null || true' EXIT
+    trap "kill \$(cat '$RUN/sqlserver-$sqlport.pid' '$RUN/redis-$redisport.pid') 2>/dev/null || true" EXIT
     config=tests/bin/Debug/net48/SELVOLIN.MSS.Tests.dll.config
     sed -i -E "s/127\.0\.0\.1,[0-9]+/127.0.0.1,$sqlport/; s/127\.0\.0\.1:[0-9]+/127.0.0.1:$redisport/" "$config"
     packages="$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')"

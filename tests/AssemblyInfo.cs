@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share one database and one Redis server.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
