@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # ./build.sh [build]  builds everything
-# ./build.sh test     builds, starts a SQL Server stand-in and redis-server on free ports, runs the tests
+# ./build.sh test [xunit options, e.g. -class NAME]
+#                     builds, starts a SQL Server stand-in and redis-server on free ports, runs the tests
 # ./build.sh start    builds and starts the program on http://127.0.0.1:8080 (stand-in, redis, fastcgi, nginx)
 # ./build.sh stop     stops what start started
 set -e
@@ -54,7 +55,7 @@ runtests() {
     packages="$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')"
     runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
     set +e
-    out="$(mono "$runner" tests/bin/Debug/net48/SELVOLIN.MSS.Tests.dll -noshadow 2>&1)"
+    out="$(mono "$runner" tests/bin/Debug/net48/SELVOLIN.MSS.Tests.dll -noshadow "$@" 2>&1)"
     set -e
     echo "$out"
     echo "$out" | python3 -c '
@@ -82,7 +83,7 @@ start() {
 
 case "${1:-build}" in
     build) build ;;
-    test) build; runtests ;;
+    test) shift; build; runtests "$@" ;;
     start) build; start ;;
     stop) stopall ;;
     *) echo "usage: $0 [build|test|start|stop]"; exit 2 ;;
