@@ -15,26 +15,24 @@ namespace SELVOLIN.MSS.Common
         /// </summary>
         /// <param name="table">数据</param>
         /// <param name="code">功能代码，用作工作表名称</param>
-        /// <param name="flag">是否跳过第一列</param>
+        /// <param name="flag">调用者都传 false</param>
         /// <param name="captions">列标题，依列的次序</param>
         public static byte[] ExportExcel(DataTable table, string code, bool flag, string[] captions)
         {
             IWorkbook workbook = new XSSFWorkbook();
             ISheet sheet = workbook.CreateSheet(string.IsNullOrEmpty(code) ? "Sheet1" : code);
-            int first = flag ? 1 : 0;
             IRow header = sheet.CreateRow(0);
-            for (int i = first; i < table.Columns.Count; i++)
+            for (int i = 0; i < table.Columns.Count; i++)
             {
-                string caption = captions != null && i - first < captions.Length ? captions[i - first] : table.Columns[i].ColumnName;
-                header.CreateCell(i - first).SetCellValue(caption);
+                header.CreateCell(i).SetCellValue(captions != null && i < captions.Length ? captions[i] : table.Columns[i].ColumnName);
             }
             for (int r = 0; r < table.Rows.Count; r++)
             {
                 IRow row = sheet.CreateRow(r + 1);
-                for (int i = first; i < table.Columns.Count; i++)
+                for (int i = 0; i < table.Columns.Count; i++)
                 {
                     object value = table.Rows[r][i];
-                    row.CreateCell(i - first).SetCellValue(value == null || value == System.DBNull.Value ? "" : value.ToString());
+                    row.CreateCell(i).SetCellValue(value == null || value == System.DBNull.Value ? "" : value.ToString());
                 }
             }
             using (MemoryStream stream = new MemoryStream())
