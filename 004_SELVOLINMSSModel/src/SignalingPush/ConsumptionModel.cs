@@ -47,5 +47,21 @@ namespace SELVOLIN.MSS.Model.SignalingPush
         /// 卡号
         /// </summary>
         public string CardNumber { get; set; }
+
+        /// <summary>
+        /// 机具参数配置（C015）
+        /// </summary>
+        public string DiningMode { get; set; }
+        public string Quota { get; set; }
+        public string DiningLimit { get; set; }
+        public string WalletMode { get; set; }
+        public string Deduction { get; set; }
+        public string SchoolTime { get; set; }
+
+        /// <summary>
+        /// 时段编号与时段参数（D002）
+        /// </summary>
+        public string D002001 { get; set; }
+        public string D002002 { get; set; }
     }
 }

@@ -48,5 +48,13 @@ namespace SELVOLIN.MSS.Model.SignalingPush
         public int B008014 { get; set; }
         [Display(Name = "管理员标志")]
         public int B008015 { get; set; }
+        [Display(Name = "机具序号")]
+        public int C008001 { get; set; }
+        [Display(Name = "指令类别")]
+        public string C008003 { get; set; }
+        [Display(Name = "指令内容")]
+        public string C008008 { get; set; }
+        [Display(Name = "执行状态")]
+        public int C008012 { get; set; }
     }
 }

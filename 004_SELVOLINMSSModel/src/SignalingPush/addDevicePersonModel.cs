@@ -27,12 +27,12 @@ namespace SELVOLIN.MSS.Model.SignalingPush
         /// <summary>
         /// 入职日期
         /// </summary>
-        public DateTime inDate { get; set; }
+        public string inDate { get; set; }
 
         /// <summary>
         /// 离职日期
         /// </summary>
-        public DateTime? outdate { get; set; }
+        public string outdate { get; set; }
 
         /// <summary>
         /// 卡序列号
