@@ -413,7 +413,7 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ImageAccessService();
             string sn = "FA" + U(), number = "P" + U(), code = "D" + U();
-            int dev = Device(sn, 0, 1);
+            int dev = Device(sn, 0, 5);
             int person = Person(number, Depart(code));
             var beat = Json(service.Heartbeat(sn))["data"];
             Assert.Equal(0, (int)beat["taskFlag"]);
@@ -463,7 +463,7 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ImageAccessService();
             string sn = "FA" + U(), none = "none" + sn;
-            int dev = Device(sn, 0, 1);
+            int dev = Device(sn, 0, 5);
             Assert.Equal("设备序列号存在多记录！", (string)Json(service.Heartbeat(none))["message"]);
             Assert.Equal("不存在该序列号设备！", (string)Json(service.GetTaskList(none, 5))["message"]);
             Assert.Equal("不存在该序列号设备！", (string)Json(service.SendTaskStatus(none, new List<SendTaskStatusRequestDataContent>()))["message"]);
@@ -494,7 +494,7 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ImageAccessService();
             string sn = "FA" + U();
-            int dev = Device(sn, 2, 1);
+            int dev = Device(sn, 2, 5);
             var reply = new RealTimeReplyRequestDataContent { uId = 1, uCode = "1", cardNo = "1" };
             Assert.Equal("设备点数据异常！", (string)Json(service.RealTimeReply(sn, reply))["data"]["info"]);
             var record = new SendRecordRequestDataContent { uId = 9, cardNo = "R" + sn, flag = 1, rType = 2, times = new DateTime(2024, 1, 2, 3, 4, 5), temperature = 365 };
@@ -530,7 +530,7 @@ namespace SELVOLIN.MSS.Tests
         public void VideoSourceRoutesListTheSavedSources()
         {
             string sn = "VS" + U();
-            int dev = Device(sn, 0, 1);
+            int dev = Device(sn, 0, 5);
             var source = new DeviceInfoVideoSourceInfo { B002ID = dev, B027001 = 1, B027002 = 1, B027003 = "rtsp://" + sn, B027004 = 554, B027005 = "user", B027006 = "pw", B027007 = "main", B027008 = 1, B027009 = 2, B027010 = 3, B027011 = "x", B027012 = 4, B027013 = 5 };
             Assert.Equal(0, Status(new DeviceInfoService().SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { source }, Admin, Ip, Path)));
             var answer = Json(new VideoSourceService().GetVideoSourceRouteInfo());
