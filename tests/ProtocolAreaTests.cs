@@ -225,12 +225,12 @@ namespace SELVOLIN.MSS.Tests
             string number = "P" + U();
             int person = Person(number, Depart("KQ912"));
             int other = Person("P" + U(), Depart("D" + U()));
-            int task, foreign;
+            int task;
             using (var db = new NHDbContext())
             {
                 string insert = "INSERT INTO C008(C002ID,C008001,C008002,C008003,C008008,C008012,Creator,CreateTime) VALUES(@p,@sn,'F','ADD','cmd',0,'t',getdate()); SELECT CAST(scope_identity() AS INT)";
                 task = db.Database.SqlQuery<int>(insert, new SqlParameter("@p", person), new SqlParameter("@sn", int.Parse(sn))).Single();
-                foreign = db.Database.SqlQuery<int>(insert, new SqlParameter("@p", other), new SqlParameter("@sn", int.Parse(sn))).Single();
+                db.Database.SqlQuery<int>(insert, new SqlParameter("@p", other), new SqlParameter("@sn", int.Parse(sn))).Single();
             }
             var pending = service.getdevicelist(sn).Single();
             Assert.Equal(task, pending.ID);
