@@ -36,6 +36,8 @@ namespace SELVOLIN.MSS.Service.System
                 sql = @"SELECT
 		                              a.ID,
                                       a.A001001,
+                                      a.A001001_EN,
+                                      a.A001001_ZH_TW,
 	                                  a.A001002,
                                       (CASE WHEN a.A001002=0 THEN '父級' ELSE A001005 END)[A001002Text],    
 	                                  a.A001003,

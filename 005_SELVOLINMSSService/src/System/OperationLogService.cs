@@ -43,7 +43,7 @@ namespace SELVOLIN.MSS.Service.System
                                       a.CreateTime,
                                       b.A004001
                                   FROM dbo.A006(NOLOCK) a
-                                  LEFT JOIN dbo.A004(NOLOCK) b ON a.A004ID = b.ID  ";
+                                  LEFT JOIN dbo.A004(NOLOCK) b ON a.A004ID = b.ID  " + where;
                 var list = SQLHelper<OperationLogResponseTableData>.sqlQueryString(db, fromClause, where, ref totalCount, parameters).ToList();
                 var responseTable = new OperationLogResponseTableModel();
                 responseTable.pageIndex = pageIndex;
