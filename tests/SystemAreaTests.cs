@@ -426,9 +426,12 @@ namespace SELVOLIN.MSS.Tests
             Func<string, string, int> add = (name, parent) =>
             {
                 var e = Edit<BuildingFloorDataRequestAddData>("A", out var p, "A009002", name + u, "A009003", "0", "A009004", "1", "A009007", parent);
-                return int.Parse(Msg(service.AddBuildingFloor(e[0], p, Op, Ip, "BuildingFloorService/AddBuildingFloor")));
+                return int.Parse(Msg(service.AddBuildingFloor(e[0], p, Op, Ip, "Bld/" + u)));
             };
+            Menus(u, "Bld/" + u);
             int building = add("B", "0"), floor = add("F", building.ToString());
+            // The log is written through a second connection while the insert's transaction is open; both stay.
+            using (var db = new NHDbContext()) Assert.Equal(2, db.A006.Count(l => l.A006008 == "/api/Bld/" + u && l.A006003 == "B-M-" + u));
 
             var page = Page<BuildingFloorRequestTableData>("pageSize", "1", "sortField", "ID", "sortType", "DESC");
             var answer = Json(service.GetBuildingFloor(page.Item1, page.Item2, page.Item3, page.Item4));
