@@ -109,29 +109,29 @@ namespace SELVOLIN.MSS.Tests
         {
             AdminToken();
             var service = new CompanyInfoService();
-            var before = Json(service.GetCompanyInfo(""))["data"];
-            string id = (string)before["ID"], name = "Co" + Uid();
-            var e = Edit<CompanyInfoRequestSaveData>("S", out var p, "ID", id, "A010001", name, "A010002", "Addr", "A010003", "555", "A010006", "a@b.c");
-            Assert.Equal("00000003", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "CompanyInfoService/SaveCompanyInfo")));
-            var after = Json(service.GetCompanyInfo(""))["data"];
-            Assert.Equal(new[] { name, "Addr", "555", "a@b.c" }, new[] { "A010001", "A010002", "A010003", "A010006" }.Select(k => (string)after[k]));
-
-            e = Edit<CompanyInfoRequestSaveData>("S", out p, "ID", "999999", "A010001", name, "A010002", "x", "A010003", "x");
-            Assert.Equal("01010002", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "")));
-            e = Edit<CompanyInfoRequestSaveData>("S", out p, "ID", id, "A010001", (string)before["A010001"], "A010002", (string)before["A010002"] ?? "", "A010003", (string)before["A010003"] ?? "");
-            service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "");
-
-            using (var db = new NHDbContext())
+            List<A010> kept;
+            using (var db = new NHDbContext()) kept = db.A010.AsNoTracking().ToList();
+            try
             {
-                var kept = db.A010.AsNoTracking().ToList();
-                db.A010.RemoveRange(db.A010);
-                db.SaveChanges();
-                try
+                string id = (string)Json(service.GetCompanyInfo(""))["data"]["ID"], name = "Co" + Uid();
+                var e = Edit<CompanyInfoRequestSaveData>("S", out var p, "ID", id, "A010001", name, "A010002", "Addr", "A010003", "555", "A010006", "a@b.c");
+                Assert.Equal("00000003", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "CompanyInfoService/SaveCompanyInfo")));
+                var after = Json(service.GetCompanyInfo(""))["data"];
+                Assert.Equal(new[] { name, "Addr", "555", "a@b.c" }, new[] { "A010001", "A010002", "A010003", "A010006" }.Select(k => (string)after[k]));
+                e = Edit<CompanyInfoRequestSaveData>("S", out p, "ID", "999999", "A010001", name, "A010002", "x", "A010003", "x");
+                Assert.Equal("01010002", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "")));
+                using (var db = new NHDbContext())
                 {
-                    Assert.Equal("01010001", Msg(service.GetCompanyInfo("")));
+                    db.A010.RemoveRange(db.A010);
+                    db.SaveChanges();
                 }
-                finally
+                Assert.Equal("01010001", Msg(service.GetCompanyInfo("")));
+            }
+            finally
+            {
+                using (var db = new NHDbContext())
                 {
+                    db.A010.RemoveRange(db.A010);
                     db.A010.AddRange(kept);
                     db.SaveChanges();
                 }
