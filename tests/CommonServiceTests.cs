@@ -91,6 +91,8 @@ namespace SELVOLIN.MSS.Tests
                 var function = new A001 { A001001 = "接口", A001004 = "iface", A001005 = "/api/Iface/Call", Creator = "t", CreateTime = DateTime.Now };
                 db.A001.Add(function);
                 db.SaveChanges();
+                function.A001008 = function.A001009 = function.ID;
+                db.SaveChanges();
                 Assert.Equal("00000029", (string)Json(service.CheckFunctionPermission(token, "Iface/Call"))["message"]);
                 db.A005.Add(new A005 { A001ID = function.ID, A004ID = db.A004.Single(u => u.A004001 == "admin").ID, Creator = "t", CreateTime = DateTime.Now });
                 db.SaveChanges();
