@@ -143,9 +143,14 @@ namespace SELVOLIN.MSS.Tests
         /// <summary>A device point of a type, authorized (B016016 1), in an area, bound to the devices; made by DevicePointService.</summary>
         private static int Point(int type, int area, params int[] devices)
         {
+            return Point(type, area, "", devices);
+        }
+
+        private static int Point(int type, int area, string admins, params int[] devices)
+        {
             string name = "点" + U();
             string col = Edit<DevicePointResponseByIdData>(D("B016002", name, "B016003", type.ToString(), "B016004", "1", "B016005", area.ToString(),
-                "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016016", "1", "B018001", ""), "A", out var ps, out _);
+                "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016016", "1", "B018001", admins), "A", out var ps, out _);
             Ok(new DevicePointService().AddDevicePoint(col, ps, Op, "", ""));
             int id;
             using (var db = new NHDbContext())
@@ -227,7 +232,13 @@ namespace SELVOLIN.MSS.Tests
             int top = Building(0);
             int floor = Building(top);
             int point = Point(7, floor, Device(), Device());
-            int first = Point(7, top);
+            AdminToken();
+            int admin;
+            using (var db = new NHDbContext())
+            {
+                admin = db.A004.Single(a => a.A004001 == "admin").ID;
+            }
+            int first = Point(7, top, admin.ToString());
             Point(7, Building(0));
             string name;
             using (var db = new NHDbContext())
@@ -244,8 +255,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(2, (int)row["DeviceCount"]);
             Assert.Equal(0, (int)row["B016007"]);
 
-            q = Q<AccreditDevicePointRequestTableData>("B016002", "like," + name.Substring(1), "Operator", "admin");
-            Assert.Empty(Rows(service.GetAccreditDevicePointTable(q.where, q.ps, q.index, q.size)));
+            q = Q<AccreditDevicePointRequestTableData>("B016011", "in," + top, "Operator", "admin");
+            Assert.Equal(first, (int)Rows(service.GetAccreditDevicePointTable(q.where, q.ps, q.index, q.size)).Single()["ID"]);
 
             var x = X<AccreditDevicePointRequestExportData>("fieldKeys", "B016002,B016003", "fieldNames", "名称,类型", "B016002", "=," + name);
             var book = Export(f => service.ExportAccreditDevicePointTable(x.where, x.ps, f, Op, "", "", "http://h"), out string url);
