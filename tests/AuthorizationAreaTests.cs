@@ -198,7 +198,6 @@ namespace SELVOLIN.MSS.Tests
 
             Assert.Equal("00000003", Ok(service.SaveAccreditDepartDevicePoint(depart, point.ToString(), Op, "", "")));
             Assert.Equal("03050003", Msg(service.SaveAccreditDepartDevicePoint(depart, point.ToString(), Op, "", "")));
-            free = Q<AccreditPersonDevicePointRequestTableData>("B016016", "=,1");
             Assert.DoesNotContain(Rows(service.GetAccreditDepartDevicePointTable(depart, free.where, free.ps, 1, 10)), r => (int)r["ID"] == point);
             using (var db = new NHDbContext())
             {
@@ -260,7 +259,7 @@ namespace SELVOLIN.MSS.Tests
 
             var x = X<AccreditDevicePointRequestExportData>("fieldKeys", "B016002,B016003", "fieldNames", "名称,类型", "B016002", "=," + name);
             var book = Export(f => service.ExportAccreditDevicePointTable(x.where, x.ps, f, Op, "", "", "http://h"), out string url);
-            Assert.StartsWith("http://h/ExcelExport/", url);
+            Assert.Equal("http://h/ExcelExport/x.xlsx", url);
             Assert.Equal(new[] { "名称", "类型" }, Cells(book, 0));
             Assert.Equal(new[] { name, "7" }, Cells(book, 1));
             x = X<AccreditDevicePointRequestExportData>("fieldKeys", "B016002", "fieldNames", "名称,类型");
@@ -411,7 +410,7 @@ namespace SELVOLIN.MSS.Tests
 
             var x = X<AccreditFullPointPersonRequestExportData>("fieldKeys", "b.C002001,B022001", "fieldNames", "编号,类型", "C002001", "=," + no);
             var book = Export(f => service.ExportAccreditFullPointPersonTable(x.where, x.ps, f, Op, "", "", "http://h"), out string url);
-            Assert.EndsWith("/x.xlsx", url);
+            Assert.Equal("http://h/ExcelExport/x.xlsx", url);
             Assert.Equal(new[] { "编号", "类型" }, Cells(book, 0));
             Assert.Equal(new[] { no, "9" }, Cells(book, 1));
             x = X<AccreditFullPointPersonRequestExportData>("fieldKeys", "b.C002001;1", "fieldNames", "编号");
@@ -481,7 +480,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("00000010", Msg(service.ModifyAccreditPersonRestriction(col, where, ps, Op, "", "")));
 
             var x = X<AccreditPersonRestrictionRequestExportData>("fieldKeys", "b.C002001,e.B016002", "fieldNames", "编号,点位", "C002001", "=," + no);
-            var book = Export(f => service.ExportAccreditPersonRestrictionTable(x.where, x.ps, f, Op, "", "", "http://h"), out _);
+            var book = Export(f => service.ExportAccreditPersonRestrictionTable(x.where, x.ps, f, Op, "", "", "http://h"), out string url);
+            Assert.Equal("http://h/ExcelExport/x.xlsx", url);
             Assert.Equal(new[] { "编号", "点位" }, Cells(book, 0));
             Assert.Equal(no, Cells(book, 1)[0]);
 
@@ -519,7 +519,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(dc, (string)row["C001001"]);
 
             var x = X<AccreditPersonRequestExportData>("fieldKeys", "a.C002001,c.C001001", "fieldNames", "编号,部门", "C002001", "=," + no);
-            var book = Export(f => service.ExportAccreditPersonTable(x.where, x.ps, f, Op, "", "", "http://h"), out _);
+            var book = Export(f => service.ExportAccreditPersonTable(x.where, x.ps, f, Op, "", "", "http://h"), out string url);
+            Assert.Equal("http://h/ExcelExport/x.xlsx", url);
             Assert.Equal(new[] { "编号", "部门" }, Cells(book, 0));
             Assert.Equal(new[] { no, dc }, Cells(book, 1));
             x = X<AccreditPersonRequestExportData>("fieldKeys", "a.C002001", "fieldNames", "编 号");
