@@ -117,6 +117,37 @@ namespace SELVOLIN.MSS.Tests
             return (int)entry["message"];
         }
 
+        /// <summary>Adds a building/floor node through BuildingFloorService; answers its ID (= its code A009001).</summary>
+        private static int AddFloor(string name, int parent)
+        {
+            var p = Edit<BuildingFloorDataRequestAddData>(D("A009002", name, "A009003", "1", "A009004", "0", "A009007", parent.ToString(), "A009005", "1"), "A", out string c, out _);
+            var j = Json(new BuildingFloorService().AddBuildingFloor(c, p, Op, Ip, Path_));
+            Assert.True((int)j["status"] == 0, j.ToString());
+            return (int)j["message"];
+        }
+
+        /// <summary>Adds a transit time (time zone) through TransitTimesService; answers its ID.</summary>
+        private static int AddTimes(string name, int protocol, string content = "")
+        {
+            var p = Edit<TransitTimesDataRequestAddData>(D("B001002", name, "B001003", "", "B001004", "", "B001005", protocol.ToString(), "B001006", "0", "B001007", content, "B001008", "0", "B001009", "r"), "A", out string c, out _);
+            Ok(new TransitTimesService().AddTransitTimes(c, p, Op, Ip, Path_));
+            using (var db = new NHDbContext()) return db.B001.Single(x => x.B001002 == name).ID;
+        }
+
+        /// <summary>Adds a device point through AddDevicePoint; answers its ID.</summary>
+        private int AddPoint(string code, int floor, int allStaff, string admins, int type = 1)
+        {
+            var p = Edit<DevicePointRequestAddData>(D("B016001", code, "B016002", "pt" + code, "B016003", type.ToString(), "B016004", "0", "B016005", floor.ToString(),
+                "B016006", "0", "B016010", "", "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016015", "0", "B016016", allStaff.ToString(), "B018001", admins), "A", out string c, out _);
+            Ok(points.AddDevicePoint(c, p, Op, Ip, Path_));
+            using (var db = new NHDbContext()) return db.B016.Single(x => x.B016002 == "pt" + code).ID;
+        }
+
+        private static int AdminId()
+        {
+            using (var db = new NHDbContext()) return db.A004.Single(x => x.A004001 == Op).ID;
+        }
+
         [Fact]
         public void DeviceAddListByIdModifyExportDelete()
         {
@@ -233,6 +264,110 @@ namespace SELVOLIN.MSS.Tests
             video.B027002 = 0;
             Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, Path_));
             Assert.Equal(0, (int)Json(devices.GetDeviceInfoVideoSourceInfo(id.ToString()))["data"][0]["B027002"]);
+        }
+            [Fact]
+        public void DevicePointCycleWithFloorsAdminsBindingAndTriggers()
+        {
+            AdminToken();
+            string u = U();
+            int building = AddFloor("bld" + u, 0);
+            int floor = AddFloor("fl" + u, building);
+            int admin = AdminId();
+            int person = AddPerson(out _);
+            int point = AddPoint(u, floor, 1, admin.ToString());
+            Err(points.AddDevicePoint("", Edit<DevicePointRequestAddData>(D("B016005", ""), "A", out _, out _), Op, Ip, Path_), "00000009");
+
+            var byId = Json(points.GetDevicePointByID(point))["data"];
+            Assert.Equal("bld" + u, (string)byId["B016011"]);
+            Assert.Equal("fl" + u, (string)byId["B016012"]);
+            Assert.Equal(admin.ToString(), (string)byId["B018001"]);
+            using (var db = new NHDbContext()) Assert.Equal("1" + (point % 10000).ToString("D4"), db.B016.Find(point).B016001);
+
+            var lp = Table<DevicePointRequestTableData>(D("B016011", "in," + building, "Operator", Op, "sortField", "B016002"), out string lw);
+            var list = Json(points.GetDevicePointTable(lw, lp, 1, 10));
+            Assert.Equal(1, (int)list["totalRecords"]);
+            Assert.Equal("pt" + u, (string)list["data"][0]["B016002"]);
+            Assert.Equal(0, (int)list["data"][0]["B016007"]);
+
+            string code;
+            using (var db = new NHDbContext()) code = db.B016.Find(point).B016001;
+            var mp = Edit<DevicePointRequestModifyData>(D("id", point.ToString(), "B016001", code, "B016002", "moved" + u, "B016005", building.ToString(), "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016016", "0", "B018001", ""), "M", out string mc, out string mw);
+            Ok(points.ModifyDevicePoint(mc, mw, mp, Op, Ip, Path_));
+            byId = Json(points.GetDevicePointByID(point))["data"];
+            Assert.Equal("moved" + u, (string)byId["B016002"]);
+            Assert.Equal("", (string)byId["B018001"]);
+            using (var db = new NHDbContext())
+            {
+                Assert.True(db.B024.Any(x => x.B016ID == point && x.C002ID == person));
+                Assert.True(db.B019.Any(x => x.B016ID == point && x.C002ID == person && x.B019002 == 1));
+            }
+            int other = AddPoint(U(), floor, 1, "");
+            var dup = Edit<DevicePointRequestModifyData>(D("id", other.ToString(), "B016001", code, "B016005", "", "B016016", "1", "B018001", ""), "M", out string dc, out string dw);
+            Err(points.ModifyDevicePoint(dc, dw, dup, Op, Ip, Path_), "03020003");
+
+            int times = AddTimes("tz" + u, 2);
+            string sn = U(), free = U();
+            int device = AddDevice(sn, protocol: 2);
+            int unbound = AddDevice(free, protocol: 3);
+            Err(points.SaveDevicePointDeviceInfo(point, "", Op, Ip, Path_), "03020008");
+            Err(points.SaveDevicePointDeviceInfo(-1, device.ToString(), Op, Ip, Path_), "03020009");
+            Err(points.SaveDevicePointDeviceInfo(point, device + "," + unbound, Op, Ip, Path_), "03020014");
+            Ok(points.SaveDevicePointDeviceInfo(point, device.ToString(), Op, Ip, Path_));
+            string firmware;
+            using (var db = new NHDbContext())
+            {
+                firmware = db.B001.Where(x => x.B001005 == 2).OrderBy(x => x.ID).First().B001001;
+                var bind = db.B017.Single(x => x.B016ID == point);
+                Assert.Equal(device, bind.B002ID);
+                Assert.Equal(firmware, bind.B017003.ToString());
+                Assert.Equal(32, bind.B017005.Length);
+                Assert.True(db.B006.Any(x => x.B002ID == device && x.C002ID == person));
+                var cmd = db.B008.Single(x => x.B002ID == device && x.C002ID == person && x.B008003 == "ADDUSER");
+                Assert.StartsWith("DATA UPDATE USERINFO PIN=" + person + "\tName=", cmd.B008008);
+                Assert.EndsWith("\tPri=14\tCard=[0000000000]", cmd.B008008);
+            }
+
+            var fp = Table<DevicePointDeviceInfoRequestTableData>(D("B002004", "=," + free, "IsAuthorize", "=,1"), out string fw);
+            var unboundList = Json(points.GetDevicePointDeviceInfoTable(fw, fp, 1, 10));
+            Assert.Equal(1, (int)unboundList["totalRecords"]);
+            Assert.Equal(unbound, (int)unboundList["data"][0]["ID"]);
+            fp = Table<DevicePointDeviceInfoRequestTableData>(D("B002004", "=," + sn), out fw);
+            Assert.Equal(0, (int)Json(points.GetDevicePointDeviceInfoTable(fw, fp, 1, 10))["totalRecords"]);
+
+            var bound = Json(points.GetDevicePointDeviceInfoBindTable(point, new SqlParameter[0], 1, 10))["data"].Single();
+            Assert.Equal(sn, (string)bound["B002004"]);
+            Assert.Equal(firmware, (string)bound["B001001"]);
+            Assert.True((int)bound["PendingTask"] >= 1);
+
+            Ok(points.SetDevicePointAuthPerson(device, Op, Ip, Path_));
+            using (var db = new NHDbContext()) Assert.Equal(2, db.B008.Count(x => x.B002ID == device && x.C002ID == person && x.B008003 == "ADDUSER"));
+            Assert.Contains(Json(points.GetDevicePointDeviceInfoTimesByID(device))["data"], t => (int)t["ID"] == times);
+            Assert.Equal(JTokenType.Null, Json(points.GetDevicePointDeviceInfoTimesByID(-1))["data"].Type);
+            var tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>(D("id", device.ToString(), "B002024", "77"), "M", out string tc, out _);
+            Ok(points.ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, Path_));
+            using (var db = new NHDbContext()) Assert.Equal(77, db.B006.First(x => x.B002ID == device).B006003);
+            tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>(D("id", "-1", "B002024", "77"), "M", out tc, out _);
+            Err(points.ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, Path_), "03020012");
+
+            var ep = ExportParams<DevicePointRequestExportData>(D("fieldKeys", "B016001,B016002", "fieldNames", "编号,名称", "B016002", "=,moved" + u), out string ew);
+            var rows = Export(f => points.ExportDevicePointTable(ew, ep, f, Op, Ip, Path_, "http://web"), "points");
+            Assert.Equal(new[] { "编号", "名称" }, rows[0]);
+            Assert.Equal(new[] { code, "moved" + u }, rows[1]);
+
+            Err(devices.DeleteDeviceInfo(device.ToString(), Op, Ip, Path_), "03010004");
+            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "03020004");
+            Ok(points.DeleteDevicePointDeviceInfoBind(point, device, Op, Ip, Path_));
+            using (var db = new NHDbContext())
+            {
+                Assert.False(db.B017.Any(x => x.B016ID == point));
+                Assert.Equal(0, db.B002.Find(device).B002024);
+            }
+            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "03020005");
+            mp = Edit<DevicePointRequestModifyData>(D("id", point.ToString(), "B016001", code, "B016005", "", "B016016", "1", "B018001", ""), "M", out mc, out mw);
+            Ok(points.ModifyDevicePoint(mc, mw, mp, Op, Ip, Path_));
+            Err(points.DeleteDevicePoint("", Op, Ip, Path_), "00000007");
+            Ok(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_));
+            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "00000013");
         }
     }
 }
