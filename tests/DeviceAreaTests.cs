@@ -369,5 +369,200 @@ namespace SELVOLIN.MSS.Tests
             Ok(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_));
             Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "00000013");
         }
+            [Fact]
+        public void TransitTimesCycleSendsTimeZonesToAccessDevices()
+        {
+            AdminToken();
+            var times = new TransitTimesService();
+            string u = U();
+            int zk = AddDevice(U(), protocol: 3), face = AddDevice(U(), protocol: 5);
+            string content = "0800" + "1800" + string.Concat(Enumerable.Repeat("0000", 58));
+            int id = AddTimes("tz" + u, 5, content);
+            var dup = Edit<TransitTimesDataRequestAddData>(D("B001002", "tz" + u, "B001003", "", "B001004", ""), "A", out string dc, out _);
+            Err(times.AddTransitTimes(dc, dup, Op, Ip, Path_), "03110002");
+
+            var byId = Json(times.GetTransitTimesById(id))["data"];
+            Assert.Equal(id.ToString(), (string)byId["B001001"]);
+            Assert.Equal(new DateTime(2010, 1, 1), (DateTime)byId["B001003"]);
+            Assert.Equal(new DateTime(2099, 12, 31), (DateTime)byId["B001004"]);
+            using (var db = new NHDbContext())
+            {
+                string zone = db.B008.Single(x => x.B002ID == zk && x.B008003 == "ADDTIME").B008008;
+                Assert.StartsWith("DATA UPDATE timezone SunTime1=52430600\tSunTime2=0\t", zone);
+                Assert.EndsWith("\tHol3Time3=0\tTimezoneId=" + id, zone);
+                var sent = JArray.Parse(db.B008.Single(x => x.B002ID == face && x.B008003 == "8").B008008);
+                var mine = sent.Single(t => (string)t["tName"] == "tz" + u);
+                Assert.Equal(id, (int)mine["tId"]);
+                Assert.Equal(content, (string)mine["tContent"]);
+            }
+
+            var lp = Table<TransitTimesRequestTableData>(D("B001002", "like," + u, "sortField", "B001002"), out string lw);
+            var list = Json(times.GetTransitTimesTable(lw, lp, 1, 10));
+            Assert.Equal(1, (int)list["totalRecords"]);
+            Assert.Equal(5, (int)list["data"][0]["B001005"]);
+
+            int other = AddTimes("tz2" + u, 5);
+            var mp = Edit<TransitTimesDataRequestModifyData>(D("id", other.ToString(), "B001002", "tz" + u), "M", out string mc, out string mw);
+            Err(times.ModifyTransitTimes(mc, mw, mp, Op, Ip, Path_), "03110002");
+            mp = Edit<TransitTimesDataRequestModifyData>(D("id", id.ToString(), "B001002", "tz" + u, "B001009", "changed"), "M", out mc, out mw);
+            Ok(times.ModifyTransitTimes(mc, mw, mp, Op, Ip, Path_));
+            Assert.Equal("changed", (string)Json(times.GetTransitTimesById(id))["data"]["B001009"]);
+            using (var db = new NHDbContext()) Assert.Equal(3, db.B008.Count(x => x.B002ID == zk && x.B008003 == "ADDTIME"));
+
+            var ep = ExportParams<TransitTimesDataRequestExportData>(D("fieldKeys", "B001001,B001002", "fieldNames", "编码,名称", "B001002", "like," + u), out string ew);
+            var rows = Export(f => times.ExportTransitTimesTable(ew, ep, f, Op, Ip, Path_, "http://web"), "times");
+            Assert.Equal(new[] { "编码", "名称" }, rows[0]);
+            Assert.Equal(3, rows.Count);
+
+            Err(times.DeleteTransitTimes("1,x", Op, Ip, Path_), "00000007");
+            var tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>(D("id", zk.ToString(), "B002024", id.ToString()), "M", out string tc, out _);
+            Ok(new DevicePointService().ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, Path_));
+            Err(times.DeleteTransitTimes(id.ToString(), Op, Ip, Path_), "03110003");
+            Ok(times.DeleteTransitTimes(other.ToString(), Op, Ip, Path_));
+            Err(times.DeleteTransitTimes(other.ToString(), Op, Ip, Path_), "00000013");
+        }
+
+        [Fact]
+        public void GatingInfoIsReplacedAndNumbered()
+        {
+            AdminToken();
+            var gating = new GatingInfoService();
+            int device = AddDevice(U());
+            Assert.Equal(2, Json(gating.GetGatingInfo(device, 1, 10))["data"].Count());
+            var details = new List<GatingInfoRequestAddDataDetails>
+            {
+                new GatingInfoRequestAddDataDetails { B004004 = "1", B004005 = 5, B004006 = "a", B004008 = "x" },
+                new GatingInfoRequestAddDataDetails { B004004 = "0", B004005 = 6, B004006 = "b", B004008 = "y" },
+                new GatingInfoRequestAddDataDetails { B004004 = "1", B004005 = 7, B004006 = "c", B004008 = "z" },
+            };
+            Ok(gating.SaveGatingInfo(device, details, Op, Ip, Path_));
+            var rows = Json(gating.GetGatingInfo(device, 1, 10))["data"].OrderBy(r => (int)r["B004001"]).ToList();
+            Assert.Equal(new[] { 1, 2, 3 }, rows.Select(r => (int)r["B004001"]));
+            Assert.Equal(new[] { 5, 6, 7 }, rows.Select(r => (int)r["B004005"]));
+            Assert.Equal("z", (string)rows[2]["B004008"]);
+            Ok(gating.SaveGatingInfo(device, details.Take(1).ToList(), Op, Ip, Path_));
+            Assert.Single(Json(gating.GetGatingInfo(device, 1, 10))["data"]);
+        }
+
+        /// <summary>One record in B010 and one in B011 for the person at the point; answers the record mark.</summary>
+        private static string AddRecords(int device, int person, string pointCode, string departCode, int type, DateTime time)
+        {
+            string mark = U();
+            using (var db = new NHDbContext())
+            {
+                db.B010.Add(new B010 { B002ID = device, C002ID = person, B010001 = mark, B010002 = pointCode, B010004 = departCode, B010005 = time, B010006 = "in", B010009 = 1, B010010 = "photo1", B010011 = type, Creator = "t", CreateTime = time });
+                db.B011.Add(new B011 { B002ID = device, C002ID = person, B011001 = mark, B011002 = pointCode, B011004 = departCode, B011005 = time.AddMinutes(-1), B011006 = "out", B011009 = 2, B011010 = "photo2", B011011 = type, Creator = "t", CreateTime = time });
+                db.SaveChanges();
+            }
+            return mark;
+        }
+
+        [Fact]
+        public void CardRecordsAndPhotosListAndExportBothTables()
+        {
+            AdminToken();
+            string u = U();
+            int device = AddDevice(U());
+            int person = AddPerson(out int depart);
+            int point = AddPoint(u, AddFloor("b" + u, 0), 1, "");
+            string pointCode, personCode, departCode;
+            using (var db = new NHDbContext())
+            {
+                pointCode = db.B016.Find(point).B016001;
+                personCode = db.C002.Find(person).C002001;
+                departCode = db.C001.Find(depart).C001001;
+            }
+            string mark = AddRecords(device, person, pointCode, departCode, 1, new DateTime(2023, 5, 6, 7, 8, 9));
+
+            var p = Table<CardRecordDataRequestTableData>(D("C002001", "=," + personCode, "B010005", "time_range,2023-05-06 00:00:00,2023-05-06 23:59:59", "sortField", "B010005", "sortType", "ASC"), out string w);
+            var data = Json(new CardRecordDataService().GetCardRecordDataTable(w, p, 1, 10));
+            Assert.Equal(2, (int)data["totalRecords"]);
+            Assert.Equal("out", (string)data["data"][0]["B010006"]);
+            Assert.Equal("in", (string)data["data"][1]["B010006"]);
+            Assert.Equal(pointCode, (string)data["data"][1]["B016001"]);
+            Assert.Equal(departCode, (string)data["data"][1]["C001001"]);
+            Assert.Equal(new DateTime(2024, 1, 1), (DateTime)data["data"][1]["C003004"]);
+
+            var pp = Table<CardRecordPhotoRequestTableData>(D("B010001", "=," + mark, "B010009", "=,2"), out string pw);
+            var photos = Json(new CardRecordPhotoService().GetCardRecordPhotoTable(pw, pp, 1, 10));
+            Assert.Equal(1, (int)photos["totalRecords"]);
+            Assert.Equal("photo2", (string)photos["data"][0]["B010010"]);
+            Assert.Equal("pt" + u, (string)photos["data"][0]["B016002"]);
+
+            var ep = ExportParams<CardRecordDataRequestExportData>(D("fieldKeys", "b.C002001,B010006,d.B016002,c.C001001", "fieldNames", "工号,方向,点位,部门", "B010001", "=," + mark), out string ew);
+            var rows = Export(f => new CardRecordDataService().ExportCardRecordDataTable(ew, ep, f, Op, Ip, Path_, "http://web"), "records");
+            Assert.Equal(new[] { "工号", "方向", "点位", "部门" }, rows[0]);
+            Assert.Equal(new[] { "in", "out" }, rows.Skip(1).Select(r => r[1]).OrderBy(x => x));
+            Assert.Equal(new[] { personCode, "in", "pt" + u, departCode }, rows.Single(r => r[1] == "in"));
+            Err(new CardRecordDataService().ExportCardRecordDataTable(ew, ExportParams<CardRecordDataRequestExportData>(D("fieldKeys", "B010006;drop", "fieldNames", "x"), out _), "x", Op, Ip, Path_, ""), "00000005");
+
+            ep = ExportParams<CardRecordPhotoRequestExportData>(D("fieldKeys", "B010010,d.B016001", "fieldNames", "照片,点位", "B010001", "=," + mark, "B010009", "=,1"), out ew);
+            rows = Export(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, Path_, "http://web"), "photos");
+            Assert.Equal(new[] { new[] { "照片", "点位" }, new[] { "photo1", pointCode } }, rows);
+            ep = ExportParams<CardRecordPhotoRequestExportData>(D("fieldKeys", "B010010", "fieldNames", "照片", "B010001", "=,none"), out ew);
+            Err(new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, "x", Op, Ip, Path_, ""), "00000006");
+        }
+            [Fact]
+        public void HomePageCountsTasksFailuresAndDifferences()
+        {
+            AdminToken();
+            var home = new DeviceHomePageService();
+            int type = new Random().Next(100000, 999999);
+            string t = type.ToString(), u = U();
+            Err(home.GetDeviceHomePageDetails(t, "nobody" + u), "01040009");
+            int device = AddDevice(U(), type: type);
+            int person = AddPerson(out _);
+            AddPoint(u, AddFloor("b" + u, 0), 0, AdminId().ToString(), type);
+            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, Path_));
+            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, Path_));
+            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, Path_));
+            AddRecords(device, person, "", "", type, DateTime.Now);
+            using (var db = new NHDbContext())
+            {
+                var cmds = db.B008.Where(x => x.B002ID == device).OrderBy(x => x.ID).ToList();
+                cmds[0].B008002 = 1; cmds[0].B008012 = 2; cmds[0].B008010 = DateTime.Now.AddMinutes(-2);
+                cmds[1].B008002 = 1; cmds[1].B008012 = 3; cmds[1].B008010 = DateTime.Now.AddMinutes(-7); cmds[1].B008013 = "timeout";
+                db.B006.Add(new B006 { B002ID = device, C002ID = person, B006001 = "x", Creator = "t", CreateTime = DateTime.Now });
+                db.B007.Add(new B007 { B002ID = device, C002ID = person + 100000, Creator = "t", CreateTime = DateTime.Now });
+                db.SaveChanges();
+            }
+
+            var d = Json(home.GetDeviceHomePageDetails(t + ",x", Op))["data"];
+            Assert.Equal(1, (int)d["EquipmentCount"]);
+            Assert.Equal(1, (int)d["OnlineCount"]);
+            Assert.Equal(0, (int)d["OfflineCount"]);
+            Assert.Equal(1, (int)d["PointCount"]);
+            Assert.Equal(1, (int)d["AllStaffCount"]);
+            Assert.Equal(0, (int)d["AuthorizedCount"]);
+            Assert.Equal(1, (int)d["TobeExecutedCount"]);
+            Assert.Equal(1, (int)d["ExecutionFailedCount"]);
+            Assert.Equal(1, (int)d["Number"]);
+            Assert.Equal(2, (int)d["SwipeCount"]);
+            Assert.Equal(2, (int)d["DifferenceCount"]);
+
+            var tasks = Json(home.GetDeviceHomePageTaskInfo(t))["data"].ToDictionary(x => (int)x["Tminute"]);
+            Assert.Equal(Enumerable.Range(1, 12).Select(i => i * 5), tasks.Keys.OrderBy(k => k));
+            Assert.Equal(1, (int)tasks[5]["SuccessCount"]);
+            Assert.Equal(0, (int)tasks[5]["ErrorCount"]);
+            Assert.Equal(1, (int)tasks[10]["ErrorCount"]);
+            Assert.Equal(0, (int)tasks[15]["SuccessCount"] + (int)tasks[15]["ErrorCount"]);
+
+            var fp = Table<DeviceInfoCommandRequestTableData>(D("B008013", "=,1"), out string fw);
+            var failed = Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10));
+            Assert.Equal(1, (int)failed["totalRecords"]);
+            Assert.Equal("timeout", (string)failed["data"][0]["B008013"]);
+            fp = Table<DeviceInfoCommandRequestTableData>(D("B008013", "=,0"), out fw);
+            Assert.Equal(0, (int)Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10))["totalRecords"]);
+
+            var dp = Table<DeviceHomePageRequestTableData>(D("pageSize", "1000"), out string dw);
+            var diff = Json(home.GetDifferenceInstructions(dw, "0", dp, 1, 1000));
+            Assert.DoesNotContain(diff["data"], r => (int)r["ID"] == device);
+            using (var db = new NHDbContext()) { db.B002.Find(device).B002006 = 0; db.SaveChanges(); }
+            diff = Json(home.GetDifferenceInstructions(dw, "0", Table<DeviceHomePageRequestTableData>(D("pageSize", "1000"), out dw), 1, 1000));
+            var mine = diff["data"].Where(r => (int)r["ID"] == device).ToList();
+            Assert.Equal(2, mine.Count);
+            Assert.Contains(mine, r => (string)r["C002002"] != null);
+            Assert.True((int)diff["totalRecords"] >= 2);
+        }
     }
 }
