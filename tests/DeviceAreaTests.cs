@@ -1,6 +1,7 @@
 using NPOI.XSSF.UserModel;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Device;
+using SELVOLIN.MSS.Entity.Personnel;
 using SELVOLIN.MSS.Model;
 using SELVOLIN.MSS.Model.Device;
 using SELVOLIN.MSS.Model.Personnel;
@@ -273,7 +274,7 @@ namespace SELVOLIN.MSS.Tests
             int building = AddFloor("bld" + u, 0);
             int floor = AddFloor("fl" + u, building);
             int admin = AdminId();
-            int person = AddPerson(out _);
+            int person = AddPerson(out _), second = AddPerson(out _);
             int point = AddPoint(u, floor, 1, admin.ToString());
             Err(points.AddDevicePoint("", Edit<DevicePointRequestAddData>(D("B016005", ""), "A", out _, out _), Op, Ip, Path_), "00000009");
 
@@ -322,6 +323,7 @@ namespace SELVOLIN.MSS.Tests
                 Assert.Equal(firmware, bind.B017003.ToString());
                 Assert.Equal(32, bind.B017005.Length);
                 Assert.True(db.B006.Any(x => x.B002ID == device && x.C002ID == person));
+                Assert.Equal(db.B024.Count(x => x.B016ID == point), db.B008.Count(x => x.B002ID == device && x.B008003 == "ADDUSER"));
                 var cmd = db.B008.Single(x => x.B002ID == device && x.C002ID == person && x.B008003 == "ADDUSER");
                 Assert.StartsWith("DATA UPDATE USERINFO PIN=" + person + "\tName=", cmd.B008008);
                 Assert.EndsWith("\tPri=14\tCard=[0000000000]", cmd.B008008);
@@ -563,6 +565,79 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(2, mine.Count);
             Assert.Contains(mine, r => (string)r["C002002"] != null);
             Assert.True((int)diff["totalRecords"] >= 2);
+        }
+            [Fact]
+        public void TriggerWritesEachProtocolsCommandsForAddAndRemove()
+        {
+            AdminToken();
+            string u = U();
+            int point = AddPoint(u, AddFloor("b" + u, 0), 1, "", 3);
+            string[] sn = { U(), U(), U(), U(), U(), U() };
+            int p0 = AddDevice(sn[0], protocol: 0), p5 = AddDevice(sn[1], protocol: 5), p3 = AddDevice(sn[2], protocol: 3),
+                p3n = AddDevice(sn[3], protocol: 3, push: 1), p2n = AddDevice(sn[4], protocol: 2, push: 1), p2 = AddDevice(sn[5], protocol: 2);
+            Ok(points.SaveDevicePointDeviceInfo(point, string.Join(",", p0, p5, p3, p3n, p2n, p2), Op, Ip, Path_));
+            int person = AddPerson(out int depart), second = AddPerson(out _);
+            string code;
+            using (var db = new NHDbContext())
+            {
+                code = db.C002.Find(person).C002001;
+                db.C005.Add(new C005 { C002ID = person, C005002 = "123456", C005003 = "", C005005 = DateTime.Now, C005013 = DateTime.Now, C005014 = DateTime.Now, Creator = "t", CreateTime = DateTime.Now });
+                db.SaveChanges();
+            }
+            Func<int, string, string[]> texts = (device, kind) =>
+            {
+                using (var db = new NHDbContext())
+                    return db.B008.Where(x => x.B002ID == device && x.B008003 == kind).OrderBy(x => x.ID).Select(x => x.B008008).ToArray();
+            };
+
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, person, 0, 0, "A", "", Op);
+            using (var db = new NHDbContext())
+            {
+                Assert.True(db.B024.Any(x => x.B016ID == point && x.C002ID == person));
+                Assert.Equal(6, db.B006.Count(x => x.C002ID == person));
+                Assert.False(db.B019.Any(x => x.B016ID == point));
+            }
+            Assert.Equal(new[] { "[\"remark\":\"INSERT\",\"personno\":\"" + code + "\"]" }, texts(p0, "0"));
+            Assert.Equal(new[] { "[\"type\":\"Add\",\"uCode\":\"" + code + "\"]" }, texts(p5, "5"));
+            Assert.Equal(new[] { "DATA UPDATE user CardNo=123456\tPin=" + person + "\tPassword=\tGroup=0\tStartTime=0\tEndTime=0" }, texts(p3, "ADDUSER"));
+            Assert.Equal(new[] { "DATA UPDATE userauthorize AuthorizeDoorid=1\tAuthorizeTimezoneId=0\tPin=" + person, "DATA UPDATE userauthorize AuthorizeDoorid=2\tAuthorizeTimezoneId=0\tPin=" + person }, texts(p3, "ADDMK"));
+            Assert.Single(texts(p3n, "ADD"));
+            Assert.Single(texts(p2n, sn[4]));
+            Assert.EndsWith("\tPri=14\tCard=[40e2010000]", texts(p2, "ADDUSER").Single());
+
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, person, 0, 0, "D", "", Op);
+            using (var db = new NHDbContext())
+            {
+                Assert.False(db.B024.Any(x => x.B016ID == point && x.C002ID == person));
+                Assert.False(db.B006.Any(x => x.C002ID == person));
+            }
+            Assert.Equal(new[] { "[\"remark\":\"DELETE\",\"personno\":\"" + code + "\"]" }, texts(p0, "1"));
+            Assert.Equal(new[] { "[\"type\":\"Del\",\"uCode\":\"" + code + "\"]" }, texts(p5, "12"));
+            Assert.Equal(new[] { "DATA DELETE userauthorize Pin=" + person }, texts(p3, "DELMK"));
+            Assert.Equal(new[] { "DATA DELETE user Pin=" + person }, texts(p3, "DELUSER"));
+            Assert.Single(texts(p3n, "DELUSER"));
+            Assert.Equal(2, texts(p2n, sn[4]).Length);
+            Assert.Equal(new[] { "DATA DELETE USERINFO PIN=" + person }, texts(p2, "DELUSE"));
+
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, 0, depart, 0, "A", "", Op);
+            using (var db = new NHDbContext())
+            {
+                Assert.True(db.B019.Any(x => x.B016ID == point && x.C002ID == person && x.B019002 == 1));
+                Assert.Equal(6, db.B006.Count(x => x.C002ID == person));
+            }
+
+            int active, before;
+            using (var db = new NHDbContext())
+            {
+                active = db.C003.Count(x => x.C003001 == 1);
+                before = db.B008.Count(x => x.B002ID == p3n && (x.B008003 == "DELUSER" || x.B008003 == "DELMK"));
+                DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, 0, 0, 0, "D", "T", Op);
+            }
+            using (var db = new NHDbContext())
+            {
+                Assert.False(db.B024.Any(x => x.B016ID == point) || db.B019.Any(x => x.B016ID == point));
+                Assert.Equal(before + active, db.B008.Count(x => x.B002ID == p3n && (x.B008003 == "DELUSER" || x.B008003 == "DELMK")));
+            }
         }
     }
 }

@@ -444,7 +444,7 @@ namespace SELVOLIN.MSS.Service.Device
                         }
                         ip = ip + A002008.PadRight(10, '0') + "]";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                         SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
+                                         SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", ryid);
                         sql = sql.Replace("dbo.", UnionNameDB);
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         if (B003011 == 1 || B003011 == 3 || B003011 == 5 || B003011 == 6)
@@ -519,14 +519,14 @@ namespace SELVOLIN.MSS.Service.Device
                     if (db.Database.SqlQuery<int>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault() == 0)
                     {
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                             SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'DELUSER',0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
+                                             SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'DELUSER',0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", ryid);
                         sql = sql.Replace("dbo.", UnionNameDB);
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                     else
                     {
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                             SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'DELMK',0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", string.Join(",", ryidList.ToArray()));
+                                             SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'DELMK',0,0,0,'','',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", ryid);
                         sql = sql.Replace("dbo.", UnionNameDB);
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
