@@ -329,6 +329,21 @@ namespace SELVOLIN.MSS.Tests
                 Assert.EndsWith("\tPri=14\tCard=[0000000000]", cmd.B008008);
             }
 
+            Func<JToken> authPerson = () =>
+            {
+                string personCode;
+                using (var db = new NHDbContext()) personCode = db.C002.Find(person).C002001;
+                var ap = Table<DeviceInfoAuthPersonRequestTableData>(D("B002ID", "=," + device, "C002001", "=," + personCode), out string aw);
+                var answer = Json(devices.GetDeviceInfoAuthPersonTable(aw, ap, 1, 10));
+                Assert.Equal(1, (int)answer["totalRecords"]);
+                return answer["data"][0];
+            };
+            Assert.Equal(person, (int)authPerson()["ID"]);
+            Assert.Equal(sn, (string)authPerson()["B002004"]);
+            Assert.Equal(1, (int)authPerson()["IsAdmin"]);
+            Ok(devices.AddDeviceInfoAuthPersonAdmin(device, person.ToString(), Op, Ip, Path_));
+            Assert.Equal(0, (int)authPerson()["IsAdmin"]);
+
             var fp = Table<DevicePointDeviceInfoRequestTableData>(D("B002004", "=," + free, "IsAuthorize", "=,1"), out string fw);
             var unboundList = Json(points.GetDevicePointDeviceInfoTable(fw, fp, 1, 10));
             Assert.Equal(1, (int)unboundList["totalRecords"]);
