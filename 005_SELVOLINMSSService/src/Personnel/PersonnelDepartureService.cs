@@ -110,7 +110,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     string columnName = string.Join(".", fieldList[i].Split('.').Select(p => QuoteIdentifier(p.Trim())));
                     finalFieldKeys += columnName + " as " + QuoteIdentifier(fieldNameList[i].Trim()) + ",";
                 }
-                where += " AND b.C003001=1";
+                where += " AND b.C003001=0";
                 var sql = "SELECT " + finalFieldKeys.TrimEnd(',') + " FROM dbo.C002(NOLOCK) a LEFT JOIN dbo.C003(NOLOCK) b ON b.C002ID = a.ID" + where;
                 DataTable dt = SQLHelper.sqlQueryString(context.Database, sql, parameters);
                 if (dt == null || dt.Rows.Count < 1)

@@ -1,0 +1,445 @@
+using NPOI.XSSF.UserModel;
+using SELVOLIN.MSS.Context;
+using SELVOLIN.MSS.Entity.Personnel;
+using SELVOLIN.MSS.Entity.System;
+using SELVOLIN.MSS.Model;
+using SELVOLIN.MSS.Model.Employee;
+using SELVOLIN.MSS.Model.Personnel;
+using SELVOLIN.MSS.Model.System;
+using SELVOLIN.MSS.Service.Personnel;
+using SELVOLIN.MSS.Service.System;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static SELVOLIN.MSS.Tests.TestData;
+
+namespace SELVOLIN.MSS.Tests
+{
+    public class PersonnelAreaTests
+    {
+        private readonly DepartInfoService departs = new DepartInfoService();
+        private readonly PersonnelEntryService entry = new PersonnelEntryService();
+        private readonly PersonnelInfoService persons = new PersonnelInfoService();
+
+        // ---- request building as the controllers do it (ConvertModelHelper over a dictionary) ----
+
+        private static string U() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
+
+        private static Dictionary<string, string> D(string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        private static SqlParameter[] Edit<T>(string type, out string column, out string where, params string[] kv)
+        {
+            string error = ConvertModelHelper.GetEditRequestModelData<T>(D(kv), type, out column, out SqlParameter[] ps, out where, "admin");
+            Assert.Equal("", error);
+            return ps;
+        }
+
+        private static SqlParameter[] Table<T>(out string where, out int pageIndex, out int pageSize, params string[] kv)
+        {
+            ConvertModelHelper.GetTableRequestModelData<T>(D(kv), out pageIndex, out pageSize, out where, out SqlParameter[] ps);
+            return ps;
+        }
+
+        private static SqlParameter[] Export<T>(out string where, params string[] kv)
+        {
+            ConvertModelHelper.GetExportTableRequestModelData<T>(D(kv), out where, out SqlParameter[] ps);
+            return ps;
+        }
+
+        private static string ExportFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "pa" + U(), "ExcelExport");
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, U() + ".xlsx");
+        }
+
+        /// <summary>Rows of the first sheet, captions first.</summary>
+        private static List<string[]> Xlsx(string file)
+        {
+            using (var stream = File.OpenRead(file))
+            {
+                var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
+                var rows = new List<string[]>();
+                for (int r = 0; r <= sheet.LastRowNum; r++)
+                {
+                    var row = sheet.GetRow(r);
+                    rows.Add(Enumerable.Range(0, row.LastCellNum).Select(c => row.GetCell(c).StringCellValue).ToArray());
+                }
+                return rows;
+            }
+        }
+
+        private static void ExportAnswersUrl(string answer, string file, string[] captions, params string[][] rows)
+        {
+            Assert.Equal(0, (int)Json(answer)["status"]);
+            Assert.Equal("http://web/ExcelExport/" + Path.GetFileName(file), (string)Json(answer)["message"]);
+            var sheet = Xlsx(file);
+            Assert.Equal(captions, sheet[0]);
+            Assert.Equal(rows, sheet.Skip(1).ToArray());
+        }
+
+        private static string Message(string answer) { return (string)Json(answer)["message"]; }
+
+        // ---- data built through the services ----
+
+        private int AddDepart(string code, string parent, string name = null, int max = 10)
+        {
+            SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where,
+                "C001001", code, "C001002", name ?? "部门" + code, "C001003", "1", "C001004", parent, "C001005", "1", "C001006", max.ToString(), "C001007", "5", "C001008", "", "C001009", "0");
+            var answer = Json(departs.AddDepartInfo(column, where, ps, "admin", "127.0.0.1", "DepartInfo/AddDepartInfo"));
+            Assert.Equal(0, (int)answer["status"]);
+            return int.Parse((string)answer["message"]);
+        }
+
+        private string Enter(int departId, string code, string name, string sex = "0", string age = "30", string education = "", string place = "", string idNumber = "", string blank = null)
+        {
+            SqlParameter[] ps = Edit<PersonnelInfoRequestData>("A", out string column, out string where,
+                "C001ID", departId.ToString(), "C002001", code, "C002002", name, "C002003", sex, "C002004", "1990-05-01", "C002005", age,
+                "C002008", idNumber, "C002011", "2020-01-01", "C002014", place, "C002017", education, "C002020", "", "C002035", "", "C002027", "/img/" + code + ".jpg");
+            SqlParameter[] ps1 = Edit<PersonnelJobInfoRequestData>("A", out string column1, out string where1,
+                "C002ID", "0", "C003001", "0", "C003026", "0", "C003015", "", "C003016", "", "C003004", "2020-03-01", "C003006", "正式", "C003012", "工程师");
+            if (blank != null) ps.Single(p => p.ParameterName == blank).Value = "";
+            return entry.SavePersonnelEntry(column, column1, where, where1, ps, ps1, "admin", "127.0.0.1", "PersonnelEntry/SavePersonnelEntry");
+        }
+
+        private int EnterOk(int departId, string code, string name, string sex = "0", string age = "30", string education = "", string place = "")
+        {
+            var answer = Json(Enter(departId, code, name, sex, age, education, place));
+            Assert.True(0 == (int)answer["status"], (string)answer["message"]);
+            return int.Parse((string)answer["message"]);
+        }
+
+        // ---- J14 departments ----
+
+        [Fact]
+        public void DepartmentsAddReadTreeModifyDelete()
+        {
+            string root = "R" + U(), parent = "P" + U(), child = "C" + U();
+            int parentId = AddDepart(parent, root);
+            int childId = AddDepart(child, parent);
+
+            var list = Json(departs.GetDepartInfo(root))["data"];
+            Assert.Equal(parent, (string)list.Single()["C001001"]);
+            Assert.Equal(0, (int)list.Single()["C001007"]);
+            var tree = Json(departs.GetDepartInfoTree(root))["data"].Single();
+            Assert.Equal(parentId, (int)tree["ID"]);
+            Assert.Equal(child, (string)tree["children"].Single()["C001001"]);
+            var byId = Json(departs.GetDepartByID(childId))["data"];
+            Assert.Equal(parent, (string)byId["C001004"]);
+            Assert.Equal(10, (int)byId["C001006"]);
+
+            SqlParameter[] ps = Edit<DepartInfoResponseGetData>("M", out string column, out string where,
+                "ID", childId.ToString(), "C001001", child, "C001002", "改名", "C001004", "elsewhere", "C001006", "20");
+            Assert.Equal("00000003", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "127.0.0.1", "DepartInfo/ModifyDepartInfo")));
+            byId = Json(departs.GetDepartByID(childId))["data"];
+            Assert.Equal("改名", (string)byId["C001002"]);
+            Assert.Equal(parent, (string)byId["C001004"]);
+            Assert.Equal(20, (int)byId["C001006"]);
+
+            Assert.Equal("00000011", Message(departs.DeleteDepartInfo(parentId.ToString(), "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
+            Assert.Equal("00000003", Message(departs.DeleteDepartInfo(parentId + "," + childId, "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
+            Assert.Equal("02010002", Message(departs.GetDepartByID(childId)));
+            Assert.Empty(Json(departs.GetDepartInfo(root))["data"]);
+        }
+
+        [Fact]
+        public void DepartmentCodesStayUniqueAndUnknownIdsAnswerTheirCodes()
+        {
+            string root = "R" + U(), a = "A" + U(), b = "B" + U();
+            AddDepart(a, root);
+            int bId = AddDepart(b, root);
+            SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where, "C001001", a, "C001002", "x", "C001004", root, "C001007", "0");
+            Assert.Equal("02010001", Message(departs.AddDepartInfo(column, where, ps, "admin", "", "")));
+            ps = Edit<DepartInfoResponseGetData>("M", out column, out where, "ID", bId.ToString(), "C001001", a, "C001002", "x");
+            Assert.Equal("02010001", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
+            ps = Edit<DepartInfoResponseGetData>("M", out column, out where, "ID", "999999", "C001001", "z" + U(), "C001002", "x");
+            Assert.Equal("02010002", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
+            Assert.Equal("02010002", Message(departs.GetDepartByID(0)));
+            Assert.Equal("00000007", Message(departs.DeleteDepartInfo("", "admin", "", "")));
+        }
+
+        [Fact]
+        public void DepartmentWithStaffIsNotDeletedAndItsRenameReachesThePositions()
+        {
+            string code = "D" + U();
+            int id = AddDepart(code, "R" + U());
+            int person = EnterOk(id, "E" + U(), "张三");
+            Assert.Equal("00000014", Message(departs.DeleteDepartInfo(id.ToString(), "admin", "", "")));
+            SqlParameter[] ps = Edit<DepartInfoResponseGetData>("M", out string column, out string where, "ID", id.ToString(), "C001001", code, "C001002", "新名");
+            Assert.Equal("00000003", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
+            var data = Json(persons.GetPersonnelInfoByID(person))["data"];
+            Assert.Equal(code, (string)data["C003015"]);
+            Assert.Equal("新名", (string)data["C003016"]);
+            Assert.Equal(1, (int)Json(departs.GetDepartByID(id))["data"]["C001007"]);
+        }
+
+        [Fact]
+        public void DepartmentExportWritesTheFilteredRows()
+        {
+            string root = "R" + U(), mark = U();
+            AddDepart("X1" + mark, root, "甲" + mark);
+            AddDepart("X2" + mark, root, "乙" + mark);
+            string file = ExportFile();
+            SqlParameter[] ps = Export<DepartInfoRequestExportData>(out string where, "fieldKeys", "C001001,C001002", "fieldNames", "编号,名称", "C001002", "like," + mark);
+            string answer = departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web");
+            ExportAnswersUrl(answer, file, new[] { "编号", "名称" }, new[] { "X1" + mark, "甲" + mark }, new[] { "X2" + mark, "乙" + mark });
+
+            ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "", "fieldNames", "");
+            Assert.Equal("00000004", Message(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "C001001,C001002", "fieldNames", "编号");
+            Assert.Equal("00000005", Message(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "C001001", "fieldNames", "编号", "C001002", "like,none" + mark);
+            Assert.Equal("00000006", Message(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+        }
+
+        private static int AddDictionary(string code, string name, int parent, int order = 1)
+        {
+            SqlParameter[] ps = Edit<DictionaryDataRequestAddData>("A", out string column, out string where,
+                "A008001", "1", "A008002", code, "A008003", name, "A008004", order.ToString(), "A008007", "1", "A008010", parent.ToString());
+            var answer = Json(new DictionaryDataService().AddDictionaryData(column, where, ps, "admin", "", ""));
+            Assert.Equal(0, (int)answer["status"]);
+            return int.Parse((string)answer["message"]);
+        }
+
+        [Fact]
+        public void DepartmentStatisticsCountTheSubtree()
+        {
+            string top = "T" + U(), sub = "S" + U();
+            int topId = AddDepart(top, "R" + U());
+            int subId = AddDepart(sub, top);
+            string edu = new Random().Next(1000000, 9999999).ToString(), eduName = "学历" + U();
+            AddDictionary(edu, eduName, 67, 1);
+            int province = AddDictionary("P" + U(), "省" + U(), 328);
+            string city = "C" + U();
+            AddDictionary(city, "市", province);
+            EnterOk(topId, "E" + U(), "男一", "0", "20", edu, city);
+            EnterOk(subId, "E" + U(), "女一", "1", "30", edu, city);
+            EnterOk(subId, "E" + U(), "女二", "1", "40", "", "");
+
+            var education = Json(departs.GetDepartInfoEducationNumber(top))["data"];
+            Assert.Equal(2, (int)education.Single(e => (string)e["Education"] == eduName)["Count"]);
+            Assert.Contains(education, e => (string)e["Education"] == "其他");
+            var sex = Json(departs.GetDepartInfoSexNumber(top))["data"].Single();
+            Assert.Equal(new[] { 1, 2, 0 }, new[] { (int)sex["Male"], (int)sex["Female"], (int)sex["Other"] });
+            var place = Json(departs.GetDepartInfoPlaceNumber(top))["data"];
+            Assert.Equal(2, (int)place.Single(p => ((string)p["A008003"]).StartsWith("省") && (int)p["Count"] > 0)["Count"]);
+            var age = Json(departs.GetDepartInfoAgeNumber(sub))["data"];
+            Assert.Equal(new[] { "18-25", "26-35", "36-45", "46-55", "56-65" }, age.Select(a => (string)a["AgePeriod"]).ToArray());
+            Assert.Equal(1, (int)age.Single(a => (string)a["AgePeriod"] == "26-35")["Female"]);
+            Assert.Equal(1, (int)age.Single(a => (string)a["AgePeriod"] == "36-45")["Female"]);
+            Assert.Equal(0, (int)age.Single(a => (string)a["AgePeriod"] == "18-25")["Male"]);
+            Assert.Equal("02010004", Message(departs.GetDepartInfoSexNumber("")));
+        }
+        // ---- J16 entry ----
+
+        [Fact]
+        public void EntryStoresPersonAndPositionAndCountsTheStaff()
+        {
+            string code = "D" + U(), number = "E" + U();
+            int departId = AddDepart(code, "R" + U(), "入职部", 2);
+            int id = EnterOk(departId, number, "李四");
+            var data = Json(persons.GetPersonnelInfoByID(id))["data"];
+            Assert.Equal(number, (string)data["C002001"]);
+            Assert.Equal(departId, (int)data["C001ID"]);
+            Assert.Equal(new DateTime(1990, 5, 1), (DateTime)data["C002004"]);
+            Assert.Equal(1, (int)data["C003001"]);
+            Assert.Equal(code, (string)data["C003015"]);
+            Assert.Equal("入职部", (string)data["C003016"]);
+            Assert.Equal(new DateTime(2020, 3, 1), (DateTime)data["C003004"]);
+            Assert.Null((DateTime?)data["C002020"]);
+            Assert.Equal(1, (int)Json(departs.GetDepartByID(departId))["data"]["C001007"]);
+        }
+
+        [Fact]
+        public void EntryRefusesMissingDuplicateOrOverfullInput()
+        {
+            int departId = AddDepart("D" + U(), "R" + U(), null, 1);
+            string number = "E" + U(), idNumber = "ID" + U();
+            Assert.Equal("02020001", Message(Enter(departId, "E" + U(), "无号", blank: "@C002001")));
+            Assert.Equal("02020002", Message(Enter(departId, "E" + U(), "无名", blank: "@C002002")));
+            Assert.Equal("02020005", Message(Enter(999999, "E" + U(), "无部门")));
+            Assert.Equal(0, (int)Json(Enter(departId, number, "甲", idNumber: idNumber))["status"]);
+            Assert.Equal("02020003", Message(Enter(departId, number, "重号")));
+            Assert.Equal("02020004", Message(Enter(departId, "E" + U(), "重证", idNumber: idNumber)));
+            Assert.Equal("02020006", Message(Enter(departId, "E" + U(), "满员")));
+        }
+
+        [Fact]
+        public void PersonnelNumberFollowsTheLastNumericNumber()
+        {
+            var system = new SystemParameterService();
+            system.GetSysParameter("");
+            var ps = new[] { new SqlParameter("@A011002", "8"), new SqlParameter("@A011003", "1"), new SqlParameter("@loginUser", "admin") };
+            Assert.Equal(0, (int)Json(system.SaveSysParameter("A011002=@A011002,A011003=@A011003,Updater=@loginUser", " where 1=1 ", ps, "admin", "", ""))["status"]);
+            string number = new Random().Next(100000, 999999).ToString();
+            EnterOk(AddDepart("D" + U(), "R" + U()), number, "编号");
+            Assert.Equal("00" + (int.Parse(number) + 1), (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+            EnterOk(AddDepart("D" + U(), "R" + U()), "X" + U(), "非数字");
+            Assert.Equal("", (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+        }
+
+        // ---- J15 personnel records ----
+
+        [Fact]
+        public void PersonnelListFiltersPagesAndSorts()
+        {
+            string code = "D" + U(), mark = U();
+            int departId = AddDepart(code, "R" + U());
+            foreach (string n in new[] { "3", "1", "2" }) EnterOk(departId, mark + n, "名" + mark + n);
+            SqlParameter[] ps = Table<PersonnelInfoRequestTableData>(out string where, out int pageIndex, out int pageSize,
+                "C002002", "like," + mark, "C001001", "=," + code, "sortField", "C002001", "sortType", "ASC", "pageIndex", "2", "pageSize", "2");
+            var answer = Json(persons.GetPersonnelInfoTable(where, ps, pageIndex, pageSize));
+            Assert.Equal(3, (int)answer["totalRecords"]);
+            Assert.Equal(2, (int)answer["totalPage"]);
+            Assert.Equal(mark + "3", (string)answer["data"].Single()["C002001"]);
+            Assert.Equal(code, (string)answer["data"].Single()["C001001"]);
+            Assert.Equal("工程师", (string)answer["data"].Single()["C003012"]);
+        }
+
+        [Fact]
+        public void PersonnelExportWritesTheFilteredRows()
+        {
+            string mark = U();
+            int departId = AddDepart("D" + U(), "R" + U(), "导出部");
+            EnterOk(departId, mark + "1", "甲");
+            EnterOk(departId, mark + "2", "乙");
+            string file = ExportFile();
+            SqlParameter[] ps = Export<PersonnelInfoRequestExportData>(out string where, "fieldKeys", "a.C002001,a.C002002,b.C003016", "fieldNames", "编号,姓名,部门", "C002001", "like," + mark);
+            ExportAnswersUrl(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web"), file,
+                new[] { "编号", "姓名", "部门" }, new[] { mark + "1", "甲", "导出部" }, new[] { mark + "2", "乙", "导出部" });
+            ps = Export<PersonnelInfoRequestExportData>(out where, "fieldKeys", "a.C002001", "fieldNames", "编号", "C002001", "like,none" + mark);
+            Assert.Equal("00000006", Message(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web")));
+        }
+
+        private string Section<T>(Func<string, string, SqlParameter[], string, string, string, string> modify, params string[] kv)
+        {
+            SqlParameter[] ps = Edit<T>("M", out string column, out string where, kv);
+            return Message(modify(column, where, ps, "admin", "127.0.0.1", "PersonnelInfo/Modify"));
+        }
+
+        [Fact]
+        public void PersonnelSectionsAreModifiedAndReadBack()
+        {
+            int id = EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "王五");
+            string i = id.ToString();
+            Assert.Equal("00000003", Section<PersonnelInfoTenureRequestModifyData>(persons.ModifyPersonnelInfoTenure, "C003004", "2021-02-03", "C003006", "临时", "C003007", "社招", "C003008", "网络", "id", i));
+            Assert.Equal("00000003", Section<PersonnelInfoCertRequestModifyData>(persons.ModifyPersonnelInfoCert, "C002002", "王五五", "C002003", "1", "C002004", "1985-01-02", "C002005", "40", "C002008", "ID" + i, "id", i));
+            Assert.Equal("00000003", Section<PersonnelInfoRoleRequestModifyData>(persons.ModifyPersonnelInfoRole, "C003010", "直接", "C003011", "组长", "C003012", "技师", "id", i));
+            Assert.Equal("00000003", Section<PersonnelInfoContactRequestModifyData>(persons.ModifyPersonnelInfoContact, "C002021", "13800000000", "C002015", "家", "id", i));
+            Assert.Equal("00000003", Section<PersonnelInfoEducationRequestModifyData>(persons.ModifyPersonnelInfoEducation, "C002017", "本科", "C002019", "大学", "C002020", "2008-07-01", "id", i));
+            Assert.Equal("00000003", Section<PersonnelInfoOtherRequestModifyData>(persons.ModifyPersonnelInfoOther, "C002013", "群众", "C002016", "已婚", "C003025", "1", "id", i));
+            Assert.Equal("00000003", Section<PersonnelInfoPhotoRequestModifyData>(persons.ModifyPersonnelInfoPhoto, "C002027", "/img/new.jpg", "id", i));
+            var data = Json(persons.GetPersonnelInfoByID(id))["data"];
+            Assert.Equal(new DateTime(2021, 2, 3), (DateTime)data["C003004"]);
+            Assert.Equal("社招", (string)data["C003007"]);
+            Assert.Equal("王五五", (string)data["C002002"]);
+            Assert.Equal(1, (int)data["C002003"]);
+            Assert.Equal(new DateTime(1985, 1, 2), (DateTime)data["C002004"]);
+            Assert.Equal("技师", (string)data["C003012"]);
+            Assert.Equal("13800000000", (string)data["C002021"]);
+            Assert.Equal(new DateTime(2008, 7, 1), (DateTime)data["C002020"]);
+            Assert.Equal("已婚", (string)data["C002016"]);
+            Assert.Equal("/img/new.jpg", (string)data["C002027"]);
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal("1", db.C003.Single(c => c.C002ID == id).C003025);
+            }
+            Assert.Equal("02030002", Section<PersonnelInfoRoleRequestModifyData>(persons.ModifyPersonnelInfoRole, "C003010", "x", "id", "999999"));
+            Assert.Equal("02030002", Section<PersonnelInfoContactRequestModifyData>(persons.ModifyPersonnelInfoContact, "C002021", "x", "id", "999999"));
+            Assert.Equal("02030002", Message(persons.GetPersonnelInfoByID(999999)));
+        }
+
+        [Fact]
+        public void PersonnelModifyRecordsDepartmentAndPhotoChanges()
+        {
+            int from = AddDepart("D" + U(), "R" + U()), to = AddDepart("D" + U(), "R" + U());
+            int id = EnterOk(from, "E" + U(), "赵六");
+            var model = new PersonnelInfoRequestModifyData { id = id, C001ID = to, C002002 = "赵六六", C002003 = "1", C003006 = "外包", C002027 = "/img/z.jpg" };
+            Assert.Equal("00000003", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            var data = Json(persons.GetPersonnelInfoByID(id))["data"];
+            Assert.Equal(to, (int)data["C001ID"]);
+            Assert.Equal(1, (int)data["C002003"]);
+            Assert.Equal("外包", (string)data["C003006"]);
+            Assert.Null((DateTime?)data["C003004"]);
+            using (var db = new NHDbContext())
+            {
+                var changes = db.C010.Where(c => c.C002ID == id).OrderBy(c => c.ID).ToList();
+                Assert.Equal(new[] { 5, 0 }, changes.Select(c => c.C010001).ToArray());
+                Assert.Equal(new[] { from.ToString(), to.ToString() }, new[] { changes[1].C010002, changes[1].C010003 });
+            }
+            model.C001ID = 999999;
+            Assert.Equal("02030004", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            model.id = 999999;
+            Assert.Equal("02030002", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+        }
+
+        [Fact]
+        public void DisabledFieldsAreTheEnabledGroupsFields()
+        {
+            string mark = U();
+            using (var db = new NHDbContext())
+            {
+                int on = db.Database.SqlQuery<int>("INSERT INTO A020(A020001) VALUES (1); SELECT CAST(scope_identity() AS INT)").Single();
+                int off = db.Database.SqlQuery<int>("INSERT INTO A020(A020001) VALUES (0); SELECT CAST(scope_identity() AS INT)").Single();
+                db.Database.ExecuteSqlCommand("INSERT INTO A021(A020ID,A021001,A021002) VALUES (@on,@n,'C002002'),(@off,@n,'C002003')",
+                    new SqlParameter("@on", on), new SqlParameter("@off", off), new SqlParameter("@n", mark));
+            }
+            var fields = Json(persons.GetDisabledFieldTable())["data"].Where(f => (string)f["A021001"] == mark).ToList();
+            Assert.Equal("C002002", (string)fields.Single()["A021002"]);
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal(db.Database.SqlQuery<int>("SELECT ID FROM A021 WHERE A021001=@n AND A021002='C002002'", new SqlParameter("@n", mark)).Single(), (int)fields.Single()["ID"]);
+            }
+        }
+
+        // ---- J17 departures and reinstatement ----
+
+        [Fact]
+        public void DepartureAndReinstatementMovePersonBetweenLists()
+        {
+            string mark = U();
+            int departId = AddDepart("D" + U(), "R" + U());
+            int id = EnterOk(departId, mark + "1", "离职者");
+            var departure = new PersonnelDepartureService();
+            var model = new EmployeeDepartureRequestModifyData { Ids = id.ToString(), C003002 = "辞职", C003003 = "原因" };
+            Assert.Equal("00000003", Message(persons.SetEmployeeDeparture(model, "admin", "", "")));
+
+            SqlParameter[] ps = Table<PersonnelInfoRequestTableData>(out string where, out int pageIndex, out int pageSize, "C002001", "like," + mark);
+            Assert.Empty(Json(persons.GetPersonnelInfoTable(where, ps, pageIndex, pageSize))["data"]);
+            ps = Table<PersonnelInfoRequestTableData>(out where, out pageIndex, out pageSize, "C002001", "like," + mark);
+            var left = Json(departure.GetPersonnelDepartureTable(where, ps, pageIndex, pageSize))["data"].Single();
+            Assert.Equal(0, (int)left["C003001"]);
+            Assert.Equal("辞职", (string)left["C003002"]);
+
+            string file = ExportFile();
+            ps = Export<PersonnelInfoRequestExportData>(out where, "fieldKeys", "a.C002001,b.C003002", "fieldNames", "编号,类型", "C002001", "like," + mark);
+            ExportAnswersUrl(departure.ExportPersonnelDepartureTable(where, ps, file, "admin", "", "", "http://web"), file,
+                new[] { "编号", "类型" }, new[] { mark + "1", "辞职" });
+
+            new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
+            ps = Edit<EmployeeReinstatementRequestData>("A", out string column, out where, "C002ID", id.ToString(), "A004003", "bad");
+            Assert.Equal("02040004", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", id.ToString(), "A004003", "123456");
+            Assert.Equal("00000003", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            var data = Json(persons.GetPersonnelInfoByID(id))["data"];
+            Assert.Equal(1, (int)data["C003001"]);
+            Assert.Null((DateTime?)data["C003005"]);
+            ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", id.ToString(), "A004003", "123456");
+            Assert.Equal("02040003", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", "999999", "A004003", "123456");
+            Assert.Equal("02040002", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal(new[] { "1>0", "0>1" }, db.C010.Where(c => c.C002ID == id && c.C010001 == 1).OrderBy(c => c.ID).ToList().Select(c => c.C010002 + ">" + c.C010003).ToArray());
+            }
+        }
+    }
+}
