@@ -441,5 +441,232 @@ namespace SELVOLIN.MSS.Tests
                 Assert.Equal(new[] { "1>0", "0>1" }, db.C010.Where(c => c.C002ID == id && c.C010001 == 1).OrderBy(c => c.ID).ToList().Select(c => c.C010002 + ">" + c.C010003).ToArray());
             }
         }
+        // ---- J19 media, J18 cards list ----
+
+        private readonly MediumInfoService media = new MediumInfoService();
+
+        private string SendCard(int person, string uid, string number)
+        {
+            SqlParameter[] ps = Edit<PersonnelCardRequestSetData>("A", out string column, out string where, "C002ID", person.ToString(), "C005002", uid, "C005003", number,
+                "C005004", "", "C005012", "F1", "C005013", "2024-01-01", "C005014", "2030-12-31");
+            return Message(media.SendMediumInfoByCard(column, where, ps, "admin", "", "", "1"));
+        }
+
+        private string CardLoss(int card, int action, string password)
+        {
+            SqlParameter[] ps = Edit<PersonnelCardRequestSetLossData>("A", out string column, out string where, "ID", card.ToString(), "C002ID", "0", "A004003", password, "C007001", action.ToString(), "C007004", "丢失");
+            return Message(media.SetMediumInfoByCardLoss(column, where, ps, "admin", "", ""));
+        }
+
+        [Fact]
+        public void CardsAreIssuedReplacedLostAndListed()
+        {
+            new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
+            string mark = U(), code = "D" + U();
+            int departId = AddDepart(code, "R" + U(), "卡部");
+            int person = EnterOk(departId, mark, "持卡人"), other = EnterOk(departId, mark + "b", "他人");
+            string first = new Random().Next(100000000, 999999999).ToString(), second = "N" + U();
+            Assert.Equal("00000003", SendCard(person, "123456789", first));
+            Assert.Equal("02050003", SendCard(other, "123456789", "N" + U()));
+            Assert.Equal("02050004", SendCard(other, "1", first));
+            Assert.Equal("02050002", SendCard(999999, "2", "N" + U()));
+            var card = Json(media.GetMediumInfoByCard(person))["data"];
+            Assert.Equal(first, (string)card["C005003"]);
+            Assert.Equal(1, (int)card["C005001"]);
+            Assert.Equal(new DateTime(2030, 12, 31), (DateTime)card["C005014"]);
+            Assert.Equal("持卡人", (string)Json(media.CheckPersonnelEntryCard(first))["data"]["C002002"]);
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal("0188352501", db.C005.Single(c => c.C002ID == person).C005004);
+            }
+
+            Assert.Equal("00000003", SendCard(person, "987654321", second));
+            var history = Json(media.GetMediumInfoHistoryTable(person))["data"].Single();
+            Assert.Equal("123456789", (string)history["C006002"]);
+            Assert.Equal(new DateTime(2024, 1, 1), (DateTime)history["C006005"]);
+            int cardId = (int)Json(media.GetMediumInfoByCard(person))["data"]["C005ID"];
+
+            Assert.Equal("02050006", CardLoss(cardId, 0, "bad"));
+            Assert.Equal("00000003", CardLoss(cardId, 0, "123456"));
+            SqlParameter[] ps = Table<MediumInfoRequestTableData>(out string where, out int pageIndex, out int pageSize, "C002001", "like," + mark, "sortField", "C002001", "sortType", "ASC");
+            var rows = Json(media.GetMediumInfoTable(where, ps, pageIndex, pageSize));
+            Assert.Equal(2, (int)rows["totalRecords"]);
+            Assert.Equal(1, (int)rows["data"][0]["C005006"]);
+            Assert.Null((int?)rows["data"][1]["C005006"]);
+            Assert.Equal("00000003", CardLoss(cardId, 1, "123456"));
+            Assert.Equal("02050005", CardLoss(999999, 0, "123456"));
+            Assert.Equal("00000003", Message(media.SetMediumInfoByCardLogout(cardId, "admin", "", "")));
+            Assert.Equal("02050005", Message(media.SetMediumInfoByCardLogout(999999, "admin", "", "")));
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal(2, db.C005.Single(c => c.ID == cardId).C005006);
+                Assert.Equal(new[] { 0, 1 }, db.C007.Where(c => c.C002ID == person).OrderBy(c => c.ID).Select(c => c.C007001).ToArray());
+                Assert.Equal(new[] { "变更卡号", "注销卡", "变更卡号", "挂失卡", "解挂卡" }, db.C010.Where(c => c.C002ID == person && c.C010001 == 2).OrderBy(c => c.ID).Select(c => c.C010005).ToArray());
+            }
+
+            var cards = new CardInfoService();
+            ps = Table<CardInfoRequestTableData>(out where, out pageIndex, out pageSize, "C002001", "like," + mark);
+            var listed = Json(cards.GetCardInfoTable(where, ps, pageIndex, pageSize))["data"].Single();
+            Assert.Equal(second, (string)listed["C005003"]);
+            Assert.Equal(code, (string)listed["C003015"]);
+            string file = ExportFile();
+            ps = Export<CardInfoRequestExportData>(out where, "fieldKeys", "b.C002001,a.C005003,d.C001002", "fieldNames", "编号,卡号,部门", "C002001", "like," + mark);
+            ExportAnswersUrl(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web"), file, new[] { "编号", "卡号", "部门" }, new[] { mark, second, "卡部" });
+            ps = Export<CardInfoRequestExportData>(out where, "fieldKeys", "b.C002001;drop", "fieldNames", "编号");
+            Assert.Equal("00000004", Message(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web")));
+
+            file = ExportFile();
+            ps = Export<MediumInfoRequestExportData>(out where, "fieldKeys", "a.C002002,d.C005003", "fieldNames", "姓名,卡号", "C002001", "like," + mark);
+            ExportAnswersUrl(media.ExportMediumInfoTable(where, ps, file, "admin", "", "", "http://web"), file, new[] { "姓名", "卡号" }, new[] { "持卡人", second }, new[] { "他人", "" });
+        }
+
+        [Fact]
+        public void FingerprintsAreBoundReplacedAndDeleted()
+        {
+            int person = EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "指纹人");
+            Assert.Equal("00000003", SendCard(person, "42", "N" + U()));
+            SqlParameter[] ps = Edit<PersonnelFingerRequestSetData>("A", out string column, out string where, "C002ID", person.ToString(), "C008001", "1,2", "C008002", "fpA,fpB");
+            Assert.Equal("00000003", Message(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
+            ps = Edit<PersonnelFingerRequestSetData>("A", out column, out where, "C002ID", person.ToString(), "C008001", "2", "C008002", "fpC");
+            Assert.Equal("00000003", Message(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
+            ps = Edit<PersonnelFingerRequestSetData>("A", out column, out where, "C002ID", "999999", "C008001", "1", "C008002", "x");
+            Assert.Equal("02050002", Message(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
+            var prints = Json(media.GetFingerprintInfo(person))["data"];
+            Assert.Equal(new[] { "1:fpA", "2:fpC" }, prints.Select(f => f["C008001"] + ":" + f["C008002"]).OrderBy(x => x).ToArray());
+            int cardId = (int)Json(media.GetMediumInfoByCard(person))["data"]["C005ID"];
+            var byFinger = Json(media.GetMediumInfoByFinger(cardId));
+            Assert.Equal("指纹人", (string)byFinger["data"]["C002002"]);
+            int fingerId = (int)byFinger["C008List"].Single(f => (int)f["C008001"] == 1)["ID"];
+            Assert.Equal("00000003", Message(media.DeleteMediumInfoFinger(fingerId, "admin", "", "")));
+            Assert.Equal("00000016", Message(media.DeleteMediumInfoFinger(fingerId, "admin", "", "")));
+            Assert.Equal("fpC", (string)Json(media.GetFingerprintInfo(person))["data"].Single()["C008002"]);
+        }
+
+        // ---- J20 work permit colours, J21 makers, J22 work permits ----
+
+        [Fact]
+        public void WorkPermitColoursAddModifyDelete()
+        {
+            var colours = new WorkPermitColorColorService();
+            string code = "K" + U();
+            SqlParameter[] ps = Edit<WorkPermitColorRequestAddData>("A", out string column, out string where, "C026001", code, "C026002", "红", "C026003", "255", "C026004", "0", "C026005", "0");
+            Assert.Equal("00000003", Message(colours.AddWorkPermitColor(column, where, ps, "admin", "", "")));
+            ps = Edit<WorkPermitColorRequestAddData>("A", out column, out where, "C026001", code, "C026002", "重复");
+            Assert.Equal("02100001", Message(colours.AddWorkPermitColor(column, where, ps, "admin", "", "")));
+            int id = (int)Json(colours.GetWorkPermitColorTable())["data"].Single(c => (string)c["C026001"] == code)["ID"];
+            ps = Edit<WorkPermitColorResponseGetData>("M", out column, out where, "ID", id.ToString(), "C026001", code, "C026002", "深红", "C026006", "备注");
+            Assert.Equal("00000003", Message(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
+            var data = Json(colours.GetWorkPermitColorByID(id))["data"];
+            Assert.Equal("深红", (string)data["C026002"]);
+            Assert.Equal("255", (string)data["C026003"]);
+            string other = "K" + U();
+            ps = Edit<WorkPermitColorRequestAddData>("A", out column, out where, "C026001", other, "C026002", "蓝");
+            colours.AddWorkPermitColor(column, where, ps, "admin", "", "");
+            ps = Edit<WorkPermitColorResponseGetData>("M", out column, out where, "ID", id.ToString(), "C026001", other, "C026002", "x");
+            Assert.Equal("02100001", Message(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
+            ps = Edit<WorkPermitColorResponseGetData>("M", out column, out where, "ID", "999999", "C026001", "x", "C026002", "x");
+            Assert.Equal("02100002", Message(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
+            int otherId = (int)Json(colours.GetWorkPermitColorTable())["data"].Single(c => (string)c["C026001"] == other)["ID"];
+            Assert.Equal("00000003", Message(colours.DeleteWorkPermitColor(id + ",," + otherId, "admin", "", "")));
+            Assert.Equal("02100002", Message(colours.GetWorkPermitColorByID(id)));
+            Assert.Equal("00000013", Message(colours.DeleteWorkPermitColor(id.ToString(), "admin", "", "")));
+            Assert.Equal("00000007", Message(colours.DeleteWorkPermitColor("1,x", "admin", "", "")));
+            Assert.Equal("00000007", Message(colours.DeleteWorkPermitColor(",", "admin", "", "")));
+        }
+
+        [Fact]
+        public void WorkPermitMakersListPersonsWithTheirDepartment()
+        {
+            string mark = U();
+            int departId = AddDepart("D" + U(), "R" + U(), "制证部");
+            EnterOk(departId, mark + "1", "甲");
+            EnterOk(departId, mark + "2", "乙");
+            SqlParameter[] ps = Table<WorkPermitMakeRequestTableData>(out string where, out int pageIndex, out int pageSize, "C002001", "like," + mark, "sortField", "C002001", "sortType", "DESC", "pageSize", "1");
+            var answer = Json(new WorkPermitMakeService().GetWorkPermitMakeTable(where, ps, pageIndex, pageSize));
+            Assert.Equal(2, (int)answer["totalPage"]);
+            var row = answer["data"].Single();
+            Assert.Equal(mark + "2", (string)row["C002001"]);
+            Assert.Equal("制证部", (string)row["C001002"]);
+            Assert.Equal("/img/" + mark + "2.jpg", (string)row["C002027"]);
+        }
+
+        [Fact]
+        public void WorkPermitsAreNumberedModifiedExportedAndDeleted()
+        {
+            var permits = new WorkPermitService();
+            string mark = U();
+            var ids = new List<int>();
+            foreach (string n in new[] { "1", "2" })
+            {
+                SqlParameter[] add = Edit<WorkPermitRequestAddData>("A", out string addColumn, out string addWhere, "C025001", "", "C025002", mark + n, "C025004", "/UploadFiles/" + n + ".txt");
+                Assert.Equal("00000003", Message(permits.AddWorkPermit(addColumn, addWhere, add, "admin", "", "")));
+                ids.Add((int)Json(permits.GetWorkPermitTable())["data"].Single(p => (string)p["C025002"] == mark + n)["ID"]);
+            }
+            string firstCode = (string)Json(permits.GetWorkPermitByID(ids[0]))["data"]["C025001"];
+            Assert.Equal(int.Parse(firstCode) + 1, int.Parse((string)Json(permits.GetWorkPermitByID(ids[1]))["data"]["C025001"]));
+
+            SqlParameter[] ps = Edit<WorkPermitResponseGetData>("M", out string column, out string where, "ID", ids[1].ToString(), "C025001", firstCode, "C025002", "x");
+            Assert.Equal("02090002", Message(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+            ps = Edit<WorkPermitResponseGetData>("M", out column, out where, "ID", ids[1].ToString(), "C025001", "Z" + mark, "C025002", mark + "2", "C025003", "说明");
+            Assert.Equal("00000003", Message(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+            Assert.Equal("说明", (string)Json(permits.GetWorkPermitByID(ids[1]))["data"]["C025003"]);
+            ps = Edit<WorkPermitResponseGetData>("M", out column, out where, "ID", "999999", "C025001", "y", "C025002", "y");
+            Assert.Equal("02090003", Message(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+
+            string file = ExportFile();
+            ps = Export<WorkPermitRequestExportData>(out where, "fieldKeys", "C025001,C025002", "fieldNames", "编号,名称");
+            where += " and C025002 like @mark";
+            ps = ps.Concat(new[] { new SqlParameter("@mark", mark + "%") }).ToArray();
+            ExportAnswersUrl(permits.ExportWorkPermitTable(where, ps, file, "admin", "", "", "http://web"), file,
+                new[] { "编号", "名称" }, new[] { firstCode, mark + "1" }, new[] { "Z" + mark, mark + "2" });
+
+            Assert.Equal("/UploadFiles/new.txt", Message(permits.UploadWorkPermit(ids[0], "/UploadFiles/new.txt", "admin", "", "")));
+            Assert.Equal("/UploadFiles/new.txt", (string)Json(permits.GetWorkPermitByID(ids[0]))["data"]["C025004"]);
+            Assert.Equal("02090003", Message(permits.UploadWorkPermit(999999, "x", "admin", "", "")));
+
+            Assert.Equal("00000003", Message(permits.DeleteWorkPermit(string.Join(",", ids), "admin", "", "")));
+            Assert.Equal("02090003", Message(permits.GetWorkPermitByID(ids[0])));
+            Assert.Equal("00000013", Message(permits.DeleteWorkPermit(ids[0].ToString(), "admin", "", "")));
+            Assert.Equal("00000007", Message(permits.DeleteWorkPermit("", "admin", "", "")));
+        }
+
+        // ---- J23 photo app ----
+
+        [Fact]
+        public void PhotoAppLogsInUploadsAndPagesPersons()
+        {
+            new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
+            var app = new RsPictureService();
+            Assert.Equal(1, app.userLogin("admin", "bad").Item1);
+            Assert.Equal(1, app.userLogin("", "x").Item1);
+            var login = app.userLogin("admin", "123456");
+            Assert.Equal(0, login.Item1);
+            Assert.Equal(Tuple.Create(0, "admin"), app.CheckUserToken(login.Item2));
+            Assert.Equal(2, app.CheckUserToken("none").Item1);
+            using (var db = new NHDbContext())
+            {
+                Assert.False(string.IsNullOrEmpty(db.A004.Single(u => u.A004001 == "admin").Updater));
+            }
+
+            int departId = AddDepart("D" + U(), "R" + U());
+            string number = "E" + U();
+            int first = EnterOk(departId, number, "照片人");
+            int second = EnterOk(departId, "E" + U(), "后来人");
+            Assert.Equal(Tuple.Create(0, "/photo/new.jpg"), app.uploadUserImg(number, "/photo/new.jpg"));
+            Assert.Equal(1, app.uploadUserImg("none" + U(), "x").Item1);
+            Assert.Equal(1, app.uploadUserImg("", "x").Item1);
+            Assert.Equal("/photo/new.jpg", (string)Json(persons.GetPersonnelInfoByID(first))["data"]["C002027"]);
+            using (var db = new NHDbContext())
+            {
+                var change = db.C010.Single(c => c.C002ID == first && c.C010001 == 5);
+                Assert.Equal("/img/" + number + ".jpg>/photo/new.jpg", change.C010002 + ">" + change.C010003);
+                Assert.False(string.IsNullOrEmpty(db.C002.Single(c => c.ID == first).Updater));
+            }
+            var page = app.getUserInfo(first - 1, 1, "admin");
+            Assert.Equal(number, page.Single().jobNum);
+            Assert.Equal("/photo/new.jpg", page.Single().imgPath);
+            Assert.Equal("后来人", app.getUserInfo(first, 5, "admin").First().userName);
+            Assert.Null(app.getUserInfo(0, 0, "admin"));
+        }
     }
 }

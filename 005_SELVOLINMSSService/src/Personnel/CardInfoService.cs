@@ -83,7 +83,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     orderFieldStr = orderFieldStr + fieldKey[i] + " as [" + fieldName[i].Replace("]", "]]") + "],";
                 }
-                string sqlString = @"SELECT " + orderFieldStr.TrimEnd(',') + " FROM C010 a LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID = b.ID " +
+                string sqlString = @"SELECT " + orderFieldStr.TrimEnd(',') + " FROM C005 a LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID = b.ID " +
                                    " LEFT JOIN dbo.C003(NOLOCK) c ON c.C002ID = a.C002ID LEFT JOIN dbo.C001(NOLOCK) d ON b.C001ID = d.ID" + where;
 
                 DataTable dt = SQLHelper.sqlQueryString(_dbContext.Database, sqlString, parameters);
