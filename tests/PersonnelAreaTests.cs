@@ -3,6 +3,8 @@ using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Personnel;
 using SELVOLIN.MSS.Entity.System;
 using SELVOLIN.MSS.Model;
+using SELVOLIN.MSS.Model.Device;
+using SELVOLIN.MSS.Service.Device;
 using SELVOLIN.MSS.Model.Employee;
 using SELVOLIN.MSS.Model.Personnel;
 using SELVOLIN.MSS.Model.System;
@@ -148,6 +150,30 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("00000003", Message(departs.DeleteDepartInfo(parentId + "," + childId, "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
             Assert.Equal("02010002", Message(departs.GetDepartByID(childId)));
             Assert.Empty(Json(departs.GetDepartInfo(root))["data"]);
+        }
+
+        [Fact]
+        public void OperationLogIsWrittenWhileTheDepartmentInsertIsStillOpen()
+        {
+            new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
+            string path = "DepartInfo/AddDepartInfo" + U();
+            using (var db = new NHDbContext())
+            {
+                int root = new Random().Next(100000, 900000);
+                db.A001.Add(new A001 { A001001 = "人事", A001008 = root, A001002 = 0, Creator = "t", CreateTime = DateTime.Now });
+                db.A001.Add(new A001 { A001001 = "部门", A001008 = root + 1, A001002 = root, Creator = "t", CreateTime = DateTime.Now });
+                db.A001.Add(new A001 { A001001 = "新增", A001002 = root + 1, A001004 = "add", A001005 = "/api/" + path, Creator = "t", CreateTime = DateTime.Now });
+                db.SaveChanges();
+            }
+            string code = "L" + U();
+            SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where, "C001001", code, "C001002", "日志部", "C001004", "R" + U(), "C001007", "0");
+            int id = int.Parse(Message(departs.AddDepartInfo(column, where, ps, "admin", "10.0.0.1", path)));
+            using (var db = new NHDbContext())
+            {
+                var log = db.A006.Single(l => l.A006008 == "/api/" + path);
+                Assert.Equal("人事/部门/新增/10.0.0.1", log.A006001 + "/" + log.A006002 + "/" + log.A006003 + "/" + log.A006009);
+                Assert.Equal(code, db.C001.Single(d => d.ID == id).C001001);
+            }
         }
 
         [Fact]
@@ -667,6 +693,95 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("/photo/new.jpg", page.Single().imgPath);
             Assert.Equal("后来人", app.getUserInfo(first, 5, "admin").First().userName);
             Assert.Null(app.getUserInfo(0, 0, "admin"));
+        }
+        [Fact]
+        public void WorkPermitModelIsReadFromTheUploadFolder()
+        {
+            string name = U() + ".txt", upload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UploadFiles");
+            Directory.CreateDirectory(upload);
+            File.WriteAllText(Path.Combine(upload, name), "<model>\n</model>");
+            using (var db = new NHDbContext())
+            {
+                db.C025.Any(); // reads the EF configuration before a web context is set
+            }
+            // MapPath installs the web configuration system; the test's own is put back afterwards.
+            var configSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            object appConfig = configSystem.GetValue(null);
+            System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://localhost/", ""), new System.Web.HttpResponse(TextWriter.Null));
+            try
+            {
+                Assert.Equal("<model></model>", Message(new WorkPermitService().GetWorkPermitModel("http://web/UploadFiles/" + name)));
+            }
+            finally
+            {
+                System.Web.HttpContext.Current = null;
+                configSystem.SetValue(null, appConfig);
+            }
+        }
+        // ---- J24 personnel authorization trigger ----
+
+        /// <summary>A controller (B002022=0) with one door bound to it and to the department, built through the device services.</summary>
+        private static int DoorOfDepartment(int departId, out int deviceId)
+        {
+            string sn = "SN" + U();
+            SqlParameter[] ps2 = Edit<DeviceInfoRequestAddData_B002>("A", out string column2, out string where2, "B002002", "控制器", "B002004", sn, "B002006", "0", "B002022", "0", "IsForAttendance", "1");
+            SqlParameter[] ps3 = Edit<DeviceInfoRequestAddData_B003>("A", out string column3, out string where3, "B002ID", "0", "B003011", "0");
+            Assert.Equal("00000003", Message(new DeviceInfoService().AddDeviceInfo(column2, ps2, column3, ps3, "admin", "", "")));
+            string name = "门" + U();
+            var point = new[] { new SqlParameter("@B016002", name), new SqlParameter("@B016003", "3"), new SqlParameter("@B016005", ""), new SqlParameter("@B016011", ""),
+                new SqlParameter("@B016012", ""), new SqlParameter("@B016013", ""), new SqlParameter("@B016014", ""), new SqlParameter("@B016016", "1"), new SqlParameter("@B018001", ""), new SqlParameter("@loginUser", "admin") };
+            string pointColumn = "(B016002,B016003,B016005,B016011,B016012,B016013,B016014,B016016,B018001,Creator,CreateTime)values(@B016002,@B016003,@B016005,@B016011,@B016012,@B016013,@B016014,@B016016,@B018001,@loginUser,getdate())";
+            var devicePoints = new DevicePointService();
+            Assert.Equal("00000003", Message(devicePoints.AddDevicePoint(pointColumn, point, "admin", "", "")));
+            int doorId;
+            using (var db = new NHDbContext())
+            {
+                deviceId = db.B002.Single(d => d.B002004 == sn).ID;
+                doorId = db.B016.Single(d => d.B016002 == name).ID;
+            }
+            Assert.Equal("00000003", Message(devicePoints.SaveDevicePointDeviceInfo(doorId, deviceId.ToString(), "admin", "", "")));
+            Assert.Equal("00000003", Message(new AccreditDepartService().SaveAccreditDepartDevicePoint(departId, doorId.ToString(), "admin", "", "")));
+            return doorId;
+        }
+
+        private static string[] Commands(int deviceId, int person)
+        {
+            using (var db = new NHDbContext())
+            {
+                return db.B008.Where(c => c.B002ID == deviceId && c.C002ID == person).OrderBy(c => c.ID).ToList().Select(c => c.B008003 + c.B008008).ToArray();
+            }
+        }
+
+        [Fact]
+        public void PersonChangesPushRightsToTheDepartmentsDoors()
+        {
+            int from = AddDepart("D" + U(), "R" + U()), to = AddDepart("D" + U(), "R" + U());
+            int door = DoorOfDepartment(from, out int device);
+            string number = "E" + U();
+            int person = EnterOk(from, number, "授权人");
+            string insert = "0[\"remark\":\"INSERT\",\"personno\":\"" + number + "\"]", delete = "1[\"remark\":\"DELETE\",\"personno\":\"" + number + "\"]";
+            Assert.Equal(new[] { insert }, Commands(device, person));
+            using (var db = new NHDbContext())
+            {
+                Assert.True(db.B024.Any(r => r.B016ID == door && r.C002ID == person));
+                Assert.True(db.B006.Any(r => r.B002ID == device && r.C002ID == person));
+            }
+            persons.SetEmployeeDeparture(new EmployeeDepartureRequestModifyData { Ids = person.ToString() }, "admin", "", "");
+            Assert.Equal(new[] { insert, delete }, Commands(device, person));
+
+            // A department change keeps the doors the person holds in B019; the new photo pushes the person again.
+            string otherNumber = "E" + U();
+            int other = EnterOk(from, otherNumber, "调动人");
+            var model = new PersonnelInfoRequestModifyData { id = other, C001ID = to, C002002 = "调动人", C003006 = "正式", C002027 = "/img/new.jpg" };
+            Assert.Equal("00000003", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            string insertOther = "0[\"remark\":\"INSERT\",\"personno\":\"" + otherNumber + "\"]";
+            Assert.Equal(new[] { insertOther, insertOther }, Commands(device, other));
+            using (var db = new NHDbContext())
+            {
+                Assert.True(db.B024.Any(r => r.B016ID == door && r.C002ID == other));
+            }
+            var error = Assert.Throws<Exception>(() => PersonnelTriggerService.PersonelTrigger(new NHDbContext(), "M", 999999999, person, "A", 0, "admin"));
+            Assert.StartsWith("人员信息触发异常:", error.Message);
         }
     }
 }
