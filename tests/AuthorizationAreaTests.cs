@@ -326,7 +326,7 @@ namespace SELVOLIN.MSS.Tests
             int b024 = (int)row["ID"];
 
             string period = "时段" + U();
-            string col = Edit<TransitTimesDataRequestAddData>(D("B001002", period, "B001003", "", "B001004", "", "B001005", "3", "B001007", "00:00-23:59"), "A", out var tps, out _);
+            string col = Edit<TransitTimesDataRequestAddData>(D("B001002", period, "B001003", "", "B001004", "", "B001005", "3", "B001007", "00002359"), "A", out var tps, out _);
             Ok(new TransitTimesService().AddTransitTimes(col, tps, Op, "", ""));
             var times = Rows(service.GetDevicePointPersonInfoTimesByID(b024));
             string code = (string)times.Single(t => (string)t["B001002"] == period)["B001001"];
