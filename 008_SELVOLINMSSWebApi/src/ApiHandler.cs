@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SELVOLIN.MSS.Common;
 using SELVOLIN.MSS.Service;
@@ -32,7 +33,8 @@ namespace SELVOLIN.MSS.WebApi
             using (StreamReader reader = new StreamReader(context.Request.InputStream))
             {
                 string text = reader.ReadToEnd();
-                body = string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
+                body = string.IsNullOrWhiteSpace(text) ? new JObject()
+                    : JsonConvert.DeserializeObject<JObject>(text, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
             }
             MethodInfo method = service == null ? null : service.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .Where(m => m.Name == parts[api + 2] && m.GetParameters().All(p => Field(body, p.Name) != null || p.IsOptional))
