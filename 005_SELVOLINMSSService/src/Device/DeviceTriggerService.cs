@@ -514,7 +514,7 @@ namespace SELVOLIN.MSS.Service.Device
                         new SqlParameter("@macjz",fzid),
                         new SqlParameter("@ryid",ryid)
                     };
-                    sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.ID FROM B017,B002 
+                    sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.B016ID ID FROM B017,B002 
                                WHERE B017.B002ID = B002.ID and B002024 = @sjdbh and B017002<> @macjz) a left join B024 on a.ID = B024.B016ID and B024.C002ID = @ryid where B024.C002ID is not null";
                     if (db.Database.SqlQuery<int>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault() == 0)
                     {
@@ -647,7 +647,7 @@ namespace SELVOLIN.MSS.Service.Device
                         new SqlParameter("@ryid",ryid)
                     };
                     int xhdlpd = 0;
-                    sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.ID FROM B017,B002 
+                    sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.B016ID ID FROM B017,B002 
                                WHERE B017.B002ID = B002.ID and B002024 = @sjdbh and B017002<> @macjz) a left join B024 on a.ID = B024.B016ID and B024.C002ID = @ryid where B024.C002ID is not null";
                     if (db.Database.SqlQuery<int>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault() == 0)
                     {
