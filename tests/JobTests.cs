@@ -31,6 +31,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("0 0/3 * * * ?", trigger.CronExpressionString);
             Assert.True(scheduler.CheckExists(new JobKey("RecordArchive_Job_job", "RecordArchive_Job_group")).Result);
             Assert.True(scheduler.IsStarted);
+            // The other tests read card records: the archive must not move them while they run.
+            scheduler.DeleteJob(new JobKey("RecordArchive_Job_job", "RecordArchive_Job_group")).Wait();
         }
 
         [Fact]
