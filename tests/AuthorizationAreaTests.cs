@@ -25,21 +25,6 @@ namespace SELVOLIN.MSS.Tests
     {
         private const string Op = "NHSYS";
 
-        private static string U()
-        {
-            return Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
-        private static Dictionary<string, string> D(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2)
-            {
-                d[kv[i]] = kv[i + 1];
-            }
-            return d;
-        }
-
         /// <summary>A request as the start binds it: where and paging once, the parameters new for every call.</summary>
         private class Query
         {
@@ -72,11 +57,6 @@ namespace SELVOLIN.MSS.Tests
             var j = Json(answer);
             Assert.True((int)j["status"] == 0, answer);
             return (string)j["message"];
-        }
-
-        private static string Msg(string answer)
-        {
-            return (string)Json(answer)["message"];
         }
 
         private static List<Newtonsoft.Json.Linq.JToken> Rows(string answer)

@@ -30,15 +30,6 @@ namespace SELVOLIN.MSS.Tests
         private readonly DeviceInfoService devices = new DeviceInfoService();
         private readonly DevicePointService points = new DevicePointService();
 
-        private static string U() => Guid.NewGuid().ToString("N").Substring(0, 10);
-
-        private static Dictionary<string, string> D(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         private static void Ok(string answer, string message = "00000003")
         {
             var j = Json(answer);

@@ -28,15 +28,6 @@ namespace SELVOLIN.MSS.Tests
 
         // ---- request building as the controllers do it (ConvertModelHelper over a dictionary) ----
 
-        private static string U() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
-
-        private static Dictionary<string, string> D(string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         private static SqlParameter[] Edit<T>(string type, out string column, out string where, params string[] kv)
         {
             string error = ConvertModelHelper.GetEditRequestModelData<T>(D(kv), type, out column, out SqlParameter[] ps, out where, "admin");
@@ -88,8 +79,6 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(rows, sheet.Skip(1).ToArray());
         }
 
-        private static string Message(string answer) { return (string)Json(answer)["message"]; }
-
         // ---- data built through the services ----
 
         private int AddDepart(string code, string parent, string name = null, int max = 10)
@@ -140,15 +129,15 @@ namespace SELVOLIN.MSS.Tests
 
             SqlParameter[] ps = Edit<DepartInfoResponseGetData>("M", out string column, out string where,
                 "ID", childId.ToString(), "C001001", child, "C001002", "改名", "C001004", "elsewhere", "C001006", "20");
-            Assert.Equal("00000003", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "127.0.0.1", "DepartInfo/ModifyDepartInfo")));
+            Assert.Equal("00000003", Msg(departs.ModifyDepartInfo(column, where, ps, "admin", "127.0.0.1", "DepartInfo/ModifyDepartInfo")));
             byId = Json(departs.GetDepartByID(childId))["data"];
             Assert.Equal("改名", (string)byId["C001002"]);
             Assert.Equal(parent, (string)byId["C001004"]);
             Assert.Equal(20, (int)byId["C001006"]);
 
-            Assert.Equal("00000011", Message(departs.DeleteDepartInfo(parentId.ToString(), "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
-            Assert.Equal("00000003", Message(departs.DeleteDepartInfo(parentId + "," + childId, "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
-            Assert.Equal("02010002", Message(departs.GetDepartByID(childId)));
+            Assert.Equal("00000011", Msg(departs.DeleteDepartInfo(parentId.ToString(), "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
+            Assert.Equal("00000003", Msg(departs.DeleteDepartInfo(parentId + "," + childId, "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
+            Assert.Equal("02010002", Msg(departs.GetDepartByID(childId)));
             Assert.Empty(Json(departs.GetDepartInfo(root))["data"]);
         }
 
@@ -167,7 +156,7 @@ namespace SELVOLIN.MSS.Tests
             }
             string code = "L" + U();
             SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where, "C001001", code, "C001002", "日志部", "C001004", "R" + U(), "C001007", "0");
-            int id = int.Parse(Message(departs.AddDepartInfo(column, where, ps, "admin", "10.0.0.1", path)));
+            int id = int.Parse(Msg(departs.AddDepartInfo(column, where, ps, "admin", "10.0.0.1", path)));
             using (var db = new NHDbContext())
             {
                 var log = db.A006.Single(l => l.A006008 == "/api/" + path);
@@ -183,13 +172,13 @@ namespace SELVOLIN.MSS.Tests
             AddDepart(a, root);
             int bId = AddDepart(b, root);
             SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where, "C001001", a, "C001002", "x", "C001004", root, "C001007", "0");
-            Assert.Equal("02010001", Message(departs.AddDepartInfo(column, where, ps, "admin", "", "")));
+            Assert.Equal("02010001", Msg(departs.AddDepartInfo(column, where, ps, "admin", "", "")));
             ps = Edit<DepartInfoResponseGetData>("M", out column, out where, "ID", bId.ToString(), "C001001", a, "C001002", "x");
-            Assert.Equal("02010001", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
+            Assert.Equal("02010001", Msg(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
             ps = Edit<DepartInfoResponseGetData>("M", out column, out where, "ID", "999999", "C001001", "z" + U(), "C001002", "x");
-            Assert.Equal("02010002", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
-            Assert.Equal("02010002", Message(departs.GetDepartByID(0)));
-            Assert.Equal("00000007", Message(departs.DeleteDepartInfo("", "admin", "", "")));
+            Assert.Equal("02010002", Msg(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
+            Assert.Equal("02010002", Msg(departs.GetDepartByID(0)));
+            Assert.Equal("00000007", Msg(departs.DeleteDepartInfo("", "admin", "", "")));
         }
 
         [Fact]
@@ -198,9 +187,9 @@ namespace SELVOLIN.MSS.Tests
             string code = "D" + U();
             int id = AddDepart(code, "R" + U());
             int person = EnterOk(id, "E" + U(), "张三");
-            Assert.Equal("00000014", Message(departs.DeleteDepartInfo(id.ToString(), "admin", "", "")));
+            Assert.Equal("00000014", Msg(departs.DeleteDepartInfo(id.ToString(), "admin", "", "")));
             SqlParameter[] ps = Edit<DepartInfoResponseGetData>("M", out string column, out string where, "ID", id.ToString(), "C001001", code, "C001002", "新名");
-            Assert.Equal("00000003", Message(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
             var data = Json(persons.GetPersonnelInfoByID(person))["data"];
             Assert.Equal(code, (string)data["C003015"]);
             Assert.Equal("新名", (string)data["C003016"]);
@@ -219,11 +208,11 @@ namespace SELVOLIN.MSS.Tests
             ExportAnswersUrl(answer, file, new[] { "编号", "名称" }, new[] { "X1" + mark, "甲" + mark }, new[] { "X2" + mark, "乙" + mark });
 
             ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "", "fieldNames", "");
-            Assert.Equal("00000004", Message(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000004", Msg(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
             ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "C001001,C001002", "fieldNames", "编号");
-            Assert.Equal("00000005", Message(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000005", Msg(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
             ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "C001001", "fieldNames", "编号", "C001002", "like,none" + mark);
-            Assert.Equal("00000006", Message(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000006", Msg(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
         }
 
         private static int AddDictionary(string code, string name, int parent, int order = 1)
@@ -262,7 +251,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, (int)age.Single(a => (string)a["AgePeriod"] == "26-35")["Female"]);
             Assert.Equal(1, (int)age.Single(a => (string)a["AgePeriod"] == "36-45")["Female"]);
             Assert.Equal(0, (int)age.Single(a => (string)a["AgePeriod"] == "18-25")["Male"]);
-            Assert.Equal("02010004", Message(departs.GetDepartInfoSexNumber("")));
+            Assert.Equal("02010004", Msg(departs.GetDepartInfoSexNumber("")));
         }
         // ---- J16 entry ----
 
@@ -289,13 +278,13 @@ namespace SELVOLIN.MSS.Tests
         {
             int departId = AddDepart("D" + U(), "R" + U(), null, 1);
             string number = "E" + U(), idNumber = "ID" + U();
-            Assert.Equal("02020001", Message(Enter(departId, "E" + U(), "无号", blank: "@C002001")));
-            Assert.Equal("02020002", Message(Enter(departId, "E" + U(), "无名", blank: "@C002002")));
-            Assert.Equal("02020005", Message(Enter(999999, "E" + U(), "无部门")));
+            Assert.Equal("02020001", Msg(Enter(departId, "E" + U(), "无号", blank: "@C002001")));
+            Assert.Equal("02020002", Msg(Enter(departId, "E" + U(), "无名", blank: "@C002002")));
+            Assert.Equal("02020005", Msg(Enter(999999, "E" + U(), "无部门")));
             Assert.Equal(0, (int)Json(Enter(departId, number, "甲", idNumber: idNumber))["status"]);
-            Assert.Equal("02020003", Message(Enter(departId, number, "重号")));
-            Assert.Equal("02020004", Message(Enter(departId, "E" + U(), "重证", idNumber: idNumber)));
-            Assert.Equal("02020006", Message(Enter(departId, "E" + U(), "满员")));
+            Assert.Equal("02020003", Msg(Enter(departId, number, "重号")));
+            Assert.Equal("02020004", Msg(Enter(departId, "E" + U(), "重证", idNumber: idNumber)));
+            Assert.Equal("02020006", Msg(Enter(departId, "E" + U(), "满员")));
         }
 
         [Fact]
@@ -342,13 +331,13 @@ namespace SELVOLIN.MSS.Tests
             ExportAnswersUrl(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web"), file,
                 new[] { "编号", "姓名", "部门" }, new[] { mark + "1", "甲", "导出部" }, new[] { mark + "2", "乙", "导出部" });
             ps = Export<PersonnelInfoRequestExportData>(out where, "fieldKeys", "a.C002001", "fieldNames", "编号", "C002001", "like,none" + mark);
-            Assert.Equal("00000006", Message(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000006", Msg(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web")));
         }
 
         private string Section<T>(Func<string, string, SqlParameter[], string, string, string, string> modify, params string[] kv)
         {
             SqlParameter[] ps = Edit<T>("M", out string column, out string where, kv);
-            return Message(modify(column, where, ps, "admin", "127.0.0.1", "PersonnelInfo/Modify"));
+            return Msg(modify(column, where, ps, "admin", "127.0.0.1", "PersonnelInfo/Modify"));
         }
 
         [Fact]
@@ -380,7 +369,7 @@ namespace SELVOLIN.MSS.Tests
             }
             Assert.Equal("02030002", Section<PersonnelInfoRoleRequestModifyData>(persons.ModifyPersonnelInfoRole, "C003010", "x", "id", "999999"));
             Assert.Equal("02030002", Section<PersonnelInfoContactRequestModifyData>(persons.ModifyPersonnelInfoContact, "C002021", "x", "id", "999999"));
-            Assert.Equal("02030002", Message(persons.GetPersonnelInfoByID(999999)));
+            Assert.Equal("02030002", Msg(persons.GetPersonnelInfoByID(999999)));
         }
 
         [Fact]
@@ -389,7 +378,7 @@ namespace SELVOLIN.MSS.Tests
             int from = AddDepart("D" + U(), "R" + U()), to = AddDepart("D" + U(), "R" + U());
             int id = EnterOk(from, "E" + U(), "赵六");
             var model = new PersonnelInfoRequestModifyData { id = id, C001ID = to, C002002 = "赵六六", C002003 = "1", C003006 = "外包", C002027 = "/img/z.jpg" };
-            Assert.Equal("00000003", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            Assert.Equal("00000003", Msg(persons.ModifyPersonnelInfo(model, "admin", "", "")));
             var data = Json(persons.GetPersonnelInfoByID(id))["data"];
             Assert.Equal(to, (int)data["C001ID"]);
             Assert.Equal(1, (int)data["C002003"]);
@@ -402,9 +391,9 @@ namespace SELVOLIN.MSS.Tests
                 Assert.Equal(new[] { from.ToString(), to.ToString() }, new[] { changes[1].C010002, changes[1].C010003 });
             }
             model.C001ID = 999999;
-            Assert.Equal("02030004", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            Assert.Equal("02030004", Msg(persons.ModifyPersonnelInfo(model, "admin", "", "")));
             model.id = 999999;
-            Assert.Equal("02030002", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            Assert.Equal("02030002", Msg(persons.ModifyPersonnelInfo(model, "admin", "", "")));
         }
 
         [Fact]
@@ -436,7 +425,7 @@ namespace SELVOLIN.MSS.Tests
             int id = EnterOk(departId, mark + "1", "离职者");
             var departure = new PersonnelDepartureService();
             var model = new EmployeeDepartureRequestModifyData { Ids = id.ToString(), C003002 = "辞职", C003003 = "原因" };
-            Assert.Equal("00000003", Message(persons.SetEmployeeDeparture(model, "admin", "", "")));
+            Assert.Equal("00000003", Msg(persons.SetEmployeeDeparture(model, "admin", "", "")));
 
             SqlParameter[] ps = Table<PersonnelInfoRequestTableData>(out string where, out int pageIndex, out int pageSize, "C002001", "like," + mark);
             Assert.Empty(Json(persons.GetPersonnelInfoTable(where, ps, pageIndex, pageSize))["data"]);
@@ -452,16 +441,16 @@ namespace SELVOLIN.MSS.Tests
 
             new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
             ps = Edit<EmployeeReinstatementRequestData>("A", out string column, out where, "C002ID", id.ToString(), "A004003", "bad");
-            Assert.Equal("02040004", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            Assert.Equal("02040004", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
             ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", id.ToString(), "A004003", "123456");
-            Assert.Equal("00000003", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
             var data = Json(persons.GetPersonnelInfoByID(id))["data"];
             Assert.Equal(1, (int)data["C003001"]);
             Assert.Null((DateTime?)data["C003005"]);
             ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", id.ToString(), "A004003", "123456");
-            Assert.Equal("02040003", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            Assert.Equal("02040003", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
             ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", "999999", "A004003", "123456");
-            Assert.Equal("02040002", Message(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            Assert.Equal("02040002", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
             using (var db = new NHDbContext())
             {
                 Assert.Equal(new[] { "1>0", "0>1" }, db.C010.Where(c => c.C002ID == id && c.C010001 == 1).OrderBy(c => c.ID).ToList().Select(c => c.C010002 + ">" + c.C010003).ToArray());
@@ -475,13 +464,13 @@ namespace SELVOLIN.MSS.Tests
         {
             SqlParameter[] ps = Edit<PersonnelCardRequestSetData>("A", out string column, out string where, "C002ID", person.ToString(), "C005002", uid, "C005003", number,
                 "C005004", "", "C005012", "F1", "C005013", "2024-01-01", "C005014", "2030-12-31");
-            return Message(media.SendMediumInfoByCard(column, where, ps, "admin", "", "", "1"));
+            return Msg(media.SendMediumInfoByCard(column, where, ps, "admin", "", "", "1"));
         }
 
         private string CardLoss(int card, int action, string password)
         {
             SqlParameter[] ps = Edit<PersonnelCardRequestSetLossData>("A", out string column, out string where, "ID", card.ToString(), "C002ID", "0", "A004003", password, "C007001", action.ToString(), "C007004", "丢失");
-            return Message(media.SetMediumInfoByCardLoss(column, where, ps, "admin", "", ""));
+            return Msg(media.SetMediumInfoByCardLoss(column, where, ps, "admin", "", ""));
         }
 
         [Fact]
@@ -521,8 +510,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Null((int?)rows["data"][1]["C005006"]);
             Assert.Equal("00000003", CardLoss(cardId, 1, "123456"));
             Assert.Equal("02050005", CardLoss(999999, 0, "123456"));
-            Assert.Equal("00000003", Message(media.SetMediumInfoByCardLogout(cardId, "admin", "", "")));
-            Assert.Equal("02050005", Message(media.SetMediumInfoByCardLogout(999999, "admin", "", "")));
+            Assert.Equal("00000003", Msg(media.SetMediumInfoByCardLogout(cardId, "admin", "", "")));
+            Assert.Equal("02050005", Msg(media.SetMediumInfoByCardLogout(999999, "admin", "", "")));
             using (var db = new NHDbContext())
             {
                 Assert.Equal(2, db.C005.Single(c => c.ID == cardId).C005006);
@@ -539,7 +528,7 @@ namespace SELVOLIN.MSS.Tests
             ps = Export<CardInfoRequestExportData>(out where, "fieldKeys", "b.C002001,a.C005003,d.C001002", "fieldNames", "编号,卡号,部门", "C002001", "like," + mark);
             ExportAnswersUrl(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web"), file, new[] { "编号", "卡号", "部门" }, new[] { mark, second, "卡部" });
             ps = Export<CardInfoRequestExportData>(out where, "fieldKeys", "b.C002001;drop", "fieldNames", "编号");
-            Assert.Equal("00000004", Message(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000004", Msg(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web")));
 
             file = ExportFile();
             ps = Export<MediumInfoRequestExportData>(out where, "fieldKeys", "a.C002002,d.C005003", "fieldNames", "姓名,卡号", "C002001", "like," + mark);
@@ -552,19 +541,19 @@ namespace SELVOLIN.MSS.Tests
             int person = EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "指纹人");
             Assert.Equal("00000003", SendCard(person, "42", "N" + U()));
             SqlParameter[] ps = Edit<PersonnelFingerRequestSetData>("A", out string column, out string where, "C002ID", person.ToString(), "C008001", "1,2", "C008002", "fpA,fpB");
-            Assert.Equal("00000003", Message(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
             ps = Edit<PersonnelFingerRequestSetData>("A", out column, out where, "C002ID", person.ToString(), "C008001", "2", "C008002", "fpC");
-            Assert.Equal("00000003", Message(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
             ps = Edit<PersonnelFingerRequestSetData>("A", out column, out where, "C002ID", "999999", "C008001", "1", "C008002", "x");
-            Assert.Equal("02050002", Message(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
+            Assert.Equal("02050002", Msg(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
             var prints = Json(media.GetFingerprintInfo(person))["data"];
             Assert.Equal(new[] { "1:fpA", "2:fpC" }, prints.Select(f => f["C008001"] + ":" + f["C008002"]).OrderBy(x => x).ToArray());
             int cardId = (int)Json(media.GetMediumInfoByCard(person))["data"]["C005ID"];
             var byFinger = Json(media.GetMediumInfoByFinger(cardId));
             Assert.Equal("指纹人", (string)byFinger["data"]["C002002"]);
             int fingerId = (int)byFinger["C008List"].Single(f => (int)f["C008001"] == 1)["ID"];
-            Assert.Equal("00000003", Message(media.DeleteMediumInfoFinger(fingerId, "admin", "", "")));
-            Assert.Equal("00000016", Message(media.DeleteMediumInfoFinger(fingerId, "admin", "", "")));
+            Assert.Equal("00000003", Msg(media.DeleteMediumInfoFinger(fingerId, "admin", "", "")));
+            Assert.Equal("00000016", Msg(media.DeleteMediumInfoFinger(fingerId, "admin", "", "")));
             Assert.Equal("fpC", (string)Json(media.GetFingerprintInfo(person))["data"].Single()["C008002"]);
         }
 
@@ -576,12 +565,12 @@ namespace SELVOLIN.MSS.Tests
             var colours = new WorkPermitColorColorService();
             string code = "K" + U();
             SqlParameter[] ps = Edit<WorkPermitColorRequestAddData>("A", out string column, out string where, "C026001", code, "C026002", "红", "C026003", "255", "C026004", "0", "C026005", "0");
-            Assert.Equal("00000003", Message(colours.AddWorkPermitColor(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(colours.AddWorkPermitColor(column, where, ps, "admin", "", "")));
             ps = Edit<WorkPermitColorRequestAddData>("A", out column, out where, "C026001", code, "C026002", "重复");
-            Assert.Equal("02100001", Message(colours.AddWorkPermitColor(column, where, ps, "admin", "", "")));
+            Assert.Equal("02100001", Msg(colours.AddWorkPermitColor(column, where, ps, "admin", "", "")));
             int id = (int)Json(colours.GetWorkPermitColorTable())["data"].Single(c => (string)c["C026001"] == code)["ID"];
             ps = Edit<WorkPermitColorResponseGetData>("M", out column, out where, "ID", id.ToString(), "C026001", code, "C026002", "深红", "C026006", "备注");
-            Assert.Equal("00000003", Message(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
             var data = Json(colours.GetWorkPermitColorByID(id))["data"];
             Assert.Equal("深红", (string)data["C026002"]);
             Assert.Equal("255", (string)data["C026003"]);
@@ -589,15 +578,15 @@ namespace SELVOLIN.MSS.Tests
             ps = Edit<WorkPermitColorRequestAddData>("A", out column, out where, "C026001", other, "C026002", "蓝");
             colours.AddWorkPermitColor(column, where, ps, "admin", "", "");
             ps = Edit<WorkPermitColorResponseGetData>("M", out column, out where, "ID", id.ToString(), "C026001", other, "C026002", "x");
-            Assert.Equal("02100001", Message(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
+            Assert.Equal("02100001", Msg(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
             ps = Edit<WorkPermitColorResponseGetData>("M", out column, out where, "ID", "999999", "C026001", "x", "C026002", "x");
-            Assert.Equal("02100002", Message(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
+            Assert.Equal("02100002", Msg(colours.ModifyWorkPermitColor(column, where, ps, "admin", "", "")));
             int otherId = (int)Json(colours.GetWorkPermitColorTable())["data"].Single(c => (string)c["C026001"] == other)["ID"];
-            Assert.Equal("00000003", Message(colours.DeleteWorkPermitColor(id + ",," + otherId, "admin", "", "")));
-            Assert.Equal("02100002", Message(colours.GetWorkPermitColorByID(id)));
-            Assert.Equal("00000013", Message(colours.DeleteWorkPermitColor(id.ToString(), "admin", "", "")));
-            Assert.Equal("00000007", Message(colours.DeleteWorkPermitColor("1,x", "admin", "", "")));
-            Assert.Equal("00000007", Message(colours.DeleteWorkPermitColor(",", "admin", "", "")));
+            Assert.Equal("00000003", Msg(colours.DeleteWorkPermitColor(id + ",," + otherId, "admin", "", "")));
+            Assert.Equal("02100002", Msg(colours.GetWorkPermitColorByID(id)));
+            Assert.Equal("00000013", Msg(colours.DeleteWorkPermitColor(id.ToString(), "admin", "", "")));
+            Assert.Equal("00000007", Msg(colours.DeleteWorkPermitColor("1,x", "admin", "", "")));
+            Assert.Equal("00000007", Msg(colours.DeleteWorkPermitColor(",", "admin", "", "")));
         }
 
         [Fact]
@@ -625,19 +614,19 @@ namespace SELVOLIN.MSS.Tests
             foreach (string n in new[] { "1", "2" })
             {
                 SqlParameter[] add = Edit<WorkPermitRequestAddData>("A", out string addColumn, out string addWhere, "C025001", "", "C025002", mark + n, "C025004", "/UploadFiles/" + n + ".txt");
-                Assert.Equal("00000003", Message(permits.AddWorkPermit(addColumn, addWhere, add, "admin", "", "")));
+                Assert.Equal("00000003", Msg(permits.AddWorkPermit(addColumn, addWhere, add, "admin", "", "")));
                 ids.Add((int)Json(permits.GetWorkPermitTable())["data"].Single(p => (string)p["C025002"] == mark + n)["ID"]);
             }
             string firstCode = (string)Json(permits.GetWorkPermitByID(ids[0]))["data"]["C025001"];
             Assert.Equal(int.Parse(firstCode) + 1, int.Parse((string)Json(permits.GetWorkPermitByID(ids[1]))["data"]["C025001"]));
 
             SqlParameter[] ps = Edit<WorkPermitResponseGetData>("M", out string column, out string where, "ID", ids[1].ToString(), "C025001", firstCode, "C025002", "x");
-            Assert.Equal("02090002", Message(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+            Assert.Equal("02090002", Msg(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
             ps = Edit<WorkPermitResponseGetData>("M", out column, out where, "ID", ids[1].ToString(), "C025001", "Z" + mark, "C025002", mark + "2", "C025003", "说明");
-            Assert.Equal("00000003", Message(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+            Assert.Equal("00000003", Msg(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
             Assert.Equal("说明", (string)Json(permits.GetWorkPermitByID(ids[1]))["data"]["C025003"]);
             ps = Edit<WorkPermitResponseGetData>("M", out column, out where, "ID", "999999", "C025001", "y", "C025002", "y");
-            Assert.Equal("02090003", Message(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+            Assert.Equal("02090003", Msg(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
 
             string file = ExportFile();
             ps = Export<WorkPermitRequestExportData>(out where, "fieldKeys", "C025001,C025002", "fieldNames", "编号,名称");
@@ -646,14 +635,14 @@ namespace SELVOLIN.MSS.Tests
             ExportAnswersUrl(permits.ExportWorkPermitTable(where, ps, file, "admin", "", "", "http://web"), file,
                 new[] { "编号", "名称" }, new[] { firstCode, mark + "1" }, new[] { "Z" + mark, mark + "2" });
 
-            Assert.Equal("/UploadFiles/new.txt", Message(permits.UploadWorkPermit(ids[0], "/UploadFiles/new.txt", "admin", "", "")));
+            Assert.Equal("/UploadFiles/new.txt", Msg(permits.UploadWorkPermit(ids[0], "/UploadFiles/new.txt", "admin", "", "")));
             Assert.Equal("/UploadFiles/new.txt", (string)Json(permits.GetWorkPermitByID(ids[0]))["data"]["C025004"]);
-            Assert.Equal("02090003", Message(permits.UploadWorkPermit(999999, "x", "admin", "", "")));
+            Assert.Equal("02090003", Msg(permits.UploadWorkPermit(999999, "x", "admin", "", "")));
 
-            Assert.Equal("00000003", Message(permits.DeleteWorkPermit(string.Join(",", ids), "admin", "", "")));
-            Assert.Equal("02090003", Message(permits.GetWorkPermitByID(ids[0])));
-            Assert.Equal("00000013", Message(permits.DeleteWorkPermit(ids[0].ToString(), "admin", "", "")));
-            Assert.Equal("00000007", Message(permits.DeleteWorkPermit("", "admin", "", "")));
+            Assert.Equal("00000003", Msg(permits.DeleteWorkPermit(string.Join(",", ids), "admin", "", "")));
+            Assert.Equal("02090003", Msg(permits.GetWorkPermitByID(ids[0])));
+            Assert.Equal("00000013", Msg(permits.DeleteWorkPermit(ids[0].ToString(), "admin", "", "")));
+            Assert.Equal("00000007", Msg(permits.DeleteWorkPermit("", "admin", "", "")));
         }
 
         // ---- J23 photo app ----
@@ -710,7 +699,7 @@ namespace SELVOLIN.MSS.Tests
             System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://localhost/", ""), new System.Web.HttpResponse(TextWriter.Null));
             try
             {
-                Assert.Equal("<model></model>", Message(new WorkPermitService().GetWorkPermitModel("http://web/UploadFiles/" + name)));
+                Assert.Equal("<model></model>", Msg(new WorkPermitService().GetWorkPermitModel("http://web/UploadFiles/" + name)));
             }
             finally
             {
@@ -726,21 +715,21 @@ namespace SELVOLIN.MSS.Tests
             string sn = "SN" + U();
             SqlParameter[] ps2 = Edit<DeviceInfoRequestAddData_B002>("A", out string column2, out string where2, "B002002", "控制器", "B002004", sn, "B002006", "0", "B002022", "0", "IsForAttendance", "1");
             SqlParameter[] ps3 = Edit<DeviceInfoRequestAddData_B003>("A", out string column3, out string where3, "B002ID", "0", "B003011", "0");
-            Assert.Equal("00000003", Message(new DeviceInfoService().AddDeviceInfo(column2, ps2, column3, ps3, "admin", "", "")));
+            Assert.Equal("00000003", Msg(new DeviceInfoService().AddDeviceInfo(column2, ps2, column3, ps3, "admin", "", "")));
             string name = "门" + U();
             var point = new[] { new SqlParameter("@B016002", name), new SqlParameter("@B016003", "3"), new SqlParameter("@B016005", ""), new SqlParameter("@B016011", ""),
                 new SqlParameter("@B016012", ""), new SqlParameter("@B016013", ""), new SqlParameter("@B016014", ""), new SqlParameter("@B016016", "1"), new SqlParameter("@B018001", ""), new SqlParameter("@loginUser", "admin") };
             string pointColumn = "(B016002,B016003,B016005,B016011,B016012,B016013,B016014,B016016,B018001,Creator,CreateTime)values(@B016002,@B016003,@B016005,@B016011,@B016012,@B016013,@B016014,@B016016,@B018001,@loginUser,getdate())";
             var devicePoints = new DevicePointService();
-            Assert.Equal("00000003", Message(devicePoints.AddDevicePoint(pointColumn, point, "admin", "", "")));
+            Assert.Equal("00000003", Msg(devicePoints.AddDevicePoint(pointColumn, point, "admin", "", "")));
             int doorId;
             using (var db = new NHDbContext())
             {
                 deviceId = db.B002.Single(d => d.B002004 == sn).ID;
                 doorId = db.B016.Single(d => d.B016002 == name).ID;
             }
-            Assert.Equal("00000003", Message(devicePoints.SaveDevicePointDeviceInfo(doorId, deviceId.ToString(), "admin", "", "")));
-            Assert.Equal("00000003", Message(new AccreditDepartService().SaveAccreditDepartDevicePoint(departId, doorId.ToString(), "admin", "", "")));
+            Assert.Equal("00000003", Msg(devicePoints.SaveDevicePointDeviceInfo(doorId, deviceId.ToString(), "admin", "", "")));
+            Assert.Equal("00000003", Msg(new AccreditDepartService().SaveAccreditDepartDevicePoint(departId, doorId.ToString(), "admin", "", "")));
             return doorId;
         }
 
@@ -773,7 +762,7 @@ namespace SELVOLIN.MSS.Tests
             string otherNumber = "E" + U();
             int other = EnterOk(from, otherNumber, "调动人");
             var model = new PersonnelInfoRequestModifyData { id = other, C001ID = to, C002002 = "调动人", C003006 = "正式", C002027 = "/img/new.jpg" };
-            Assert.Equal("00000003", Message(persons.ModifyPersonnelInfo(model, "admin", "", "")));
+            Assert.Equal("00000003", Msg(persons.ModifyPersonnelInfo(model, "admin", "", "")));
             string insertOther = "0[\"remark\":\"INSERT\",\"personno\":\"" + otherNumber + "\"]";
             Assert.Equal(new[] { insertOther, insertOther }, Commands(device, other));
             using (var db = new NHDbContext())

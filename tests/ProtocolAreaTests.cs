@@ -27,11 +27,6 @@ namespace SELVOLIN.MSS.Tests
     {
         private const string Admin = "admin", Ip = "127.0.0.1", Path = "/api/test";
 
-        private static string U()
-        {
-            return Guid.NewGuid().ToString("N").Substring(0, 10);
-        }
-
         private static int Status(string answer)
         {
             return (int)Json(answer)["status"];

@@ -31,10 +31,6 @@ namespace SELVOLIN.MSS.Tests
 
         private delegate string ExportCall(string where, SqlParameter[] parameters, string file, string op, string ip, string path, string url);
 
-        private static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8);
-
-        private static string Msg(string answer) => (string)Json(answer)["message"];
-
         private static JArray Data(string answer) => (JArray)Json(answer)["data"];
 
         private static Dictionary<string, string> Dict(string[] kv)
@@ -62,7 +58,7 @@ namespace SELVOLIN.MSS.Tests
         private static List<string[]> Export<T>(ExportCall call, params string[] kv)
         {
             ConvertModelHelper.GetExportTableRequestModelData<T>(Dict(kv), out string where, out SqlParameter[] p);
-            string dir = Path.Combine(Path.GetTempPath(), "sys" + Uid(), "ExcelExport");
+            string dir = Path.Combine(Path.GetTempPath(), "sys" + U(), "ExcelExport");
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, "e.xlsx");
             Assert.Equal(Url + "/ExcelExport/e.xlsx", Msg(call(where, p, file, Op, Ip, "X/Export", Url)));
@@ -113,7 +109,7 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext()) kept = db.A010.AsNoTracking().ToList();
             try
             {
-                string id = (string)Json(service.GetCompanyInfo(""))["data"]["ID"], name = "Co" + Uid();
+                string id = (string)Json(service.GetCompanyInfo(""))["data"]["ID"], name = "Co" + U();
                 var e = Edit<CompanyInfoRequestSaveData>("S", out var p, "ID", id, "A010001", name, "A010002", "Addr", "A010003", "555", "A010006", "a@b.c");
                 Assert.Equal("00000003", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "CompanyInfoService/SaveCompanyInfo")));
                 var after = Json(service.GetCompanyInfo(""))["data"];
@@ -184,7 +180,7 @@ namespace SELVOLIN.MSS.Tests
         public void DictionaryDataListTreeEditExportAndDelete()
         {
             var service = new DictionaryDataService();
-            string type = new Random().Next(100000, 999999).ToString(), u = Uid();
+            string type = new Random().Next(100000, 999999).ToString(), u = U();
             Func<string, string, string, string> add = (name, parent, fixedRow) =>
             {
                 var e = Edit<DictionaryDataRequestAddData>("A", out var p, "A008001", type, "A008002", "c" + name, "A008003", name + u, "A008003_EN", "en",
@@ -223,7 +219,7 @@ namespace SELVOLIN.MSS.Tests
         public void MenuFunctionsPageTreeAndExport()
         {
             var service = new MenuFunctionService();
-            string u = Uid();
+            string u = U();
             int[] ids = Menus(u, "Menu/" + u);
 
             var page = Page<MenuFunctionRequestTableData>("A001001", "like,M-" + u, "pageIndex", "2", "pageSize", "1", "sortField", "ID", "sortType", "ASC");
@@ -252,7 +248,7 @@ namespace SELVOLIN.MSS.Tests
         {
             AdminToken();
             var service = new OperatorInfoService();
-            string u = Uid(), name = "op" + u;
+            string u = U(), name = "op" + u;
             int group = Group("OG" + u);
             var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", group.ToString(), "A004001", name, "A004002", "Name " + u,
                 "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1", "A004013", "1");
@@ -299,7 +295,7 @@ namespace SELVOLIN.MSS.Tests
             AdminToken();
             var service = new OperatorInfoService();
             var common = new CommonService();
-            string name = "pw" + Uid();
+            string name = "pw" + U();
             var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", "0", "A004001", name, "A004002", "P", "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
             Assert.Equal("00000003", Msg(service.AddOperatorInfo(e[0], p, Op, Ip, "")));
             int id, nhsys;
@@ -331,7 +327,7 @@ namespace SELVOLIN.MSS.Tests
         public void OperatorMenuRightsAllotmentAndAuditDepartments()
         {
             var service = new OperatorInfoService();
-            string u = Uid(), name = "mr" + u;
+            string u = U(), name = "mr" + u;
             int[] menu = Menus(u, "Rights/" + u);
             var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", "0", "A004001", name, "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1", "A004013", "1");
             service.AddOperatorInfo(e[0], p, Op, Ip, "");
@@ -371,7 +367,7 @@ namespace SELVOLIN.MSS.Tests
             AdminToken();
             var service = new OperatorInfoService();
             int nhsys, plain;
-            string name = "np" + Uid();
+            string name = "np" + U();
             var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", "0", "A004001", name, "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
             service.AddOperatorInfo(e[0], p, Op, Ip, "");
             using (var db = new NHDbContext())
@@ -396,13 +392,13 @@ namespace SELVOLIN.MSS.Tests
         public void OperationLogIsWrittenFilteredAndExported()
         {
             var service = new OperationLogService();
-            string u = Uid();
+            string u = U();
             int[] menu = Menus(u, "Log/" + u);
             Assert.Equal("", OperationLogService.AddOperationLog(Op, 7, "item", "old", "new", "Log/" + u, Ip));
             var p = Page<OperationLogRequestTableData>("A006007", "=,r" + u + "/m", "Operator", Op, "OperatorIP", "10.0.0.2", "interfacePath", "/api/Log/" + u).Item2;
             Assert.Equal("", OperationLogService.AddOperationLog(p, 8, "second", "", ""));
             Assert.Equal("01080001", OperationLogService.AddOperationLog(Op, 0, "", "", "", "None/" + u, Ip));
-            string v = Uid();
+            string v = U();
             Menus(v, "Log/" + v);
             OperationLogService.AddOperationLog(Op, 0, "unmatched", "", "", "Log/" + v, Ip);
 
@@ -422,7 +418,7 @@ namespace SELVOLIN.MSS.Tests
         public void BuildingsAndFloorsListTreeEditExportAndDelete()
         {
             var service = new BuildingFloorService();
-            string u = Uid();
+            string u = U();
             Func<string, string, int> add = (name, parent) =>
             {
                 var e = Edit<BuildingFloorDataRequestAddData>("A", out var p, "A009002", name + u, "A009003", "0", "A009004", "1", "A009007", parent);
@@ -463,7 +459,7 @@ namespace SELVOLIN.MSS.Tests
         public void DepartGroupsEditExportRelatedDepartsAndDelete()
         {
             var service = new DepartGroupService();
-            string u = Uid();
+            string u = U();
             int group = Group("DG" + u), other = Group("DX" + u);
             var e = Edit<DepartGroupDataRequestAddData>("A", out var p, "A002001", "DG" + u);
             Assert.Equal("01050002", Msg(service.AddDepartGroup(e[0], p, Op, Ip, "")));
@@ -501,7 +497,7 @@ namespace SELVOLIN.MSS.Tests
         public void TasksAreAddedListedModifiedExportedAndDeleted()
         {
             var service = new TaskInfoService();
-            string u = Uid();
+            string u = U();
             Func<string, string> add = code =>
             {
                 var e = Edit<TaskInfoDataRequestAddData>("A", out var p, "A007001", code, "A007002", "Task " + code, "A007004", "daily", "A007006", "0", "A007011", "3");
