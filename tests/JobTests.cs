@@ -11,8 +11,24 @@ using Xunit;
 
 namespace SELVOLIN.MSS.Tests
 {
-    public class JobTests
+    public class JobTests : IClassFixture<JobTests.SchedulerShutdown>
     {
+        /// <summary>
+        /// Shuts the default scheduler down after these tests: under Mono the test domain cannot unload
+        /// while the scheduler's thread waits.
+        /// </summary>
+        public class SchedulerShutdown : IDisposable
+        {
+            public void Dispose()
+            {
+                StdSchedulerFactory.GetDefaultScheduler().Result.Shutdown(true).Wait();
+            }
+        }
+
+        public JobTests(SchedulerShutdown shutdown)
+        {
+        }
+
         private static bool WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++)
