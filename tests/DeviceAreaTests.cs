@@ -452,6 +452,27 @@ namespace SELVOLIN.MSS.Tests
             Assert.Single(Json(gating.GetGatingInfo(device, 1, 10))["data"]);
         }
 
+        [Fact]
+        public void AuthorizedPersonIsAdministratorOnlyOfTheDevicesHeAdministers()
+        {
+            AdminToken();
+            int person = AddPerson(out int depart), point = AddPoint(U(), AddFloor("b" + U(), 0), 1, "");
+            int a = AddDevice(U()), b = AddDevice(U());
+            AddTimes("tz" + U(), 2);
+            Ok(points.SaveDevicePointDeviceInfo(point, a + "," + b, Op, Ip, Path_));
+            Ok(new AccreditDepartService().SaveAccreditDepartDevicePoint(depart, point.ToString(), Op, Ip, Path_));
+            Ok(devices.AddDeviceInfoAuthPersonAdmin(a, person.ToString(), Op, Ip, Path_));
+            string personCode;
+            using (var db = new NHDbContext()) personCode = db.C002.Find(person).C002001;
+            Func<int, int> isAdmin = device =>
+            {
+                var ap = Table<DeviceInfoAuthPersonRequestTableData>(D("B002ID", "=," + device, "C002001", "=," + personCode), out string aw);
+                return (int)Json(devices.GetDeviceInfoAuthPersonTable(aw, ap, 1, 10))["data"].Single()["IsAdmin"];
+            };
+            Assert.Equal(0, isAdmin(a));
+            Assert.Equal(1, isAdmin(b));
+        }
+
         /// <summary>One record in B010 and one in B011 for the person at the point; answers the record mark.</summary>
         private static string AddRecords(int device, int person, string pointCode, string departCode, int type, DateTime time)
         {

@@ -456,6 +456,20 @@ namespace SELVOLIN.MSS.Tests
                 Assert.Equal(new[] { "1>0", "0>1" }, db.C010.Where(c => c.C002ID == id && c.C010001 == 1).OrderBy(c => c.ID).ToList().Select(c => c.C010002 + ">" + c.C010003).ToArray());
             }
         }
+        [Fact]
+        public void ReinstatementRecountsTheDepartmentsActiveStaff()
+        {
+            new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
+            EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "别部门");
+            int departId = AddDepart("D" + U(), "R" + U(), null, 2);
+            EnterOk(departId, "E" + U(), "在职者");
+            int id = EnterOk(departId, "E" + U(), "复职者");
+            persons.SetEmployeeDeparture(new EmployeeDepartureRequestModifyData { Ids = id.ToString() }, "admin", "", "");
+            SqlParameter[] ps = Edit<EmployeeReinstatementRequestData>("A", out string column, out string where, "C002ID", id.ToString(), "A004003", "123456");
+            Assert.Equal("00000003", Msg(new PersonnelDepartureService().SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            Assert.Equal(2, (int)Json(departs.GetDepartByID(departId))["data"]["C001007"]);
+        }
+
         // ---- J19 media, J18 cards list ----
 
         private readonly MediumInfoService media = new MediumInfoService();
@@ -516,7 +530,7 @@ namespace SELVOLIN.MSS.Tests
             {
                 Assert.Equal(2, db.C005.Single(c => c.ID == cardId).C005006);
                 Assert.Equal(new[] { 0, 1 }, db.C007.Where(c => c.C002ID == person).OrderBy(c => c.ID).Select(c => c.C007001).ToArray());
-                Assert.Equal(new[] { "变更卡号", "注销卡", "变更卡号", "挂失卡", "解挂卡" }, db.C010.Where(c => c.C002ID == person && c.C010001 == 2).OrderBy(c => c.ID).Select(c => c.C010005).ToArray());
+                Assert.Equal(new[] { "变更卡号", "注销卡", "变更卡号", "挂失卡", "解挂卡", "注销卡" }, db.C010.Where(c => c.C002ID == person && c.C010001 == 2).OrderBy(c => c.ID).Select(c => c.C010005).ToArray());
             }
 
             var cards = new CardInfoService();
@@ -645,6 +659,25 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("00000007", Msg(permits.DeleteWorkPermit("", "admin", "", "")));
         }
 
+        [Fact]
+        public void WorkPermitCodesFollowTheHighestNumber()
+        {
+            var permits = new WorkPermitService();
+            string mark = U();
+            var ids = new List<int>();
+            foreach (string code in new[] { "99999", "100000", "" })
+            {
+                SqlParameter[] add = Edit<WorkPermitRequestAddData>("A", out string addColumn, out string addWhere, "C025001", "", "C025002", mark + code, "C025004", "");
+                Assert.Equal("00000003", Msg(permits.AddWorkPermit(addColumn, addWhere, add, "admin", "", "")));
+                ids.Add((int)Json(permits.GetWorkPermitTable())["data"].Single(p => (string)p["C025002"] == mark + code)["ID"]);
+                if (code == "") break;
+                SqlParameter[] ps = Edit<WorkPermitResponseGetData>("M", out string column, out string where, "ID", ids.Last().ToString(), "C025001", code, "C025002", mark + code);
+                Assert.Equal("00000003", Msg(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
+            }
+            Assert.Equal("100001", (string)Json(permits.GetWorkPermitByID(ids.Last()))["data"]["C025001"]);
+            permits.DeleteWorkPermit(string.Join(",", ids), "admin", "", "");
+        }
+
         // ---- J23 photo app ----
 
         [Fact]
@@ -738,6 +771,24 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext())
             {
                 return db.B008.Where(c => c.B002ID == deviceId && c.C002ID == person).OrderBy(c => c.ID).ToList().Select(c => c.B008003 + c.B008008).ToArray();
+            }
+        }
+
+        [Fact]
+        public void CardLogoutRecordsTheChangeAndPushesThePersonsDoors()
+        {
+            int departId = AddDepart("D" + U(), "R" + U());
+            DoorOfDepartment(departId, out int device);
+            string number = "E" + U();
+            int person = EnterOk(departId, number, "注销人");
+            Assert.Equal("00000003", SendCard(person, new Random().Next(100000000, 999999999).ToString(), "N" + U()));
+            int cardId = (int)Json(media.GetMediumInfoByCard(person))["data"]["C005ID"];
+            var before = Commands(device, person);
+            Assert.Equal("00000003", Msg(media.SetMediumInfoByCardLogout(cardId, "admin", "", "")));
+            Assert.Equal(before.Concat(new[] { "0[\"remark\":\"INSERT\",\"personno\":\"" + number + "\"]" }), Commands(device, person));
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal("注销卡", db.C010.Where(c => c.C002ID == person).OrderByDescending(c => c.ID).First().C010005);
             }
         }
 

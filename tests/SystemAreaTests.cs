@@ -532,6 +532,35 @@ namespace SELVOLIN.MSS.Tests
         }
 
         [Fact]
+        public void TaskRunExecutesItsScriptAndKeepsThePreviousRun()
+        {
+            var service = new TaskInfoService();
+            string u = U(), script = "p_task" + u;
+            using (var db = new NHDbContext())
+            {
+                db.Database.ExecuteSqlCommand("CREATE PROCEDURE " + script + " AS UPDATE dbo.A007 SET A007005=A007003");
+            }
+            Func<string, int> add = name =>
+            {
+                var e = Edit<TaskInfoDataRequestAddData>("A", out var p, "A007001", name + u, "A007002", "Task", "A007003", name, "A007004", "daily");
+                Assert.Equal("00000003", Msg(service.AddTaskInfo(e[0], p, Op, Ip, "")));
+                var page = Page<TaskInfoRequestTableData>("A007001", "=," + name + u);
+                return (int)Data(service.GetTaskInfoTable(page.Item1, page.Item2, page.Item3, page.Item4)).Single()["ID"];
+            };
+            int ran = add(script), failed = add("p_none" + u);
+            Assert.Equal("00000003", Msg(service.SendTaskInfoExecute(ran + "," + failed, Op, Ip, "")));
+            var first = Json(service.GetTaskInfoById(ran))["data"];
+            Assert.Equal(new[] { script, "0", null }, new[] { (string)first["A007005"], (string)first["A007008"], (string)first["A007010"] });
+            Assert.Equal("1", (string)Json(service.GetTaskInfoById(failed))["data"]["A007008"]);
+            Assert.Equal("00000003", Msg(service.SendTaskInfoExecute(ran.ToString(), Op, Ip, "")));
+            var second = Json(service.GetTaskInfoById(ran))["data"];
+            Assert.Equal("0", (string)second["A007010"]);
+            Assert.Equal((DateTime)first["A007007"], (DateTime)second["A007009"]);
+            Assert.Equal("00000007", Msg(service.SendTaskInfoExecute("1,x", Op, Ip, "")));
+            Assert.Equal("00000006", Msg(service.SendTaskInfoExecute("999999", Op, Ip, "")));
+        }
+
+        [Fact]
         public void ExportsRefuseMissingOrUnevenFieldsAndEmptyResults()
         {
             var calls = new ExportCall[]

@@ -362,7 +362,7 @@ namespace SELVOLIN.MSS.Service.Device
             {
                 string needColumn = ConvertModelHelper.GetModeColumns<DeviceInfoAuthPersonResponseTableData>();
                 needColumn = needColumn.Replace(",ID", "");
-                needColumn = needColumn.Replace("IsAdmin,", "(SELECT (CASE COUNT(0) WHEN 0 THEN 1 ELSE 0 end)[IsAdmin] FROM B005 WHERE C002ID=a.C002ID) as IsAdmin,");
+                needColumn = needColumn.Replace("IsAdmin,", "(SELECT (CASE COUNT(0) WHEN 0 THEN 1 ELSE 0 end)[IsAdmin] FROM B005 WHERE C002ID=a.C002ID AND B002ID=a.B002ID) as IsAdmin,");
 
                 int records = 0;
                 string selectSql = string.Format(@"SELECT a.C002ID[ID],{0}

@@ -488,7 +488,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 }
                 string updateCommand = "UPDATE dbo.C005 SET C005006=2,Updater=@Updater,UpdateTime=GETDATE() WHERE ID=@ID";
                 int updateCounts = dbContext.Database.ExecuteSqlCommand(updateCommand, new SqlParameter("@Updater", Operator ?? ""), new SqlParameter("@ID", c005Model.ID));
-                if (updateCounts <= 0)
+                if (updateCounts > 0)
                 {
                     //操作记录表C010--注销卡
                     C010 c010Model = new C010()
@@ -508,11 +508,11 @@ namespace SELVOLIN.MSS.Service.Personnel
                         return CommonService.ResponseErrorInfo("00000017");
                     }
                     PersonnelTriggerService.PersonelTrigger(dbContext, "M", c010Model.ID, c005Model.C002ID, "A", 0, Operator);
-                    LogHelper.Error($"SetMediumInfoByCardLogout===》{updateCommand}", null);
-                    return CommonService.ResponseErrorInfo("02050007");
+                    OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
+                    return CommonService.ResponseSuccessInfo("00000003");
                 }
-                OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
-                return CommonService.ResponseSuccessInfo("00000003");
+                LogHelper.Error($"SetMediumInfoByCardLogout===》{updateCommand}", null);
+                return CommonService.ResponseErrorInfo("02050007");
             }
         }
         /// <summary>

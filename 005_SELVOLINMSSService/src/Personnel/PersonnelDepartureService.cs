@@ -170,11 +170,11 @@ namespace SELVOLIN.MSS.Service.Personnel
 
                         insertColumn = insertColumn.Replace(",A004003", "").Replace(",@A004003", "");
 
-                        context.Database.ExecuteSqlCommand(@"UPDATE dbo.C001 SET C001007=(SELECT COUNT(0) FROM dbo.C002(NOLOCK)),Updater=@Updater,UpdateTime=GETDATE() WHERE ID=@C001ID",
-                            new List<SqlParameter>() { new SqlParameter("@C001ID", c002Model.C001ID), new SqlParameter("@Updater", Operator) }.ToArray());
-
                         context.Database.ExecuteSqlCommand(@"UPDATE dbo.C003 SET C003001=1,C003005=null,Updater=@Updater,UpdateTime=GETDATE() WHERE C002ID=@C002ID ",
                                     new List<SqlParameter>() { new SqlParameter("@Updater", Operator), new SqlParameter("@C002ID", c002Model.ID) }.ToArray());
+
+                        context.Database.ExecuteSqlCommand(@"UPDATE dbo.C001 SET C001007=(SELECT COUNT(0) FROM dbo.C002(NOLOCK) a LEFT JOIN dbo.C003(NOLOCK) b ON a.ID=b.C002ID WHERE b.C003015=C001.C001001 AND b.C003001=1),Updater=@Updater,UpdateTime=GETDATE() WHERE ID=@C001ID",
+                            new List<SqlParameter>() { new SqlParameter("@C001ID", c002Model.C001ID), new SqlParameter("@Updater", Operator) }.ToArray());
 
                         C010 c010 = new C010() { C002ID = C002ID, C010001 = 1, C010002 = "0", C010003 = "1", C010004 = 0, C010005 = "变更人员状态", Creator = Operator, CreateTime = DateTime.Now };
                         context.C010.Add(c010);

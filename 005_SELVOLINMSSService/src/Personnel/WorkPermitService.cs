@@ -130,7 +130,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         }
                         else
                         {
-                            var TableData = context.Database.SqlQuery<WorkPermitResponseTableData>(@"SELECT TOP 1 C025001 FROM C025(NOLOCK) ORDER BY C025001 DESC").FirstOrDefault();
+                            var TableData = context.Database.SqlQuery<WorkPermitResponseTableData>(@"SELECT TOP 1 C025001 FROM C025(NOLOCK) ORDER BY CAST(C025001 AS INT) DESC").FirstOrDefault();
                             int newCodeNum = Convert.ToInt32(TableData.C025001) + 1;
                             parameters.FirstOrDefault(x => x.ParameterName == "@C025001").Value = newCodeNum;
                         }

@@ -205,7 +205,48 @@ namespace SELVOLIN.MSS.Service.System
 
         public string SendTaskInfoExecute(string ids, string Operator, string OperatorIP, string interfacePath)
         {
-            return CommonService.ResponseSuccessInfo(BaseSuccessCode.S00000003);
+            using (NHDbContext _context = new NHDbContext())
+            {
+                if (string.IsNullOrEmpty(ids))
+                {
+                    return CommonService.ResponseErrorInfo(BaseErrorCode.E00000007);
+                }
+
+                int parsedId;
+                if (ids.Split(',').Any(x => !int.TryParse(x, out parsedId)))
+                {
+                    return CommonService.ResponseErrorInfo(BaseErrorCode.E00000007);
+                }
+
+                var arrIds = ids.Split(',').Select(int.Parse).ToList();
+                var tasks = _context.A007.Where(i => arrIds.Contains(i.ID)).ToList();
+
+                if (tasks.Count < 1)
+                {
+                    return CommonService.ResponseErrorInfo(BaseErrorCode.E00000006);
+                }
+
+                foreach (var task in tasks)
+                {
+                    string status = "0";
+                    try
+                    {
+                        _context.Database.ExecuteSqlCommand("EXEC " + QuoteIdentifier(task.A007003));
+                    }
+                    catch (Exception ex)
+                    {
+                        status = "1";
+                        LogHelper.Error("SendTaskInfoExecute===》" + task.A007003 + "：" + ex.Message);
+                    }
+
+                    _context.Database.ExecuteSqlCommand(@"UPDATE dbo.A007 SET A007009=A007007,A007010=A007008,A007007=GETDATE(),A007008=@A007008 WHERE ID=@ID",
+                        new SqlParameter("@A007008", status), new SqlParameter("@ID", task.ID));
+                }
+
+                OperationLogService.AddOperationLog(Operator, OperationLogType.Edit, "", "", "", interfacePath, OperatorIP);
+
+                return CommonService.ResponseSuccessInfo(BaseSuccessCode.S00000003);
+            }
         }
 
         private static string QuoteIdentifier(string name)
