@@ -5,6 +5,9 @@ namespace SELVOLIN.MSS.Common
     /// </summary>
     public static class BaseSuccessCode
     {
+        /// <summary>
+        /// 操作成功
+        /// </summary>
         public const string S00000003 = "00000003";
     }
 }

@@ -14,7 +14,7 @@ namespace SELVOLIN.MSS.Common
         /// 把 DataTable 写成 .xlsx：第一行是标题，其后每行一条数据
         /// </summary>
         /// <param name="table">数据</param>
-        /// <param name="code">功能代码，用作工作表名称</param>
+        /// <param name="code">功能代码，用作工作表名称，为空时用 Sheet1</param>
         /// <param name="flag">调用者都传 false</param>
         /// <param name="captions">列标题，依列的次序</param>
         public static byte[] ExportExcel(DataTable table, string code, bool flag, string[] captions)
@@ -24,7 +24,7 @@ namespace SELVOLIN.MSS.Common
             IRow header = sheet.CreateRow(0);
             for (int i = 0; i < table.Columns.Count; i++)
             {
-                header.CreateCell(i).SetCellValue(captions != null && i < captions.Length ? captions[i] : table.Columns[i].ColumnName);
+                header.CreateCell(i).SetCellValue(captions[i]);
             }
             for (int r = 0; r < table.Rows.Count; r++)
             {

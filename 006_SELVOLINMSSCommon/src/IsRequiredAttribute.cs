@@ -8,12 +8,21 @@ namespace SELVOLIN.MSS.Common
     [AttributeUsage(AttributeTargets.Property)]
     public class IsRequiredAttribute : Attribute
     {
+        /// <summary>
+        /// 是否必填
+        /// </summary>
         public bool Value { get; private set; }
 
+        /// <summary>
+        /// 必填
+        /// </summary>
         public IsRequiredAttribute() : this(true)
         {
         }
 
+        /// <summary>
+        /// 按 value 指定是否必填
+        /// </summary>
         public IsRequiredAttribute(bool value)
         {
             Value = value;

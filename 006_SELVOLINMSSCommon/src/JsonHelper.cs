@@ -7,11 +7,17 @@ namespace SELVOLIN.MSS.Common
     /// </summary>
     public static class JsonHelper
     {
+        /// <summary>
+        /// 对象转 JSON 字符串
+        /// </summary>
         public static string JsonConvertString<T>(this T obj)
         {
             return JsonConvert.SerializeObject(obj);
         }
 
+        /// <summary>
+        /// 对象转 JSON 字符串
+        /// </summary>
         public static string ToJson(object obj)
         {
             return JsonConvert.SerializeObject(obj);

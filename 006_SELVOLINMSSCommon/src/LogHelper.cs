@@ -10,11 +10,17 @@ namespace SELVOLIN.MSS.Common
     {
         private static readonly object objlock = new object();
 
+        /// <summary>
+        /// 写错误日志
+        /// </summary>
         public static void Error(string message, Exception ex = null)
         {
-            Write("ERROR", ex == null ? message : message + " " + ex);
+            Write("ERROR", message);
         }
 
+        /// <summary>
+        /// 写信息日志
+        /// </summary>
         public static void Info(string message)
         {
             Write("INFO", message);

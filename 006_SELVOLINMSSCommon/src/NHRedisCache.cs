@@ -17,11 +17,17 @@ namespace SELVOLIN.MSS.Common
             get { return connection.Value; }
         }
 
+        /// <summary>
+        /// 按键读取缓存，没有时为 null
+        /// </summary>
         public static string Get(string key)
         {
             return Connection.GetDatabase().StringGet(key);
         }
 
+        /// <summary>
+        /// 写入缓存，seconds 秒后过期
+        /// </summary>
         public static bool Insert(string key, string value, int seconds)
         {
             return Connection.GetDatabase().StringSet(key, value, TimeSpan.FromSeconds(seconds));

@@ -49,19 +49,43 @@ namespace SELVOLIN.MSS.Model.SignalingPush
         public string CardNumber { get; set; }
 
         /// <summary>
-        /// 机具参数配置（C015）
+        /// 就餐模式（C015005）
         /// </summary>
         public string DiningMode { get; set; }
+
+        /// <summary>
+        /// 定额（C015006）
+        /// </summary>
         public string Quota { get; set; }
+
+        /// <summary>
+        /// 就餐限制（C015007）
+        /// </summary>
         public string DiningLimit { get; set; }
+
+        /// <summary>
+        /// 钱包模式（C015008）
+        /// </summary>
         public string WalletMode { get; set; }
+
+        /// <summary>
+        /// 抵扣方式（C015009）
+        /// </summary>
         public string Deduction { get; set; }
+
+        /// <summary>
+        /// 上学时间（C015010）
+        /// </summary>
         public string SchoolTime { get; set; }
 
         /// <summary>
-        /// 时段编号与时段参数（D002）
+        /// 时段编号（D002001）
         /// </summary>
         public string D002001 { get; set; }
+
+        /// <summary>
+        /// 时段参数，由 D002007 拼成
+        /// </summary>
         public string D002002 { get; set; }
     }
 }

@@ -25,12 +25,12 @@ namespace SELVOLIN.MSS.Model.SignalingPush
         /// </summary>
         public string eStatus { get; set; }
         /// <summary>
-        /// 入职日期
+        /// 入职日期（文本，取自 B002004）
         /// </summary>
         public string inDate { get; set; }
 
         /// <summary>
-        /// 离职日期
+        /// 离职日期（文本，取自 B002005，可为空）
         /// </summary>
         public string outdate { get; set; }
 

@@ -8,11 +8,14 @@ namespace SELVOLIN.MSS.Common.Security
     /// </summary>
     public static class MD5Helper
     {
+        /// <summary>
+        /// 计算 MD5
+        /// </summary>
         public static string MD5(string text)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
             {
-                return ToHex(md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? "")));
+                return ToHex(md5.ComputeHash(Encoding.UTF8.GetBytes(text)));
             }
         }
 

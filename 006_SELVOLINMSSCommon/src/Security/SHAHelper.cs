@@ -8,6 +8,9 @@ namespace SELVOLIN.MSS.Common.Security
     /// </summary>
     public static class SHAHelper
     {
+        /// <summary>
+        /// 密码加密
+        /// </summary>
         public static string EncryptPassword(string password)
         {
             using (SHA256 sha = SHA256.Create())
@@ -16,6 +19,9 @@ namespace SELVOLIN.MSS.Common.Security
             }
         }
 
+        /// <summary>
+        /// 校验密码与加密后的密码是否一致
+        /// </summary>
         public static bool CheckPasswordMatch(string password, string encrypted)
         {
             return EncryptPassword(password) == encrypted;
