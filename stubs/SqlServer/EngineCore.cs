@@ -24,7 +24,6 @@ sealed class ColDef { public string Name; public TType Type; public bool Identit
 sealed class TableInfo
 {
     public string Name;
-    public bool IsView;
     public List<ColDef> Cols = new();
     public ColDef Col(string n) => Cols.FirstOrDefault(c => c.Name.Equals(n, StringComparison.OrdinalIgnoreCase));
 }
@@ -116,7 +115,6 @@ public sealed class SqliteEngine : IEngine
             switch (st)
             {
                 case CreateTableStatement ct: { var (_, ti) = tr.CreateTable(ct); Tables[ti.Name] = ti; AddUndoTriggers(ti); break; }
-                case ViewStatementBody v: { var (_, ti) = tr.CreateView(v); Tables[ti.Name] = ti; break; }
                 case FunctionStatementBody f: AddFunction(f); break;
                 case ProcedureStatementBody p: AddProcedure(p); break;
             }
@@ -135,13 +133,6 @@ public sealed class SqliteEngine : IEngine
                 Raw(sql); Tables[ti.Name] = ti; AddUndoTriggers(ti); Save("table", ti.Name, text);
                 break;
             }
-            case ViewStatementBody v:
-            {
-                var (sql, ti) = tr.CreateView(v);
-                Raw(sql); Tables[ti.Name] = ti; Save("view", ti.Name, text);
-                break;
-            }
-            case CreateIndexStatement ci: Raw(tr.CreateIndex(ci)); break;
             case FunctionStatementBody f: { var m = AddFunction(f); Save("function", m.Name, text); break; }
             case ProcedureStatementBody p: { var m = AddProcedure(p); Save("procedure", m.Name, text); break; }
         }
@@ -194,9 +185,8 @@ CREATE TEMP TRIGGER IF NOT EXISTS {trg}_d AFTER DELETE ON main.{t} WHEN tsql_txs
 INSERT INTO __undo(sid, sql) VALUES (tsql_txsid(), 'INSERT INTO {qt}(rowid,{names}) VALUES(' || OLD.rowid || ',' || {ins} || ')'); END;");
     }
 
-    /// <summary>Ends a session's transaction (commit drops its undo log, rollback runs it backwards); with a
-    /// savepoint mark, rolls back only the changes logged after it.</summary>
-    internal void EndTransaction(int sid, bool commit, long mark = 0)
+    /// <summary>Ends a session's transaction (commit drops its undo log, rollback runs it backwards).</summary>
+    internal void EndTransaction(int sid, bool commit)
     {
         TxSid = 0;
         if (!commit)
@@ -204,8 +194,8 @@ INSERT INTO __undo(sid, sql) VALUES (tsql_txsid(), 'INSERT INTO {qt}(rowid,{name
             var undo = new List<string>();
             using (var c = Conn.CreateCommand())
             {
-                c.CommandText = "SELECT sql FROM __undo WHERE sid=$s AND seq>$m ORDER BY seq DESC";
-                c.Parameters.AddWithValue("$s", sid); c.Parameters.AddWithValue("$m", mark);
+                c.CommandText = "SELECT sql FROM __undo WHERE sid=$s ORDER BY seq DESC";
+                c.Parameters.AddWithValue("$s", sid);
                 using var r = c.ExecuteReader();
                 while (r.Read()) undo.Add(r.GetString(0));
             }
@@ -217,16 +207,9 @@ INSERT INTO __undo(sid, sql) VALUES (tsql_txsid(), 'INSERT INTO {qt}(rowid,{name
             }
         }
         using var d = Conn.CreateCommand();
-        d.CommandText = "DELETE FROM __undo WHERE sid=$s AND seq>$m";
-        d.Parameters.AddWithValue("$s", sid); d.Parameters.AddWithValue("$m", mark);
+        d.CommandText = "DELETE FROM __undo WHERE sid=$s";
+        d.Parameters.AddWithValue("$s", sid);
         d.ExecuteNonQuery();
-    }
-
-    internal long UndoMark()
-    {
-        using var c = Conn.CreateCommand();
-        c.CommandText = "SELECT ifnull(max(seq), 0) FROM __undo";
-        return (long)c.ExecuteScalar();
     }
 
     internal SqlErrorException MapError(SqliteException ex)
@@ -255,7 +238,6 @@ sealed class Session : ISession
     public object Identity;
     public long RowCount;
     public bool FmtOnly, NoCount;
-    public readonly Dictionary<string, long> Savepoints = new(StringComparer.OrdinalIgnoreCase);
     bool disposed;
 
     public Session(SqliteEngine e, int id) { E = e; Id = id; }
@@ -299,7 +281,7 @@ sealed class Session : ISession
         lock (E.Lock)
         {
             if (TxDepth == 0) return;
-            TxDepth = 0; Savepoints.Clear();
+            TxDepth = 0;
             E.EndTransaction(Id, true);
         }
     }
@@ -309,7 +291,7 @@ sealed class Session : ISession
         lock (E.Lock)
         {
             if (TxDepth == 0) return;
-            TxDepth = 0; Savepoints.Clear();
+            TxDepth = 0;
             E.EndTransaction(Id, false);
         }
     }
@@ -319,7 +301,7 @@ sealed class Session : ISession
         lock (E.Lock)
         {
             var name = table.Split('.').Last().Trim().Trim('[', ']', '"');
-            if (!E.Tables.TryGetValue(name, out var ti) || ti.IsView) throw new SqlErrorException(208, $"Invalid object name '{table}'.");
+            if (!E.Tables.TryGetValue(name, out var ti)) throw new SqlErrorException(208, $"Invalid object name '{table}'.");
             var map = columns.Select((c, i) => (col: ti.Col(c.Name), i, src: c)).Where(x => x.col != null && !x.col.Identity).ToList();
             var sql = $"INSERT INTO {Translator.Q(ti.Name)} ({string.Join(", ", map.Select(m => Translator.Q(m.col.Name)))}) VALUES ({string.Join(", ", map.Select((_, k) => "@b" + k))})";
             E.TxSid = TxDepth > 0 ? Id : 0;
@@ -350,7 +332,6 @@ sealed class Session : ISession
         lock (E.Lock)
         {
             if (TxDepth > 0) { TxDepth = 0; E.EndTransaction(Id, false); }
-            Savepoints.Clear();
             Identity = null; RowCount = 0; FmtOnly = false; NoCount = false;
         }
     }

@@ -2,7 +2,6 @@
 // connection as C# functions, and the case-insensitive collation CI (SQL Server's default collation ignores case
 // and trailing spaces).
 using System.Collections.Concurrent;
-using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
@@ -11,7 +10,6 @@ namespace SqlServerStandIn;
 
 static class EngineFunctions
 {
-    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     static readonly ConcurrentDictionary<string, TType> Codes = new();
     static readonly ConcurrentDictionary<(string, string), Regex> Likes = new();
 
@@ -40,7 +38,6 @@ static class EngineFunctions
 
         c.CreateFunction("tsql_now", () => Conv.DateStr(DateTime.Now), false);
         c.CreateFunction("tsql_utcnow", () => Conv.DateStr(DateTime.UtcNow), false);
-        c.CreateFunction("tsql_newid", () => Guid.NewGuid().ToString().ToUpperInvariant(), false);
         c.CreateFunction("tsql_txsid", () => (long)e.TxSid, false);
         c.CreateFunction("tsql_cvt", (object v, object s, object d, object st) => Guard(e, () => Conv.Convert_(v, Code(s), Code(d), (int)L(st))), true);
         c.CreateFunction("tsql_trycvt", (object v, object s, object d, object st) =>
@@ -65,13 +62,10 @@ static class EngineFunctions
             var str = S(s); int start = (int)Math.Max(1, Null(st) ? 1 : L(st));
             return start > str.Length ? 0L : (long)(str.IndexOf(S(f), start - 1, StringComparison.OrdinalIgnoreCase) + 1);
         });
-        F2("tsql_patindex", (p, s) => Null(p) || Null(s) ? null : PatIndex(S(p), S(s)));
         F3("tsql_replace", (s, a, b) => Null(s) || Null(a) || Null(b) ? null : S(a).Length == 0 ? S(s) : S(s).Replace(S(a), S(b), StringComparison.OrdinalIgnoreCase));
         F1("tsql_upper", v => S(v).ToUpperInvariant());
         F1("tsql_lower", v => S(v).ToLowerInvariant());
-        F1("tsql_reverse", v => new string(S(v).Reverse().ToArray()));
         F1("tsql_xml", v => S(v).Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\r", "&#x0D;"));
-        F2("tsql_replicate", (s, n) => Null(s) || Null(n) || L(n) < 0 ? null : string.Concat(Enumerable.Repeat(S(s), (int)L(n))));
         c.CreateFunction("tsql_stuff", (object s, object st, object n, object r) => Guard(e, () =>
         {
             if (Null(s) || Null(st) || Null(n)) return null;
@@ -80,43 +74,14 @@ static class EngineFunctions
             int from = (int)start - 1, cut = (int)Math.Min(len, str.Length - from);
             return str[..from] + (Null(r) ? "" : S(r)) + str[(from + cut)..];
         }), true);
-        F1("tsql_isnumeric", v => v is long or double ? 1L : double.TryParse(S(v).Trim(), NumberStyles.Float | NumberStyles.AllowThousands, Inv, out _) ? 1L : 0L);
-        F2("tsql_round", (x, n) => Null(x) || Null(n) ? null : Round(x, (int)L(n), false));
-        F3("tsql_round", (x, n, t) => Null(x) || Null(n) ? null : Round(x, (int)L(n), !Null(t) && L(t) != 0));
-        F1("tsql_floor", v => v is long ? v : Math.Floor(Conv.ToDouble(v)));
-        F1("tsql_ceiling", v => v is long ? v : Math.Ceiling(Conv.ToDouble(v)));
-        F2("tsql_power", (x, y) => Null(x) || Null(y) ? null : x is long && y is long ly && ly >= 0 ? (long)Math.Pow(L(x), ly) : Math.Pow(Conv.ToDouble(x), Conv.ToDouble(y)));
         F1("tsql_serverproperty", v => ServerProperty(S(v)), false);
-        F1("tsql_objname", v => S(v).Split('.').Last().Trim('[', ']', '"'));
         F2("tsql_like", (p, s) => Null(p) || Null(s) ? null : Like(S(p), null).IsMatch(S(s)) ? 1L : 0L);
         F3("tsql_like", (p, s, esc) => Null(p) || Null(s) ? null : Like(S(p), Null(esc) ? null : S(esc)).IsMatch(S(s)) ? 1L : 0L);
-    }
-
-    static object Round(object x, int n, bool truncate)
-    {
-        if (x is long l)
-        {
-            if (n >= 0) return l;
-            long m = (long)Math.Pow(10, -n);
-            return truncate ? l / m * m : (long)Math.Round((decimal)l / m, MidpointRounding.AwayFromZero) * m;
-        }
-        var d = Conv.ToDecimal(x);
-        if (n >= 0) return (double)(truncate ? Math.Truncate(d * (decimal)Math.Pow(10, n)) / (decimal)Math.Pow(10, n) : Math.Round(d, Math.Min(n, 28), MidpointRounding.AwayFromZero));
-        var p = (decimal)Math.Pow(10, -n);
-        return (double)((truncate ? Math.Truncate(d / p) : Math.Round(d / p, MidpointRounding.AwayFromZero)) * p);
     }
 
     static object ServerProperty(string name) => name.ToLowerInvariant() switch
     {
         "engineedition" => 3L,
-        "productversion" => "16.0.1000.6",
-        "productmajorversion" => "16",
-        "productlevel" => "RTM",
-        "edition" => "Developer Edition (64-bit)",
-        "servername" or "machinename" => "localhost",
-        "collation" => "SQL_Latin1_General_CP1_CI_AS",
-        "isintegratedsecurityonly" or "isclustered" or "isfulltextinstalled" or "ishadrenabled" => 0L,
-        "issingleuser" => 0L,
         _ => null
     };
 
@@ -145,13 +110,6 @@ static class EngineFunctions
         }
         return new Regex(sb.Append('$').ToString(), RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.CultureInvariant);
     });
-
-    static object PatIndex(string p, string s)
-    {
-        var core = Like(p.TrimStart('%').TrimEnd('%'), null).ToString()[1..^1];
-        var m = Regex.Match(s, (p.StartsWith('%') ? "" : "^") + core + (p.EndsWith('%') ? "" : "$"), RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        return m.Success ? (long)(m.Index + 1) : 0L;
-    }
 
     static string Part(object p) => S(p).ToLowerInvariant() switch
     {

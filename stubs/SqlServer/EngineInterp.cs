@@ -121,37 +121,18 @@ sealed class Interp
             case BeginTransactionStatement: if (S != null) S.TxDepth++; return Flow.Next;
             case CommitTransactionStatement:
                 if (S == null || S.TxDepth == 0) throw Err(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-                if (--S.TxDepth == 0) { S.Savepoints.Clear(); E.EndTransaction(S.Id, true); }
+                if (--S.TxDepth == 0) E.EndTransaction(S.Id, true);
                 return Flow.Next;
-            case SaveTransactionStatement sp:
-                if (S == null || S.TxDepth == 0) throw Err(628, "Cannot issue SAVE TRANSACTION when there is no active transaction.");
-                S.Savepoints[TxName(sp.Name, f)] = E.UndoMark();
-                return Flow.Next;
-            case RollbackTransactionStatement rb:
-            {
+            case RollbackTransactionStatement:
                 if (S == null || S.TxDepth == 0) throw Err(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-                var name = rb.Name != null ? TxName(rb.Name, f) : null;
-                if (name != null && S.Savepoints.TryGetValue(name, out var mark)) { E.EndTransaction(S.Id, false, mark); return Flow.Next; }
-                S.TxDepth = 0; S.Savepoints.Clear(); E.EndTransaction(S.Id, false);
+                S.TxDepth = 0; E.EndTransaction(S.Id, false);
                 return Flow.Next;
-            }
-            case RaiseErrorStatement re:
-                throw Err(50000, Conv.Str(EvalT(re.FirstParameter, f).Item1) ?? "");
-            case ThrowStatement th:
-                throw Err(th.ErrorNumber != null ? (int)Conv.ToLong(EvalT(th.ErrorNumber, f).Item1) : 50000, th.Message != null ? Conv.Str(EvalT(th.Message, f).Item1) : "");
-            case TryCatchStatement tc:
-                try { return Run(tc.TryStatements.Statements, f); }
-                catch (SqlErrorException) { return Run(tc.CatchStatements.Statements, f); }
-                catch (SqliteException) { E.PendingError = null; return Run(tc.CatchStatements.Statements, f); }
-            case CreateTableStatement: case ViewStatementBody: case CreateIndexStatement: case FunctionStatementBody: case ProcedureStatementBody:
+            case CreateTableStatement: case FunctionStatementBody: case ProcedureStatementBody:
                 E.Define(st, Text.Substring(st.StartOffset, st.FragmentLength), new Translator(E, VarType(f)));
                 return Flow.Next;
         }
         throw Err(102, $"Statement not supported by the stand-in: {st.GetType().Name}");
     }
-
-    string TxName(IdentifierOrValueExpression n, Frame f) =>
-        n.Identifier != null ? n.Identifier.Value : Conv.Str(EvalT(n.ValueExpression, f).Item1);
 
     // ---------------------------------------------------------------- running SQL
 
@@ -161,9 +142,6 @@ sealed class Interp
         "@@identity" => S?.Identity,
         "@@trancount" => (long)(S?.TxDepth ?? 0),
         "@@spid" => (long)((S?.Id ?? 0) + 50),
-        "@@version" => "Microsoft SQL Server 2022 stand-in on SQLite " + E.Conn.ServerVersion,
-        "@@servername" => "localhost",
-        "@@language" => "us_english",
         "@@datefirst" => 7L,
         _ => 0L
     };

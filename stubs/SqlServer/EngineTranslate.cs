@@ -256,7 +256,6 @@ sealed class Translator
             case "@@rowcount": case "@@trancount": case "@@error": case "@@spid": case "@@fetch_status": case "@@datefirst":
                 return (Var(name), TType.Int);
             case "@@identity": return (Var(name), TType.Dec(38, 0));
-            case "@@version": case "@@servername": case "@@language": return (Var(name), TType.NVar(128));
         }
         throw Err(137, $"Must declare the scalar variable \"{name}\".");
     }
@@ -362,41 +361,23 @@ sealed class Translator
                 return ($"tsql_datediff('{DatePartName(P[0])}',{DateArg(P[1], sc)},{DateArg(P[2], sc)})", name == "datediff" ? TType.Int : TType.BigInt);
             case "dateadd": return ($"tsql_dateadd('{DatePartName(P[0])}',{A(1).s},{DateArg(P[2], sc)})", TType.DateTime);
             case "datepart": return ($"tsql_datepart('{DatePartName(P[0])}',{DateArg(P[1], sc)})", TType.Int);
-            case "datename": return ($"CAST(tsql_datepart('{DatePartName(P[0])}',{DateArg(P[1], sc)}) AS TEXT)", TType.NVar(30));
             case "year": case "month": case "day": return ($"tsql_datepart('{name}',{DateArg(P[0], sc)})", TType.Int);
             case "len": return ($"tsql_len({S(0)})", TType.Int);
             case "datalength": { var a = A(0); return ($"tsql_datalength({a.s})", TType.Int); }
             case "substring": { var a = A(0); return ($"substr({ToStr(a.s, a.t)},{A(1).s},{A(2).s})", StrType(a.t)); }
             case "charindex": return ($"tsql_charindex({S(0)},{S(1)}{(P.Count > 2 ? "," + A(2).s : "")})", TType.Int);
-            case "patindex": return ($"tsql_patindex({S(0)},{S(1)})", TType.Int);
             case "replace": return ($"tsql_replace({S(0)},{S(1)},{S(2)})", TType.NVarMax);
             case "upper": case "lower": { var a = A(0); return ($"tsql_{name}({ToStr(a.s, a.t)})", StrType(a.t)); }
             case "ltrim": case "rtrim": { var a = A(0); return ($"{name}({ToStr(a.s, a.t)},' ')", StrType(a.t)); }
             case "trim": { var a = A(0); return ($"trim({ToStr(a.s, a.t)},' ')", StrType(a.t)); }
             case "char": case "nchar": return ($"char({A(0).s})", TType.NVar(1));
             case "ascii": case "unicode": return ($"unicode({S(0)})", TType.Int);
-            case "space": return ($"tsql_replicate(' ',{A(0).s})", TType.NVarMax);
-            case "replicate": return ($"tsql_replicate({S(0)},{A(1).s})", TType.NVarMax);
-            case "reverse": return ($"tsql_reverse({S(0)})", TType.NVarMax);
             case "concat": return ("(" + string.Join(" || ", P.Select((_, i) => $"ifnull({S(i)},'')")) + ")", TType.NVarMax);
             case "stuff": return ($"tsql_stuff({S(0)},{A(1).s},{A(2).s},{S(3)})", TType.NVarMax);
-            case "isnumeric": return ($"tsql_isnumeric({A(0).s})", TType.Int);
-            case "abs": { var a = A(0); return ($"abs({a.s})", a.t); }
-            case "sign": { var a = A(0); return ($"sign({a.s})", a.t); }
-            case "round": { var a = A(0); return ($"tsql_round({a.s},{A(1).s}{(P.Count > 2 ? "," + A(2).s : "")})", a.t); }
-            case "floor": case "ceiling": { var a = A(0); return ($"tsql_{name}({a.s})", a.t.IsIntFam || a.t.T == SqlType.Float ? a.t : TType.Dec(a.t.Prec, 0)); }
-            case "power": { var a = A(0); return ($"tsql_power({a.s},{A(1).s})", a.t.IsIntFam ? a.t : TType.Float); }
-            case "sqrt": return ($"tsql_power({A(0).s},0.5)", TType.Float);
-            case "newid": return ("tsql_newid()", TType.NVar(36));
             case "scope_identity": return (Var("@@identity"), TType.Dec(38, 0));
-            case "ident_current":
-                return ($"(SELECT seq FROM sqlite_sequence WHERE name = {A(0).s} COLLATE CI)", TType.Dec(38, 0));
             case "serverproperty": return ($"tsql_serverproperty({A(0).s})", TType.Unknown);
-            case "db_name": return ("'main'", TType.NVar(128));
-            case "user_name": case "suser_sname": case "suser_name": case "system_user": case "current_user": return ("'dbo'", TType.NVar(128));
-            case "object_id": return ($"(SELECT rowid FROM sqlite_master WHERE name = tsql_objname({A(0).s}) COLLATE CI)", TType.Int);
+            case "suser_sname": case "suser_name": case "system_user": case "current_user": return ("'dbo'", TType.NVar(128));
             case "count": return ($"count({distinct}{(P.Count == 0 || P[0] is ColumnReferenceExpression { ColumnType: ColumnType.Wildcard } ? "*" : A(0).s)}){over}", TType.Int);
-            case "count_big": return ($"count({distinct}{(P.Count == 0 || P[0] is ColumnReferenceExpression { ColumnType: ColumnType.Wildcard } ? "*" : A(0).s)}){over}", TType.BigInt);
             case "sum":
             {
                 var a = A(0); var t = a.t;
@@ -410,8 +391,7 @@ sealed class Translator
                 return ($"avg({distinct}{a.s}){over}", t.T == SqlType.Decimal ? TType.Dec(38, Math.Max((int)t.Scale, 6)) : TType.Float);
             }
             case "min": case "max": { var a = A(0); return ($"{name}({distinct}{a.s}){over}", a.t); }
-            case "row_number": case "rank": case "dense_rank": return ($"{name}(){over}", TType.BigInt);
-            case "ntile": return ($"ntile({A(0).s}){over}", TType.BigInt);
+            case "row_number": case "dense_rank": return ($"{name}(){over}", TType.BigInt);
         }
         if (E.Funcs.TryGetValue(name, out var um))
         {
@@ -753,7 +733,7 @@ sealed class Translator
         if (t is not NamedTableReference n) throw Err(102, "Unsupported DML target");
         alias = n.Alias?.Value;
         var name = n.SchemaObject.BaseIdentifier.Value;
-        if (!E.Tables.TryGetValue(name, out var ti) || ti.IsView) return null;
+        if (!E.Tables.TryGetValue(name, out var ti)) return null;
         return ti;
     }
 
@@ -895,25 +875,5 @@ sealed class Translator
             defs.Add((tc.IsPrimaryKey ? "PRIMARY KEY (" : "UNIQUE (") + string.Join(", ", tc.Columns.Select(x => Q(x.Column.MultiPartIdentifier.Identifiers[^1].Value))) + ")");
         }
         return ($"CREATE TABLE {Q(name)} ({string.Join(", ", defs)})", ti);
-    }
-
-    public (string sql, TableInfo view) CreateView(ViewStatementBody v)
-    {
-        var name = v.SchemaObjectName.BaseIdentifier.Value;
-        var root = new Scope(null);
-        var w = With(v.SelectStatement.WithCtesAndXmlNamespaces, root);
-        var o = Query(v.SelectStatement.QueryExpression, root);
-        if (Vars.Count > 0) throw Err(102, "Views cannot use variables.");
-        var names = v.Columns?.Select(c => c.Value).ToList();
-        var cols = Rename(o.Cols ?? throw Err(4511, "Create View failed: unknown column types."), names);
-        var ti = new TableInfo { Name = name, IsView = true, Cols = cols.Select(c => new ColDef { Name = c.Name, Type = c.Type }).ToList() };
-        return ($"CREATE VIEW {Q(name)}({string.Join(", ", cols.Select(c => Q(c.Name)))}) AS {w}{o.Sql}", ti);
-    }
-
-    public string CreateIndex(CreateIndexStatement c)
-    {
-        var t = c.OnName.BaseIdentifier.Value;
-        return $"CREATE {(c.Unique ? "UNIQUE " : "")}INDEX IF NOT EXISTS {Q(t + "_" + c.Name.Value)} ON {Q(t)} (" +
-               string.Join(", ", c.Columns.Select(x => Q(x.Column.MultiPartIdentifier.Identifiers[^1].Value) + (x.SortOrder == SortOrder.Descending ? " DESC" : ""))) + ")";
     }
 }

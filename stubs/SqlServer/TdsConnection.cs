@@ -371,14 +371,8 @@ sealed class TdsConnection
             case 7: // TM_COMMIT_XACT
             case 8: // TM_ROLLBACK_XACT
             {
-                string name = r.BVarChar();
+                r.BVarChar();
                 bool beginNew = !r.AtEnd && (r.Byte() & 0x01) != 0;
-                if (request == 8 && name.Length > 0)
-                {
-                    var res = Execute($"ROLLBACK TRANSACTION [{name.Replace("]", "]]")}]", Array.Empty<SqlParam>());
-                    if (res.Error != null) throw res.Error;
-                    break;
-                }
                 if (request == 7) session.Commit(); else session.Rollback();
                 if (transaction != null) EndedTransaction(request == 7);
                 if (beginNew)
@@ -386,13 +380,6 @@ sealed class TdsConnection
                     session.BeginTransaction();
                     BeganTransaction();
                 }
-                break;
-            }
-            case 9: // TM_SAVE_XACT
-            {
-                string name = r.BVarChar();
-                var res = Execute($"SAVE TRANSACTION [{name.Replace("]", "]]")}]", Array.Empty<SqlParam>());
-                if (res.Error != null) throw res.Error;
                 break;
             }
             default:
