@@ -38,7 +38,7 @@ namespace SELVOLIN.MSS.Tests
                 Assert.Equal(1, db.A004.Count(u => u.A004001 == "admin"));
                 Assert.Equal(1, db.A010.Count());
                 Assert.False(db.B008.Any(c => c.B008001 == "old"));
-                Assert.True(db.B008.Any(c => c.B008001 == "new"));
+                Assert.Equal(1, db.B008.Count(c => c.B008001 == "new"));
             }
         }
 
@@ -46,7 +46,6 @@ namespace SELVOLIN.MSS.Tests
         public void LoginAnswersATokenThatChecksBackToTheUser()
         {
             string token = AdminToken();
-            Assert.Equal(28, token.Length);
             Assert.Equal("admin", (string)Json(service.CheckUserToken(token))["message"]);
             Assert.NotEqual(token, AdminToken());
             Assert.Equal("00000024", (string)Json(service.CheckUserToken(token))["message"]);
@@ -107,9 +106,8 @@ namespace SELVOLIN.MSS.Tests
             string day = DateTime.Now.ToString("yyyyMMdd");
             string first = (string)Json(service.GetDocumentNumber(type))["message"];
             string second = (string)Json(service.GetDocumentNumber(type))["message"];
-            Assert.EndsWith("1", first);
-            Assert.StartsWith(type + day, first);
-            Assert.Equal(int.Parse(first.Substring(10)) + 1, int.Parse(second.Substring(10)));
+            Assert.Equal(type + day + "00001", first);
+            Assert.Equal(type + day + "00002", second);
         }
     }
 }

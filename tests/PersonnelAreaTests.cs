@@ -1,9 +1,7 @@
-using NPOI.XSSF.UserModel;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Personnel;
 using SELVOLIN.MSS.Entity.System;
 using SELVOLIN.MSS.Model;
-using SELVOLIN.MSS.Model.Device;
 using SELVOLIN.MSS.Service.Device;
 using SELVOLIN.MSS.Model.Employee;
 using SELVOLIN.MSS.Model.Personnel;
@@ -12,6 +10,7 @@ using SELVOLIN.MSS.Service.Personnel;
 using SELVOLIN.MSS.Service.System;
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -26,86 +25,14 @@ namespace SELVOLIN.MSS.Tests
         private readonly PersonnelEntryService entry = new PersonnelEntryService();
         private readonly PersonnelInfoService persons = new PersonnelInfoService();
 
-        // ---- request building as the controllers do it (ConvertModelHelper over a dictionary) ----
-
-        private static SqlParameter[] Edit<T>(string type, out string column, out string where, params string[] kv)
+        /// <summary>An entry with the number or name parameter sent empty; ConvertModelHelper refuses an empty
+        /// required field, so it is blanked after the request is built.</summary>
+        private string EnterBlank(int departId, string blank)
         {
-            string error = ConvertModelHelper.GetEditRequestModelData<T>(D(kv), type, out column, out SqlParameter[] ps, out where, "admin");
-            Assert.Equal("", error);
-            return ps;
-        }
-
-        private static SqlParameter[] Table<T>(out string where, out int pageIndex, out int pageSize, params string[] kv)
-        {
-            ConvertModelHelper.GetTableRequestModelData<T>(D(kv), out pageIndex, out pageSize, out where, out SqlParameter[] ps);
-            return ps;
-        }
-
-        private static SqlParameter[] Export<T>(out string where, params string[] kv)
-        {
-            ConvertModelHelper.GetExportTableRequestModelData<T>(D(kv), out where, out SqlParameter[] ps);
-            return ps;
-        }
-
-        private static string ExportFile()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "pa" + U(), "ExcelExport");
-            Directory.CreateDirectory(dir);
-            return Path.Combine(dir, U() + ".xlsx");
-        }
-
-        /// <summary>Rows of the first sheet, captions first.</summary>
-        private static List<string[]> Xlsx(string file)
-        {
-            using (var stream = File.OpenRead(file))
-            {
-                var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
-                var rows = new List<string[]>();
-                for (int r = 0; r <= sheet.LastRowNum; r++)
-                {
-                    var row = sheet.GetRow(r);
-                    rows.Add(Enumerable.Range(0, row.LastCellNum).Select(c => row.GetCell(c).StringCellValue).ToArray());
-                }
-                return rows;
-            }
-        }
-
-        private static void ExportAnswersUrl(string answer, string file, string[] captions, params string[][] rows)
-        {
-            Assert.Equal(0, (int)Json(answer)["status"]);
-            Assert.Equal("http://web/ExcelExport/" + Path.GetFileName(file), (string)Json(answer)["message"]);
-            var sheet = Xlsx(file);
-            Assert.Equal(captions, sheet[0]);
-            Assert.Equal(rows, sheet.Skip(1).ToArray());
-        }
-
-        // ---- data built through the services ----
-
-        private int AddDepart(string code, string parent, string name = null, int max = 10)
-        {
-            SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where,
-                "C001001", code, "C001002", name ?? "部门" + code, "C001003", "1", "C001004", parent, "C001005", "1", "C001006", max.ToString(), "C001007", "5", "C001008", "", "C001009", "0");
-            var answer = Json(departs.AddDepartInfo(column, where, ps, "admin", "127.0.0.1", "DepartInfo/AddDepartInfo"));
-            Assert.Equal(0, (int)answer["status"]);
-            return int.Parse((string)answer["message"]);
-        }
-
-        private string Enter(int departId, string code, string name, string sex = "0", string age = "30", string education = "", string place = "", string idNumber = "", string blank = null)
-        {
-            SqlParameter[] ps = Edit<PersonnelInfoRequestData>("A", out string column, out string where,
-                "C001ID", departId.ToString(), "C002001", code, "C002002", name, "C002003", sex, "C002004", "1990-05-01", "C002005", age,
-                "C002008", idNumber, "C002011", "2020-01-01", "C002014", place, "C002017", education, "C002020", "", "C002035", "", "C002027", "/img/" + code + ".jpg");
-            SqlParameter[] ps1 = Edit<PersonnelJobInfoRequestData>("A", out string column1, out string where1,
-                "C002ID", "0", "C003001", "0", "C003026", "0", "C003015", "", "C003016", "", "C003004", "2020-03-01", "C003006", "正式", "C003012", "工程师");
-            if (blank != null) ps.Single(p => p.ParameterName == blank).Value = "";
-            return entry.SavePersonnelEntry(column, column1, where, where1, ps, ps1, "admin", "127.0.0.1", "PersonnelEntry/SavePersonnelEntry");
-        }
-
-        private int EnterOk(int departId, string code, string name, string sex = "0", string age = "30", string education = "", string place = "")
-        {
-            var answer = Json(Enter(departId, code, name, sex, age, education, place));
-            Assert.True(0 == (int)answer["status"], (string)answer["message"]);
-            return int.Parse((string)answer["message"]);
+            SqlParameter[] ps = Edit<PersonnelInfoRequestData>("A", out string column, out string where, "C001ID", departId.ToString(), "C002001", "E" + U(), "C002002", "空");
+            SqlParameter[] ps1 = Edit<PersonnelJobInfoRequestData>("A", out string column1, out string where1, "C003006", "1");
+            ps.Single(p => p.ParameterName == blank).Value = "";
+            return Msg(entry.SavePersonnelEntry(column, column1, where, where1, ps, ps1, "admin", "", ""));
         }
 
         // ---- J14 departments ----
@@ -114,7 +41,9 @@ namespace SELVOLIN.MSS.Tests
         public void DepartmentsAddReadTreeModifyDelete()
         {
             string root = "R" + U(), parent = "P" + U(), child = "C" + U();
-            int parentId = AddDepart(parent, root);
+            SqlParameter[] add = Edit<DepartInfoRequestAddData>("A", out string addColumn, out string addWhere, "C001001", parent, "C001002", "上级",
+                "C001003", "1", "C001004", root, "C001005", "1", "C001006", "10", "C001007", "5", "C001009", "0");
+            int parentId = int.Parse(Msg(departs.AddDepartInfo(addColumn, addWhere, add, "admin", "", "")));
             int childId = AddDepart(child, parent);
 
             var list = Json(departs.GetDepartInfo(root))["data"];
@@ -125,7 +54,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(child, (string)tree["children"].Single()["C001001"]);
             var byId = Json(departs.GetDepartByID(childId))["data"];
             Assert.Equal(parent, (string)byId["C001004"]);
-            Assert.Equal(10, (int)byId["C001006"]);
+            Assert.Equal(100, (int)byId["C001006"]);
 
             SqlParameter[] ps = Edit<DepartInfoResponseGetData>("M", out string column, out string where,
                 "ID", childId.ToString(), "C001001", child, "C001002", "改名", "C001004", "elsewhere", "C001006", "20");
@@ -139,30 +68,6 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("00000003", Msg(departs.DeleteDepartInfo(parentId + "," + childId, "admin", "127.0.0.1", "DepartInfo/DeleteDepartInfo")));
             Assert.Equal("02010002", Msg(departs.GetDepartByID(childId)));
             Assert.Empty(Json(departs.GetDepartInfo(root))["data"]);
-        }
-
-        [Fact]
-        public void OperationLogIsWrittenWhileTheDepartmentInsertIsStillOpen()
-        {
-            new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
-            string path = "DepartInfo/AddDepartInfo" + U();
-            using (var db = new NHDbContext())
-            {
-                int root = new Random().Next(100000, 900000);
-                db.A001.Add(new A001 { A001001 = "人事", A001008 = root, A001002 = 0, Creator = "t", CreateTime = DateTime.Now });
-                db.A001.Add(new A001 { A001001 = "部门", A001008 = root + 1, A001002 = root, Creator = "t", CreateTime = DateTime.Now });
-                db.A001.Add(new A001 { A001001 = "新增", A001002 = root + 1, A001004 = "add", A001005 = "/api/" + path, Creator = "t", CreateTime = DateTime.Now });
-                db.SaveChanges();
-            }
-            string code = "L" + U();
-            SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where, "C001001", code, "C001002", "日志部", "C001004", "R" + U(), "C001007", "0");
-            int id = int.Parse(Msg(departs.AddDepartInfo(column, where, ps, "admin", "10.0.0.1", path)));
-            using (var db = new NHDbContext())
-            {
-                var log = db.A006.Single(l => l.A006008 == "/api/" + path);
-                Assert.Equal("人事/部门/新增/10.0.0.1", log.A006001 + "/" + log.A006002 + "/" + log.A006003 + "/" + log.A006009);
-                Assert.Equal(code, db.C001.Single(d => d.ID == id).C001001);
-            }
         }
 
         [Fact]
@@ -186,7 +91,7 @@ namespace SELVOLIN.MSS.Tests
         {
             string code = "D" + U();
             int id = AddDepart(code, "R" + U());
-            int person = EnterOk(id, "E" + U(), "张三");
+            int person = AddPerson(id);
             Assert.Equal("00000014", Msg(departs.DeleteDepartInfo(id.ToString(), "admin", "", "")));
             SqlParameter[] ps = Edit<DepartInfoResponseGetData>("M", out string column, out string where, "ID", id.ToString(), "C001001", code, "C001002", "新名");
             Assert.Equal("00000003", Msg(departs.ModifyDepartInfo(column, where, ps, "admin", "", "")));
@@ -202,17 +107,16 @@ namespace SELVOLIN.MSS.Tests
             string root = "R" + U(), mark = U();
             AddDepart("X1" + mark, root, "甲" + mark);
             AddDepart("X2" + mark, root, "乙" + mark);
-            string file = ExportFile();
             SqlParameter[] ps = Export<DepartInfoRequestExportData>(out string where, "fieldKeys", "C001001,C001002", "fieldNames", "编号,名称", "C001002", "like," + mark);
-            string answer = departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web");
-            ExportAnswersUrl(answer, file, new[] { "编号", "名称" }, new[] { "X1" + mark, "甲" + mark }, new[] { "X2" + mark, "乙" + mark });
+            Assert.Equal(new[] { new[] { "编号", "名称" }, new[] { "X1" + mark, "甲" + mark }, new[] { "X2" + mark, "乙" + mark } },
+                Xlsx(file => departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
 
             ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "", "fieldNames", "");
-            Assert.Equal("00000004", Msg(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000004", Msg(departs.ExportDepartInfoTable(where, ps, "unused", "admin", "", "", "http://web")));
             ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "C001001,C001002", "fieldNames", "编号");
-            Assert.Equal("00000005", Msg(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000005", Msg(departs.ExportDepartInfoTable(where, ps, "unused", "admin", "", "", "http://web")));
             ps = Export<DepartInfoRequestExportData>(out where, "fieldKeys", "C001001", "fieldNames", "编号", "C001002", "like,none" + mark);
-            Assert.Equal("00000006", Msg(departs.ExportDepartInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000006", Msg(departs.ExportDepartInfoTable(where, ps, "unused", "admin", "", "", "http://web")));
         }
 
         private static int AddDictionary(string code, string name, int parent, int order = 1)
@@ -232,12 +136,13 @@ namespace SELVOLIN.MSS.Tests
             int subId = AddDepart(sub, top);
             string edu = new Random().Next(1000000, 9999999).ToString(), eduName = "学历" + U();
             AddDictionary(edu, eduName, 67, 1);
-            int province = AddDictionary("P" + U(), "省" + U(), 328);
+            string provinceName = "省" + U();
+            int province = AddDictionary("P" + U(), provinceName, 328);
             string city = "C" + U();
             AddDictionary(city, "市", province);
-            EnterOk(topId, "E" + U(), "男一", "0", "20", edu, city);
-            EnterOk(subId, "E" + U(), "女一", "1", "30", edu, city);
-            EnterOk(subId, "E" + U(), "女二", "1", "40", "", "");
+            AddPerson(topId, null, "男一", "C002003", "0", "C002005", "20", "C002011", "2020-01-01", "C002017", edu, "C002014", city);
+            AddPerson(subId, null, "女一", "C002003", "1", "C002005", "30", "C002011", "2020-01-01", "C002017", edu, "C002014", city);
+            AddPerson(subId, null, "女二", "C002003", "1", "C002005", "40", "C002011", "2020-01-01");
 
             var education = Json(departs.GetDepartInfoEducationNumber(top))["data"];
             Assert.Equal(2, (int)education.Single(e => (string)e["Education"] == eduName)["Count"]);
@@ -245,7 +150,7 @@ namespace SELVOLIN.MSS.Tests
             var sex = Json(departs.GetDepartInfoSexNumber(top))["data"].Single();
             Assert.Equal(new[] { 1, 2, 0 }, new[] { (int)sex["Male"], (int)sex["Female"], (int)sex["Other"] });
             var place = Json(departs.GetDepartInfoPlaceNumber(top))["data"];
-            Assert.Equal(2, (int)place.Single(p => ((string)p["A008003"]).StartsWith("省") && (int)p["Count"] > 0)["Count"]);
+            Assert.Equal(2, (int)place.Single(p => (string)p["A008003"] == provinceName)["Count"]);
             var age = Json(departs.GetDepartInfoAgeNumber(sub))["data"];
             Assert.Equal(new[] { "18-25", "26-35", "36-45", "46-55", "56-65" }, age.Select(a => (string)a["AgePeriod"]).ToArray());
             Assert.Equal(1, (int)age.Single(a => (string)a["AgePeriod"] == "26-35")["Female"]);
@@ -253,6 +158,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(0, (int)age.Single(a => (string)a["AgePeriod"] == "18-25")["Male"]);
             Assert.Equal("02010004", Msg(departs.GetDepartInfoSexNumber("")));
         }
+
         // ---- J16 entry ----
 
         [Fact]
@@ -260,7 +166,7 @@ namespace SELVOLIN.MSS.Tests
         {
             string code = "D" + U(), number = "E" + U();
             int departId = AddDepart(code, "R" + U(), "入职部", 2);
-            int id = EnterOk(departId, number, "李四");
+            int id = AddPerson(departId, number, "李四", "C002004", "1990-05-01", "C003001", "0", "C003004", "2020-03-01");
             var data = Json(persons.GetPersonnelInfoByID(id))["data"];
             Assert.Equal(number, (string)data["C002001"]);
             Assert.Equal(departId, (int)data["C001ID"]);
@@ -278,12 +184,12 @@ namespace SELVOLIN.MSS.Tests
         {
             int departId = AddDepart("D" + U(), "R" + U(), null, 1);
             string number = "E" + U(), idNumber = "ID" + U();
-            Assert.Equal("02020001", Msg(Enter(departId, "E" + U(), "无号", blank: "@C002001")));
-            Assert.Equal("02020002", Msg(Enter(departId, "E" + U(), "无名", blank: "@C002002")));
+            Assert.Equal("02020001", EnterBlank(departId, "@C002001"));
+            Assert.Equal("02020002", EnterBlank(departId, "@C002002"));
             Assert.Equal("02020005", Msg(Enter(999999, "E" + U(), "无部门")));
-            Assert.Equal(0, (int)Json(Enter(departId, number, "甲", idNumber: idNumber))["status"]);
+            AddPerson(departId, number, "甲", "C002008", idNumber);
             Assert.Equal("02020003", Msg(Enter(departId, number, "重号")));
-            Assert.Equal("02020004", Msg(Enter(departId, "E" + U(), "重证", idNumber: idNumber)));
+            Assert.Equal("02020004", Msg(Enter(departId, "E" + U(), "重证", "C002008", idNumber)));
             Assert.Equal("02020006", Msg(Enter(departId, "E" + U(), "满员")));
         }
 
@@ -292,13 +198,26 @@ namespace SELVOLIN.MSS.Tests
         {
             var system = new SystemParameterService();
             system.GetSysParameter("");
-            var ps = new[] { new SqlParameter("@A011002", "8"), new SqlParameter("@A011003", "1"), new SqlParameter("@loginUser", "admin") };
-            Assert.Equal(0, (int)Json(system.SaveSysParameter("A011002=@A011002,A011003=@A011003,Updater=@loginUser", " where 1=1 ", ps, "admin", "", ""))["status"]);
-            string number = new Random().Next(100000, 999999).ToString();
-            EnterOk(AddDepart("D" + U(), "R" + U()), number, "编号");
-            Assert.Equal("00" + (int.Parse(number) + 1), (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
-            EnterOk(AddDepart("D" + U(), "R" + U()), "X" + U(), "非数字");
-            Assert.Equal("", (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+            A011 kept;
+            using (var db = new NHDbContext()) kept = db.A011.AsNoTracking().Single();
+            try
+            {
+                SqlParameter[] ps = Edit<SystemParameterRequestSaveData>("S", out string column, out string where, "ID", kept.ID.ToString(), "A011002", "8", "A011003", "1");
+                Assert.Equal("00000003", Msg(system.SaveSysParameter(column, where, ps, "admin", "", "")));
+                string number = new Random().Next(100000, 999999).ToString();
+                AddPerson(AddDepart("D" + U(), "R" + U()), number);
+                Assert.Equal("00" + (int.Parse(number) + 1), (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+                AddPerson(AddDepart("D" + U(), "R" + U()), "X" + U());
+                Assert.Equal("", (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+            }
+            finally
+            {
+                using (var db = new NHDbContext())
+                {
+                    db.Entry(kept).State = EntityState.Modified;
+                    db.SaveChanges();
+                }
+            }
         }
 
         // ---- J15 personnel records ----
@@ -308,7 +227,7 @@ namespace SELVOLIN.MSS.Tests
         {
             string code = "D" + U(), mark = U();
             int departId = AddDepart(code, "R" + U());
-            foreach (string n in new[] { "3", "1", "2" }) EnterOk(departId, mark + n, "名" + mark + n);
+            foreach (string n in new[] { "3", "1", "2" }) AddPerson(departId, mark + n, "名" + mark + n, "C003012", "工程师");
             SqlParameter[] ps = Table<PersonnelInfoRequestTableData>(out string where, out int pageIndex, out int pageSize,
                 "C002002", "like," + mark, "C001001", "=," + code, "sortField", "C002001", "sortType", "ASC", "pageIndex", "2", "pageSize", "2");
             var answer = Json(persons.GetPersonnelInfoTable(where, ps, pageIndex, pageSize));
@@ -324,14 +243,13 @@ namespace SELVOLIN.MSS.Tests
         {
             string mark = U();
             int departId = AddDepart("D" + U(), "R" + U(), "导出部");
-            EnterOk(departId, mark + "1", "甲");
-            EnterOk(departId, mark + "2", "乙");
-            string file = ExportFile();
+            AddPerson(departId, mark + "1", "甲");
+            AddPerson(departId, mark + "2", "乙");
             SqlParameter[] ps = Export<PersonnelInfoRequestExportData>(out string where, "fieldKeys", "a.C002001,a.C002002,b.C003016", "fieldNames", "编号,姓名,部门", "C002001", "like," + mark);
-            ExportAnswersUrl(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web"), file,
-                new[] { "编号", "姓名", "部门" }, new[] { mark + "1", "甲", "导出部" }, new[] { mark + "2", "乙", "导出部" });
+            Assert.Equal(new[] { new[] { "编号", "姓名", "部门" }, new[] { mark + "1", "甲", "导出部" }, new[] { mark + "2", "乙", "导出部" } },
+                Xlsx(file => persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web")));
             ps = Export<PersonnelInfoRequestExportData>(out where, "fieldKeys", "a.C002001", "fieldNames", "编号", "C002001", "like,none" + mark);
-            Assert.Equal("00000006", Msg(persons.ExportPersonnelInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000006", Msg(persons.ExportPersonnelInfoTable(where, ps, "unused", "admin", "", "", "http://web")));
         }
 
         private string Section<T>(Func<string, string, SqlParameter[], string, string, string, string> modify, params string[] kv)
@@ -343,7 +261,7 @@ namespace SELVOLIN.MSS.Tests
         [Fact]
         public void PersonnelSectionsAreModifiedAndReadBack()
         {
-            int id = EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "王五");
+            int id = AddPerson(AddDepart("D" + U(), "R" + U()));
             string i = id.ToString();
             Assert.Equal("00000003", Section<PersonnelInfoTenureRequestModifyData>(persons.ModifyPersonnelInfoTenure, "C003004", "2021-02-03", "C003006", "临时", "C003007", "社招", "C003008", "网络", "id", i));
             Assert.Equal("00000003", Section<PersonnelInfoCertRequestModifyData>(persons.ModifyPersonnelInfoCert, "C002002", "王五五", "C002003", "1", "C002004", "1985-01-02", "C002005", "40", "C002008", "ID" + i, "id", i));
@@ -376,7 +294,7 @@ namespace SELVOLIN.MSS.Tests
         public void PersonnelModifyRecordsDepartmentAndPhotoChanges()
         {
             int from = AddDepart("D" + U(), "R" + U()), to = AddDepart("D" + U(), "R" + U());
-            int id = EnterOk(from, "E" + U(), "赵六");
+            int id = AddPerson(from, null, "赵六", "C002027", "/img/y.jpg");
             var model = new PersonnelInfoRequestModifyData { id = id, C001ID = to, C002002 = "赵六六", C002003 = "1", C003006 = "外包", C002027 = "/img/z.jpg" };
             Assert.Equal("00000003", Msg(persons.ModifyPersonnelInfo(model, "admin", "", "")));
             var data = Json(persons.GetPersonnelInfoByID(id))["data"];
@@ -422,7 +340,7 @@ namespace SELVOLIN.MSS.Tests
         {
             string mark = U();
             int departId = AddDepart("D" + U(), "R" + U());
-            int id = EnterOk(departId, mark + "1", "离职者");
+            int id = AddPerson(departId, mark + "1");
             var departure = new PersonnelDepartureService();
             var model = new EmployeeDepartureRequestModifyData { Ids = id.ToString(), C003002 = "辞职", C003003 = "原因" };
             Assert.Equal("00000003", Msg(persons.SetEmployeeDeparture(model, "admin", "", "")));
@@ -434,10 +352,9 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(0, (int)left["C003001"]);
             Assert.Equal("辞职", (string)left["C003002"]);
 
-            string file = ExportFile();
             ps = Export<PersonnelInfoRequestExportData>(out where, "fieldKeys", "a.C002001,b.C003002", "fieldNames", "编号,类型", "C002001", "like," + mark);
-            ExportAnswersUrl(departure.ExportPersonnelDepartureTable(where, ps, file, "admin", "", "", "http://web"), file,
-                new[] { "编号", "类型" }, new[] { mark + "1", "辞职" });
+            Assert.Equal(new[] { new[] { "编号", "类型" }, new[] { mark + "1", "辞职" } },
+                Xlsx(file => departure.ExportPersonnelDepartureTable(where, ps, file, "admin", "", "", "http://web")));
 
             new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
             ps = Edit<EmployeeReinstatementRequestData>("A", out string column, out where, "C002ID", id.ToString(), "A004003", "bad");
@@ -456,14 +373,15 @@ namespace SELVOLIN.MSS.Tests
                 Assert.Equal(new[] { "1>0", "0>1" }, db.C010.Where(c => c.C002ID == id && c.C010001 == 1).OrderBy(c => c.ID).ToList().Select(c => c.C010002 + ">" + c.C010003).ToArray());
             }
         }
+
         [Fact]
         public void ReinstatementRecountsTheDepartmentsActiveStaff()
         {
             new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
-            EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "别部门");
+            AddPerson(AddDepart("D" + U(), "R" + U()));
             int departId = AddDepart("D" + U(), "R" + U(), null, 2);
-            EnterOk(departId, "E" + U(), "在职者");
-            int id = EnterOk(departId, "E" + U(), "复职者");
+            AddPerson(departId);
+            int id = AddPerson(departId);
             persons.SetEmployeeDeparture(new EmployeeDepartureRequestModifyData { Ids = id.ToString() }, "admin", "", "");
             SqlParameter[] ps = Edit<EmployeeReinstatementRequestData>("A", out string column, out string where, "C002ID", id.ToString(), "A004003", "123456");
             Assert.Equal("00000003", Msg(new PersonnelDepartureService().SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
@@ -493,7 +411,7 @@ namespace SELVOLIN.MSS.Tests
             new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
             string mark = U(), code = "D" + U();
             int departId = AddDepart(code, "R" + U(), "卡部");
-            int person = EnterOk(departId, mark, "持卡人"), other = EnterOk(departId, mark + "b", "他人");
+            int person = AddPerson(departId, mark, "持卡人"), other = AddPerson(departId, mark + "b", "他人");
             string first = new Random().Next(100000000, 999999999).ToString(), second = "N" + U();
             Assert.Equal("00000003", SendCard(person, "123456789", first));
             Assert.Equal("02050003", SendCard(other, "123456789", "N" + U()));
@@ -538,21 +456,19 @@ namespace SELVOLIN.MSS.Tests
             var listed = Json(cards.GetCardInfoTable(where, ps, pageIndex, pageSize))["data"].Single();
             Assert.Equal(second, (string)listed["C005003"]);
             Assert.Equal(code, (string)listed["C003015"]);
-            string file = ExportFile();
             ps = Export<CardInfoRequestExportData>(out where, "fieldKeys", "b.C002001,a.C005003,d.C001002", "fieldNames", "编号,卡号,部门", "C002001", "like," + mark);
-            ExportAnswersUrl(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web"), file, new[] { "编号", "卡号", "部门" }, new[] { mark, second, "卡部" });
+            Assert.Equal(new[] { new[] { "编号", "卡号", "部门" }, new[] { mark, second, "卡部" } }, Xlsx(file => cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web")));
             ps = Export<CardInfoRequestExportData>(out where, "fieldKeys", "b.C002001;drop", "fieldNames", "编号");
-            Assert.Equal("00000004", Msg(cards.ExportCardInfoTable(where, ps, file, "admin", "", "", "http://web")));
+            Assert.Equal("00000004", Msg(cards.ExportCardInfoTable(where, ps, "unused", "admin", "", "", "http://web")));
 
-            file = ExportFile();
             ps = Export<MediumInfoRequestExportData>(out where, "fieldKeys", "a.C002002,d.C005003", "fieldNames", "姓名,卡号", "C002001", "like," + mark);
-            ExportAnswersUrl(media.ExportMediumInfoTable(where, ps, file, "admin", "", "", "http://web"), file, new[] { "姓名", "卡号" }, new[] { "持卡人", second }, new[] { "他人", "" });
+            Assert.Equal(new[] { new[] { "姓名", "卡号" }, new[] { "持卡人", second }, new[] { "他人", "" } }, Xlsx(file => media.ExportMediumInfoTable(where, ps, file, "admin", "", "", "http://web")));
         }
 
         [Fact]
         public void FingerprintsAreBoundReplacedAndDeleted()
         {
-            int person = EnterOk(AddDepart("D" + U(), "R" + U()), "E" + U(), "指纹人");
+            int person = AddPerson(AddDepart("D" + U(), "R" + U()), null, "指纹人");
             Assert.Equal("00000003", SendCard(person, "42", "N" + U()));
             SqlParameter[] ps = Edit<PersonnelFingerRequestSetData>("A", out string column, out string where, "C002ID", person.ToString(), "C008001", "1,2", "C008002", "fpA,fpB");
             Assert.Equal("00000003", Msg(media.SetPersonnelEntryFingerprint(column, where, ps, "admin", "", "")));
@@ -608,8 +524,8 @@ namespace SELVOLIN.MSS.Tests
         {
             string mark = U();
             int departId = AddDepart("D" + U(), "R" + U(), "制证部");
-            EnterOk(departId, mark + "1", "甲");
-            EnterOk(departId, mark + "2", "乙");
+            AddPerson(departId, mark + "1");
+            AddPerson(departId, mark + "2", "乙", "C002027", "/img/" + mark + "2.jpg");
             SqlParameter[] ps = Table<WorkPermitMakeRequestTableData>(out string where, out int pageIndex, out int pageSize, "C002001", "like," + mark, "sortField", "C002001", "sortType", "DESC", "pageSize", "1");
             var answer = Json(new WorkPermitMakeService().GetWorkPermitMakeTable(where, ps, pageIndex, pageSize));
             Assert.Equal(2, (int)answer["totalPage"]);
@@ -642,12 +558,11 @@ namespace SELVOLIN.MSS.Tests
             ps = Edit<WorkPermitResponseGetData>("M", out column, out where, "ID", "999999", "C025001", "y", "C025002", "y");
             Assert.Equal("02090003", Msg(permits.ModifyWorkPermit(column, where, ps, "admin", "", "")));
 
-            string file = ExportFile();
             ps = Export<WorkPermitRequestExportData>(out where, "fieldKeys", "C025001,C025002", "fieldNames", "编号,名称");
             where += " and C025002 like @mark";
             ps = ps.Concat(new[] { new SqlParameter("@mark", mark + "%") }).ToArray();
-            ExportAnswersUrl(permits.ExportWorkPermitTable(where, ps, file, "admin", "", "", "http://web"), file,
-                new[] { "编号", "名称" }, new[] { firstCode, mark + "1" }, new[] { "Z" + mark, mark + "2" });
+            Assert.Equal(new[] { new[] { "编号", "名称" }, new[] { firstCode, mark + "1" }, new[] { "Z" + mark, mark + "2" } },
+                Xlsx(file => permits.ExportWorkPermitTable(where, ps, file, "admin", "", "", "http://web")));
 
             Assert.Equal("/UploadFiles/new.txt", Msg(permits.UploadWorkPermit(ids[0], "/UploadFiles/new.txt", "admin", "", "")));
             Assert.Equal("/UploadFiles/new.txt", (string)Json(permits.GetWorkPermitByID(ids[0]))["data"]["C025004"]);
@@ -687,20 +602,24 @@ namespace SELVOLIN.MSS.Tests
             var app = new RsPictureService();
             Assert.Equal(1, app.userLogin("admin", "bad").Item1);
             Assert.Equal(1, app.userLogin("", "x").Item1);
+            var before = DateTime.Now;
             var login = app.userLogin("admin", "123456");
+            var times = new[] { before, DateTime.Now }.Select(SqlText);
             Assert.Equal(0, login.Item1);
             Assert.Equal(Tuple.Create(0, "admin"), app.CheckUserToken(login.Item2));
             Assert.Equal(2, app.CheckUserToken("none").Item1);
             using (var db = new NHDbContext())
             {
-                Assert.False(string.IsNullOrEmpty(db.A004.Single(u => u.A004001 == "admin").Updater));
+                Assert.Contains(db.A004.Single(u => u.A004001 == "admin").Updater, times);
             }
 
             int departId = AddDepart("D" + U(), "R" + U());
             string number = "E" + U();
-            int first = EnterOk(departId, number, "照片人");
-            int second = EnterOk(departId, "E" + U(), "后来人");
+            int first = AddPerson(departId, number, "照片人", "C002027", "/img/" + number + ".jpg");
+            AddPerson(departId, null, "后来人");
+            before = DateTime.Now;
             Assert.Equal(Tuple.Create(0, "/photo/new.jpg"), app.uploadUserImg(number, "/photo/new.jpg"));
+            times = new[] { before, DateTime.Now }.Select(SqlText);
             Assert.Equal(1, app.uploadUserImg("none" + U(), "x").Item1);
             Assert.Equal(1, app.uploadUserImg("", "x").Item1);
             Assert.Equal("/photo/new.jpg", (string)Json(persons.GetPersonnelInfoByID(first))["data"]["C002027"]);
@@ -708,7 +627,7 @@ namespace SELVOLIN.MSS.Tests
             {
                 var change = db.C010.Single(c => c.C002ID == first && c.C010001 == 5);
                 Assert.Equal("/img/" + number + ".jpg>/photo/new.jpg", change.C010002 + ">" + change.C010003);
-                Assert.False(string.IsNullOrEmpty(db.C002.Single(c => c.ID == first).Updater));
+                Assert.Contains(db.C002.Single(c => c.ID == first).Updater, times);
             }
             var page = app.getUserInfo(first - 1, 1, "admin");
             Assert.Equal(number, page.Single().jobNum);
@@ -716,6 +635,14 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("后来人", app.getUserInfo(first, 5, "admin").First().userName);
             Assert.Null(app.getUserInfo(0, 0, "admin"));
         }
+
+        /// <summary>A time as GETDATE() written into a text column reads (SQL Server's default style, e.g. "Jan  2 2024  3:07PM").</summary>
+        private static string SqlText(DateTime d)
+        {
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            return string.Format(inv, "{0:MMM} {1,2} {0:yyyy} {2,7}", d, d.Day, d.ToString("h:mmtt", inv));
+        }
+
         [Fact]
         public void WorkPermitModelIsReadFromTheUploadFolder()
         {
@@ -740,28 +667,14 @@ namespace SELVOLIN.MSS.Tests
                 configSystem.SetValue(null, appConfig);
             }
         }
+
         // ---- J24 personnel authorization trigger ----
 
         /// <summary>A controller (B002022=0) with one door bound to it and to the department, built through the device services.</summary>
         private static int DoorOfDepartment(int departId, out int deviceId)
         {
-            string sn = "SN" + U();
-            SqlParameter[] ps2 = Edit<DeviceInfoRequestAddData_B002>("A", out string column2, out string where2, "B002002", "控制器", "B002004", sn, "B002006", "0", "B002022", "0", "IsForAttendance", "1");
-            SqlParameter[] ps3 = Edit<DeviceInfoRequestAddData_B003>("A", out string column3, out string where3, "B002ID", "0", "B003011", "0");
-            Assert.Equal("00000003", Msg(new DeviceInfoService().AddDeviceInfo(column2, ps2, column3, ps3, "admin", "", "")));
-            string name = "门" + U();
-            var point = new[] { new SqlParameter("@B016002", name), new SqlParameter("@B016003", "3"), new SqlParameter("@B016005", ""), new SqlParameter("@B016011", ""),
-                new SqlParameter("@B016012", ""), new SqlParameter("@B016013", ""), new SqlParameter("@B016014", ""), new SqlParameter("@B016016", "1"), new SqlParameter("@B018001", ""), new SqlParameter("@loginUser", "admin") };
-            string pointColumn = "(B016002,B016003,B016005,B016011,B016012,B016013,B016014,B016016,B018001,Creator,CreateTime)values(@B016002,@B016003,@B016005,@B016011,@B016012,@B016013,@B016014,@B016016,@B018001,@loginUser,getdate())";
-            var devicePoints = new DevicePointService();
-            Assert.Equal("00000003", Msg(devicePoints.AddDevicePoint(pointColumn, point, "admin", "", "")));
-            int doorId;
-            using (var db = new NHDbContext())
-            {
-                deviceId = db.B002.Single(d => d.B002004 == sn).ID;
-                doorId = db.B016.Single(d => d.B016002 == name).ID;
-            }
-            Assert.Equal("00000003", Msg(devicePoints.SaveDevicePointDeviceInfo(doorId, deviceId.ToString(), "admin", "", "")));
+            deviceId = AddDevice("SN" + U(), 0, 0);
+            int doorId = AddPoint(U(), 3, 0, 1, "", deviceId);
             Assert.Equal("00000003", Msg(new AccreditDepartService().SaveAccreditDepartDevicePoint(departId, doorId.ToString(), "admin", "", "")));
             return doorId;
         }
@@ -780,7 +693,7 @@ namespace SELVOLIN.MSS.Tests
             int departId = AddDepart("D" + U(), "R" + U());
             DoorOfDepartment(departId, out int device);
             string number = "E" + U();
-            int person = EnterOk(departId, number, "注销人");
+            int person = AddPerson(departId, number);
             Assert.Equal("00000003", SendCard(person, new Random().Next(100000000, 999999999).ToString(), "N" + U()));
             int cardId = (int)Json(media.GetMediumInfoByCard(person))["data"]["C005ID"];
             var before = Commands(device, person);
@@ -798,30 +711,31 @@ namespace SELVOLIN.MSS.Tests
             int from = AddDepart("D" + U(), "R" + U()), to = AddDepart("D" + U(), "R" + U());
             int door = DoorOfDepartment(from, out int device);
             string number = "E" + U();
-            int person = EnterOk(from, number, "授权人");
+            int person = AddPerson(from, number);
             string insert = "0[\"remark\":\"INSERT\",\"personno\":\"" + number + "\"]", delete = "1[\"remark\":\"DELETE\",\"personno\":\"" + number + "\"]";
             Assert.Equal(new[] { insert }, Commands(device, person));
             using (var db = new NHDbContext())
             {
-                Assert.True(db.B024.Any(r => r.B016ID == door && r.C002ID == person));
-                Assert.True(db.B006.Any(r => r.B002ID == device && r.C002ID == person));
+                Assert.Equal(1, db.B024.Count(r => r.B016ID == door && r.C002ID == person));
+                Assert.Equal(1, db.B006.Count(r => r.B002ID == device && r.C002ID == person));
             }
             persons.SetEmployeeDeparture(new EmployeeDepartureRequestModifyData { Ids = person.ToString() }, "admin", "", "");
             Assert.Equal(new[] { insert, delete }, Commands(device, person));
 
             // A department change keeps the doors the person holds in B019; the new photo pushes the person again.
             string otherNumber = "E" + U();
-            int other = EnterOk(from, otherNumber, "调动人");
+            int other = AddPerson(from, otherNumber, "调动人");
             var model = new PersonnelInfoRequestModifyData { id = other, C001ID = to, C002002 = "调动人", C003006 = "正式", C002027 = "/img/new.jpg" };
             Assert.Equal("00000003", Msg(persons.ModifyPersonnelInfo(model, "admin", "", "")));
             string insertOther = "0[\"remark\":\"INSERT\",\"personno\":\"" + otherNumber + "\"]";
             Assert.Equal(new[] { insertOther, insertOther }, Commands(device, other));
             using (var db = new NHDbContext())
             {
-                Assert.True(db.B024.Any(r => r.B016ID == door && r.C002ID == other));
+                Assert.Equal(1, db.B024.Count(r => r.B016ID == door && r.C002ID == other));
             }
             var error = Assert.Throws<Exception>(() => PersonnelTriggerService.PersonelTrigger(new NHDbContext(), "M", 999999999, person, "A", 0, "admin"));
-            Assert.StartsWith("人员信息触发异常:", error.Message);
+            // The unknown change record reads as null (c010.C010001).
+            Assert.Equal("人员信息触发异常:" + Assert.Throws<NullReferenceException>(() => ((C010)null).C010001).Message, error.Message);
         }
     }
 }

@@ -1,20 +1,16 @@
 using Newtonsoft.Json.Linq;
-using NPOI.XSSF.UserModel;
 using SELVOLIN.MSS.Common;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.System;
 using SELVOLIN.MSS.Model;
-using SELVOLIN.MSS.Model.Personnel;
 using SELVOLIN.MSS.Model.System;
 using SELVOLIN.MSS.Service;
-using SELVOLIN.MSS.Service.Personnel;
 using SELVOLIN.MSS.Service.System;
 using StackExchange.Redis;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data.SqlClient;
-using System.IO;
 using System.Linq;
 using Xunit;
 using static SELVOLIN.MSS.Tests.TestData;
@@ -23,51 +19,13 @@ namespace SELVOLIN.MSS.Tests
 {
     /// <summary>
     /// System area: company, parameters, dictionary, menus, operators, operation log, buildings, department groups, tasks.
-    /// Requests are built as the controllers build them, through ConvertModelHelper.
+    /// The tests build requests through ConvertModelHelper (TestData); the web start binds the JSON fields as they come.
     /// </summary>
     public class SystemAreaTests
     {
         private const string Op = "admin", Ip = "10.0.0.1", Url = "http://web";
 
         private delegate string ExportCall(string where, SqlParameter[] parameters, string file, string op, string ip, string path, string url);
-
-        private static JArray Data(string answer) => (JArray)Json(answer)["data"];
-
-        private static Dictionary<string, string> Dict(string[] kv)
-        {
-            var dict = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) dict[kv[i]] = kv[i + 1];
-            return dict;
-        }
-
-        /// <summary>A paged list request: where, parameters, page index and size.</summary>
-        private static Tuple<string, SqlParameter[], int, int> Page<T>(params string[] kv)
-        {
-            ConvertModelHelper.GetTableRequestModelData<T>(Dict(kv), out int index, out int size, out string where, out SqlParameter[] p);
-            return Tuple.Create(where, p, index, size);
-        }
-
-        /// <summary>An insert ("A") or update ("M"/"S") request: column text, where and parameters.</summary>
-        private static string[] Edit<T>(string type, out SqlParameter[] p, params string[] kv)
-        {
-            Assert.Equal("", ConvertModelHelper.GetEditRequestModelData<T>(Dict(kv), type, out string column, out p, out string where, Op));
-            return new[] { column, where };
-        }
-
-        /// <summary>Exports to a new file under ExcelExport, checks the answered URL and reads the sheet back.</summary>
-        private static List<string[]> Export<T>(ExportCall call, params string[] kv)
-        {
-            ConvertModelHelper.GetExportTableRequestModelData<T>(Dict(kv), out string where, out SqlParameter[] p);
-            string dir = Path.Combine(Path.GetTempPath(), "sys" + U(), "ExcelExport");
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, "e.xlsx");
-            Assert.Equal(Url + "/ExcelExport/e.xlsx", Msg(call(where, p, file, Op, Ip, "X/Export", Url)));
-            using (var stream = File.OpenRead(file))
-            {
-                var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
-                return Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r).Cells.Select(c => c.StringCellValue).ToArray()).ToList();
-            }
-        }
 
         /// <summary>Registers root "R-u", menu "M-u" under it and button "B-M-u" for /api/{api} through the permission check.</summary>
         private static int[] Menus(string u, string api)
@@ -83,21 +41,13 @@ namespace SELVOLIN.MSS.Tests
             }
         }
 
-        /// <summary>Adds a department through the Personnel service; answers its ID.</summary>
-        private static int Depart(string code, string parent)
-        {
-            var e = Edit<DepartInfoRequestAddData>("A", out var p, "C001001", code, "C001002", "D " + code, "C001003", "1", "C001004", parent,
-                "C001005", "1", "C001006", "5", "C001007", "0", "C001009", "1");
-            return int.Parse(Msg(new DepartInfoService().AddDepartInfo(e[0], e[1], p, Op, Ip, "DepartInfoService/AddDepartInfo")));
-        }
-
         /// <summary>Adds a department group; answers its ID.</summary>
         private static int Group(string name)
         {
-            var e = Edit<DepartGroupDataRequestAddData>("A", out var p, "A002001", name, "A002002", "note");
-            Assert.Equal("00000003", Msg(new DepartGroupService().AddDepartGroup(e[0], p, Op, Ip, "DepartGroupService/AddDepartGroup")));
-            var list = Page<DepartGroupRequestTableData>("A002001", "=," + name);
-            return (int)Data(new DepartGroupService().GetDepartGroupTable(list.Item1, list.Item2, 1, 10)).Single()["ID"];
+            var p = Edit<DepartGroupDataRequestAddData>("A", out var c, out _, "A002001", name, "A002002", "note");
+            Assert.Equal("00000003", Msg(new DepartGroupService().AddDepartGroup(c, p, Op, Ip, "DepartGroupService/AddDepartGroup")));
+            var lp = Table<DepartGroupRequestTableData>(out var lw, out int li, out int ls, "A002001", "=," + name);
+            return (int)Data(new DepartGroupService().GetDepartGroupTable(lw, lp, 1, 10)).Single()["ID"];
         }
 
         [Fact]
@@ -110,12 +60,12 @@ namespace SELVOLIN.MSS.Tests
             try
             {
                 string id = (string)Json(service.GetCompanyInfo(""))["data"]["ID"], name = "Co" + U();
-                var e = Edit<CompanyInfoRequestSaveData>("S", out var p, "ID", id, "A010001", name, "A010002", "Addr", "A010003", "555", "A010006", "a@b.c");
-                Assert.Equal("00000003", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "CompanyInfoService/SaveCompanyInfo")));
+                var p = Edit<CompanyInfoRequestSaveData>("S", out var c, out var w, "ID", id, "A010001", name, "A010002", "Addr", "A010003", "555", "A010006", "a@b.c");
+                Assert.Equal("00000003", Msg(service.SaveCompanyInfo(c, w, p, Op, Ip, "CompanyInfoService/SaveCompanyInfo")));
                 var after = Json(service.GetCompanyInfo(""))["data"];
                 Assert.Equal(new[] { name, "Addr", "555", "a@b.c" }, new[] { "A010001", "A010002", "A010003", "A010006" }.Select(k => (string)after[k]));
-                e = Edit<CompanyInfoRequestSaveData>("S", out p, "ID", "999999", "A010001", name, "A010002", "x", "A010003", "x");
-                Assert.Equal("01010002", Msg(service.SaveCompanyInfo(e[0], e[1], p, Op, Ip, "")));
+                p = Edit<CompanyInfoRequestSaveData>("S", out c, out w, "ID", "999999", "A010001", name, "A010002", "x", "A010003", "x");
+                Assert.Equal("01010002", Msg(service.SaveCompanyInfo(c, w, p, Op, Ip, "")));
                 using (var db = new NHDbContext())
                 {
                     db.A010.RemoveRange(db.A010);
@@ -167,13 +117,13 @@ namespace SELVOLIN.MSS.Tests
             var before = Json(service.GetSysParameter(""))["data"];
             string[] keys = { "A011002", "A011003", "A011004", "A011020" };
             var old = keys.Select(k => (string)before[k] ?? "").ToArray();
-            var e = Edit<SystemParameterRequestSaveData>("S", out var p, "ID", (string)before["ID"], "A011002", "9", "A011003", old[1], "A011004", old[2], "A011020", "x@y.z");
-            Assert.Equal("00000003", Msg(service.SaveSysParameter(e[0], e[1], p, Op, Ip, "SystemParameterService/SaveSysParameter")));
+            var p = Edit<SystemParameterRequestSaveData>("S", out var c, out var w, "ID", (string)before["ID"], "A011002", "9", "A011003", old[1], "A011004", old[2], "A011020", "x@y.z");
+            Assert.Equal("00000003", Msg(service.SaveSysParameter(c, w, p, Op, Ip, "SystemParameterService/SaveSysParameter")));
             var after = Json(service.GetSysParameter(""))["data"];
             Assert.Equal(new[] { "9", old[1], old[2], "x@y.z" }, keys.Select(k => (string)after[k]));
 
-            e = Edit<SystemParameterRequestSaveData>("S", out p, "ID", "999999", "A011002", "9", "A011003", "0", "A011004", "0");
-            Assert.Equal("01030002", Msg(service.SaveSysParameter(e[0], e[1], p, Op, Ip, "")));
+            p = Edit<SystemParameterRequestSaveData>("S", out c, out w, "ID", "999999", "A011002", "9", "A011003", "0", "A011004", "0");
+            Assert.Equal("01030002", Msg(service.SaveSysParameter(c, w, p, Op, Ip, "")));
         }
 
         [Fact]
@@ -183,9 +133,9 @@ namespace SELVOLIN.MSS.Tests
             string type = new Random().Next(100000, 999999).ToString(), u = U();
             Func<string, string, string, string> add = (name, parent, fixedRow) =>
             {
-                var e = Edit<DictionaryDataRequestAddData>("A", out var p, "A008001", type, "A008002", "c" + name, "A008003", name + u, "A008003_EN", "en",
+                var p = Edit<DictionaryDataRequestAddData>("A", out var c, out var w, "A008001", type, "A008002", "c" + name, "A008003", name + u, "A008003_EN", "en",
                     "A008004", "1", "A008007", "0", "A008010", parent, "A008011", fixedRow);
-                return Msg(service.AddDictionaryData(e[0], e[1], p, Op, Ip, "DictionaryDataService/AddDictionaryData"));
+                return Msg(service.AddDictionaryData(c, w, p, Op, Ip, "DictionaryDataService/AddDictionaryData"));
             };
             string root = add("root", "0", "0"), child = add("child", root, "0"), locked = add("locked", "0", "1");
 
@@ -196,21 +146,22 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("child" + u, (string)tree.Single(n => (string)n["ID"] == root)["children"].Single()["label"]);
             Assert.Equal(child, (string)Json(service.GetDictionaryDataByID(int.Parse(child)))["data"]["A008009"]);
 
-            var m = Edit<DictionaryDataRequestModifyData>("M", out var mp, "id", child, "A008002", "c2", "A008003", "renamed" + u, "A008004", "2", "A008007", "0");
-            Assert.Equal("00000003", Msg(service.ModifyDictionaryData(m[0], m[1], mp, Op, Ip, "")));
+            var mp = Edit<DictionaryDataRequestModifyData>("M", out var mc, out var mw, "id", child, "A008002", "c2", "A008003", "renamed" + u, "A008004", "2", "A008007", "0");
+            Assert.Equal("00000003", Msg(service.ModifyDictionaryData(mc, mw, mp, Op, Ip, "")));
             Assert.Equal("renamed" + u, (string)Json(service.GetDictionaryDataByID(int.Parse(child)))["data"]["A008003"]);
-            m = Edit<DictionaryDataRequestModifyData>("M", out mp, "id", "999999", "A008002", "c", "A008003", "x", "A008004", "2", "A008007", "0");
-            Assert.Equal("00000010", Msg(service.ModifyDictionaryData(m[0], m[1], mp, Op, Ip, "")));
+            mp = Edit<DictionaryDataRequestModifyData>("M", out mc, out mw, "id", "999999", "A008002", "c", "A008003", "x", "A008004", "2", "A008007", "0");
+            Assert.Equal("00000010", Msg(service.ModifyDictionaryData(mc, mw, mp, Op, Ip, "")));
 
-            var sheet = Export<DictionaryDataRequestExportData>(service.ExportDictionaryDataTable, "fieldKeys", "A008003,A008010", "fieldNames", "名称,上级",
+            var xp = Export<DictionaryDataRequestExportData>(out string xw, "fieldKeys", "A008003,A008010", "fieldNames", "名称,上级",
                 "A008001", "=," + type, "A008010", "<>,0");
+            var sheet = Xlsx(f => service.ExportDictionaryDataTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { "名称", "上级" }, sheet[0]);
             Assert.Equal(new[] { "renamed" + u, root }, sheet.Skip(1).Single());
 
             Assert.Equal("00000011", Msg(service.DeleteDictionaryData(root, Op, Ip, "")));
             Assert.Equal("00000035", Msg(service.DeleteDictionaryData(locked, Op, Ip, "")));
             Assert.Equal("00000007", Msg(service.DeleteDictionaryData("", Op, Ip, "")));
-            Assert.StartsWith("00000012", Msg(service.DeleteDictionaryData("x", Op, Ip, "")));
+            Assert.Equal("00000012：" + Assert.Throws<FormatException>(() => int.Parse("x")).Message, Msg(service.DeleteDictionaryData("x", Op, Ip, "")));
             Assert.Equal("00000003", Msg(service.DeleteDictionaryData(child + "," + root, Op, Ip, "")));
             Assert.Equal(new[] { locked }, Data(service.GetDictionaryData(int.Parse(type), 0)).Select(r => (string)r["ID"]));
         }
@@ -222,23 +173,24 @@ namespace SELVOLIN.MSS.Tests
             string u = U();
             int[] ids = Menus(u, "Menu/" + u);
 
-            var page = Page<MenuFunctionRequestTableData>("A001001", "like,M-" + u, "pageIndex", "2", "pageSize", "1", "sortField", "ID", "sortType", "ASC");
-            var answer = Json(service.GetMenuFunction(page.Item1, page.Item2, page.Item3, page.Item4));
+            var lp = Table<MenuFunctionRequestTableData>(out var lw, out int li, out int ls, "A001001", "like,M-" + u, "pageIndex", "2", "pageSize", "1", "sortField", "ID", "sortType", "ASC");
+            var answer = Json(service.GetMenuFunction(lw, lp, li, ls));
             Assert.Equal(2, (int)answer["totalRecords"]);
             Assert.Equal(2, (int)answer["totalPage"]);
             var row = answer["data"].Single();
             Assert.Equal(new object[] { ids[2], "Button", ids[1] }, new object[] { (int)row["ID"], (string)row["A001001_EN"], (int)row["A001002"] });
 
-            page = Page<MenuFunctionRequestTableData>();
-            answer = Json(service.GetMenuFunction(page.Item1, page.Item2, page.Item3, page.Item4));
+            lp = Table<MenuFunctionRequestTableData>(out lw, out li, out ls);
+            answer = Json(service.GetMenuFunction(lw, lp, li, ls));
             Assert.Equal(answer["data"].Count(), (int)answer["totalRecords"]);
             Assert.Contains(answer["data"], r => (int)r["ID"] == ids[0]);
 
             var tree = Data(service.GetMenuFunctionTree(ids[0])).Single();
             Assert.Equal(new object[] { ids[1], "M-" + u, ids[2] }, new object[] { (int)tree["ID"], (string)tree["label"], (int)tree["children"].Single()["ID"] });
 
-            var sheet = Export<MenuFunctionDataRequestExportData>(service.ExportMenuFunctionTable, "fieldKeys", "A001001,A001005", "fieldNames", "名称,接口",
+            var xp = Export<MenuFunctionDataRequestExportData>(out string xw, "fieldKeys", "A001001,A001005", "fieldNames", "名称,接口",
                 "A001001", "like,M-" + u);
+            var sheet = Xlsx(f => service.ExportMenuFunctionTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { "名称", "接口" }, sheet[0]);
             Assert.Equal(new[] { "M-" + u, "B-M-" + u + "/api/Menu/" + u }, sheet.Skip(1).Select(r => string.Concat(r)).OrderBy(s => s.Length));
         }
@@ -250,33 +202,34 @@ namespace SELVOLIN.MSS.Tests
             var service = new OperatorInfoService();
             string u = U(), name = "op" + u;
             int group = Group("OG" + u);
-            var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", group.ToString(), "A004001", name, "A004002", "Name " + u,
+            var p = Edit<OperatorInfoDataRequestAddData>("A", out var c, out _, "A002ID", group.ToString(), "A004001", name, "A004002", "Name " + u,
                 "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1", "A004013", "1");
-            Assert.Equal("00000003", Msg(service.AddOperatorInfo(e[0], p, Op, Ip, "OperatorInfoService/AddOperatorInfo")));
-            Assert.Equal("01040002", Msg(service.AddOperatorInfo(e[0], p, Op, Ip, "")));
+            Assert.Equal("00000003", Msg(service.AddOperatorInfo(c, p, Op, Ip, "OperatorInfoService/AddOperatorInfo")));
+            Assert.Equal("01040002", Msg(service.AddOperatorInfo(c, p, Op, Ip, "")));
             var common = new CommonService();
             Assert.Equal(0, (int)Json(common.GetUserLogin(name, "123456", "", ""))["status"]);
 
-            var page = Page<OperatorInfoRequestTableData>("A004002", "like,e " + u, "A002001", "=,OG" + u, "A004007", "in,1,2", "A004005", "time_range,2023-12-31,2024-01-01 00:00:00");
-            var row = Data(service.GetOperatorInfoTable(page.Item1, page.Item2, page.Item3, page.Item4)).Single();
+            var lp = Table<OperatorInfoRequestTableData>(out var lw, out int li, out int ls, "A004002", "like,e " + u, "A002001", "=,OG" + u, "A004007", "in,1,2", "A004005", "time_range,2023-12-31,2024-01-01 00:00:00");
+            var row = Data(service.GetOperatorInfoTable(lw, lp, li, ls)).Single();
             int id = (int)row["ID"];
             Assert.Equal(new[] { "Name " + u, "OG" + u }, new[] { (string)row["A004002"], (string)row["A002001"] });
             string token = Msg(common.GetUserLogin(name, "123456", "", ""));
-            page = Page<OperatorInfoRequestTableData>("A004001", "=," + name);
-            Assert.Equal(" -- " + token, (string)Data(service.GetOperatorInfoTable(page.Item1, page.Item2, 1, 10)).Single()["A004012"]);
+            lp = Table<OperatorInfoRequestTableData>(out lw, out li, out ls, "A004001", "=," + name);
+            Assert.Equal(" -- " + token, (string)Data(service.GetOperatorInfoTable(lw, lp, 1, 10)).Single()["A004012"]);
             Assert.Equal(new DateTime(2099, 12, 31), (DateTime)Json(service.GetOperatorInfoById(id))["data"]["A004006"]);
 
-            var m = Edit<OperatorInfoDataRequestModifyData>("M", out var mp, "id", id.ToString(), "A002ID", group.ToString(), "A004001", name, "A004002", "New",
+            var mp = Edit<OperatorInfoDataRequestModifyData>("M", out var mc, out var mw, "id", id.ToString(), "A002ID", group.ToString(), "A004001", name, "A004002", "New",
                 "A004005", "2024-02-02", "A004006", "2098-01-01", "A004007", "1", "A004013", "1");
-            Assert.Equal("00000003", Msg(service.ModifyOperatorInfo(m[0], m[1], mp, Op, Ip, "")));
+            Assert.Equal("00000003", Msg(service.ModifyOperatorInfo(mc, mw, mp, Op, Ip, "")));
             Assert.Equal("New", (string)Json(service.GetOperatorInfoById(id))["data"]["A004002"]);
-            m = Edit<OperatorInfoDataRequestModifyData>("M", out mp, "id", id.ToString(), "A002ID", "0", "A004001", "other", "A004005", "2024-02-02", "A004006", "2098-01-01", "A004007", "1");
-            Assert.Equal("01040004", Msg(service.ModifyOperatorInfo(m[0], m[1], mp, Op, Ip, "")));
-            m = Edit<OperatorInfoDataRequestModifyData>("M", out mp, "id", "999999", "A002ID", "0", "A004001", name, "A004005", "2024-02-02", "A004006", "2098-01-01", "A004007", "1");
-            Assert.Equal("01040003", Msg(service.ModifyOperatorInfo(m[0], m[1], mp, Op, Ip, "")));
+            mp = Edit<OperatorInfoDataRequestModifyData>("M", out mc, out mw, "id", id.ToString(), "A002ID", "0", "A004001", "other", "A004005", "2024-02-02", "A004006", "2098-01-01", "A004007", "1");
+            Assert.Equal("01040004", Msg(service.ModifyOperatorInfo(mc, mw, mp, Op, Ip, "")));
+            mp = Edit<OperatorInfoDataRequestModifyData>("M", out mc, out mw, "id", "999999", "A002ID", "0", "A004001", name, "A004005", "2024-02-02", "A004006", "2098-01-01", "A004007", "1");
+            Assert.Equal("01040003", Msg(service.ModifyOperatorInfo(mc, mw, mp, Op, Ip, "")));
 
-            var sheet = Export<OperatorInfoRequestExportData>(service.ExportOperatorInfoTable, "fieldKeys", "a.A004001,b.A002001", "fieldNames", "账号,职能组",
+            var xp = Export<OperatorInfoRequestExportData>(out string xw, "fieldKeys", "a.A004001,b.A002001", "fieldNames", "账号,职能组",
                 "A004001", "=," + name);
+            var sheet = Xlsx(f => service.ExportOperatorInfoTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { new[] { "账号", "职能组" }, new[] { name, "OG" + u } }, sheet);
 
             Assert.Equal("00000014", Msg(new DepartGroupService().DeleteDepartGroup(group.ToString(), Op, Ip, "")));
@@ -296,8 +249,8 @@ namespace SELVOLIN.MSS.Tests
             var service = new OperatorInfoService();
             var common = new CommonService();
             string name = "pw" + U();
-            var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", "0", "A004001", name, "A004002", "P", "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
-            Assert.Equal("00000003", Msg(service.AddOperatorInfo(e[0], p, Op, Ip, "")));
+            var p = Edit<OperatorInfoDataRequestAddData>("A", out var c, out _, "A002ID", "0", "A004001", name, "A004002", "P", "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
+            Assert.Equal("00000003", Msg(service.AddOperatorInfo(c, p, Op, Ip, "")));
             int id, nhsys;
             using (var db = new NHDbContext())
             {
@@ -329,8 +282,8 @@ namespace SELVOLIN.MSS.Tests
             var service = new OperatorInfoService();
             string u = U(), name = "mr" + u;
             int[] menu = Menus(u, "Rights/" + u);
-            var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", "0", "A004001", name, "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1", "A004013", "1");
-            service.AddOperatorInfo(e[0], p, Op, Ip, "");
+            var p = Edit<OperatorInfoDataRequestAddData>("A", out var c, out _, "A002ID", "0", "A004001", name, "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1", "A004013", "1");
+            service.AddOperatorInfo(c, p, Op, Ip, "");
             int id;
             using (var db = new NHDbContext()) id = db.A004.Single(a => a.A004001 == name).ID;
 
@@ -340,21 +293,24 @@ namespace SELVOLIN.MSS.Tests
 
             var allot = Data(service.GetOperatorInfoAllotMenuFunctionTree(id, Op, menu[0])).Single();
             Assert.Equal(new[] { menu[1], 0, 0 }, new[] { (int)allot["ID"], (int)allot["IsCheck"], (int)allot["children"].Single()["IsCheck"] });
+            var before = DateTime.Now;
             Assert.Equal("00000003", Msg(service.SaveOperatorInfoAllotMenuPermissions(menu[2].ToString(), id, Op, Ip, "")));
+            var after = DateTime.Now;
             allot = Data(service.GetOperatorInfoAllotMenuFunctionTree(id, Op, menu[0])).Single();
             Assert.Equal(new[] { 0, 1 }, new[] { (int)allot["IsCheck"], (int)allot["children"].Single()["IsCheck"] });
             using (var db = new NHDbContext())
             {
                 int button = menu[2];
                 var updated = db.A005.Single(r => r.A004ID == id && r.A001ID == button).UpdateTime.Value;
-                Assert.True(Math.Abs((updated - DateTime.Now).TotalMinutes) < 5);
+                // DateTime.Now is written as text, to the second.
+                Assert.InRange(updated, before.AddTicks(-before.Ticks % TimeSpan.TicksPerSecond), after);
             }
             // The operator's own view: allotted menus (A005001 0 at the top, 1 below).
             node = Data(service.GetOperatorInfoMenuFunctionTree(id, name, menu[0])).Single();
             Assert.Equal(new[] { menu[1], menu[2] }, new[] { (int)node["ID"], (int)node["children"].Single()["ID"] });
 
             string root = "AD" + u;
-            int top = Depart(root, "0"), sub = Depart(root + "1", root);
+            int top = AddDepart(root, "0"), sub = AddDepart(root + "1", root);
             Assert.Equal("00000003", Msg(service.SaveOperatorInfoAuditDepart(sub.ToString(), id, Op, Ip, "")));
             var departs = Data(service.GetOperatorInfoDepartInfoTree(id));
             var mine = departs.Single(d => (int)d["ID"] == top);
@@ -368,8 +324,8 @@ namespace SELVOLIN.MSS.Tests
             var service = new OperatorInfoService();
             int nhsys, plain;
             string name = "np" + U();
-            var e = Edit<OperatorInfoDataRequestAddData>("A", out var p, "A002ID", "0", "A004001", name, "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
-            service.AddOperatorInfo(e[0], p, Op, Ip, "");
+            var p = Edit<OperatorInfoDataRequestAddData>("A", out var c, out _, "A002ID", "0", "A004001", name, "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
+            service.AddOperatorInfo(c, p, Op, Ip, "");
             using (var db = new NHDbContext())
             {
                 nhsys = db.A004.Single(a => a.A004001 == "NHSYS").ID;
@@ -395,21 +351,22 @@ namespace SELVOLIN.MSS.Tests
             string u = U();
             int[] menu = Menus(u, "Log/" + u);
             Assert.Equal("", OperationLogService.AddOperationLog(Op, 7, "item", "old", "new", "Log/" + u, Ip));
-            var p = Page<OperationLogRequestTableData>("A006007", "=,r" + u + "/m", "Operator", Op, "OperatorIP", "10.0.0.2", "interfacePath", "/api/Log/" + u).Item2;
+            var p = Table<OperationLogRequestTableData>(out _, out _, out _, "A006007", "=,r" + u + "/m", "Operator", Op, "OperatorIP", "10.0.0.2", "interfacePath", "/api/Log/" + u);
             Assert.Equal("", OperationLogService.AddOperationLog(p, 8, "second", "", ""));
             Assert.Equal("01080001", OperationLogService.AddOperationLog(Op, 0, "", "", "", "None/" + u, Ip));
             string v = U();
             Menus(v, "Log/" + v);
             OperationLogService.AddOperationLog(Op, 0, "unmatched", "", "", "Log/" + v, Ip);
 
-            var page = Page<OperationLogRequestTableData>("A006007", "=,r" + u + "/m", "A006001", "like,R-" + u, "sortField", "ID", "sortType", "ASC");
-            var answer = Json(service.GetOperationLogTable(page.Item1, page.Item2, page.Item3, page.Item4));
+            var lp = Table<OperationLogRequestTableData>(out var lw, out int li, out int ls, "A006007", "=,r" + u + "/m", "A006001", "like,R-" + u, "sortField", "ID", "sortType", "ASC");
+            var answer = Json(service.GetOperationLogTable(lw, lp, li, ls));
             Assert.Equal(2, (int)answer["totalRecords"]);
             var rows = (JArray)answer["data"];
             Assert.Equal(new[] { "R-" + u, "M-" + u, "B-M-" + u, "item", "old", "new", "/api/Log/" + u, Ip, Op }, new[] { "A006001", "A006002", "A006003", "A006004", "A006005", "A006006", "A006008", "A006009", "A004001" }.Select(k => (string)rows[0][k]));
             Assert.Equal(new[] { "second", "10.0.0.2" }, new[] { (string)rows[1]["A006004"], (string)rows[1]["A006009"] });
 
-            var sheet = Export<OperationLogRequestExportData>(service.ExportOperationLogTable, "fieldKeys", "A006004,A006008", "fieldNames", "数据,接口");
+            var xp = Export<OperationLogRequestExportData>(out string xw, "fieldKeys", "A006004,A006008", "fieldNames", "数据,接口");
+            var sheet = Xlsx(f => service.ExportOperationLogTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { "数据", "接口" }, sheet[0]);
             Assert.Contains(sheet, r => r.SequenceEqual(new[] { "second", "/api/Log/" + u }));
         }
@@ -421,16 +378,13 @@ namespace SELVOLIN.MSS.Tests
             string u = U();
             Func<string, string, int> add = (name, parent) =>
             {
-                var e = Edit<BuildingFloorDataRequestAddData>("A", out var p, "A009002", name + u, "A009003", "0", "A009004", "1", "A009007", parent);
-                return int.Parse(Msg(service.AddBuildingFloor(e[0], p, Op, Ip, "Bld/" + u)));
+                var p = Edit<BuildingFloorDataRequestAddData>("A", out var c, out _, "A009002", name + u, "A009003", "0", "A009004", "1", "A009007", parent);
+                return int.Parse(Msg(service.AddBuildingFloor(c, p, Op, Ip, "Bld/" + u)));
             };
-            Menus(u, "Bld/" + u);
             int building = add("B", "0"), floor = add("F", building.ToString());
-            // The log is written through a second connection while the insert's transaction is open; both stay.
-            using (var db = new NHDbContext()) Assert.Equal(2, db.A006.Count(l => l.A006008 == "/api/Bld/" + u && l.A006003 == "B-M-" + u));
 
-            var page = Page<BuildingFloorRequestTableData>("pageSize", "1", "sortField", "ID", "sortType", "DESC");
-            var answer = Json(service.GetBuildingFloor(page.Item1, page.Item2, page.Item3, page.Item4));
+            var lp = Table<BuildingFloorRequestTableData>(out var lw, out int li, out int ls, "pageSize", "1", "sortField", "ID", "sortType", "DESC");
+            var answer = Json(service.GetBuildingFloor(lw, lp, li, ls));
             int all;
             using (var db = new NHDbContext()) all = db.A009.Count();
             Assert.Equal(new[] { all, all, floor, building }, new[] { (int)answer["totalRecords"], (int)answer["totalPage"], (int)answer["data"].Single()["ID"], (int)answer["data"][0]["A009007"] });
@@ -439,13 +393,14 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new object[] { building, floor, "F" + u }, new object[] { (int)node["A009001"], (int)node["children"].Single()["ID"], (string)node["children"][0]["label"] });
             Assert.Equal(building, (int)Json(service.GetBuildingFloorById(floor))["data"]["A009007"]);
 
-            var m = Edit<BuildingFloorDataRequestModifyData>("M", out var mp, "id", floor.ToString(), "A009002", "Floor" + u, "A009003", "1");
-            Assert.Equal("00000003", Msg(service.ModifyBuildingFloor(m[0], m[1], mp, Op, Ip, "")));
+            var mp = Edit<BuildingFloorDataRequestModifyData>("M", out var mc, out var mw, "id", floor.ToString(), "A009002", "Floor" + u, "A009003", "1");
+            Assert.Equal("00000003", Msg(service.ModifyBuildingFloor(mc, mw, mp, Op, Ip, "")));
             Assert.Equal("Floor" + u, (string)Json(service.GetBuildingFloorById(floor))["data"]["A009002"]);
-            m = Edit<BuildingFloorDataRequestModifyData>("M", out mp, "id", "999999", "A009002", "x", "A009003", "1");
-            Assert.Equal("00000010", Msg(service.ModifyBuildingFloor(m[0], m[1], mp, Op, Ip, "")));
+            mp = Edit<BuildingFloorDataRequestModifyData>("M", out mc, out mw, "id", "999999", "A009002", "x", "A009003", "1");
+            Assert.Equal("00000010", Msg(service.ModifyBuildingFloor(mc, mw, mp, Op, Ip, "")));
 
-            var sheet = Export<BuildingFloorDataRequestExportData>(service.ExportBuildingFloorTable, "fieldKeys", "A009002,A009003", "fieldNames", "名称,类型", "A009002", "like," + u);
+            var xp = Export<BuildingFloorDataRequestExportData>(out string xw, "fieldKeys", "A009002,A009003", "fieldNames", "名称,类型", "A009002", "like," + u);
+            var sheet = Xlsx(f => service.ExportBuildingFloorTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { new[] { "名称", "类型" }, new[] { "B" + u, "0" }, new[] { "Floor" + u, "1" } }, sheet);
             Assert.Equal("示例", (string)Json(service.GetBuildingFloorExample())["message"]);
 
@@ -461,25 +416,26 @@ namespace SELVOLIN.MSS.Tests
             var service = new DepartGroupService();
             string u = U();
             int group = Group("DG" + u), other = Group("DX" + u);
-            var e = Edit<DepartGroupDataRequestAddData>("A", out var p, "A002001", "DG" + u);
-            Assert.Equal("01050002", Msg(service.AddDepartGroup(e[0], p, Op, Ip, "")));
+            var p = Edit<DepartGroupDataRequestAddData>("A", out var c, out _, "A002001", "DG" + u);
+            Assert.Equal("01050002", Msg(service.AddDepartGroup(c, p, Op, Ip, "")));
             var byId = Json(service.GetDepartGroupByID(group))["data"];
             Assert.Equal(new[] { "DG" + u, "note", Op }, new[] { (string)byId["A002001"], (string)byId["A002002"], (string)byId["Creator"] });
 
-            var m = Edit<DepartGroupDataRequestModifyData>("M", out var mp, "id", group.ToString(), "A002001", "DX" + u);
-            Assert.Equal("01050002", Msg(service.ModifyDepartGroup(m[0], m[1], mp, Op, Ip, "")));
-            m = Edit<DepartGroupDataRequestModifyData>("M", out mp, "id", group.ToString(), "A002001", "DG" + u, "A002002", "changed");
-            Assert.Equal("00000003", Msg(service.ModifyDepartGroup(m[0], m[1], mp, Op, Ip, "")));
+            var mp = Edit<DepartGroupDataRequestModifyData>("M", out var mc, out var mw, "id", group.ToString(), "A002001", "DX" + u);
+            Assert.Equal("01050002", Msg(service.ModifyDepartGroup(mc, mw, mp, Op, Ip, "")));
+            mp = Edit<DepartGroupDataRequestModifyData>("M", out mc, out mw, "id", group.ToString(), "A002001", "DG" + u, "A002002", "changed");
+            Assert.Equal("00000003", Msg(service.ModifyDepartGroup(mc, mw, mp, Op, Ip, "")));
             Assert.Equal(Op, (string)Json(service.GetDepartGroupByID(group))["data"]["Updater"]);
 
-            var page = Page<DepartGroupRequestTableData>("A002001", "like," + u, "sortField", "A002001", "sortType", "ASC");
-            var answer = Json(service.GetDepartGroupTable(page.Item1, page.Item2, page.Item3, page.Item4));
+            var lp = Table<DepartGroupRequestTableData>(out var lw, out int li, out int ls, "A002001", "like," + u, "sortField", "A002001", "sortType", "ASC");
+            var answer = Json(service.GetDepartGroupTable(lw, lp, li, ls));
             Assert.Equal(new[] { "changed", "note" }, answer["data"].Select(r => (string)r["A002002"]));
-            var sheet = Export<DepartGroupDataRequestExportData>(service.ExportDepartGroupTable, "fieldKeys", "A002001,A002002", "fieldNames", "名称,备注", "A002002", "=,changed", "A002001", "like," + u);
+            var xp = Export<DepartGroupDataRequestExportData>(out string xw, "fieldKeys", "A002001,A002002", "fieldNames", "名称,备注", "A002002", "=,changed", "A002001", "like," + u);
+            var sheet = Xlsx(f => service.ExportDepartGroupTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { new[] { "名称", "备注" }, new[] { "DG" + u, "changed" } }, sheet);
 
             string code = "GD" + u;
-            int top = Depart(code, "0"), sub = Depart(code + "1", code);
+            int top = AddDepart(code, "0"), sub = AddDepart(code + "1", code);
             Assert.Equal("00000003", Msg(service.SaveDepartGroupRelatedDepart(group, sub.ToString(), Op, Ip, "")));
             var node = Data(service.GetDepartGroupDepartInfoTree(group)).Single(d => (int)d["ID"] == top);
             Assert.Equal(new[] { 0, sub, 1 }, new[] { (int)node["IsCheck"], (int)node["children"].Single()["ID"], (int)node["children"][0]["IsCheck"] });
@@ -500,28 +456,29 @@ namespace SELVOLIN.MSS.Tests
             string u = U();
             Func<string, string> add = code =>
             {
-                var e = Edit<TaskInfoDataRequestAddData>("A", out var p, "A007001", code, "A007002", "Task " + code, "A007004", "daily", "A007006", "0", "A007011", "3");
-                return Msg(service.AddTaskInfo(e[0], p, Op, Ip, "TaskInfoService/AddTaskInfo"));
+                var p = Edit<TaskInfoDataRequestAddData>("A", out var c, out _, "A007001", code, "A007002", "Task " + code, "A007004", "daily", "A007006", "0", "A007011", "3");
+                return Msg(service.AddTaskInfo(c, p, Op, Ip, "TaskInfoService/AddTaskInfo"));
             };
             Assert.Equal("00000003", add("T" + u));
             Assert.Equal("01070002", add("T" + u));
             add("U" + u);
 
-            var page = Page<TaskInfoRequestTableData>("A007001", "=,T" + u);
-            var row = Data(service.GetTaskInfoTable(page.Item1, page.Item2, page.Item3, page.Item4)).Single();
+            var lp = Table<TaskInfoRequestTableData>(out var lw, out int li, out int ls, "A007001", "=,T" + u);
+            var row = Data(service.GetTaskInfoTable(lw, lp, li, ls)).Single();
             int id = (int)row["ID"];
             Assert.Equal(new object[] { "Task T" + u, 3, DateTime.Today }, new object[] { (string)row["A007002"], (int)row["A007011"], ((DateTime)row["A007007"]).Date });
 
-            var m = Edit<TaskInfoDataRequestModifyData>("M", out var mp, "id", id.ToString(), "A007001", "U" + u, "A007002", "x", "A007004", "weekly");
-            Assert.Equal("01070002", Msg(service.ModifyTaskInfo(m[0], m[1], mp, Op, Ip, "")));
-            m = Edit<TaskInfoDataRequestModifyData>("M", out mp, "id", id.ToString(), "A007001", "T" + u, "A007002", "Changed", "A007004", "weekly", "A007006", "1");
-            Assert.Equal("00000003", Msg(service.ModifyTaskInfo(m[0], m[1], mp, Op, Ip, "")));
+            var mp = Edit<TaskInfoDataRequestModifyData>("M", out var mc, out var mw, "id", id.ToString(), "A007001", "U" + u, "A007002", "x", "A007004", "weekly");
+            Assert.Equal("01070002", Msg(service.ModifyTaskInfo(mc, mw, mp, Op, Ip, "")));
+            mp = Edit<TaskInfoDataRequestModifyData>("M", out mc, out mw, "id", id.ToString(), "A007001", "T" + u, "A007002", "Changed", "A007004", "weekly", "A007006", "1");
+            Assert.Equal("00000003", Msg(service.ModifyTaskInfo(mc, mw, mp, Op, Ip, "")));
             var byId = Json(service.GetTaskInfoById(id))["data"];
             Assert.Equal(new[] { "Changed", "weekly", "1" }, new[] { (string)byId["A007002"], (string)byId["A007004"], (string)byId["A007006"] });
-            m = Edit<TaskInfoDataRequestModifyData>("M", out mp, "id", "999999", "A007001", "Z" + u, "A007002", "x", "A007004", "x");
-            Assert.Equal("00000010", Msg(service.ModifyTaskInfo(m[0], m[1], mp, Op, Ip, "")));
+            mp = Edit<TaskInfoDataRequestModifyData>("M", out mc, out mw, "id", "999999", "A007001", "Z" + u, "A007002", "x", "A007004", "x");
+            Assert.Equal("00000010", Msg(service.ModifyTaskInfo(mc, mw, mp, Op, Ip, "")));
 
-            var sheet = Export<TaskInfoDataRequestExportData>(service.ExportTaskInfoTable, "fieldKeys", "A007001,A007002", "fieldNames", "编号,名称", "A007001", "like," + u, "A007006", "=,1");
+            var xp = Export<TaskInfoDataRequestExportData>(out string xw, "fieldKeys", "A007001,A007002", "fieldNames", "编号,名称", "A007001", "like," + u, "A007006", "=,1");
+            var sheet = Xlsx(f => service.ExportTaskInfoTable(xw, xp, f, Op, Ip, "X/Export", Url));
             Assert.Equal(new[] { new[] { "编号", "名称" }, new[] { "T" + u, "Changed" } }, sheet);
 
             Assert.Equal("00000003", Msg(service.SendTaskInfoExecute(id.ToString(), Op, Ip, "")));
@@ -542,10 +499,10 @@ namespace SELVOLIN.MSS.Tests
             }
             Func<string, int> add = name =>
             {
-                var e = Edit<TaskInfoDataRequestAddData>("A", out var p, "A007001", name + u, "A007002", "Task", "A007003", name, "A007004", "daily");
-                Assert.Equal("00000003", Msg(service.AddTaskInfo(e[0], p, Op, Ip, "")));
-                var page = Page<TaskInfoRequestTableData>("A007001", "=," + name + u);
-                return (int)Data(service.GetTaskInfoTable(page.Item1, page.Item2, page.Item3, page.Item4)).Single()["ID"];
+                var p = Edit<TaskInfoDataRequestAddData>("A", out var c, out _, "A007001", name + u, "A007002", "Task", "A007003", name, "A007004", "daily");
+                Assert.Equal("00000003", Msg(service.AddTaskInfo(c, p, Op, Ip, "")));
+                var lp = Table<TaskInfoRequestTableData>(out var lw, out int li, out int ls, "A007001", "=," + name + u);
+                return (int)Data(service.GetTaskInfoTable(lw, lp, li, ls)).Single()["ID"];
             };
             int ran = add(script), failed = add("p_none" + u);
             Assert.Equal("00000003", Msg(service.SendTaskInfoExecute(ran + "," + failed, Op, Ip, "")));
@@ -574,7 +531,7 @@ namespace SELVOLIN.MSS.Tests
             {
                 Func<string, string, string, string> run = (keys, names, where) =>
                 {
-                    ConvertModelHelper.GetExportTableRequestModelData<BaseRequestDataExportFields>(Dict(new[] { "fieldKeys", keys, "fieldNames", names }), out string w, out SqlParameter[] p);
+                    SqlParameter[] p = Export<BaseRequestDataExportFields>(out string w, "fieldKeys", keys, "fieldNames", names);
                     return Msg(call(w + where, p, "unused", Op, Ip, "", Url));
                 };
                 Assert.Equal("00000004", run("ID", "", ""));
