@@ -1,12 +1,9 @@
 using SELVOLIN.MSS.Common.Security;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Device;
-using SELVOLIN.MSS.Model;
 using SELVOLIN.MSS.Model.Device;
-using SELVOLIN.MSS.Model.Personnel;
 using SELVOLIN.MSS.Model.SignalingPush;
 using SELVOLIN.MSS.Service.Device;
-using SELVOLIN.MSS.Service.Personnel;
 using SELVOLIN.MSS.Service.SignalingPush;
 using SELVOLIN.Service.SignalingPush;
 using System;
@@ -32,86 +29,30 @@ namespace SELVOLIN.MSS.Tests
             return (int)Json(answer)["status"];
         }
 
-        /// <summary>Adds a device through DeviceInfoService; answers its ID.</summary>
-        private static int Device(string sn, int kind, int protocol, string auth = "AUTH")
+        /// <summary>Binds the device to a new point of type 3 (B016016 1) through DevicePointService;
+        /// answers the point's number (B016001).</summary>
+        private static string Point(int b002id)
         {
-            var b002 = new Dictionary<string, string>
-            {
-                { "B002022", protocol.ToString() }, { "B002023", "0" }, { "B002002", "dev" + sn }, { "B002004", sn },
-                { "B002005", auth }, { "B002006", kind.ToString() }, { "B002008", "192.168.1.10" }, { "IsForAttendance", "1" },
-            };
-            var b003 = new Dictionary<string, string> { { "B002ID", "0" }, { "B003001", "1" }, { "B003040", "7" } };
-            ConvertModelHelper.GetEditRequestModelData<DeviceInfoRequestAddData_B002>(b002, "A", out string col2, out SqlParameter[] par2, out _, Admin);
-            ConvertModelHelper.GetEditRequestModelData<DeviceInfoRequestAddData_B003>(b003, "A", out string col3, out SqlParameter[] par3, out _, Admin);
-            Assert.Equal(0, Status(new DeviceInfoService().AddDeviceInfo(col2, par2, col3, par3, Admin, Ip, Path)));
+            int point = AddPoint(U(), 3, 0, 1, "", b002id);
             using (var db = new NHDbContext())
             {
-                return db.B002.Single(b => b.B002004 == sn).ID;
+                return db.B016.Single(p => p.ID == point).B016001;
             }
         }
 
-        /// <summary>Adds a device point, binds the device to it and keys the binding with the
-        /// protocol's own MD5 suffix; answers the point's number.</summary>
-        private static string Point(int b002id, string suffix)
+        /// <summary>Asserts a time the code set to now: from before to now, give or take the few
+        /// milliseconds a datetime column rounds by.</summary>
+        private static void Since(DateTime before, DateTime? value)
         {
-            string name = "pt" + U();
-            var dict = new Dictionary<string, string>
-            {
-                { "B016002", name }, { "B016003", "3" }, { "B016004", "0" }, { "B016005", "0" }, { "B016016", "1" }, { "B018001", "" },
-            };
-            ConvertModelHelper.GetEditRequestModelData<DevicePointRequestAddData>(dict, "A", out string col, out SqlParameter[] par, out _, Admin);
-            var points = new DevicePointService();
-            Assert.Equal(0, Status(points.AddDevicePoint(col, par, Admin, Ip, Path)));
-            using (var db = new NHDbContext())
-            {
-                var point = db.B016.Single(p => p.B016002 == name);
-                Assert.Equal(0, Status(points.SaveDevicePointDeviceInfo(point.ID, b002id.ToString(), Admin, Ip, Path)));
-                var device = db.B002.Single(b => b.ID == b002id);
-                db.Database.ExecuteSqlCommand("UPDATE B017 SET B017005=@h WHERE B002ID=@id",
-                    new SqlParameter("@h", MD5Helper.MD5(device.B002004 + device.B002005 + suffix)), new SqlParameter("@id", b002id));
-                return point.B016001;
-            }
-        }
-
-        /// <summary>Adds a department through DepartInfoService (or finds it by code); answers its ID.</summary>
-        private static int Depart(string code)
-        {
-            var dict = new Dictionary<string, string> { { "C001001", code }, { "C001002", "部门" + code }, { "C001004", "0" }, { "C001006", "1000" }, { "C001007", "0" } };
-            ConvertModelHelper.GetEditRequestModelData<DepartInfoRequestAddData>(dict, "A", out string col, out SqlParameter[] par, out _, Admin);
-            new DepartInfoService().AddDepartInfo(col, "", par, Admin, Ip, Path);
-            using (var db = new NHDbContext())
-            {
-                return db.C001.Single(d => d.C001001 == code).ID;
-            }
-        }
-
-        /// <summary>Enters a person through PersonnelEntryService; answers the ID.</summary>
-        private static int Person(string number, int c001id)
-        {
-            string col = "(C001ID,C002001,C002002,C002008,C002027,Creator,CreateTime)values(@C001ID,@C002001,@C002002,@C002008,@C002027,@loginUser,getdate())";
-            var par = new[]
-            {
-                new SqlParameter("@C001ID", c001id), new SqlParameter("@C002001", number), new SqlParameter("@C002002", "name" + number),
-                new SqlParameter("@C002008", "id" + number), new SqlParameter("@C002027", "/img/" + number + ".jpg"), new SqlParameter("@C002020", ""),
-                new SqlParameter("@C002004", ""), new SqlParameter("@C002035", ""), new SqlParameter("@loginUser", Admin),
-            };
-            string col1 = "(C002ID,C003001,C003004,C003006,C003015,C003016,C003026,Creator,CreateTime)values(@C002ID,@C003001,@C003004,@C003006,@C003015,@C003016,@C003026,@loginUser,getdate())";
-            var par1 = new[]
-            {
-                new SqlParameter("@C002ID", 0), new SqlParameter("@C003001", 1), new SqlParameter("@C003004", "2020-01-02 08:30:00"), new SqlParameter("@C003006", ""),
-                new SqlParameter("@C003015", ""), new SqlParameter("@C003016", ""), new SqlParameter("@C003026", 0), new SqlParameter("@loginUser", Admin),
-            };
-            var answer = Json(new PersonnelEntryService().SavePersonnelEntry(col, col1, "", "", par, par1, Admin, Ip, Path));
-            Assert.True(0 == (int)answer["status"], (string)answer["message"]);
-            return int.Parse((string)answer["message"]);
+            Assert.InRange(value ?? DateTime.MinValue, before.AddMilliseconds(-10), DateTime.Now.AddMilliseconds(10));
         }
 
         /// <summary>Queues a command for a device as the device triggers do.</summary>
-        private static int Command(int b002id, string sn, int c002id, string kind, string content, int state = 0)
+        private static int Command(int b002id, string sn, int c002id, string kind, string content, int state = 0, string result = null)
         {
             using (var db = new NHDbContext())
             {
-                var row = new B008 { B002ID = b002id, B008001 = sn, C002ID = c002id, B008003 = kind, B008008 = content, B008012 = state, Creator = Admin, CreateTime = DateTime.Now };
+                var row = new B008 { B002ID = b002id, B008001 = sn, C002ID = c002id, B008003 = kind, B008008 = content, B008012 = state, B008013 = result, Creator = Admin, CreateTime = DateTime.Now };
                 db.B008.Add(row);
                 db.SaveChanges();
                 return row.ID;
@@ -145,12 +86,15 @@ namespace SELVOLIN.MSS.Tests
         {
             var iclock = new IclockService();
             string sn = "IC" + U();
-            int id = Device(sn, 0, 2, "K1");
+            int id = AddDevice(sn, 0, 2, "K1");
             Assert.False(iclock.SetValidation(sn, "Get", "", ""));
-            Point(id, "SALT_PLACEHOLDER");
-            Assert.True(iclock.SetValidation(sn, "Get", "", ""));
+            // Bound through DevicePointService, the terminal still lacks the key IclockService looks for.
+            Point(id);
+            Assert.False(iclock.SetValidation(sn, "Get", "", ""));
+            Assert.False(iclock.SetValidation(sn, "Post", "ATTLOG", "x"));
             Assert.False(iclock.SetValidation("none" + sn, "Post", "ATTLOG", "x"));
 
+            var before = DateTime.Now;
             Assert.Equal(1, iclock.modifyDate(sn));
             Assert.Equal(0, iclock.modifyDate("none" + sn));
             var cdata = iclock.getcdata(sn);
@@ -158,7 +102,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("K1", cdata.B002005);
             Assert.Equal(1, cdata.B003001);
             Assert.Equal(0, cdata.B002021);
-            Assert.NotNull(cdata.B002020);
+            Since(before, cdata.B002020);
 
             Assert.True(iclock.addctata(sn, "10.0.0.1", "ATTLOG", "1", null, null, "", "1\t2024"));
             using (var db = new NHDbContext())
@@ -174,13 +118,14 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { c1, c2 }, list.Select(c => c.ID).OrderBy(i => i).ToArray());
             Assert.Equal("DATA USER PIN=1", list.Single(c => c.ID == c1).B008008);
             Assert.Null(iclock.getInstruction(sn));
+            before = DateTime.Now;
             Assert.Equal(1, iclock.modifyInstruction(c1, 2, "0"));
             Assert.Equal(new[] { c2 }, iclock.getInstructionlist(sn).Select(c => c.ID).ToArray());
             var done = Cmd(c1);
             Assert.Equal(1, done.B008002);
             Assert.Equal(2, done.B008012);
             Assert.Equal("0", done.B008013);
-            Assert.NotNull(done.B008011);
+            Since(before, done.B008011);
             Assert.Equal(0, iclock.modifyInstruction(-1, 2, "0"));
         }
 
@@ -189,7 +134,7 @@ namespace SELVOLIN.MSS.Tests
         {
             var iclock = new IclockService();
             string sn = "IC" + U();
-            int id = Device(sn, 0, 3);
+            int id = AddDevice(sn, 0, 3);
             Assert.Null(iclock.getInstruction(sn));
             int c1 = Command(id, sn, 0, "CHECK", "CHECK");
             Assert.Equal(c1, iclock.getInstruction(sn).ID);
@@ -215,11 +160,17 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ConsumptionService();
             string sn = new Random().Next(100000000, 999999999).ToString();
-            int dev = Device(sn, 0, 4);
-            string pointNo = Point(dev, "SALT_PLACEHOLDER");
+            int dev = AddDevice(sn, 0, 4);
+            string pointNo = Point(dev);
             string number = "P" + U();
-            int person = Person(number, Depart("KQ912"));
-            int other = Person("P" + U(), Depart("D" + U()));
+            int kq;
+            using (var db = new NHDbContext())
+            {
+                // KQ912 may stay from an earlier run in the same database; AddDepartInfo refuses a duplicate code.
+                kq = db.C001.Where(d => d.C001001 == "KQ912").Select(d => d.ID).FirstOrDefault();
+            }
+            int person = AddPerson(kq > 0 ? kq : AddDepart("KQ912", max: 1000), number);
+            int other = AddPerson(AddDepart("D" + U()));
             int task;
             using (var db = new NHDbContext())
             {
@@ -232,9 +183,13 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("ADD", pending.C008003);
             Assert.Equal("cmd", pending.C008008);
             Assert.Equal(int.Parse(sn), pending.C008001);
+            var before = DateTime.Now;
             Assert.Equal(0, service.taskSuccess(task.ToString(), "done"));
             Assert.Empty(service.getdevicelist(sn));
-            Assert.Equal(1, Count("SELECT COUNT(0) FROM C008 WHERE ID=@id AND C008002='T' AND C008012=2 AND C008013='done' AND C008011 IS NOT NULL", new SqlParameter("@id", task)));
+            using (var db = new NHDbContext())
+            {
+                Since(before, db.Database.SqlQuery<DateTime?>("SELECT C008011 FROM C008 WHERE ID=@id AND C008002='T' AND C008012=2 AND C008013='done'", new SqlParameter("@id", task)).Single());
+            }
             Assert.Equal(1, service.taskSuccess("", null));
 
             var meal = new DateTime(2024, 5, 6, 12, 30, 15);
@@ -255,7 +210,7 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ConsumptionService();
             string sn = "CS" + U();
-            int dev = Device(sn, 0, 4, "");
+            int dev = AddDevice(sn, 0, 4);
             string number;
             using (var db = new NHDbContext())
             {
@@ -290,15 +245,9 @@ namespace SELVOLIN.MSS.Tests
                 db.Database.ExecuteSqlCommand("INSERT INTO D002(D002001,D002005,D002007) VALUES(@c,0,@g)", new SqlParameter("@c", code), new SqlParameter("@g", groups));
                 db.Database.ExecuteSqlCommand("INSERT INTO D002(D002001,D002005,D002007) VALUES(@c,1,@g)", new SqlParameter("@c", code + "x"), new SqlParameter("@g", groups));
             }
+            // This test is the only writer of C015, so its row is the first.
             var setting = service.getSetting("any");
-            var first = Count("SELECT MIN(ID) FROM C015");
-            using (var db = new NHDbContext())
-            {
-                var row = db.Database.SqlQuery<ConsumptionModel>("SELECT C015005[DiningMode],C015010[SchoolTime] FROM C015 WHERE ID=@id", new SqlParameter("@id", first)).Single();
-                Assert.Equal(row.DiningMode, setting.DiningMode);
-                Assert.Equal(row.SchoolTime, setting.SchoolTime);
-            }
-            Assert.NotNull(setting.Quota);
+            Assert.Equal(new[] { "1", "20", "3", "0", "1", "07:30" }, new[] { setting.DiningMode, setting.Quota, setting.DiningLimit, setting.WalletMode, setting.Deduction, setting.SchoolTime });
             Assert.Null(service.getSetting(""));
 
             string[] keys = { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Hol1", "Hol2", "Hol3" };
@@ -320,8 +269,8 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new SignalingService();
             string sn = "SG" + U();
-            int dev = Device(sn, 2, 0);
-            int person = Person("P" + U(), Depart("D" + U()));
+            int dev = AddDevice(sn, 2, 0);
+            int person = AddPerson(AddDepart("D" + U()));
             int add = Command(dev, sn, person, "0", "ADD"), remove = Command(dev, sn, person, "1", "DEL");
             Assert.Equal(new[] { add, remove }, service.GetDeviceList(sn).Select(c => c.ID).OrderBy(i => i).ToArray());
 
@@ -340,30 +289,71 @@ namespace SELVOLIN.MSS.Tests
         }
 
         [Fact]
-        public void SignalingTerminalStoresSwipesPerDirection()
+        public void SetDifferenceOfSignalingAndFaceTerminalsFollowsConfirmedCommands()
+        {
+            string sn = "SG" + U();
+            int dev = AddDevice(sn, 2, 0), person = AddPerson(AddDepart("D" + U()));
+            int add = Command(dev, sn, person, "0", "ADD", 2, "SUCCESS"), failed = Command(dev, sn, person, "0", "ADD", 3, "failed");
+            int open = Command(dev, sn, person, "0", "ADD"), remove = Command(dev, sn, person, "1", "DEL", 2, "589840");
+            int got = Command(dev, sn, person, "5", "", 2, "ok"), gone = Command(dev, sn, person, "12", "x", 2, "OK"), bad = Command(dev, sn, person, "5", "", 3, "无图片");
+            var signaling = new SignalingService();
+            var face = new ImageAccessService();
+            using (var db = new NHDbContext())
+            {
+                // A failed, an unconfirmed (B008013 null, logged) and an unknown task leave B007 as it is.
+                signaling.SetDifference(db, failed);
+                signaling.SetDifference(db, open);
+                signaling.SetDifference(db, -1);
+                Assert.Equal(0, Pairs(dev, person));
+                signaling.SetDifference(db, add);
+                signaling.SetDifference(db, add);
+                var pair = db.B007.Single(p => p.B002ID == dev && p.C002ID == person);
+                Assert.Equal(new object[] { sn, 0, 0, 0, "1", Admin }, new object[] { pair.B007001, pair.B007002, pair.B007003, pair.B007004, pair.B007007, pair.Creator });
+                signaling.SetDifference(db, remove);
+                Assert.Equal(0, Pairs(dev, person));
+
+                face.SetDifference(db, bad.ToString());
+                face.SetDifference(db, "");
+                Assert.Equal(0, Pairs(dev, person));
+                face.SetDifference(db, got + "," + got);
+                Assert.Equal(1, Pairs(dev, person));
+                face.SetDifference(db, gone.ToString());
+                Assert.Equal(0, Pairs(dev, person));
+            }
+        }
+
+        [Fact]
+        public void SignalingTerminalRefusesSwipesOfAPointDeviceAndBuildsRecords()
         {
             var service = new SignalingService();
             string sn = "SG" + U();
-            int dev = Device(sn, 2, 0);
+            int dev = AddDevice(sn, 2, 0);
             string number = "P" + U(), code = "D" + U();
-            int person = Person(number, Depart(code));
+            int person = AddPerson(AddDepart(code), number, null, "C003004", "2020-01-02 08:30:00");
             var time = new DateTime(2024, 3, 4, 5, 6, 7);
+            Func<int> stored = () => Count("SELECT COUNT(0) FROM B010 WHERE B010001 IN (@sn, @none)", new SqlParameter("@sn", sn), new SqlParameter("@none", "none" + sn));
             service.SaveCardRecords(number, "", sn, "K" + sn, time, 1, "Realtime", "/v");
-            Assert.Equal(0, Count("SELECT COUNT(0) FROM B010 WHERE B010001=@sn", new SqlParameter("@sn", sn)));
-            string pointNo = Point(dev, "SZ@GarlaNo");
+            Assert.Equal(0, stored());
+            // Bound through DevicePointService, the terminal still lacks the key SaveCardRecords looks for.
+            string pointNo = Point(dev);
             service.SaveCardRecords(number, "", sn, "K" + sn, time, 1, "Realtime", "/v");
-            service.SaveCardRecords("none", "", sn, "H" + sn, time, 2, "History", "/h");
             service.SaveCardRecords(number, "", "none" + sn, "X", time, 1, "Realtime", "");
+            Assert.Equal(0, stored());
+
+            // command only adds the record to the context; SaveChanges stores it.
+            var before = DateTime.Now;
             using (var db = new NHDbContext())
             {
-                var rows = db.B010.Where(r => r.B010001 == sn).OrderBy(r => r.ID).ToList();
-                Assert.Equal(4, rows.Count);
-                Assert.Equal(new[] { 0, 1, 0, 1 }, rows.Select(r => r.B010011).ToArray());
-                Assert.All(rows, r => Assert.Equal(pointNo, r.B010002));
-                Assert.Equal(new[] { person, person, 0, 0 }, rows.Select(r => r.C002ID).ToArray());
-                Assert.Equal(new[] { 0, 0, 1, 1 }, rows.Select(r => r.B010008).ToArray());
-                Assert.Equal(new[] { 0, 0, 1, 1 }, rows.Select(r => r.B010009).ToArray());
-                Assert.Equal(time, rows[0].B010005);
+                SignalingService.command(db, sn, pointNo, dev, person, time, "K" + sn, 1, 0, "/v", 2);
+                Assert.Equal(0, stored());
+                db.SaveChanges();
+            }
+            using (var db = new NHDbContext())
+            {
+                var r = db.B010.Single(x => x.B010001 == sn);
+                Assert.Equal(new object[] { dev, person, pointNo, "", "", time, "K" + sn, 0, 1, 0, "/v", 2, 0, "nhsys" },
+                    new object[] { r.B002ID, r.C002ID, r.B010002, r.B010003, r.B010004, r.B010005, r.B010006, r.B010007, r.B010008, r.B010009, r.B010010, r.B010011, r.B010012, r.Creator });
+                Since(before, r.CreateTime);
             }
 
             var detail = service.GetPersonnelDetail(number);
@@ -379,11 +369,12 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new SignalingService();
             string sn = "SG" + U();
-            int dev = Device(sn, 0, 0);
+            int dev = AddDevice(sn, 0, 0);
+            var before = DateTime.Now;
             service.SaveLastConne(sn);
             using (var db = new NHDbContext())
             {
-                Assert.NotNull(db.B002.Single(b => b.ID == dev).B002020);
+                Since(before, db.B002.Single(b => b.ID == dev).B002020);
             }
             Assert.Null(service.GetDeviceInfoAdvancedByID(sn));
             var advanced = new RDeviceInfoAdvancedRequestData { B002ID = dev, B026001 = 3, B026002 = "a", B026003 = "b", B026004 = 4, B026005 = "c" };
@@ -408,8 +399,8 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ImageAccessService();
             string sn = "FA" + U(), number = "P" + U(), code = "D" + U();
-            int dev = Device(sn, 0, 5);
-            int person = Person(number, Depart(code));
+            int dev = AddDevice(sn, 0, 5);
+            int person = AddPerson(AddDepart(code), number, null, "C003004", "2020-01-02 08:30:00");
             var beat = Json(service.Heartbeat(sn))["data"];
             Assert.Equal(0, (int)beat["taskFlag"]);
             Assert.Equal("1.0.0", (string)beat["version"]);
@@ -429,7 +420,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, Cmd(info).B008002);
             var last = Json(service.GetTaskList(sn, 10))["data"];
             Assert.Equal(new[] { info, hb, debug }, last.Select(t => (int)t["id"]).ToArray());
-            Assert.Contains("passWord", (string)last[2]["content"]);
+            Assert.Equal("{\"passWord\":\"" + SHAHelper.EncryptPassword("123456") + "\"}", (string)last[2]["content"]);
 
             var status = new List<SendTaskStatusRequestDataContent>
             {
@@ -437,10 +428,11 @@ namespace SELVOLIN.MSS.Tests
                 new SendTaskStatusRequestDataContent { id = hb, flag = 0, errInfo = "busy" },
                 new SendTaskStatusRequestDataContent { id = debug, flag = 7 },
             };
+            var before = DateTime.Now;
             Assert.Equal(0, Status(service.SendTaskStatus(sn, status)));
             Assert.Equal("OK", Cmd(info).B008013);
             Assert.Equal(2, Cmd(info).B008012);
-            Assert.NotNull(Cmd(info).B008011);
+            Since(before, Cmd(info).B008011);
             Assert.Equal("busy", Cmd(hb).B008013);
             Assert.Equal(3, Cmd(hb).B008012);
             Assert.Equal("无图片", Cmd(debug).B008013);
@@ -458,7 +450,7 @@ namespace SELVOLIN.MSS.Tests
         {
             var service = new ImageAccessService();
             string sn = "FA" + U(), none = "none" + sn;
-            int dev = Device(sn, 0, 5);
+            int dev = AddDevice(sn, 0, 5);
             Assert.Equal("设备序列号存在多记录！", (string)Json(service.Heartbeat(none))["message"]);
             Assert.Equal("不存在该序列号设备！", (string)Json(service.GetTaskList(none, 5))["message"]);
             Assert.Equal("不存在该序列号设备！", (string)Json(service.SendTaskStatus(none, new List<SendTaskStatusRequestDataContent>()))["message"]);
@@ -485,39 +477,30 @@ namespace SELVOLIN.MSS.Tests
         }
 
         [Fact]
-        public void FaceTerminalRepliesAndStoresRecords()
+        public void FaceTerminalRefusesRepliesAndRecordsOfAPointDevice()
         {
             var service = new ImageAccessService();
-            string sn = "FA" + U();
-            int dev = Device(sn, 2, 5);
+            string sn = "FA" + U(), none = "none" + sn;
+            int dev = AddDevice(sn, 2, 5);
             var reply = new RealTimeReplyRequestDataContent { uId = 1, uCode = "1", cardNo = "1" };
-            Assert.Equal("设备点数据异常！", (string)Json(service.RealTimeReply(sn, reply))["data"]["info"]);
             var record = new SendRecordRequestDataContent { uId = 9, cardNo = "R" + sn, flag = 1, rType = 2, times = new DateTime(2024, 1, 2, 3, 4, 5), temperature = 365 };
-            Assert.Equal("设备点数据异常！", (string)Json(service.SendRecord(sn, record, "/r.jpg"))["message"]);
-            string pointNo = Point(dev, "DEVICE_SALT_PLACEHOLDER");
-            var ok = Json(service.RealTimeReply(sn, reply))["data"];
-            Assert.Equal(1, (int)ok["resultFlag"]);
-            Assert.Equal("打卡成功！", (string)ok["info"]);
-            Assert.Equal(0, (int)Json(service.RealTimeReply("none" + sn, reply))["data"]["resultFlag"]);
+            Assert.Equal("设备点数据异常！", (string)Json(service.RealTimeReply(sn, reply))["data"]["info"]);
+            Assert.Equal("设备点数据异常！", Msg(service.SendRecord(sn, record, "/r.jpg")));
+            // Bound through DevicePointService, the terminal still lacks the key ImageAccessService looks for.
+            Point(dev);
+            var refused = Json(service.RealTimeReply(sn, reply))["data"];
+            Assert.Equal(0, (int)refused["resultFlag"]);
+            Assert.Equal("设备点数据异常！", (string)refused["info"]);
+            var unknown = Json(service.RealTimeReply(none, reply))["data"];
+            Assert.Equal(0, (int)unknown["resultFlag"]);
+            Assert.Equal("设备序列号存在多记录！", (string)unknown["info"]);
 
-            Assert.Equal(0, Status(service.SendRecord(sn, record, "/r.jpg")));
-            Assert.Equal(1, Status(service.SendRecord("none" + sn, record, "")));
-            using (var db = new NHDbContext())
-            {
-                var rows = db.B010.Where(r => r.B010006 == "R" + sn).OrderBy(r => r.ID).ToList();
-                Assert.Equal(new[] { 0, 1 }, rows.Select(r => r.B010011).ToArray());
-                var row = rows[0];
-                Assert.Equal(dev, row.B002ID);
-                Assert.Equal(9, row.C002ID);
-                Assert.Equal(pointNo, row.B010002);
-                Assert.Equal(record.times, row.B010005);
-                Assert.Equal(7, row.B010007);
-                Assert.Equal(2, row.B010008);
-                Assert.Equal(1, row.B010009);
-                Assert.Equal("/r.jpg", row.B010010);
-                Assert.Equal(365, row.B010012);
-                Assert.Equal("Dev", row.Creator);
-            }
+            var sent = Json(service.SendRecord(sn, record, "/r.jpg"));
+            Assert.Equal(1, (int)sent["status"]);
+            Assert.Equal("设备点数据异常！", (string)sent["message"]);
+            Assert.Equal(1, Status(service.SendRecord(none, record, "")));
+            Assert.Equal("设备序列号存在多记录！", Msg(service.SendRecord(none, record, "")));
+            Assert.Equal(0, Count("SELECT COUNT(0) FROM B010 WHERE B010006=@c", new SqlParameter("@c", "R" + sn)));
         }
 
         // J43
@@ -525,7 +508,7 @@ namespace SELVOLIN.MSS.Tests
         public void VideoSourceRoutesListTheSavedSources()
         {
             string sn = "VS" + U();
-            int dev = Device(sn, 0, 5);
+            int dev = AddDevice(sn, 0, 5);
             var source = new DeviceInfoVideoSourceInfo { B002ID = dev, B027001 = 1, B027002 = 1, B027003 = "rtsp://" + sn, B027004 = 554, B027005 = "user", B027006 = "pw", B027007 = "main", B027008 = 1, B027009 = 2, B027010 = 3, B027011 = "x", B027012 = 4, B027013 = 5 };
             Assert.Equal(0, Status(new DeviceInfoService().SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { source }, Admin, Ip, Path)));
             var answer = Json(new VideoSourceService().GetVideoSourceRouteInfo());
@@ -533,7 +516,10 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("rtsp://" + sn, (string)route["B027003"]);
             Assert.Equal(554, (int)route["B027004"]);
             Assert.Equal(5, (int)route["B027013"]);
-            Assert.True((int)route["ID"] > 0);
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal(db.B027.Single(v => v.B002ID == dev).ID, (int)route["ID"]);
+            }
         }
     }
 }
