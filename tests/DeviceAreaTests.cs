@@ -1,19 +1,14 @@
-using NPOI.XSSF.UserModel;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Device;
 using SELVOLIN.MSS.Entity.Personnel;
-using SELVOLIN.MSS.Model;
 using SELVOLIN.MSS.Model.Device;
-using SELVOLIN.MSS.Model.Personnel;
 using SELVOLIN.MSS.Model.System;
 using SELVOLIN.MSS.Service.Device;
-using SELVOLIN.MSS.Service.Personnel;
 using SELVOLIN.MSS.Service.System;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.IO;
 using System.Linq;
 using Xunit;
 using static SELVOLIN.MSS.Tests.TestData;
@@ -26,7 +21,7 @@ namespace SELVOLIN.MSS.Tests
     /// </summary>
     public class DeviceAreaTests
     {
-        private const string Op = "admin", Ip = "127.0.0.1", Path_ = "/api/test";
+        private const string Op = "admin", Ip = "127.0.0.1", InterfacePath = "/api/test";
         private readonly DeviceInfoService devices = new DeviceInfoService();
         private readonly DevicePointService points = new DevicePointService();
 
@@ -43,77 +38,11 @@ namespace SELVOLIN.MSS.Tests
             Assert.StartsWith(code, (string)j["message"]);
         }
 
-        private static SqlParameter[] Table<T>(Dictionary<string, string> d, out string where)
-        {
-            ConvertModelHelper.GetTableRequestModelData<T>(d, out int pi, out int ps, out where, out SqlParameter[] p);
-            return p;
-        }
-
-        private static SqlParameter[] Edit<T>(Dictionary<string, string> d, string type, out string column, out string where)
-        {
-            Assert.Equal("", ConvertModelHelper.GetEditRequestModelData<T>(d, type, out column, out SqlParameter[] p, out where, Op));
-            return p;
-        }
-
-        /// <summary>Exports into a temp ExcelExport folder; answers the rows of the first sheet.</summary>
-        private static List<string[]> Export(Func<string, string> export, string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "dev" + U(), "ExcelExport");
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, name + ".xlsx");
-            var j = Json(export(file));
-            Assert.True((int)j["status"] == 0, j.ToString());
-            Assert.Equal("http://web/ExcelExport/" + name + ".xlsx", (string)j["message"]);
-            using (var fs = File.OpenRead(file))
-            {
-                var sheet = new XSSFWorkbook(fs).GetSheetAt(0);
-                var rows = new List<string[]>();
-                for (int r = sheet.FirstRowNum; r <= sheet.LastRowNum; r++)
-                {
-                    var row = sheet.GetRow(r);
-                    if (row != null) rows.Add(row.Cells.Select(c => c.ToString()).ToArray());
-                }
-                return rows;
-            }
-        }
-
-        private static SqlParameter[] ExportParams<T>(Dictionary<string, string> d, out string where)
-        {
-            ConvertModelHelper.GetExportTableRequestModelData<T>(d, out where, out SqlParameter[] p);
-            return p;
-        }
-
-        /// <summary>Adds a device through AddDeviceInfo; answers its ID.</summary>
-        private int AddDevice(string sn, int type = 1, int protocol = 2, int attendance = 1, int push = 0)
-        {
-            var p2 = Edit<DeviceInfoRequestAddData_B002>(D("B002002", "dev" + sn, "B002004", sn, "B002005", "", "B002006", type.ToString(),
-                "B002019", "0", "B002021", "0", "B002022", protocol.ToString(), "B002023", "0", "B002025", "0", "IsForAttendance", attendance.ToString()), "A", out string c2, out _);
-            var p3 = Edit<DeviceInfoRequestAddData_B003>(D("B002ID", "0", "B003001", "1", "B003011", "0", "B003012", "0", "B003013", push.ToString()), "A", out string c3, out _);
-            Ok(devices.AddDeviceInfo(c2, p2, c3, p3, Op, Ip, Path_));
-            using (var db = new NHDbContext()) return db.B002.Single(x => x.B002004 == sn).ID;
-        }
-
-        /// <summary>A department (DepartInfoService) with one person (PersonnelEntryService); answers the person's ID.</summary>
-        private static int AddPerson(out int departId)
-        {
-            string code = U();
-            var pd = Edit<DepartInfoRequestAddData>(D("C001001", code, "C001002", "dep" + code, "C001003", "1", "C001004", "0", "C001005", "1", "C001006", "100", "C001007", "0"), "A", out string cd, out _);
-            var dep = Json(new DepartInfoService().AddDepartInfo(cd, "", pd, Op, Ip, Path_));
-            Assert.True((int)dep["status"] == 0, dep.ToString());
-            departId = (int)dep["message"];
-            var pp = Edit<PersonnelInfoRequestData>(D("C001ID", departId.ToString(), "C002001", "P" + code, "C002002", "name" + code,
-                "C002004", "", "C002008", "", "C002020", "", "C002035", ""), "A", out string cp, out _);
-            var pj = Edit<PersonnelJobInfoRequestData>(D("C002ID", "0", "C003001", "1", "C003026", "0", "C003015", "", "C003016", "", "C003004", "2024-01-01", "C003006", "1", "C003010", "1"), "A", out string cj, out _);
-            var entry = Json(new PersonnelEntryService().SavePersonnelEntry(cp, cj, "", "", pp, pj, Op, Ip, Path_));
-            Assert.True((int)entry["status"] == 0, entry.ToString());
-            return (int)entry["message"];
-        }
-
         /// <summary>Adds a building/floor node through BuildingFloorService; answers its ID (= its code A009001).</summary>
         private static int AddFloor(string name, int parent)
         {
-            var p = Edit<BuildingFloorDataRequestAddData>(D("A009002", name, "A009003", "1", "A009004", "0", "A009007", parent.ToString(), "A009005", "1"), "A", out string c, out _);
-            var j = Json(new BuildingFloorService().AddBuildingFloor(c, p, Op, Ip, Path_));
+            var p = Edit<BuildingFloorDataRequestAddData>("A", out string c, out _, "A009002", name, "A009003", "1", "A009004", "0", "A009007", parent.ToString(), "A009005", "1");
+            var j = Json(new BuildingFloorService().AddBuildingFloor(c, p, Op, Ip, InterfacePath));
             Assert.True((int)j["status"] == 0, j.ToString());
             return (int)j["message"];
         }
@@ -121,18 +50,9 @@ namespace SELVOLIN.MSS.Tests
         /// <summary>Adds a transit time (time zone) through TransitTimesService; answers its ID.</summary>
         private static int AddTimes(string name, int protocol, string content = "")
         {
-            var p = Edit<TransitTimesDataRequestAddData>(D("B001002", name, "B001003", "", "B001004", "", "B001005", protocol.ToString(), "B001006", "0", "B001007", content, "B001008", "0", "B001009", "r"), "A", out string c, out _);
-            Ok(new TransitTimesService().AddTransitTimes(c, p, Op, Ip, Path_));
+            var p = Edit<TransitTimesDataRequestAddData>("A", out string c, out _, "B001002", name, "B001003", "", "B001004", "", "B001005", protocol.ToString(), "B001006", "0", "B001007", content, "B001008", "0", "B001009", "r");
+            Ok(new TransitTimesService().AddTransitTimes(c, p, Op, Ip, InterfacePath));
             using (var db = new NHDbContext()) return db.B001.Single(x => x.B001002 == name).ID;
-        }
-
-        /// <summary>Adds a device point through AddDevicePoint; answers its ID.</summary>
-        private int AddPoint(string code, int floor, int allStaff, string admins, int type = 1)
-        {
-            var p = Edit<DevicePointRequestAddData>(D("B016001", code, "B016002", "pt" + code, "B016003", type.ToString(), "B016004", "0", "B016005", floor.ToString(),
-                "B016006", "0", "B016010", "", "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016015", "0", "B016016", allStaff.ToString(), "B018001", admins), "A", out string c, out _);
-            Ok(points.AddDevicePoint(c, p, Op, Ip, Path_));
-            using (var db = new NHDbContext()) return db.B016.Single(x => x.B016002 == "pt" + code).ID;
         }
 
         private static int AdminId()
@@ -146,9 +66,9 @@ namespace SELVOLIN.MSS.Tests
             AdminToken();
             string sn = U();
             int id = AddDevice(sn, attendance: 0);
-            Err(devices.AddDeviceInfo("", Edit<DeviceInfoRequestAddData_B002>(D("B002004", sn, "B002006", "0", "IsForAttendance", "1"), "A", out _, out _), "", new SqlParameter[0], Op, Ip, Path_), "03010003");
+            Err(devices.AddDeviceInfo("", Edit<DeviceInfoRequestAddData_B002>("A", out _, out _, "B002004", sn, "B002006", "0", "IsForAttendance", "1"), "", new SqlParameter[0], Op, Ip, InterfacePath), "03010003");
 
-            var p = Table<DeviceInfoRequestTableData>(D("B002004", "=," + sn, "pageIndex", "1", "pageSize", "10", "sortField", "ID", "sortType", "ASC"), out string where);
+            var p = Table<DeviceInfoRequestTableData>(out string where, out _, out _, "B002004", "=," + sn, "pageIndex", "1", "pageSize", "10", "sortField", "ID", "sortType", "ASC");
             var list = Json(devices.GetDeviceInfoTable(where, p, 1, 10));
             Assert.Equal(1, (int)list["totalRecords"]);
             var row = list["data"][0];
@@ -162,46 +82,47 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, (int)byId["B003001"]);
             using (var db = new NHDbContext()) Assert.Equal(2, db.B004.Count(x => x.B002ID == id));
 
-            var m2 = Edit<DeviceInfoRequestModifyData_B002>(D("id", id.ToString(), "B002002", "renamed", "B002006", "1", "IsForAttendance", "1"), "M", out string u2, out string w2);
-            var m3 = Edit<DeviceInfoRequestModifyData_B003>(D("B002ID", "0", "B003011", "4"), "M", out string u3, out _);
-            Ok(devices.ModifyDeviceInfo(u2, m2, w2, u3, m3, Op, Ip, Path_));
+            var m2 = Edit<DeviceInfoRequestModifyData_B002>("M", out string u2, out string w2, "id", id.ToString(), "B002002", "renamed", "B002006", "1", "IsForAttendance", "1");
+            var m3 = Edit<DeviceInfoRequestModifyData_B003>("M", out string u3, out _, "B002ID", "0", "B003011", "4");
+            Ok(devices.ModifyDeviceInfo(u2, m2, w2, u3, m3, Op, Ip, InterfacePath));
             byId = Json(devices.GetDeviceInfoByID(id))["data"];
             Assert.Equal("renamed", (string)byId["B002002"]);
             Assert.Equal(1, (int)byId["IsForAttendance"]);
             Assert.Equal(4, (int)byId["B003011"]);
 
-            var ep = ExportParams<DeviceInfoRequestExportData>(D("fieldKeys", "a.B002004,B002002", "fieldNames", "序列号,名称", "B002004", "=," + sn), out string ew);
-            var rows = Export(f => devices.ExportDeviceInfoTable(ew, ep, f, Op, Ip, Path_, "http://web"), "dev");
+            var ep = Export<DeviceInfoRequestExportData>(out string ew, "fieldKeys", "a.B002004,B002002", "fieldNames", "序列号,名称", "B002004", "=," + sn);
+            var rows = Xlsx(f => devices.ExportDeviceInfoTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
             Assert.Equal(new[] { "序列号", "名称" }, rows[0]);
             Assert.Equal(new[] { sn, "renamed" }, rows[1]);
-            Err(devices.ExportDeviceInfoTable(ew, ExportParams<DeviceInfoRequestExportData>(D("fieldKeys", "B002004", "fieldNames", "a,b"), out _), "x", Op, Ip, Path_, ""), "00000005");
-            Err(devices.ExportDeviceInfoTable(ew, ExportParams<DeviceInfoRequestExportData>(D(), out _), "x", Op, Ip, Path_, ""), "00000004");
+            Err(devices.ExportDeviceInfoTable(ew, Export<DeviceInfoRequestExportData>(out _, "fieldKeys", "B002004", "fieldNames", "a,b"), "x", Op, Ip, InterfacePath, ""), "00000005");
+            Err(devices.ExportDeviceInfoTable(ew, Export<DeviceInfoRequestExportData>(out _), "x", Op, Ip, InterfacePath, ""), "00000004");
 
-            Err(devices.DeleteDeviceInfo("x", Op, Ip, Path_), "00000007");
-            Ok(devices.DeleteDeviceInfo(id.ToString(), Op, Ip, Path_));
+            Err(devices.DeleteDeviceInfo("x", Op, Ip, InterfacePath), "00000007");
+            Ok(devices.DeleteDeviceInfo(id.ToString(), Op, Ip, InterfacePath));
             Assert.Equal(JTokenType.Null, Json(devices.GetDeviceInfoByID(id))["data"].Type);
             using (var db = new NHDbContext()) Assert.False(db.B003.Any(x => x.B002ID == id) || db.B002.Any(x => x.ID == id));
-            Err(devices.DeleteDeviceInfo(id.ToString(), Op, Ip, Path_), "00000013");
+            Err(devices.DeleteDeviceInfo(id.ToString(), Op, Ip, InterfacePath), "00000013");
         }
-            [Fact]
+
+        [Fact]
         public void DeviceAdminsCommandsAuthInfoAdvancedAndVideoSources()
         {
             AdminToken();
             string sn = U();
             int id = AddDevice(sn);
-            int person = AddPerson(out _);
+            int person = AddPerson(AddDepart(U()));
 
-            Err(devices.AddDeviceInfoAuthPersonAdmin(id, "", Op, Ip, Path_), "03010005");
-            Err(devices.AddDeviceInfoAuthPersonAdmin(-1, person.ToString(), Op, Ip, Path_), "03010006");
-            Ok(devices.AddDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, Path_));
-            Err(devices.AddDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, Path_), "03010007");
+            Err(devices.AddDeviceInfoAuthPersonAdmin(id, "", Op, Ip, InterfacePath), "03010005");
+            Err(devices.AddDeviceInfoAuthPersonAdmin(-1, person.ToString(), Op, Ip, InterfacePath), "03010006");
+            Ok(devices.AddDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, InterfacePath));
+            Err(devices.AddDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, InterfacePath), "03010007");
             using (var db = new NHDbContext()) Assert.Equal(sn, db.B005.Single(x => x.B002ID == id).B005001);
-            Ok(devices.DeleteDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, Path_));
-            Err(devices.DeleteDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, Path_), "03010009");
+            Ok(devices.DeleteDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, InterfacePath));
+            Err(devices.DeleteDeviceInfoAuthPersonAdmin(id, person.ToString(), Op, Ip, InterfacePath), "03010009");
 
-            Err(devices.SetDeviceInfoReboot(-1, Op, Ip, Path_), "03010006");
-            Ok(devices.SetDeviceInfoReboot(id, Op, Ip, Path_));
-            Ok(devices.SetDeviceInfoReboot(id, Op, Ip, Path_));
+            Err(devices.SetDeviceInfoReboot(-1, Op, Ip, InterfacePath), "03010006");
+            Ok(devices.SetDeviceInfoReboot(id, Op, Ip, InterfacePath));
+            Ok(devices.SetDeviceInfoReboot(id, Op, Ip, InterfacePath));
             using (var db = new NHDbContext())
             {
                 var first = db.B008.Where(x => x.B002ID == id).OrderBy(x => x.ID).First();
@@ -210,7 +131,7 @@ namespace SELVOLIN.MSS.Tests
             }
             Func<string, JObject> commands = state =>
             {
-                var p = Table<DeviceInfoCommandRequestTableData>(D("B002ID", "=," + id, "B008013", state, "pageIndex", "1", "pageSize", "1"), out string w);
+                var p = Table<DeviceInfoCommandRequestTableData>(out string w, out _, out _, "B002ID", "=," + id, "B008013", state, "pageIndex", "1", "pageSize", "1");
                 return Json(devices.GetDeviceInfoCommandTable(w, p, 1, 1));
             };
             var all = commands("");
@@ -221,43 +142,44 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, (int)commands("=,0")["totalRecords"]);
             Assert.Equal("success", (string)commands("=,0")["data"][0]["B008013"]);
 
-            Err(devices.DeleteDeviceInfoCommandSearch(" where 1=1 ", new SqlParameter[0], Op, Ip, Path_), "03010012");
-            var sp = Table<DeviceInfoCommandSearchRequestTableData>(D("B002ID", "=," + id, "B008003", "=,2"), out string sw);
-            Err(devices.DeleteDeviceInfoCommand(",", Op, Ip, Path_), "03010010");
+            Err(devices.DeleteDeviceInfoCommandSearch(" where 1=1 ", new SqlParameter[0], Op, Ip, InterfacePath), "03010012");
+            var sp = Table<DeviceInfoCommandSearchRequestTableData>(out string sw, out _, out _, "B002ID", "=," + id, "B008003", "=,2");
+            Err(devices.DeleteDeviceInfoCommand(",", Op, Ip, InterfacePath), "03010010");
             int cmd;
             using (var db = new NHDbContext()) cmd = db.B008.Where(x => x.B002ID == id).Min(x => x.ID);
-            Ok(devices.DeleteDeviceInfoCommand(cmd.ToString(), Op, Ip, Path_));
-            Err(devices.DeleteDeviceInfoCommand(cmd.ToString(), Op, Ip, Path_), "03010011");
-            Ok(devices.DeleteDeviceInfoCommandSearch(sw, sp, Op, Ip, Path_));
+            Ok(devices.DeleteDeviceInfoCommand(cmd.ToString(), Op, Ip, InterfacePath));
+            Err(devices.DeleteDeviceInfoCommand(cmd.ToString(), Op, Ip, InterfacePath), "03010011");
+            Ok(devices.DeleteDeviceInfoCommandSearch(sw, sp, Op, Ip, InterfacePath));
             using (var db = new NHDbContext()) Assert.False(db.B008.Any(x => x.B002ID == id));
 
-            Err(devices.SetDeviceInfoAuthInfo(-1, "k", Op, Ip, Path_), "03010006");
-            Ok(devices.SetDeviceInfoAuthInfo(id, "key" + sn, Op, Ip, Path_));
+            Err(devices.SetDeviceInfoAuthInfo(-1, "k", Op, Ip, InterfacePath), "03010006");
+            Ok(devices.SetDeviceInfoAuthInfo(id, "key" + sn, Op, Ip, InterfacePath));
             Assert.Equal("key" + sn, (string)Json(devices.GetDeviceInfoAuthInfoByID(id))["data"]["B002005"]);
 
             var adv = new RDeviceInfoAdvancedRequestData { B002ID = id, B026001 = 3, B026002 = "a", B026003 = "b", B026004 = 4, B026005 = "c" };
-            Err(devices.SetRDeviceInfoAdvanced(new RDeviceInfoAdvancedRequestData(), Op, Ip, Path_), "00000010");
-            Ok(devices.SetRDeviceInfoAdvanced(adv, Op, Ip, Path_));
+            Err(devices.SetRDeviceInfoAdvanced(new RDeviceInfoAdvancedRequestData(), Op, Ip, InterfacePath), "00000010");
+            Ok(devices.SetRDeviceInfoAdvanced(adv, Op, Ip, InterfacePath));
             adv.B026002 = "changed";
-            Ok(devices.SetRDeviceInfoAdvanced(adv, Op, Ip, Path_));
+            Ok(devices.SetRDeviceInfoAdvanced(adv, Op, Ip, InterfacePath));
             var advanced = Json(devices.GetDeviceInfoAdvancedByID(id))["data"];
             Assert.Equal("changed", (string)advanced["B026002"]);
             Assert.Equal(4, (int)advanced["B026004"]);
 
             var video = new DeviceInfoVideoSourceInfo { B002ID = id, B027001 = 1, B027002 = 1, B027003 = "rtsp://x", B027013 = 7 };
-            Err(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { new DeviceInfoVideoSourceInfo { B002ID = -1 } }, Op, Ip, Path_), "03010006");
-            Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, Path_));
+            Err(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { new DeviceInfoVideoSourceInfo { B002ID = -1 } }, Op, Ip, InterfacePath), "03010006");
+            Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, InterfacePath));
             var sources = Json(devices.GetDeviceInfoVideoSourceInfo(id.ToString()))["data"];
             Assert.Equal("rtsp://x", (string)sources.Single()["B027003"]);
             video.ID = (int)sources[0]["ID"];
             video.B027003 = "rtsp://y";
-            Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, Path_));
+            Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, InterfacePath));
             Assert.Equal("rtsp://y", (string)Json(devices.GetDeviceInfoVideoSourceInfo(id.ToString()))["data"][0]["B027003"]);
             video.B027002 = 0;
-            Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, Path_));
+            Ok(devices.SaveDeviceInfoVideoSourceInfo(new List<DeviceInfoVideoSourceInfo> { video }, Op, Ip, InterfacePath));
             Assert.Equal(0, (int)Json(devices.GetDeviceInfoVideoSourceInfo(id.ToString()))["data"][0]["B027002"]);
         }
-            [Fact]
+
+        [Fact]
         public void DevicePointCycleWithFloorsAdminsBindingAndTriggers()
         {
             AdminToken();
@@ -265,9 +187,9 @@ namespace SELVOLIN.MSS.Tests
             int building = AddFloor("bld" + u, 0);
             int floor = AddFloor("fl" + u, building);
             int admin = AdminId();
-            int person = AddPerson(out _), second = AddPerson(out _);
-            int point = AddPoint(u, floor, 1, admin.ToString());
-            Err(points.AddDevicePoint("", Edit<DevicePointRequestAddData>(D("B016005", ""), "A", out _, out _), Op, Ip, Path_), "00000009");
+            int person = AddPerson(AddDepart(U()), null, "cy" + u), second = AddPerson(AddDepart(U()));
+            int point = AddPoint(u, 1, floor, 1, admin.ToString());
+            Err(points.AddDevicePoint("", Edit<DevicePointRequestAddData>("A", out _, out _, "B016005", ""), Op, Ip, InterfacePath), "00000009");
 
             var byId = Json(points.GetDevicePointByID(point))["data"];
             Assert.Equal("bld" + u, (string)byId["B016011"]);
@@ -275,7 +197,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(admin.ToString(), (string)byId["B018001"]);
             using (var db = new NHDbContext()) Assert.Equal("1" + (point % 10000).ToString("D4"), db.B016.Find(point).B016001);
 
-            var lp = Table<DevicePointRequestTableData>(D("B016011", "in," + building, "Operator", Op, "sortField", "B016002"), out string lw);
+            var lp = Table<DevicePointRequestTableData>(out string lw, out _, out _, "B016011", "in," + building, "Operator", Op, "sortField", "B016002");
             var list = Json(points.GetDevicePointTable(lw, lp, 1, 10));
             Assert.Equal(1, (int)list["totalRecords"]);
             Assert.Equal("pt" + u, (string)list["data"][0]["B016002"]);
@@ -283,48 +205,52 @@ namespace SELVOLIN.MSS.Tests
 
             string code;
             using (var db = new NHDbContext()) code = db.B016.Find(point).B016001;
-            var mp = Edit<DevicePointRequestModifyData>(D("id", point.ToString(), "B016001", code, "B016002", "moved" + u, "B016005", building.ToString(), "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016016", "0", "B018001", ""), "M", out string mc, out string mw);
-            Ok(points.ModifyDevicePoint(mc, mw, mp, Op, Ip, Path_));
+            var mp = Edit<DevicePointRequestModifyData>("M", out string mc, out string mw, "id", point.ToString(), "B016001", code, "B016002", "moved" + u, "B016005", building.ToString(), "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016016", "0", "B018001", "");
+            Ok(points.ModifyDevicePoint(mc, mw, mp, Op, Ip, InterfacePath));
             byId = Json(points.GetDevicePointByID(point))["data"];
             Assert.Equal("moved" + u, (string)byId["B016002"]);
             Assert.Equal("", (string)byId["B018001"]);
             using (var db = new NHDbContext())
             {
-                Assert.True(db.B024.Any(x => x.B016ID == point && x.C002ID == person));
-                Assert.True(db.B019.Any(x => x.B016ID == point && x.C002ID == person && x.B019002 == 1));
+                Assert.Equal(1, db.B024.Count(x => x.B016ID == point && x.C002ID == person));
+                Assert.Equal(1, db.B019.Count(x => x.B016ID == point && x.C002ID == person && x.B019002 == 1));
             }
-            int other = AddPoint(U(), floor, 1, "");
-            var dup = Edit<DevicePointRequestModifyData>(D("id", other.ToString(), "B016001", code, "B016005", "", "B016016", "1", "B018001", ""), "M", out string dc, out string dw);
-            Err(points.ModifyDevicePoint(dc, dw, dup, Op, Ip, Path_), "03020003");
+            int other = AddPoint(U(), 1, floor, 1, "");
+            var dup = Edit<DevicePointRequestModifyData>("M", out string dc, out string dw, "id", other.ToString(), "B016001", code, "B016005", "", "B016016", "1", "B018001", "");
+            Err(points.ModifyDevicePoint(dc, dw, dup, Op, Ip, InterfacePath), "03020003");
 
             int times = AddTimes("tz" + u, 2);
             string sn = U(), free = U();
             int device = AddDevice(sn, protocol: 2);
             int unbound = AddDevice(free, protocol: 3);
-            Err(points.SaveDevicePointDeviceInfo(point, "", Op, Ip, Path_), "03020008");
-            Err(points.SaveDevicePointDeviceInfo(-1, device.ToString(), Op, Ip, Path_), "03020009");
-            Err(points.SaveDevicePointDeviceInfo(point, device + "," + unbound, Op, Ip, Path_), "03020014");
-            Ok(points.SaveDevicePointDeviceInfo(point, device.ToString(), Op, Ip, Path_));
-            string firmware;
+            Err(points.SaveDevicePointDeviceInfo(point, "", Op, Ip, InterfacePath), "03020008");
+            Err(points.SaveDevicePointDeviceInfo(-1, device.ToString(), Op, Ip, InterfacePath), "03020009");
+            Err(points.SaveDevicePointDeviceInfo(point, device + "," + unbound, Op, Ip, InterfacePath), "03020014");
+            Ok(points.SaveDevicePointDeviceInfo(point, device.ToString(), Op, Ip, InterfacePath));
+            string firmware, key;
+            int staff;
             using (var db = new NHDbContext())
             {
                 firmware = db.B001.Where(x => x.B001005 == 2).OrderBy(x => x.ID).First().B001001;
                 var bind = db.B017.Single(x => x.B016ID == point);
                 Assert.Equal(device, bind.B002ID);
                 Assert.Equal(firmware, bind.B017003.ToString());
-                Assert.Equal(32, bind.B017005.Length);
-                Assert.True(db.B006.Any(x => x.B002ID == device && x.C002ID == person));
-                Assert.Equal(db.B024.Count(x => x.B016ID == point), db.B008.Count(x => x.B002ID == device && x.B008003 == "ADDUSER"));
+                key = bind.B017005;
+                Assert.Equal(1, db.B006.Count(x => x.B002ID == device && x.C002ID == person));
+                staff = db.B024.Count(x => x.B016ID == point);
+                Assert.Equal(staff, db.B008.Count(x => x.B002ID == device && x.B008003 == "ADDUSER"));
                 var cmd = db.B008.Single(x => x.B002ID == device && x.C002ID == person && x.B008003 == "ADDUSER");
-                Assert.StartsWith("DATA UPDATE USERINFO PIN=" + person + "\tName=", cmd.B008008);
-                Assert.EndsWith("\tPri=14\tCard=[0000000000]", cmd.B008008);
+                Assert.Equal("DATA UPDATE USERINFO PIN=" + person + "\tName=cy" + u + "\tPri=14\tCard=[0000000000]", cmd.B008008);
             }
+            // The device's key is already in B017, so binding the same device to a second point is refused.
+            Err(points.SaveDevicePointDeviceInfo(other, device.ToString(), Op, Ip, InterfacePath), "03020017");
+            using (var db = new NHDbContext()) Assert.Equal(new[] { key }, db.B017.Where(x => x.B002ID == device).Select(x => x.B017005).ToArray());
 
             Func<JToken> authPerson = () =>
             {
                 string personCode;
                 using (var db = new NHDbContext()) personCode = db.C002.Find(person).C002001;
-                var ap = Table<DeviceInfoAuthPersonRequestTableData>(D("B002ID", "=," + device, "C002001", "=," + personCode), out string aw);
+                var ap = Table<DeviceInfoAuthPersonRequestTableData>(out string aw, out _, out _, "B002ID", "=," + device, "C002001", "=," + personCode);
                 var answer = Json(devices.GetDeviceInfoAuthPersonTable(aw, ap, 1, 10));
                 Assert.Equal(1, (int)answer["totalRecords"]);
                 return answer["data"][0];
@@ -332,52 +258,53 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(person, (int)authPerson()["ID"]);
             Assert.Equal(sn, (string)authPerson()["B002004"]);
             Assert.Equal(1, (int)authPerson()["IsAdmin"]);
-            Ok(devices.AddDeviceInfoAuthPersonAdmin(device, person.ToString(), Op, Ip, Path_));
+            Ok(devices.AddDeviceInfoAuthPersonAdmin(device, person.ToString(), Op, Ip, InterfacePath));
             Assert.Equal(0, (int)authPerson()["IsAdmin"]);
 
-            var fp = Table<DevicePointDeviceInfoRequestTableData>(D("B002004", "=," + free, "IsAuthorize", "=,1"), out string fw);
+            var fp = Table<DevicePointDeviceInfoRequestTableData>(out string fw, out _, out _, "B002004", "=," + free, "IsAuthorize", "=,1");
             var unboundList = Json(points.GetDevicePointDeviceInfoTable(fw, fp, 1, 10));
             Assert.Equal(1, (int)unboundList["totalRecords"]);
             Assert.Equal(unbound, (int)unboundList["data"][0]["ID"]);
-            fp = Table<DevicePointDeviceInfoRequestTableData>(D("B002004", "=," + sn), out fw);
+            fp = Table<DevicePointDeviceInfoRequestTableData>(out fw, out _, out _, "B002004", "=," + sn);
             Assert.Equal(0, (int)Json(points.GetDevicePointDeviceInfoTable(fw, fp, 1, 10))["totalRecords"]);
 
             var bound = Json(points.GetDevicePointDeviceInfoBindTable(point, new SqlParameter[0], 1, 10))["data"].Single();
             Assert.Equal(sn, (string)bound["B002004"]);
             Assert.Equal(firmware, (string)bound["B001001"]);
-            Assert.True((int)bound["PendingTask"] >= 1);
+            Assert.Equal(staff, (int)bound["PendingTask"]);
 
-            Ok(points.SetDevicePointAuthPerson(device, Op, Ip, Path_));
+            Ok(points.SetDevicePointAuthPerson(device, Op, Ip, InterfacePath));
             using (var db = new NHDbContext()) Assert.Equal(2, db.B008.Count(x => x.B002ID == device && x.C002ID == person && x.B008003 == "ADDUSER"));
             Assert.Contains(Json(points.GetDevicePointDeviceInfoTimesByID(device))["data"], t => (int)t["ID"] == times);
             Assert.Equal(JTokenType.Null, Json(points.GetDevicePointDeviceInfoTimesByID(-1))["data"].Type);
-            var tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>(D("id", device.ToString(), "B002024", "77"), "M", out string tc, out _);
-            Ok(points.ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, Path_));
+            var tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>("M", out string tc, out _, "id", device.ToString(), "B002024", "77");
+            Ok(points.ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, InterfacePath));
             using (var db = new NHDbContext()) Assert.Equal(77, db.B006.First(x => x.B002ID == device).B006003);
-            tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>(D("id", "-1", "B002024", "77"), "M", out tc, out _);
-            Err(points.ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, Path_), "03020012");
+            tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>("M", out tc, out _, "id", "-1", "B002024", "77");
+            Err(points.ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, InterfacePath), "03020012");
 
-            var ep = ExportParams<DevicePointRequestExportData>(D("fieldKeys", "B016001,B016002", "fieldNames", "编号,名称", "B016002", "=,moved" + u), out string ew);
-            var rows = Export(f => points.ExportDevicePointTable(ew, ep, f, Op, Ip, Path_, "http://web"), "points");
+            var ep = Export<DevicePointRequestExportData>(out string ew, "fieldKeys", "B016001,B016002", "fieldNames", "编号,名称", "B016002", "=,moved" + u);
+            var rows = Xlsx(f => points.ExportDevicePointTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
             Assert.Equal(new[] { "编号", "名称" }, rows[0]);
             Assert.Equal(new[] { code, "moved" + u }, rows[1]);
 
-            Err(devices.DeleteDeviceInfo(device.ToString(), Op, Ip, Path_), "03010004");
-            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "03020004");
-            Ok(points.DeleteDevicePointDeviceInfoBind(point, device, Op, Ip, Path_));
+            Err(devices.DeleteDeviceInfo(device.ToString(), Op, Ip, InterfacePath), "03010004");
+            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, InterfacePath), "03020004");
+            Ok(points.DeleteDevicePointDeviceInfoBind(point, device, Op, Ip, InterfacePath));
             using (var db = new NHDbContext())
             {
                 Assert.False(db.B017.Any(x => x.B016ID == point));
                 Assert.Equal(0, db.B002.Find(device).B002024);
             }
-            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "03020005");
-            mp = Edit<DevicePointRequestModifyData>(D("id", point.ToString(), "B016001", code, "B016005", "", "B016016", "1", "B018001", ""), "M", out mc, out mw);
-            Ok(points.ModifyDevicePoint(mc, mw, mp, Op, Ip, Path_));
-            Err(points.DeleteDevicePoint("", Op, Ip, Path_), "00000007");
-            Ok(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_));
-            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, Path_), "00000013");
+            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, InterfacePath), "03020005");
+            mp = Edit<DevicePointRequestModifyData>("M", out mc, out mw, "id", point.ToString(), "B016001", code, "B016005", "", "B016016", "1", "B018001", "");
+            Ok(points.ModifyDevicePoint(mc, mw, mp, Op, Ip, InterfacePath));
+            Err(points.DeleteDevicePoint("", Op, Ip, InterfacePath), "00000007");
+            Ok(points.DeleteDevicePoint(point.ToString(), Op, Ip, InterfacePath));
+            Err(points.DeleteDevicePoint(point.ToString(), Op, Ip, InterfacePath), "00000013");
         }
-            [Fact]
+
+        [Fact]
         public void TransitTimesCycleSendsTimeZonesToAccessDevices()
         {
             AdminToken();
@@ -386,8 +313,8 @@ namespace SELVOLIN.MSS.Tests
             int zk = AddDevice(U(), protocol: 3), face = AddDevice(U(), protocol: 5);
             string content = "0800" + "1800" + string.Concat(Enumerable.Repeat("0000", 58));
             int id = AddTimes("tz" + u, 5, content);
-            var dup = Edit<TransitTimesDataRequestAddData>(D("B001002", "tz" + u, "B001003", "", "B001004", ""), "A", out string dc, out _);
-            Err(times.AddTransitTimes(dc, dup, Op, Ip, Path_), "03110002");
+            var dup = Edit<TransitTimesDataRequestAddData>("A", out string dc, out _, "B001002", "tz" + u, "B001003", "", "B001004", "");
+            Err(times.AddTransitTimes(dc, dup, Op, Ip, InterfacePath), "03110002");
 
             var byId = Json(times.GetTransitTimesById(id))["data"];
             Assert.Equal(id.ToString(), (string)byId["B001001"]);
@@ -396,38 +323,37 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext())
             {
                 string zone = db.B008.Single(x => x.B002ID == zk && x.B008003 == "ADDTIME").B008008;
-                Assert.StartsWith("DATA UPDATE timezone SunTime1=52430600\tSunTime2=0\t", zone);
-                Assert.EndsWith("\tHol3Time3=0\tTimezoneId=" + id, zone);
+                var slots = new[] { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Hol1", "Hol2", "Hol3" }.SelectMany(d => new[] { 1, 2, 3 }.Select(n => d + "Time" + n + "=" + (d + n == "Sun1" ? "52430600" : "0") + "\t"));
+                Assert.Equal("DATA UPDATE timezone " + string.Concat(slots) + "TimezoneId=" + id, zone);
                 var sent = JArray.Parse(db.B008.Single(x => x.B002ID == face && x.B008003 == "8").B008008);
                 var mine = sent.Single(t => (string)t["tName"] == "tz" + u);
                 Assert.Equal(id, (int)mine["tId"]);
                 Assert.Equal(content, (string)mine["tContent"]);
             }
 
-            var lp = Table<TransitTimesRequestTableData>(D("B001002", "like," + u, "sortField", "B001002"), out string lw);
+            var lp = Table<TransitTimesRequestTableData>(out string lw, out _, out _, "B001002", "like," + u, "sortField", "B001002");
             var list = Json(times.GetTransitTimesTable(lw, lp, 1, 10));
             Assert.Equal(1, (int)list["totalRecords"]);
             Assert.Equal(5, (int)list["data"][0]["B001005"]);
 
             int other = AddTimes("tz2" + u, 5);
-            var mp = Edit<TransitTimesDataRequestModifyData>(D("id", other.ToString(), "B001002", "tz" + u), "M", out string mc, out string mw);
-            Err(times.ModifyTransitTimes(mc, mw, mp, Op, Ip, Path_), "03110002");
-            mp = Edit<TransitTimesDataRequestModifyData>(D("id", id.ToString(), "B001002", "tz" + u, "B001009", "changed"), "M", out mc, out mw);
-            Ok(times.ModifyTransitTimes(mc, mw, mp, Op, Ip, Path_));
+            var mp = Edit<TransitTimesDataRequestModifyData>("M", out string mc, out string mw, "id", other.ToString(), "B001002", "tz" + u);
+            Err(times.ModifyTransitTimes(mc, mw, mp, Op, Ip, InterfacePath), "03110002");
+            mp = Edit<TransitTimesDataRequestModifyData>("M", out mc, out mw, "id", id.ToString(), "B001002", "tz" + u, "B001009", "changed");
+            Ok(times.ModifyTransitTimes(mc, mw, mp, Op, Ip, InterfacePath));
             Assert.Equal("changed", (string)Json(times.GetTransitTimesById(id))["data"]["B001009"]);
             using (var db = new NHDbContext()) Assert.Equal(3, db.B008.Count(x => x.B002ID == zk && x.B008003 == "ADDTIME"));
 
-            var ep = ExportParams<TransitTimesDataRequestExportData>(D("fieldKeys", "B001001,B001002", "fieldNames", "编码,名称", "B001002", "like," + u), out string ew);
-            var rows = Export(f => times.ExportTransitTimesTable(ew, ep, f, Op, Ip, Path_, "http://web"), "times");
-            Assert.Equal(new[] { "编码", "名称" }, rows[0]);
-            Assert.Equal(3, rows.Count);
+            var ep = Export<TransitTimesDataRequestExportData>(out string ew, "fieldKeys", "B001001,B001002", "fieldNames", "编码,名称", "B001002", "like," + u);
+            var rows = Xlsx(f => times.ExportTransitTimesTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
+            Assert.Equal(new[] { new[] { "编码", "名称" }, new[] { id.ToString(), "tz" + u }, new[] { other.ToString(), "tz2" + u } }, rows);
 
-            Err(times.DeleteTransitTimes("1,x", Op, Ip, Path_), "00000007");
-            var tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>(D("id", zk.ToString(), "B002024", id.ToString()), "M", out string tc, out _);
-            Ok(new DevicePointService().ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, Path_));
-            Err(times.DeleteTransitTimes(id.ToString(), Op, Ip, Path_), "03110003");
-            Ok(times.DeleteTransitTimes(other.ToString(), Op, Ip, Path_));
-            Err(times.DeleteTransitTimes(other.ToString(), Op, Ip, Path_), "00000013");
+            Err(times.DeleteTransitTimes("1,x", Op, Ip, InterfacePath), "00000007");
+            var tp = Edit<DevicePointDeviceInfoTimesRequestModifyData>("M", out string tc, out _, "id", zk.ToString(), "B002024", id.ToString());
+            Ok(new DevicePointService().ModifyDevicePointDeviceInfoTimes(tc, "", tp, Op, Ip, InterfacePath));
+            Err(times.DeleteTransitTimes(id.ToString(), Op, Ip, InterfacePath), "03110003");
+            Ok(times.DeleteTransitTimes(other.ToString(), Op, Ip, InterfacePath));
+            Err(times.DeleteTransitTimes(other.ToString(), Op, Ip, InterfacePath), "00000013");
         }
 
         [Fact]
@@ -436,37 +362,37 @@ namespace SELVOLIN.MSS.Tests
             AdminToken();
             var gating = new GatingInfoService();
             int device = AddDevice(U());
-            Assert.Equal(2, Json(gating.GetGatingInfo(device, 1, 10))["data"].Count());
+            Assert.Equal(new[] { 1, 2 }, Data(gating.GetGatingInfo(device, 1, 10)).Select(r => (int)r["B004001"]).OrderBy(n => n));
             var details = new List<GatingInfoRequestAddDataDetails>
             {
                 new GatingInfoRequestAddDataDetails { B004004 = "1", B004005 = 5, B004006 = "a", B004008 = "x" },
                 new GatingInfoRequestAddDataDetails { B004004 = "0", B004005 = 6, B004006 = "b", B004008 = "y" },
                 new GatingInfoRequestAddDataDetails { B004004 = "1", B004005 = 7, B004006 = "c", B004008 = "z" },
             };
-            Ok(gating.SaveGatingInfo(device, details, Op, Ip, Path_));
+            Ok(gating.SaveGatingInfo(device, details, Op, Ip, InterfacePath));
             var rows = Json(gating.GetGatingInfo(device, 1, 10))["data"].OrderBy(r => (int)r["B004001"]).ToList();
             Assert.Equal(new[] { 1, 2, 3 }, rows.Select(r => (int)r["B004001"]));
             Assert.Equal(new[] { 5, 6, 7 }, rows.Select(r => (int)r["B004005"]));
             Assert.Equal("z", (string)rows[2]["B004008"]);
-            Ok(gating.SaveGatingInfo(device, details.Take(1).ToList(), Op, Ip, Path_));
-            Assert.Single(Json(gating.GetGatingInfo(device, 1, 10))["data"]);
+            Ok(gating.SaveGatingInfo(device, details.Take(1).ToList(), Op, Ip, InterfacePath));
+            Assert.Equal(new[] { 5 }, Data(gating.GetGatingInfo(device, 1, 10)).Select(r => (int)r["B004005"]));
         }
 
         [Fact]
         public void AuthorizedPersonIsAdministratorOnlyOfTheDevicesHeAdministers()
         {
             AdminToken();
-            int person = AddPerson(out int depart), point = AddPoint(U(), AddFloor("b" + U(), 0), 1, "");
+            int depart = AddDepart(U()), person = AddPerson(depart), point = AddPoint(U(), 1, AddFloor("b" + U(), 0), 1, "");
             int a = AddDevice(U()), b = AddDevice(U());
             AddTimes("tz" + U(), 2);
-            Ok(points.SaveDevicePointDeviceInfo(point, a + "," + b, Op, Ip, Path_));
-            Ok(new AccreditDepartService().SaveAccreditDepartDevicePoint(depart, point.ToString(), Op, Ip, Path_));
-            Ok(devices.AddDeviceInfoAuthPersonAdmin(a, person.ToString(), Op, Ip, Path_));
+            Ok(points.SaveDevicePointDeviceInfo(point, a + "," + b, Op, Ip, InterfacePath));
+            Ok(new AccreditDepartService().SaveAccreditDepartDevicePoint(depart, point.ToString(), Op, Ip, InterfacePath));
+            Ok(devices.AddDeviceInfoAuthPersonAdmin(a, person.ToString(), Op, Ip, InterfacePath));
             string personCode;
             using (var db = new NHDbContext()) personCode = db.C002.Find(person).C002001;
             Func<int, int> isAdmin = device =>
             {
-                var ap = Table<DeviceInfoAuthPersonRequestTableData>(D("B002ID", "=," + device, "C002001", "=," + personCode), out string aw);
+                var ap = Table<DeviceInfoAuthPersonRequestTableData>(out string aw, out _, out _, "B002ID", "=," + device, "C002001", "=," + personCode);
                 return (int)Json(devices.GetDeviceInfoAuthPersonTable(aw, ap, 1, 10))["data"].Single()["IsAdmin"];
             };
             Assert.Equal(0, isAdmin(a));
@@ -492,8 +418,8 @@ namespace SELVOLIN.MSS.Tests
             AdminToken();
             string u = U();
             int device = AddDevice(U());
-            int person = AddPerson(out int depart);
-            int point = AddPoint(u, AddFloor("b" + u, 0), 1, "");
+            int depart = AddDepart(U()), person = AddPerson(depart);
+            int point = AddPoint(u, 1, AddFloor("b" + u, 0), 1, "");
             string pointCode, personCode, departCode;
             using (var db = new NHDbContext())
             {
@@ -503,35 +429,36 @@ namespace SELVOLIN.MSS.Tests
             }
             string mark = AddRecords(device, person, pointCode, departCode, 1, new DateTime(2023, 5, 6, 7, 8, 9));
 
-            var p = Table<CardRecordDataRequestTableData>(D("C002001", "=," + personCode, "B010005", "time_range,2023-05-06 00:00:00,2023-05-06 23:59:59", "sortField", "B010005", "sortType", "ASC"), out string w);
+            var p = Table<CardRecordDataRequestTableData>(out string w, out _, out _, "C002001", "=," + personCode, "B010005", "time_range,2023-05-06 00:00:00,2023-05-06 23:59:59", "sortField", "B010005", "sortType", "ASC");
             var data = Json(new CardRecordDataService().GetCardRecordDataTable(w, p, 1, 10));
             Assert.Equal(2, (int)data["totalRecords"]);
             Assert.Equal("out", (string)data["data"][0]["B010006"]);
             Assert.Equal("in", (string)data["data"][1]["B010006"]);
             Assert.Equal(pointCode, (string)data["data"][1]["B016001"]);
             Assert.Equal(departCode, (string)data["data"][1]["C001001"]);
-            Assert.Equal(new DateTime(2024, 1, 1), (DateTime)data["data"][1]["C003004"]);
+            Assert.Equal(new DateTime(2024, 1, 2), (DateTime)data["data"][1]["C003004"]);
 
-            var pp = Table<CardRecordPhotoRequestTableData>(D("B010001", "=," + mark, "B010009", "=,2"), out string pw);
+            var pp = Table<CardRecordPhotoRequestTableData>(out string pw, out _, out _, "B010001", "=," + mark, "B010009", "=,2");
             var photos = Json(new CardRecordPhotoService().GetCardRecordPhotoTable(pw, pp, 1, 10));
             Assert.Equal(1, (int)photos["totalRecords"]);
             Assert.Equal("photo2", (string)photos["data"][0]["B010010"]);
             Assert.Equal("pt" + u, (string)photos["data"][0]["B016002"]);
 
-            var ep = ExportParams<CardRecordDataRequestExportData>(D("fieldKeys", "b.C002001,B010006,d.B016002,c.C001001", "fieldNames", "工号,方向,点位,部门", "B010001", "=," + mark), out string ew);
-            var rows = Export(f => new CardRecordDataService().ExportCardRecordDataTable(ew, ep, f, Op, Ip, Path_, "http://web"), "records");
+            var ep = Export<CardRecordDataRequestExportData>(out string ew, "fieldKeys", "b.C002001,B010006,d.B016002,c.C001001", "fieldNames", "工号,方向,点位,部门", "B010001", "=," + mark);
+            var rows = Xlsx(f => new CardRecordDataService().ExportCardRecordDataTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
             Assert.Equal(new[] { "工号", "方向", "点位", "部门" }, rows[0]);
             Assert.Equal(new[] { "in", "out" }, rows.Skip(1).Select(r => r[1]).OrderBy(x => x));
             Assert.Equal(new[] { personCode, "in", "pt" + u, departCode }, rows.Single(r => r[1] == "in"));
-            Err(new CardRecordDataService().ExportCardRecordDataTable(ew, ExportParams<CardRecordDataRequestExportData>(D("fieldKeys", "B010006;drop", "fieldNames", "x"), out _), "x", Op, Ip, Path_, ""), "00000005");
+            Err(new CardRecordDataService().ExportCardRecordDataTable(ew, Export<CardRecordDataRequestExportData>(out _, "fieldKeys", "B010006;drop", "fieldNames", "x"), "x", Op, Ip, InterfacePath, ""), "00000005");
 
-            ep = ExportParams<CardRecordPhotoRequestExportData>(D("fieldKeys", "B010010,d.B016001", "fieldNames", "照片,点位", "B010001", "=," + mark, "B010009", "=,1"), out ew);
-            rows = Export(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, Path_, "http://web"), "photos");
+            ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "B010010,d.B016001", "fieldNames", "照片,点位", "B010001", "=," + mark, "B010009", "=,1");
+            rows = Xlsx(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
             Assert.Equal(new[] { new[] { "照片", "点位" }, new[] { "photo1", pointCode } }, rows);
-            ep = ExportParams<CardRecordPhotoRequestExportData>(D("fieldKeys", "B010010", "fieldNames", "照片", "B010001", "=,none"), out ew);
-            Err(new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, "x", Op, Ip, Path_, ""), "00000006");
+            ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "B010010", "fieldNames", "照片", "B010001", "=,none");
+            Err(new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, "x", Op, Ip, InterfacePath, ""), "00000006");
         }
-            [Fact]
+
+        [Fact]
         public void HomePageCountsTasksFailuresAndDifferences()
         {
             AdminToken();
@@ -539,12 +466,12 @@ namespace SELVOLIN.MSS.Tests
             int type = new Random().Next(100000, 999999);
             string t = type.ToString(), u = U();
             Err(home.GetDeviceHomePageDetails(t, "nobody" + u), "01040009");
-            int device = AddDevice(U(), type: type);
-            int person = AddPerson(out _);
-            AddPoint(u, AddFloor("b" + u, 0), 0, AdminId().ToString(), type);
-            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, Path_));
-            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, Path_));
-            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, Path_));
+            int device = AddDevice(U(), kind: type);
+            int person = AddPerson(AddDepart(U()), null, "home" + u);
+            AddPoint(u, type, AddFloor("b" + u, 0), 0, AdminId().ToString());
+            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, InterfacePath));
+            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, InterfacePath));
+            Ok(devices.SetDeviceInfoReboot(device, Op, Ip, InterfacePath));
             AddRecords(device, person, "", "", type, DateTime.Now);
             using (var db = new NHDbContext())
             {
@@ -576,34 +503,35 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, (int)tasks[10]["ErrorCount"]);
             Assert.Equal(0, (int)tasks[15]["SuccessCount"] + (int)tasks[15]["ErrorCount"]);
 
-            var fp = Table<DeviceInfoCommandRequestTableData>(D("B008013", "=,1"), out string fw);
+            var fp = Table<DeviceInfoCommandRequestTableData>(out string fw, out _, out _, "B008013", "=,1");
             var failed = Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10));
             Assert.Equal(1, (int)failed["totalRecords"]);
             Assert.Equal("timeout", (string)failed["data"][0]["B008013"]);
-            fp = Table<DeviceInfoCommandRequestTableData>(D("B008013", "=,0"), out fw);
+            fp = Table<DeviceInfoCommandRequestTableData>(out fw, out _, out _, "B008013", "=,0");
             Assert.Equal(0, (int)Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10))["totalRecords"]);
 
-            var dp = Table<DeviceHomePageRequestTableData>(D("pageSize", "1000"), out string dw);
+            var dp = Table<DeviceHomePageRequestTableData>(out string dw, out _, out _, "pageSize", "1000");
             var diff = Json(home.GetDifferenceInstructions(dw, "0", dp, 1, 1000));
             Assert.DoesNotContain(diff["data"], r => (int)r["ID"] == device);
+            int others = (int)diff["totalRecords"];
             using (var db = new NHDbContext()) { db.B002.Find(device).B002006 = 0; db.SaveChanges(); }
-            diff = Json(home.GetDifferenceInstructions(dw, "0", Table<DeviceHomePageRequestTableData>(D("pageSize", "1000"), out dw), 1, 1000));
-            var mine = diff["data"].Where(r => (int)r["ID"] == device).ToList();
-            Assert.Equal(2, mine.Count);
-            Assert.Contains(mine, r => (string)r["C002002"] != null);
-            Assert.True((int)diff["totalRecords"] >= 2);
+            diff = Json(home.GetDifferenceInstructions(dw, "0", Table<DeviceHomePageRequestTableData>(out dw, out _, out _, "pageSize", "1000"), 1, 1000));
+            var mine = diff["data"].Where(r => (int)r["ID"] == device).Select(r => (string)r["C002002"]).OrderBy(x => x);
+            Assert.Equal(new[] { null, "home" + u }, mine);
+            Assert.Equal(others + 2, (int)diff["totalRecords"]);
         }
-            [Fact]
+
+        [Fact]
         public void TriggerWritesEachProtocolsCommandsForAddAndRemove()
         {
             AdminToken();
             string u = U();
-            int point = AddPoint(u, AddFloor("b" + u, 0), 1, "", 3);
+            int point = AddPoint(u, 3, AddFloor("b" + u, 0), 1, "");
             string[] sn = { U(), U(), U(), U(), U(), U() };
             int p0 = AddDevice(sn[0], protocol: 0), p5 = AddDevice(sn[1], protocol: 5), p3 = AddDevice(sn[2], protocol: 3),
                 p3n = AddDevice(sn[3], protocol: 3, push: 1), p2n = AddDevice(sn[4], protocol: 2, push: 1), p2 = AddDevice(sn[5], protocol: 2);
-            Ok(points.SaveDevicePointDeviceInfo(point, string.Join(",", p0, p5, p3, p3n, p2n, p2), Op, Ip, Path_));
-            int person = AddPerson(out int depart), second = AddPerson(out _);
+            Ok(points.SaveDevicePointDeviceInfo(point, string.Join(",", p0, p5, p3, p3n, p2n, p2), Op, Ip, InterfacePath));
+            int depart = AddDepart(U()), person = AddPerson(depart, null, "tr" + u), second = AddPerson(AddDepart(U()));
             string code;
             using (var db = new NHDbContext())
             {
@@ -620,7 +548,7 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, person, 0, 0, "A", "", Op);
             using (var db = new NHDbContext())
             {
-                Assert.True(db.B024.Any(x => x.B016ID == point && x.C002ID == person));
+                Assert.Equal(1, db.B024.Count(x => x.B016ID == point && x.C002ID == person));
                 Assert.Equal(6, db.B006.Count(x => x.C002ID == person));
                 Assert.False(db.B019.Any(x => x.B016ID == point));
             }
@@ -628,9 +556,9 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { "[\"type\":\"Add\",\"uCode\":\"" + code + "\"]" }, texts(p5, "5"));
             Assert.Equal(new[] { "DATA UPDATE user CardNo=123456\tPin=" + person + "\tPassword=\tGroup=0\tStartTime=0\tEndTime=0" }, texts(p3, "ADDUSER"));
             Assert.Equal(new[] { "DATA UPDATE userauthorize AuthorizeDoorid=1\tAuthorizeTimezoneId=0\tPin=" + person, "DATA UPDATE userauthorize AuthorizeDoorid=2\tAuthorizeTimezoneId=0\tPin=" + person }, texts(p3, "ADDMK"));
-            Assert.Single(texts(p3n, "ADD"));
-            Assert.Single(texts(p2n, sn[4]));
-            Assert.EndsWith("\tPri=14\tCard=[40e2010000]", texts(p2, "ADDUSER").Single());
+            Assert.Equal(new[] { "" }, texts(p3n, "ADD"));
+            Assert.Equal(new[] { "" }, texts(p2n, sn[4]));
+            Assert.Equal(new[] { "DATA UPDATE USERINFO PIN=" + person + "\tName=tr" + u + "\tPri=14\tCard=[40e2010000]" }, texts(p2, "ADDUSER"));
 
             using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, person, 0, 0, "D", "", Op);
             using (var db = new NHDbContext())
@@ -642,14 +570,14 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { "[\"type\":\"Del\",\"uCode\":\"" + code + "\"]" }, texts(p5, "12"));
             Assert.Equal(new[] { "DATA DELETE userauthorize Pin=" + person }, texts(p3, "DELMK"));
             Assert.Equal(new[] { "DATA DELETE user Pin=" + person }, texts(p3, "DELUSER"));
-            Assert.Single(texts(p3n, "DELUSER"));
-            Assert.Equal(2, texts(p2n, sn[4]).Length);
+            Assert.Equal(new[] { "" }, texts(p3n, "DELUSER"));
+            Assert.Equal(new[] { "", "" }, texts(p2n, sn[4]));
             Assert.Equal(new[] { "DATA DELETE USERINFO PIN=" + person }, texts(p2, "DELUSE"));
 
             using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, 0, depart, 0, "A", "", Op);
             using (var db = new NHDbContext())
             {
-                Assert.True(db.B019.Any(x => x.B016ID == point && x.C002ID == person && x.B019002 == 1));
+                Assert.Equal(1, db.B019.Count(x => x.B016ID == point && x.C002ID == person && x.B019002 == 1));
                 Assert.Equal(6, db.B006.Count(x => x.C002ID == person));
             }
 
