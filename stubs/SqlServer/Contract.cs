@@ -3,11 +3,10 @@
 namespace SqlServerStandIn;
 
 /// <summary>The SQL Server types the stand-in sends and receives.</summary>
-public enum SqlType { Int, BigInt, SmallInt, TinyInt, Bit, Decimal, Float, Real, DateTime, NVarChar, VarBinary }
+public enum SqlType { Int, BigInt, Bit, Decimal, Float, DateTime, NVarChar, VarBinary }
 
-/// <summary>A result column. CLR values by type: Int int, BigInt long, SmallInt short, TinyInt byte,
-/// Bit bool, Decimal decimal, Float double, Real float, DateTime DateTime, NVarChar string,
-/// VarBinary byte[]; null for NULL.</summary>
+/// <summary>A result column. CLR values by type: Int int, BigInt long, Bit bool, Decimal decimal,
+/// Float double, DateTime DateTime, NVarChar string, VarBinary byte[]; null for NULL.</summary>
 public sealed class ColumnInfo
 {
     public string Name = "";
@@ -32,7 +31,6 @@ public sealed class SqlParam
     public SqlType Type;
     public object Value;
     public bool IsOutput;
-    public byte Precision, Scale;
 }
 
 /// <summary>A failing statement: sent as an ERROR token (number, severity 16, message).</summary>

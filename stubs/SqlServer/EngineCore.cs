@@ -28,7 +28,7 @@ sealed class TableInfo
     public ColDef Col(string n) => Cols.FirstOrDefault(c => c.Name.Equals(n, StringComparison.OrdinalIgnoreCase));
 }
 
-sealed class ModParam { public string Name; public TType Type; public ScalarExpression Default; public bool Output; }
+sealed class ModParam { public string Name; public TType Type; public bool Output; }
 
 /// <summary>A user function or procedure: its parameters and its body, run by the interpreter.</summary>
 sealed class Module
@@ -148,7 +148,7 @@ public sealed class SqliteEngine : IEngine
 
     static List<ModParam> Params(IList<ProcedureParameter> ps) => ps.Select(p => new ModParam
     {
-        Name = p.VariableName.Value, Type = TType.FromDataType(p.DataType), Default = p.Value,
+        Name = p.VariableName.Value, Type = TType.FromDataType(p.DataType),
         Output = p.Modifier == ParameterModifier.Output
     }).ToList();
 
@@ -229,7 +229,7 @@ INSERT INTO __undo(sid, sql) VALUES (tsql_txsid(), 'INSERT INTO {qt}(rowid,{name
     }
 }
 
-/// <summary>One per TDS connection: scope_identity, @@ROWCOUNT, its transaction, SET FMTONLY.</summary>
+/// <summary>One per TDS connection: scope_identity, @@ROWCOUNT, its transaction.</summary>
 sealed class Session : ISession
 {
     readonly SqliteEngine E;
@@ -237,7 +237,6 @@ sealed class Session : ISession
     public int TxDepth;
     public object Identity;
     public long RowCount;
-    public bool FmtOnly, NoCount;
     bool disposed;
 
     public Session(SqliteEngine e, int id) { E = e; Id = id; }
@@ -332,7 +331,7 @@ sealed class Session : ISession
         lock (E.Lock)
         {
             if (TxDepth > 0) { TxDepth = 0; E.EndTransaction(Id, false); }
-            Identity = null; RowCount = 0; FmtOnly = false; NoCount = false;
+            Identity = null; RowCount = 0;
         }
     }
 

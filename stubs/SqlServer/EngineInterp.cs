@@ -15,7 +15,7 @@ sealed class Frame
     public TType RetType;
 }
 
-enum Flow { Next, Break, Continue, Return }
+enum Flow { Next, Return }
 
 sealed class Interp
 {
@@ -76,19 +76,8 @@ sealed class Interp
             {
                 if (!f.Vars.TryGetValue(sv.Variable.Name, out var v)) throw Err(137, $"Must declare the scalar variable \"{sv.Variable.Name}\".");
                 if (sv.Expression == null) throw Err(102, "Unsupported SET statement.");
-                ScalarExpression e = sv.Expression;
-                if (sv.AssignmentKind != AssignmentKind.Equals)
-                    e = new BinaryExpression
-                    {
-                        FirstExpression = sv.Variable, SecondExpression = new ParenthesisExpression { Expression = sv.Expression },
-                        BinaryExpressionType = sv.AssignmentKind switch
-                        {
-                            AssignmentKind.AddEquals => BinaryExpressionType.Add, AssignmentKind.SubtractEquals => BinaryExpressionType.Subtract,
-                            AssignmentKind.MultiplyEquals => BinaryExpressionType.Multiply, AssignmentKind.DivideEquals => BinaryExpressionType.Divide,
-                            AssignmentKind.ModEquals => BinaryExpressionType.Modulo, _ => throw Err(102, "Unsupported assignment.")
-                        }
-                    };
-                v.Value = Eval(e, f, v.Type);
+                if (sv.AssignmentKind != AssignmentKind.Equals) throw Err(102, "Unsupported assignment.");
+                v.Value = Eval(sv.Expression, f, v.Type);
                 return Flow.Next;
             }
             case IfStatement i:
@@ -98,35 +87,14 @@ sealed class Interp
                 for (long n = 0; EvalBool(w.Predicate, f); n++)
                 {
                     if (n > 10_000_000) throw Err(50000, "WHILE loop did not end.");
-                    var fl = Run1(w.Statement, f);
-                    if (fl == Flow.Break) break;
-                    if (fl == Flow.Return) return fl;
+                    if (Run1(w.Statement, f) == Flow.Return) return Flow.Return;
                 }
                 return Flow.Next;
             case BeginEndBlockStatement b: return Run(b.StatementList.Statements, f);
-            case BreakStatement: return Flow.Break;
-            case ContinueStatement: return Flow.Continue;
             case ReturnStatement r:
                 if (r.Expression != null) (f.Ret, f.RetType) = EvalT(r.Expression, f);
                 return Flow.Return;
             case ExecuteStatement es: Exec(es, f); return Flow.Next;
-            case PrintStatement: return Flow.Next;
-            case PredicateSetStatement ps:
-                if (ps.Options.HasFlag(SetOptions.FmtOnly) && S != null) S.FmtOnly = ps.IsOn;
-                if (ps.Options.HasFlag(SetOptions.NoCount) && S != null) S.NoCount = ps.IsOn;
-                return Flow.Next;
-            case SetTransactionIsolationLevelStatement: case SetRowCountStatement: case SetTextSizeStatement: case UseStatement:
-            case SetCommandStatement: case SetOnOffStatement: case SetErrorLevelStatement:
-                return Flow.Next;
-            case BeginTransactionStatement: if (S != null) S.TxDepth++; return Flow.Next;
-            case CommitTransactionStatement:
-                if (S == null || S.TxDepth == 0) throw Err(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-                if (--S.TxDepth == 0) E.EndTransaction(S.Id, true);
-                return Flow.Next;
-            case RollbackTransactionStatement:
-                if (S == null || S.TxDepth == 0) throw Err(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-                S.TxDepth = 0; E.EndTransaction(S.Id, false);
-                return Flow.Next;
             case CreateTableStatement: case FunctionStatementBody: case ProcedureStatementBody:
                 E.Define(st, Text.Substring(st.StartOffset, st.FragmentLength), new Translator(E, VarType(f)));
                 return Flow.Next;
@@ -141,8 +109,6 @@ sealed class Interp
         "@@rowcount" => S?.RowCount ?? 0L,
         "@@identity" => S?.Identity,
         "@@trancount" => (long)(S?.TxDepth ?? 0),
-        "@@spid" => (long)((S?.Id ?? 0) + 50),
-        "@@datefirst" => 7L,
         _ => 0L
     };
 
@@ -184,8 +150,6 @@ sealed class Interp
         var c = Cmd(t, f);
         try
         {
-        if (S?.FmtOnly == true) { if (c == t.Prepared) { Done(t, c); c = new Interp(E, S, R).Cmd(t, f); }
-        c.CommandText = $"SELECT * FROM ({t.Sql}) LIMIT 0"; }
         using var r = c.ExecuteReader();
         int n = r.FieldCount;
         var types = new TType[n];
@@ -231,7 +195,6 @@ sealed class Interp
 
     void RunDml(Translated t, Frame f)
     {
-        if (S?.FmtOnly == true) return;
         int n;
         var c = Cmd(t, f);
         try { n = c.ExecuteNonQuery(); } finally { Done(t, c); }
@@ -245,7 +208,7 @@ sealed class Interp
                 S.Identity = li.ExecuteScalar();
             }
         }
-        R?.Results.Add(new StatementResult { RowsAffected = S?.NoCount == true ? null : n });
+        R?.Results.Add(new StatementResult { RowsAffected = n });
     }
 
     void AssignFromQuery(Translated t, Frame f)
@@ -324,78 +287,28 @@ sealed class Interp
     void Exec(ExecuteStatement es, Frame f)
     {
         var spec = es.ExecuteSpecification;
-        if (spec.ExecutableEntity is ExecutableStringList sl)
-        {
-            var sql = string.Concat(sl.Strings.Select(x => Conv.Str(EvalT(x, f).Item1)));
-            var it = new Interp(E, S, R) { Text = sql };
-            foreach (var b in SqliteEngine.Parse(sql).Batches) it.Run(b.Statements, new Frame());
-            return;
-        }
         var pr = (ExecutableProcedureReference)spec.ExecutableEntity;
         var name = pr.ProcedureReference?.ProcedureReference?.Name.BaseIdentifier.Value
                    ?? throw Err(102, "Unsupported EXEC.");
-        if (SystemProc(name, pr, f)) return;
         if (!E.Procs.TryGetValue(name, out var m)) throw Err(2812, $"Could not find stored procedure '{name}'.");
         var nf = new Frame();
         var outs = new List<(ModParam p, VariableReference target)>();
         for (int i = 0; i < pr.Parameters.Count; i++)
         {
             var ep = pr.Parameters[i];
-            var p = ep.Variable != null
-                ? m.Params.FirstOrDefault(x => x.Name.Equals(ep.Variable.Name, StringComparison.OrdinalIgnoreCase)) ?? throw Err(8145, $"{ep.Variable.Name} is not a parameter for procedure {m.Name}.")
-                : i < m.Params.Count ? m.Params[i] : throw Err(8144, $"Procedure or function {m.Name} has too many arguments specified.");
-            if (ep.ParameterValue is DefaultLiteral) continue;
+            if (ep.Variable != null) throw Err(102, "Named EXEC parameters are not supported.");
+            var p = i < m.Params.Count ? m.Params[i] : throw Err(8144, $"Procedure or function {m.Name} has too many arguments specified.");
             var (v, t) = EvalT(ep.ParameterValue, f);
             nf.Vars[p.Name] = new Var { Type = p.Type, Value = Conv.Convert_(v, t, p.Type) };
             if (ep.IsOutput && p.Output && ep.ParameterValue is VariableReference vr) outs.Add((p, vr));
         }
-        foreach (var p in m.Params.Where(p => !nf.Vars.ContainsKey(p.Name)))
-        {
-            if (p.Default == null) throw Err(201, $"Procedure or function '{m.Name}' expects parameter '{p.Name}', which was not supplied.");
-            nf.Vars[p.Name] = new Var { Type = p.Type, Value = Eval(p.Default, nf, p.Type) };
-        }
+        var missing = m.Params.FirstOrDefault(p => !nf.Vars.ContainsKey(p.Name));
+        if (missing != null) throw Err(201, $"Procedure or function '{m.Name}' expects parameter '{missing.Name}', which was not supplied.");
         if (++E.Depth > 32) { E.Depth--; throw Err(217, "Maximum stored procedure, function, trigger, or view nesting level exceeded (limit 32)."); }
-        var noCount = S?.NoCount;
         try { new Interp(E, S, R) { cache = true }.Run(m.Body, nf); }
-        finally { E.Depth--; if (S != null) S.NoCount = noCount.Value; }
+        finally { E.Depth--; }
         foreach (var (p, vr) in outs)
             if (f.Vars.TryGetValue(vr.Name, out var target))
                 target.Value = Conv.Convert_(nf.Vars[p.Name].Value, p.Type, target.Type);
-        if (spec.Variable != null && f.Vars.TryGetValue(spec.Variable.Name, out var rv))
-            rv.Value = Conv.Convert_(nf.Ret ?? 0L, nf.RetType ?? TType.Int, rv.Type);
-    }
-
-    /// <summary>The system procedures that SqlClient sends (SqlBulkCopy's metadata query), answered from SQLite's own catalog.</summary>
-    bool SystemProc(string name, ExecutableProcedureReference pr, Frame f)
-    {
-        switch (name.ToLowerInvariant())
-        {
-            case "sp_tablecollations_100": case "sp_tablecollations_90": case "sp_tablecollations":
-            {
-                var table = Conv.Str(EvalT(pr.Parameters[0].ParameterValue, f).Item1).Split('.').Last().Trim('[', ']', '"');
-                if (!E.Tables.TryGetValue(table, out var ti)) throw Err(208, $"Invalid object name '{table}'.");
-                const string isText = "(lower(type) LIKE '%char%' OR lower(type) LIKE '%text%')";
-                var t = new Translated
-                {
-                    Sql = $"SELECT cid + 1, name, CASE WHEN {isText} THEN X'0904D00034' END, CASE WHEN {isText} THEN X'0904D00034' END, CASE WHEN {isText} THEN X'0904D00034' END, " +
-                          $"CASE WHEN {isText} THEN 'SQL_Latin1_General_CP1_CI_AS' END, CASE WHEN {isText} THEN 'SQL_Latin1_General_CP1_CI_AS' END, CASE WHEN {isText} THEN 'SQL_Latin1_General_CP1_CI_AS' END " +
-                          "FROM pragma_table_info(@v0) ORDER BY cid",
-                    Vars = new() { "@table" },
-                    Cols = new()
-                    {
-                        new("colid", TType.Int), new("name", TType.NVar(128)), new("tds_collation_28", TType.VarBinary), new("tds_collation_90", TType.VarBinary),
-                        new("tds_collation_100", TType.VarBinary), new("collation_28", TType.NVar(128)), new("collation_90", TType.NVar(128)), new("collation_100", TType.NVar(128))
-                    },
-                    IsQuery = true
-                };
-                var tf = new Frame();
-                tf.Vars["@table"] = new Var { Type = TType.NVar(128), Value = ti.Name };
-                var save = S?.FmtOnly; if (S != null) S.FmtOnly = false;
-                try { R?.Results.Add(RunQuery(t, tf)); } finally { if (S != null) S.FmtOnly = save.Value; }
-                return true;
-            }
-            case "sp_reset_connection": S?.Reset(); return true;
-        }
-        return false;
     }
 }

@@ -81,7 +81,7 @@ sealed class Translator
             if (dst.IsStr && src.IsStr) return dst.Len > 0 && (src.Len <= 0 || src.Len > dst.Len) ? $"substr({s},1,{dst.Len})" : s;
             if (dst.IsIntFam && src.IsIntFam || dst.IsDate && src.IsDate || dst.IsBin && src.IsBin) return s;
             if (dst.T == SqlType.Decimal && src.IsIntFam) return s;
-            if (dst.T is SqlType.Float or SqlType.Real && (src.IsIntFam || src.T is SqlType.Float or SqlType.Real or SqlType.Decimal)) return $"CAST({s} AS REAL)";
+            if (dst.T == SqlType.Float && (src.IsIntFam || src.T is SqlType.Float or SqlType.Decimal)) return $"CAST({s} AS REAL)";
             if (dst.IsStr && src.IsIntFam) return dst.Len > 0 ? $"substr(CAST({s} AS TEXT),1,{dst.Len})" : $"CAST({s} AS TEXT)";
         }
         return $"tsql_cvt({s},'{src.Code}','{dst.Code}',{style})";
@@ -93,7 +93,7 @@ sealed class Translator
         if (!dst.Known || s == "NULL") return s;
         if (src.Known && (dst.IsStr && src.IsStr || dst.IsIntFam && src.IsIntFam || dst.IsDate && src.IsDate || dst.IsBin && src.IsBin
             || dst.T == SqlType.Decimal && (src.IsIntFam || src.T == SqlType.Decimal)
-            || dst.T is SqlType.Float or SqlType.Real && src.IsNum && src.T != SqlType.Bit
+            || dst.T == SqlType.Float && src.IsNum && src.T != SqlType.Bit
             || dst.T == SqlType.Bit && src.T == SqlType.Bit)) return s;
         return $"tsql_cvt({s},'{src.Code}','{dst.Code}',-1)";
     }
@@ -127,18 +127,8 @@ sealed class Translator
             case null: return ("NULL", TType.Int);
             case IntegerLiteral i:
                 return long.TryParse(i.Value, out var iv) && iv is >= int.MinValue and <= int.MaxValue ? (i.Value, TType.Int) : (i.Value, TType.Dec(19, 0));
-            case NumericLiteral n:
-            {
-                var v = n.Value; int dot = v.IndexOf('.');
-                int scale = dot < 0 ? 0 : v.Length - dot - 1, prec = Math.Max(1, v.Replace(".", "").TrimStart('-', '0').Length);
-                return (v.StartsWith('.') ? "0" + v : v, TType.Dec(Math.Max(prec, scale), scale));
-            }
-            case RealLiteral r: return (r.Value, TType.Float);
-            case MoneyLiteral m: return (m.Value.TrimStart('$'), TType.Dec(19, 4));
             case StringLiteral s: return (Lit(s.Value), TType.NVar(Math.Max(1, s.Value.Length)));
             case NullLiteral: return ("NULL", TType.Int);
-            case BinaryLiteral b: return ($"X'{(b.Value.Length > 2 ? b.Value[2..] : "")}'", TType.VarBinary);
-            case DefaultLiteral: return ("NULL", TType.Unknown);
             case VariableReference v:
             {
                 var t = varType(v.Name) ?? throw Err(137, $"Must declare the scalar variable \"{v.Name}\".");
@@ -153,7 +143,6 @@ sealed class Translator
                 return u.UnaryExpressionType switch
                 {
                     UnaryExpressionType.Negative => ($"(-{s})", t),
-                    UnaryExpressionType.BitwiseNot => ($"(~{s})", t),
                     _ => (s, t)
                 };
             }
@@ -171,8 +160,6 @@ sealed class Translator
                 if (style >= 0 && dt.IsStr && !t.IsDate) style = -1;
                 return (style >= 0 ? $"tsql_cvt({s},'{t.Code}','{dt.Code}',{style})" : Cvt(s, t, dt), dt);
             }
-            case TryCastCall tc: { var (s, t) = Expr(tc.Parameter, sc); var dt = CastType(tc.DataType); return ($"tsql_trycvt({s},'{t.Code}','{dt.Code}',-1)", dt); }
-            case TryConvertCall tv: { var (s, t) = Expr(tv.Parameter, sc); var dt = CastType(tv.DataType); return ($"tsql_trycvt({s},'{t.Code}','{dt.Code}',-1)", dt); }
             case SearchedCaseExpression sce:
             {
                 var branches = sce.WhenClauses.Select(w => Expr(w.ThenExpression, sc)).ToList();
@@ -196,37 +183,12 @@ sealed class Translator
                 sb.Append(" ELSE ").Append(CaseArm(els, rt)).Append(" END");
                 return (sb.ToString(), rt);
             }
-            case IIfCall iif:
-            {
-                var a = Expr(iif.ThenExpression, sc); var b = Expr(iif.ElseExpression, sc);
-                var rt = CaseType(new[] { a, b }, new[] { iif.ThenExpression, iif.ElseExpression });
-                return ($"CASE WHEN {Bool(iif.Predicate, sc)} THEN {CaseArm(a, rt)} ELSE {CaseArm(b, rt)} END", rt);
-            }
-            case CoalesceExpression co:
-            {
-                var xs = co.Expressions.Select(x => Expr(x, sc)).ToList();
-                var rt = CaseType(xs, co.Expressions);
-                return ($"coalesce({string.Join(", ", xs.Select(x => CaseArm(x, rt)))})", rt);
-            }
-            case NullIfExpression ni:
-            {
-                var (a, ta) = Expr(ni.FirstExpression, sc); var (b, tb) = Expr(ni.SecondExpression, sc);
-                var (a2, b2, ci) = Coerce(a, ta, b, tb);
-                return ($"CASE WHEN {a2} = {b2}{(ci ? " COLLATE CI" : "")} THEN NULL ELSE {a} END", ta);
-            }
             case ScalarSubquery sq: return Subquery(sq.QueryExpression, sc);
-            case LeftFunctionCall lf:
-            {
-                var (s, t) = Expr(lf.Parameters[0], sc); var (n, _) = Expr(lf.Parameters[1], sc);
-                return ($"substr({ToStr(s, t)},1,{n})", StrType(t));
-            }
             case RightFunctionCall rf:
             {
                 var (s, t) = Expr(rf.Parameters[0], sc); var (n, _) = Expr(rf.Parameters[1], sc);
                 return ($"tsql_right({ToStr(s, t)},{n})", StrType(t));
             }
-            case ParameterlessCall pc:
-                return pc.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? ("tsql_now()", TType.DateTime) : ("'dbo'", TType.NVar(128));
             case FunctionCall f: return Function(f, sc);
         }
         throw Err(102, $"Unsupported expression: {e.GetType().Name}");
@@ -253,9 +215,8 @@ sealed class Translator
     {
         switch (name.ToLowerInvariant())
         {
-            case "@@rowcount": case "@@trancount": case "@@error": case "@@spid": case "@@fetch_status": case "@@datefirst":
+            case "@@rowcount": case "@@trancount":
                 return (Var(name), TType.Int);
-            case "@@identity": return (Var(name), TType.Dec(38, 0));
         }
         throw Err(137, $"Must declare the scalar variable \"{name}\".");
     }
@@ -264,7 +225,7 @@ sealed class Translator
     {
         var t = TType.FromDataType(dt);
         var n = dt.Name.BaseIdentifier.Value.ToLowerInvariant();
-        if (t.IsStr && t.Len == 0 && n is "nvarchar" or "varchar" or "nchar" or "char") t = TType.NVar(n.EndsWith("char") && !n.Contains("var") ? 1 : 30);
+        if (t.IsStr && t.Len == 0 && n is "nvarchar" or "varchar") t = TType.NVar(30);
         if (!t.Known) throw Err(243, $"Type {n} is not a defined system type.");
         return t;
     }
@@ -285,17 +246,11 @@ sealed class Translator
         if (tc.IsStr) c = $"CAST({c} AS NUMERIC)";
         var rt = TType.Higher(ta.IsStr ? TType.Unknown : ta, tc.IsStr ? TType.Unknown : tc);
         if (rt.T == SqlType.Bit) rt = TType.Int;
-        if (rt.T == SqlType.Decimal && b.BinaryExpressionType == BinaryExpressionType.Divide && (ta.T == SqlType.Decimal || tc.T == SqlType.Decimal))
-        {
-            a = $"CAST({a} AS REAL)"; rt = TType.Dec(38, 6);
-        }
         string op = b.BinaryExpressionType switch
         {
             BinaryExpressionType.Add => "+", BinaryExpressionType.Subtract => "-", BinaryExpressionType.Multiply => "*",
-            BinaryExpressionType.Divide => "/", BinaryExpressionType.Modulo => "%", BinaryExpressionType.BitwiseAnd => "&",
-            BinaryExpressionType.BitwiseOr => "|", _ => null
+            BinaryExpressionType.Divide => "/", BinaryExpressionType.Modulo => "%", _ => null
         };
-        if (b.BinaryExpressionType == BinaryExpressionType.BitwiseXor) return ($"(({a} | {c}) - ({a} & {c}))", rt);
         return ($"({a} {op} {c})", rt);
     }
 
@@ -346,57 +301,37 @@ sealed class Translator
             f.OverClause.Partitions.Count > 0 ? "PARTITION BY " + string.Join(", ", f.OverClause.Partitions.Select(p => Expr(p, sc).Item1)) : null,
             f.OverClause.OrderByClause != null ? OrderBy(f.OverClause.OrderByClause, sc) : null
         }.Where(x => x != null)) + ")";
-        string distinct = f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "";
         switch (name)
         {
-            case "getdate": case "sysdatetime": case "current_timestamp": return ("tsql_now()", TType.DateTime);
-            case "getutcdate": case "sysutcdatetime": return ("tsql_utcnow()", TType.DateTime);
+            case "getdate": return ("tsql_now()", TType.DateTime);
             case "isnull":
             {
                 var a = A(0); var b = A(1);
                 var rt = a.t.Known && P[0] is not NullLiteral ? a.t : b.t;
                 return ($"ifnull({a.s}, {(P[1] is NullLiteral ? "NULL" : Assign(b.s, b.t, rt))})", rt);
             }
-            case "datediff": case "datediff_big":
-                return ($"tsql_datediff('{DatePartName(P[0])}',{DateArg(P[1], sc)},{DateArg(P[2], sc)})", name == "datediff" ? TType.Int : TType.BigInt);
+            case "datediff":
+                return ($"tsql_datediff('{DatePartName(P[0])}',{DateArg(P[1], sc)},{DateArg(P[2], sc)})", TType.Int);
             case "dateadd": return ($"tsql_dateadd('{DatePartName(P[0])}',{A(1).s},{DateArg(P[2], sc)})", TType.DateTime);
             case "datepart": return ($"tsql_datepart('{DatePartName(P[0])}',{DateArg(P[1], sc)})", TType.Int);
-            case "year": case "month": case "day": return ($"tsql_datepart('{name}',{DateArg(P[0], sc)})", TType.Int);
             case "len": return ($"tsql_len({S(0)})", TType.Int);
-            case "datalength": { var a = A(0); return ($"tsql_datalength({a.s})", TType.Int); }
             case "substring": { var a = A(0); return ($"substr({ToStr(a.s, a.t)},{A(1).s},{A(2).s})", StrType(a.t)); }
-            case "charindex": return ($"tsql_charindex({S(0)},{S(1)}{(P.Count > 2 ? "," + A(2).s : "")})", TType.Int);
-            case "replace": return ($"tsql_replace({S(0)},{S(1)},{S(2)})", TType.NVarMax);
-            case "upper": case "lower": { var a = A(0); return ($"tsql_{name}({ToStr(a.s, a.t)})", StrType(a.t)); }
-            case "ltrim": case "rtrim": { var a = A(0); return ($"{name}({ToStr(a.s, a.t)},' ')", StrType(a.t)); }
-            case "trim": { var a = A(0); return ($"trim({ToStr(a.s, a.t)},' ')", StrType(a.t)); }
-            case "char": case "nchar": return ($"char({A(0).s})", TType.NVar(1));
-            case "ascii": case "unicode": return ($"unicode({S(0)})", TType.Int);
+            case "charindex": return ($"tsql_charindex({S(0)},{S(1)})", TType.Int);
+            case "upper": { var a = A(0); return ($"tsql_upper({ToStr(a.s, a.t)})", StrType(a.t)); }
+            case "char": return ($"char({A(0).s})", TType.NVar(1));
             case "concat": return ("(" + string.Join(" || ", P.Select((_, i) => $"ifnull({S(i)},'')")) + ")", TType.NVarMax);
             case "stuff": return ($"tsql_stuff({S(0)},{A(1).s},{A(2).s},{S(3)})", TType.NVarMax);
             case "scope_identity": return (Var("@@identity"), TType.Dec(38, 0));
             case "serverproperty": return ($"tsql_serverproperty({A(0).s})", TType.Unknown);
-            case "suser_sname": case "suser_name": case "system_user": case "current_user": return ("'dbo'", TType.NVar(128));
-            case "count": return ($"count({distinct}{(P.Count == 0 || P[0] is ColumnReferenceExpression { ColumnType: ColumnType.Wildcard } ? "*" : A(0).s)}){over}", TType.Int);
+            case "count": return ($"count({(P.Count == 0 || P[0] is ColumnReferenceExpression { ColumnType: ColumnType.Wildcard } ? "*" : A(0).s)}){over}", TType.Int);
             case "sum":
             {
                 var a = A(0); var t = a.t;
                 var rt = !t.Known ? t : t.T is SqlType.BigInt ? TType.BigInt : t.IsIntFam ? TType.Int : t.T == SqlType.Decimal ? TType.Dec(38, t.Scale) : t.IsStr ? TType.Unknown : TType.Float;
-                return ($"sum({distinct}{(t.IsStr ? $"CAST({a.s} AS NUMERIC)" : a.s)}){over}", rt);
+                return ($"sum({(t.IsStr ? $"CAST({a.s} AS NUMERIC)" : a.s)}){over}", rt);
             }
-            case "avg":
-            {
-                var a = A(0); var t = a.t;
-                if (t.IsIntFam) return ($"CAST(avg({distinct}{a.s}){over} AS INTEGER)", t.T == SqlType.BigInt ? TType.BigInt : TType.Int);
-                return ($"avg({distinct}{a.s}){over}", t.T == SqlType.Decimal ? TType.Dec(38, Math.Max((int)t.Scale, 6)) : TType.Float);
-            }
-            case "min": case "max": { var a = A(0); return ($"{name}({distinct}{a.s}){over}", a.t); }
-            case "row_number": case "dense_rank": return ($"{name}(){over}", TType.BigInt);
-        }
-        if (E.Funcs.TryGetValue(name, out var um))
-        {
-            var args = P.Select((p, i) => { var (s, t) = Expr(p, sc); return i < um.Params.Count ? Assign(s, t, um.Params[i].Type) : s; });
-            return ($"udf_{um.Name.ToLowerInvariant()}({string.Join(", ", args)})", um.Ret);
+            case "min": case "max": { var a = A(0); return ($"{name}({a.s}){over}", a.t); }
+            case "row_number": return ($"{name}(){over}", TType.BigInt);
         }
         throw Err(195, $"'{f.FunctionName.Value}' is not a recognized built-in function name.");
     }
@@ -427,7 +362,6 @@ sealed class Translator
                     BooleanComparisonType.Equals => "=", BooleanComparisonType.GreaterThan => ">", BooleanComparisonType.LessThan => "<",
                     BooleanComparisonType.GreaterThanOrEqualTo => ">=", BooleanComparisonType.LessThanOrEqualTo => "<=",
                     BooleanComparisonType.NotEqualToBrackets or BooleanComparisonType.NotEqualToExclamation => "<>",
-                    BooleanComparisonType.NotLessThan => ">=", BooleanComparisonType.NotGreaterThan => "<=",
                     _ => throw Err(102, "Unsupported comparison " + c.ComparisonType)
                 };
                 return Compare(c.FirstExpression, c.SecondExpression, op, sc);
@@ -440,9 +374,9 @@ sealed class Translator
             case ExistsPredicate ex: return $"EXISTS ({Query(ex.Subquery.QueryExpression, sc).Sql})";
             case LikePredicate lk:
             {
+                if (lk.EscapeExpression != null) throw Err(102, "LIKE ... ESCAPE is not supported");
                 var (a, ta) = Expr(lk.FirstExpression, sc); var (p, tp) = Expr(lk.SecondExpression, sc);
-                var esc = lk.EscapeExpression != null ? "," + ToStr(Expr(lk.EscapeExpression, sc).Item1, TType.NVar(1)) : "";
-                return $"({(lk.NotDefined ? "NOT " : "")}tsql_like({ToStr(p, tp)},{ToStr(a, ta)}{esc}))";
+                return $"({(lk.NotDefined ? "NOT " : "")}tsql_like({ToStr(p, tp)},{ToStr(a, ta)}))";
             }
             case BooleanTernaryExpression bt:
             {
@@ -485,17 +419,11 @@ sealed class Translator
         switch (q)
         {
             case QuerySpecification s: return Spec(s, outer, target);
-            case QueryParenthesisExpression p:
-            {
-                var o = Query(p.QueryExpression, outer, target, defining);
-                if (p.OrderByClause != null || p.OffsetClause != null) o.Sql = $"SELECT * FROM ({o.Sql}) {Tail(p, null, outer)}";
-                return o;
-            }
             case BinaryQueryExpression b:
             {
-                var l = Member(b.FirstQueryExpression, outer, target, defining);
+                var l = Query(b.FirstQueryExpression, outer, target, defining);
                 if (defining != null && defining.Cols == null && l.Cols != null) defining.Cols = Rename(l.Cols, defining.ColNames);
-                var r = Member(b.SecondQueryExpression, outer, target, defining);
+                var r = Query(b.SecondQueryExpression, outer, target, defining);
                 string op = b.BinaryQueryExpressionType switch
                 {
                     BinaryQueryExpressionType.Union => b.All ? "UNION ALL" : "UNION",
@@ -507,17 +435,11 @@ sealed class Translator
                     cols = l.Cols.Zip(r.Cols, (x, y) => new OutCol(x.Name, TType.Higher(x.Type, y.Type))).ToList();
                     // members convert to the result types (a string member under a numeric column becomes a number)
                     var types = cols.Select(c => c.Type).ToList();
-                    if (target == null && Differs(l.Cols, types)) l = Member(b.FirstQueryExpression, outer, types, defining);
-                    if (target == null && Differs(r.Cols, types)) r = Member(b.SecondQueryExpression, outer, types, defining);
+                    if (target == null && Differs(l.Cols, types)) l = Query(b.FirstQueryExpression, outer, types, defining);
+                    if (target == null && Differs(r.Cols, types)) r = Query(b.SecondQueryExpression, outer, types, defining);
                 }
                 else if (l.Cols != null && r.Cols == null) cols = l.Cols;
-                var sql = $"{l.Sql} {op} {r.Sql}";
-                if (b.OrderByClause != null || b.OffsetClause != null)
-                {
-                    var osc = new Scope(outer); osc.Srcs.Add(new Src { Name = "", Cols = cols });
-                    sql += " " + Tail(b, cols, osc);
-                }
-                return new QOut { Sql = sql, Cols = cols };
+                return new QOut { Sql = $"{l.Sql} {op} {r.Sql}", Cols = cols };
             }
         }
         throw Err(102, "Unsupported query " + q.GetType().Name);
@@ -525,26 +447,6 @@ sealed class Translator
 
     static bool Differs(List<OutCol> cols, List<TType> types) =>
         cols.Zip(types).Any(p => p.First.Type.Known && p.Second.Known && (p.First.Type.IsStr != p.Second.IsStr || p.First.Type.IsDate != p.Second.IsDate));
-
-    string Tail(QueryExpression q, List<OutCol> cols, Scope sc)
-    {
-        var sb = new StringBuilder();
-        if (q.OrderByClause != null)
-            sb.Append("ORDER BY ").Append(string.Join(", ", q.OrderByClause.OrderByElements.Select(x =>
-                (x.Expression is IntegerLiteral il ? il.Value : x.Expression is ColumnReferenceExpression cr ? Q(cr.MultiPartIdentifier.Identifiers[^1].Value) : Expr(x.Expression, sc).Item1)
-                + (x.SortOrder == SortOrder.Descending ? " DESC" : ""))));
-        if (q.OffsetClause != null)
-            sb.Append($" LIMIT {(q.OffsetClause.FetchExpression != null ? Expr(q.OffsetClause.FetchExpression, sc).Item1 : "-1")} OFFSET {Expr(q.OffsetClause.OffsetExpression, sc).Item1}");
-        return sb.ToString();
-    }
-
-    QOut Member(QueryExpression q, Scope outer, IList<TType> target, CteDef defining)
-    {
-        var o = Query(q, outer, target, defining);
-        if (q is QueryParenthesisExpression || q is QuerySpecification s && (s.TopRowFilter != null || s.OrderByClause != null || s.OffsetClause != null))
-            o.Sql = $"SELECT * FROM ({o.Sql})";
-        return o;
-    }
 
     static List<OutCol> Rename(List<OutCol> cols, List<string> names) =>
         names == null || names.Count == 0 ? cols : cols.Select((c, i) => new OutCol(i < names.Count ? names[i] : c.Name, c.Type)).ToList();
@@ -608,7 +510,6 @@ sealed class Translator
         if (q.GroupByClause != null)
             sb.Append(" GROUP BY ").Append(string.Join(", ", q.GroupByClause.GroupingSpecifications.Select(g =>
                 g is ExpressionGroupingSpecification eg ? Expr(eg.Expression, sc).Item1 : throw Err(102, "Unsupported GROUP BY"))));
-        if (q.HavingClause != null) sb.Append(" HAVING ").Append(Bool(q.HavingClause.SearchCondition, sc));
         if (q.OrderByClause != null)
         {
             var osc = new Scope(sc); osc.Srcs.Add(new Src { Name = "", Cols = items.Where(i => !string.IsNullOrEmpty(i.name)).Select(i => new OutCol(i.name, i.type)).ToList() });
@@ -619,8 +520,6 @@ sealed class Translator
             if (q.TopRowFilter.Percent) throw Err(102, "TOP PERCENT is not supported");
             sb.Append(" LIMIT ").Append(Expr(q.TopRowFilter.Expression, sc).Item1);
         }
-        else if (q.OffsetClause != null)
-            sb.Append($" LIMIT {(q.OffsetClause.FetchExpression != null ? Expr(q.OffsetClause.FetchExpression, sc).Item1 : "-1")} OFFSET {Expr(q.OffsetClause.OffsetExpression, sc).Item1}");
         if (xml != null)
             return new QOut { Sql = $"SELECT group_concat(\"__x\", '') AS \"__x\" FROM ({sb})", Cols = new() { new OutCol("XML_F52E2B61-18A1-11d1-B105-00805F49916B", TType.NVarMax) } };
         return new QOut { Sql = sb.ToString(), Cols = unknown ? null : items.Select(i => new OutCol(i.name ?? "", i.type)).ToList(), SetVars = setVars };
@@ -678,13 +577,6 @@ sealed class Translator
                 };
                 return $"{l} {kind} {rr} ON {Bool(j.SearchCondition, sc)}";
             }
-            case UnqualifiedJoin u:
-            {
-                if (u.UnqualifiedJoinType != UnqualifiedJoinType.CrossJoin) throw Err(102, "APPLY is not supported");
-                var l = TableRef(u.FirstTableReference, sc); var rr = TableRef(u.SecondTableReference, sc);
-                return $"{l} CROSS JOIN {rr}";
-            }
-            case JoinParenthesisTableReference p: return "(" + TableRef(p.Join, sc) + ")";
         }
         throw Err(102, "Unsupported table source " + r.GetType().Name);
     }
@@ -743,14 +635,11 @@ sealed class Translator
         var w = With(s.WithCtesAndXmlNamespaces, root);
         var spec = s.InsertSpecification;
         var ti = Target(spec.Target, out _) ?? throw Err(208, $"Invalid object name '{((NamedTableReference)spec.Target).SchemaObject.BaseIdentifier.Value}'.");
-        var cols = spec.Columns.Count > 0
-            ? spec.Columns.Select(c => ti.Col(c.MultiPartIdentifier.Identifiers[^1].Value) ?? throw Err(207, $"Invalid column name '{c.MultiPartIdentifier.Identifiers[^1].Value}'.")).ToList()
-            : ti.Cols.Where(c => !c.Identity).ToList();
+        var cols = spec.Columns.Select(c => ti.Col(c.MultiPartIdentifier.Identifiers[^1].Value) ?? throw Err(207, $"Invalid column name '{c.MultiPartIdentifier.Identifiers[^1].Value}'.")).ToList();
         var types = cols.Select(c => c.Type).ToList();
         string src;
         switch (spec.InsertSource)
         {
-            case ValuesInsertSource v when v.IsDefaultValues: src = "DEFAULT VALUES"; break;
             case ValuesInsertSource v:
                 src = "VALUES " + string.Join(", ", v.RowValues.Select(rv =>
                 {
@@ -761,8 +650,7 @@ sealed class Translator
             case SelectInsertSource sel: src = Query(sel.Select, root, types).Sql; break;
             default: throw Err(102, "Unsupported INSERT source");
         }
-        var colList = src == "DEFAULT VALUES" ? "" : "(" + string.Join(", ", cols.Select(c => Q(c.Name))) + ") ";
-        var t = Done($"{w}INSERT INTO {Q(ti.Name)} {colList}{src}");
+        var t = Done($"{w}INSERT INTO {Q(ti.Name)} ({string.Join(", ", cols.Select(c => Q(c.Name)))}) {src}");
         t.Identity = ti.Cols.Any(c => c.Identity);
         return t;
     }
@@ -774,21 +662,8 @@ sealed class Translator
         var spec = s.UpdateSpecification;
         var tname = ((NamedTableReference)spec.Target).SchemaObject.BaseIdentifier.Value;
         var sc = new Scope(root);
-        string fromSql = null, key = null;
-        TableInfo ti;
-        if (spec.FromClause != null)
-        {
-            fromSql = string.Join(", ", spec.FromClause.TableReferences.Select(t => TableRef(t, sc)));
-            var src = sc.Srcs.FirstOrDefault(x => x.Name.Equals(tname, StringComparison.OrdinalIgnoreCase))
-                      ?? throw Err(208, $"Invalid object name '{tname}'.");
-            if (src.Table == null || !E.Tables.TryGetValue(src.Table, out ti)) throw Err(208, $"Invalid object name '{tname}'.");
-            key = Q(src.Name) + ".rowid";
-        }
-        else
-        {
-            ti = Target(spec.Target, out var alias) ?? throw Err(208, $"Invalid object name '{tname}'.");
-            sc.Srcs.Add(new Src { Name = alias ?? ti.Name, Table = ti.Name, Cols = ti.Cols.Select(c => new OutCol(c.Name, c.Type)).ToList() });
-        }
+        var ti = Target(spec.Target, out var alias) ?? throw Err(208, $"Invalid object name '{tname}'.");
+        sc.Srcs.Add(new Src { Name = alias ?? ti.Name, Table = ti.Name, Cols = ti.Cols.Select(c => new OutCol(c.Name, c.Type)).ToList() });
         var where = spec.WhereClause?.SearchCondition != null ? Bool(spec.WhereClause.SearchCondition, sc) : null;
         var sets = new List<string>();
         foreach (var sc0 in spec.SetClauses)
@@ -796,23 +671,11 @@ sealed class Translator
             if (sc0 is not AssignmentSetClause a || a.Column == null) throw Err(102, "Unsupported SET clause");
             var cname = a.Column.MultiPartIdentifier.Identifiers[^1].Value;
             var col = ti.Col(cname) ?? throw Err(207, $"Invalid column name '{cname}'.");
+            if (a.AssignmentKind != AssignmentKind.Equals) throw Err(102, "Unsupported compound assignment");
             var (e, t) = Expr(a.NewValue, sc);
-            if (a.AssignmentKind != AssignmentKind.Equals)
-            {
-                var (ce, ct) = Column(a.Column, sc);
-                (e, t) = a.AssignmentKind switch
-                {
-                    AssignmentKind.AddEquals => ct.IsStr ? ($"({ce} || {e})", ct) : ($"({ce} + {e})", ct),
-                    AssignmentKind.SubtractEquals => ($"({ce} - {e})", ct),
-                    _ => throw Err(102, "Unsupported compound assignment")
-                };
-            }
-            e = Assign(e, t, col.Type);
-            sets.Add(fromSql == null ? $"{Q(col.Name)} = {e}" : $"{Q(col.Name)} = (SELECT {e} FROM {fromSql} WHERE {where ?? "1"} AND {key} = \"__t\".rowid)");
+            sets.Add($"{Q(col.Name)} = {Assign(e, t, col.Type)}");
         }
-        if (fromSql == null)
-            return Done($"{w}UPDATE {Q(ti.Name)}{(sc.Srcs[0].Name != ti.Name ? " AS " + Q(sc.Srcs[0].Name) : "")} SET {string.Join(", ", sets)}{(where != null ? " WHERE " + where : "")}");
-        return Done($"{w}UPDATE {Q(ti.Name)} AS \"__t\" SET {string.Join(", ", sets)} WHERE \"__t\".rowid IN (SELECT {key} FROM {fromSql}{(where != null ? " WHERE " + where : "")})");
+        return Done($"{w}UPDATE {Q(ti.Name)}{(sc.Srcs[0].Name != ti.Name ? " AS " + Q(sc.Srcs[0].Name) : "")} SET {string.Join(", ", sets)}{(where != null ? " WHERE " + where : "")}");
     }
 
     public Translated Delete(DeleteStatement s)
@@ -822,14 +685,6 @@ sealed class Translator
         var spec = s.DeleteSpecification;
         var tname = ((NamedTableReference)spec.Target).SchemaObject.BaseIdentifier.Value;
         var sc = new Scope(root);
-        if (spec.FromClause != null)
-        {
-            var fromSql = string.Join(", ", spec.FromClause.TableReferences.Select(t => TableRef(t, sc)));
-            var src = sc.Srcs.FirstOrDefault(x => x.Name.Equals(tname, StringComparison.OrdinalIgnoreCase))
-                      ?? throw Err(208, $"Invalid object name '{tname}'.");
-            var where0 = spec.WhereClause?.SearchCondition != null ? " WHERE " + Bool(spec.WhereClause.SearchCondition, sc) : "";
-            return Done($"{w}DELETE FROM {Q(src.Table)} WHERE rowid IN (SELECT {Q(src.Name)}.rowid FROM {fromSql}{where0})");
-        }
         var ti = Target(spec.Target, out var alias) ?? throw Err(208, $"Invalid object name '{tname}'.");
         sc.Srcs.Add(new Src { Name = alias ?? ti.Name, Table = ti.Name, Cols = ti.Cols.Select(c => new OutCol(c.Name, c.Type)).ToList() });
         var where = spec.WhereClause?.SearchCondition != null ? " WHERE " + Bool(spec.WhereClause.SearchCondition, sc) : "";
@@ -841,7 +696,6 @@ sealed class Translator
         var name = c.SchemaObjectName.BaseIdentifier.Value;
         var ti = new TableInfo { Name = name };
         var defs = new List<string>();
-        bool pkDone = false;
         var root = new Scope(null);
         foreach (var cd in c.Definition.ColumnDefinitions)
         {
@@ -849,30 +703,20 @@ sealed class Translator
             var t = TType.FromDataType(cd.DataType);
             var col = new ColDef { Name = cd.ColumnIdentifier.Value, Type = t, Identity = cd.IdentityOptions != null };
             ti.Cols.Add(col);
-            bool pk = cd.Constraints.OfType<UniqueConstraintDefinition>().Any(u => u.IsPrimaryKey);
             bool notNull = cd.Constraints.OfType<NullableConstraintDefinition>().Any(n => !n.Nullable);
-            bool unique = cd.Constraints.OfType<UniqueConstraintDefinition>().Any(u => !u.IsPrimaryKey);
             var sb = new StringBuilder(Q(col.Name));
             if (col.Identity)
             {
                 sb.Append(" INTEGER PRIMARY KEY AUTOINCREMENT");
-                pkDone = true;
             }
             else
             {
                 sb.Append(' ').Append(t.Known ? t.ToString().Replace("(max)", "(-1)") : cd.DataType.Name.BaseIdentifier.Value);
-                if (pk) { sb.Append(" PRIMARY KEY"); pkDone = true; }
                 if (notNull) sb.Append(" NOT NULL");
-                if (unique) sb.Append(" UNIQUE");
                 if (cd.DefaultConstraint != null) { var (e, et) = Expr(cd.DefaultConstraint.Expression, root); sb.Append(" DEFAULT (").Append(Assign(e, et, t)).Append(')'); }
                 if (t.IsStr) sb.Append(" COLLATE CI");
             }
             defs.Add(sb.ToString());
-        }
-        foreach (var tc in c.Definition.TableConstraints.OfType<UniqueConstraintDefinition>())
-        {
-            if (tc.IsPrimaryKey && pkDone) continue;
-            defs.Add((tc.IsPrimaryKey ? "PRIMARY KEY (" : "UNIQUE (") + string.Join(", ", tc.Columns.Select(x => Q(x.Column.MultiPartIdentifier.Identifiers[^1].Value))) + ")");
         }
         return ($"CREATE TABLE {Q(name)} ({string.Join(", ", defs)})", ti);
     }

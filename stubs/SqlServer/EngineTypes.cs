@@ -29,14 +29,14 @@ sealed class TType
     public bool IsStr => Known && T == SqlType.NVarChar;
     public bool IsDate => Known && T == SqlType.DateTime;
     public bool IsBin => Known && T == SqlType.VarBinary;
-    public bool IsIntFam => Known && T is SqlType.Int or SqlType.BigInt or SqlType.SmallInt or SqlType.TinyInt;
-    public bool IsNum => Known && (IsIntFam || T is SqlType.Bit or SqlType.Decimal or SqlType.Float or SqlType.Real);
+    public bool IsIntFam => Known && T is SqlType.Int or SqlType.BigInt;
+    public bool IsNum => Known && (IsIntFam || T is SqlType.Bit or SqlType.Decimal or SqlType.Float);
 
     /// <summary>T-SQL data type precedence (higher wins in implicit conversion).</summary>
     public int Rank => !Known ? -1 : T switch
     {
-        SqlType.DateTime => 10, SqlType.Float => 9, SqlType.Real => 8, SqlType.Decimal => 7, SqlType.BigInt => 6,
-        SqlType.Int => 5, SqlType.SmallInt => 4, SqlType.TinyInt => 3, SqlType.Bit => 2, SqlType.NVarChar => 1, _ => 0
+        SqlType.DateTime => 10, SqlType.Float => 9, SqlType.Decimal => 7, SqlType.BigInt => 6,
+        SqlType.Int => 5, SqlType.Bit => 2, SqlType.NVarChar => 1, _ => 0
     };
 
     public static TType Higher(TType a, TType b)
@@ -67,25 +67,15 @@ sealed class TType
     /// <summary>From a type name and its numeric arguments ("nvarchar", [50]); -1 means max.</summary>
     public static TType FromName(string name, IList<int> args)
     {
-        int a0 = args.Count > 0 ? args[0] : 0, a1 = args.Count > 1 ? args[1] : 0;
+        int a0 = args.Count > 0 ? args[0] : 0;
         switch (name.ToLowerInvariant())
         {
             case "int": case "integer": return Int;
             case "bigint": return BigInt;
-            case "smallint": return new TType { T = SqlType.SmallInt };
-            case "tinyint": return new TType { T = SqlType.TinyInt };
             case "bit": return Bit;
-            case "decimal": case "numeric": return Dec(args.Count > 0 ? a0 : 18, a1);
-            case "money": return Dec(19, 4);
-            case "smallmoney": return Dec(10, 4);
-            case "float": return args.Count > 0 && a0 <= 24 ? new TType { T = SqlType.Real } : Float;
-            case "real": return new TType { T = SqlType.Real };
-            case "datetime": case "datetime2": case "smalldatetime": case "date": case "time": case "datetimeoffset": return DateTime;
-            case "varbinary": case "binary": case "image": case "timestamp": case "rowversion": return VarBinary;
-            case "nvarchar": case "varchar": case "nchar": case "char": case "sysname":
+            case "datetime": return DateTime;
+            case "nvarchar": case "varchar":
                 return NVar(args.Count > 0 ? a0 : 0);
-            case "text": case "ntext": case "xml": return NVarMax;
-            case "uniqueidentifier": return NVar(36);
             default: return Unknown;
         }
     }
@@ -114,8 +104,6 @@ sealed class TType
     public static TType OfParam(SqlParam p) => p.Type switch
     {
         SqlType.NVarChar => NVarMax,
-        SqlType.Decimal => Dec(p.Precision == 0 ? 18 : p.Precision, p.Scale),
-        SqlType.VarBinary => VarBinary,
         _ => new TType { T = p.Type }
     };
 }
@@ -236,12 +224,9 @@ static class Conv
     public static object ToStorage(object v) => Norm(v) switch
     {
         null => null,
-        int i => (long)i, short s => (long)s, byte b => (long)b, long l => l, bool b => b ? 1L : 0L,
-        decimal m => m == Math.Truncate(m) && Math.Abs(m) < 1e18m ? (long)m : (double)m,
-        double d => d, float f => (double)f,
+        int i => (long)i, long l => l,
         DateTime dt => DateStr(dt),
-        string s => s, byte[] bytes => bytes,
-        Guid g => g.ToString(),
+        string s => s,
         var o => Convert.ToString(o, Inv)
     };
 
@@ -263,12 +248,12 @@ static class Conv
                 string s;
                 if ((src.IsDate || v is DateTime) && TryDate(v, out var d)) s = DateText(d, style);
                 else if (src.Known && src.T == SqlType.Decimal && v is not string) s = ToDecimal(v).ToString("F" + src.Scale, Inv);
-                else if (src.Known && src.T is SqlType.Float or SqlType.Real && v is double f) s = FloatText(f);
+                else if (src.Known && src.T == SqlType.Float && v is double f) s = FloatText(f);
                 else s = Str(v);
                 if (dst.Len > 0 && s.Length > dst.Len) s = s[..dst.Len];
                 return s;
             }
-            case SqlType.Int: case SqlType.BigInt: case SqlType.SmallInt: case SqlType.TinyInt:
+            case SqlType.Int: case SqlType.BigInt:
                 if (v is string str && str.Contains('.') && decimal.TryParse(str.Trim(), NumberStyles.Float, Inv, out _))
                     throw new SqlErrorException(245, $"Conversion failed when converting the nvarchar value '{str}' to data type int.");
                 if (src.IsDate && v is string) return ToLong(ToDate(v), "int");
@@ -282,7 +267,7 @@ static class Conv
                 return v is double dd ? (dd != 0 ? 1L : 0L) : ToLong(v, "bit") != 0 ? 1L : 0L;
             case SqlType.Decimal:
                 return Store(src.IsDate ? (decimal)ToDouble(ToDate(v)) : ToDecimal(v), dst.Scale);
-            case SqlType.Float: case SqlType.Real:
+            case SqlType.Float:
                 return src.IsDate ? ToDouble(ToDate(v)) : ToDouble(v);
             case SqlType.DateTime:
                 return DateStr(v is long or double ? ToDate(v) : ToDate(v));
@@ -302,18 +287,6 @@ static class Conv
     public static string DateText(DateTime d, int style) => style switch
     {
         20 or 120 => d.ToString("yyyy-MM-dd HH:mm:ss", Inv),
-        21 or 121 or 25 => d.ToString("yyyy-MM-dd HH:mm:ss.fff", Inv),
-        23 => d.ToString("yyyy-MM-dd", Inv),
-        8 or 108 or 24 => d.ToString("HH:mm:ss", Inv),
-        112 => d.ToString("yyyyMMdd", Inv),
-        111 => d.ToString("yyyy/MM/dd", Inv),
-        102 => d.ToString("yyyy.MM.dd", Inv),
-        101 => d.ToString("MM/dd/yyyy", Inv),
-        103 => d.ToString("dd/MM/yyyy", Inv),
-        126 => d.ToString("yyyy-MM-ddTHH:mm:ss.fff", Inv),
-        127 => d.ToString("yyyy-MM-ddTHH:mm:ss.fff", Inv),
-        114 => d.ToString("HH:mm:ss:fff", Inv),
-        9 or 109 => d.ToString("MMM ", Inv) + d.Day.ToString(Inv).PadLeft(2) + d.ToString(" yyyy h:mm:ss:ffftt", Inv),
         _ => d.ToString("MMM ", Inv) + d.Day.ToString(Inv).PadLeft(2) + d.ToString(" yyyy ", Inv) + d.ToString("h:mmtt", Inv).PadLeft(7),
     };
 
@@ -326,12 +299,9 @@ static class Conv
         {
             case SqlType.Int: return checked((int)ToLong(v is double d0 ? Math.Round(d0, 9) : v));
             case SqlType.BigInt: return ToLong(v, "bigint");
-            case SqlType.SmallInt: return checked((short)ToLong(v, "smallint"));
-            case SqlType.TinyInt: return checked((byte)ToLong(v, "tinyint"));
             case SqlType.Bit: return (long)Convert_(v, TType.Unknown, TType.Bit) != 0;
             case SqlType.Decimal: return Math.Round(ToDecimal(v), c.Scale, MidpointRounding.AwayFromZero);
             case SqlType.Float: return ToDouble(v);
-            case SqlType.Real: return (float)ToDouble(v);
             case SqlType.DateTime: return ToDate(v);
             case SqlType.VarBinary: return v is byte[] b ? b : Encoding.Unicode.GetBytes(Str(v));
             default: return v is byte[] b2 ? Encoding.Unicode.GetString(b2) : Str(v);

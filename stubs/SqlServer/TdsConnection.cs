@@ -142,9 +142,8 @@ sealed class TdsConnection
         if (session == null) throw new InvalidOperationException("not logged in");
         if ((status & 0x08) != 0 || ((status & 0x10) != 0 && !session.InTransaction))
         {
-            bool had = session.InTransaction;
             session.Reset();
-            TransactionChanged(had, true);
+            if (transaction != null) EndedTransaction(false);
         }
         switch (type)
         {
@@ -219,7 +218,6 @@ sealed class TdsConnection
             return;
         }
 
-        bool had = session.InTransaction;
         BatchResult result;
         m = BulkMetadataQuery.Match(sql);
         if (m.Success)
@@ -233,7 +231,6 @@ sealed class TdsConnection
         else result = Execute(sql, Array.Empty<SqlParam>());
 
         Results(result, TokDone);
-        TransactionChanged(had, result.Error != null);
         FinalDone(TokDone, result.Error != null, false);
     }
 
@@ -336,14 +333,6 @@ sealed class TdsConnection
 
     // ---- transactions ----
 
-    /// <summary>Tells the client when a statement or request began or ended the session's transaction.</summary>
-    void TransactionChanged(bool had, bool failed)
-    {
-        bool has = session.InTransaction;
-        if (has && (!had || transaction == null)) BeganTransaction();
-        else if (!has && transaction != null) EndedTransaction(!failed);
-    }
-
     void BeganTransaction()
     {
         transaction = BitConverter.GetBytes(Interlocked.Increment(ref lastTransactionId));
@@ -370,18 +359,9 @@ sealed class TdsConnection
                 break;
             case 7: // TM_COMMIT_XACT
             case 8: // TM_ROLLBACK_XACT
-            {
-                r.BVarChar();
-                bool beginNew = !r.AtEnd && (r.Byte() & 0x01) != 0;
                 if (request == 7) session.Commit(); else session.Rollback();
                 if (transaction != null) EndedTransaction(request == 7);
-                if (beginNew)
-                {
-                    session.BeginTransaction();
-                    BeganTransaction();
-                }
                 break;
-            }
             default:
                 throw new NotSupportedException($"transaction manager request {request} is not supported by this stand-in");
         }
@@ -419,8 +399,8 @@ sealed class TdsConnection
             {
                 var p = new RpcParam { Name = r.BVarChar() };
                 p.Output = (r.Byte() & 0x01) != 0;
-                p.Type = TdsTypeInfo.Read(r, false);
-                p.Value = p.Type.ReadValue(r, false);
+                p.Type = TdsTypeInfo.Read(r);
+                p.Value = p.Type.ReadValue(r);
                 ps.Add(p);
             }
             bool more = !r.AtEnd;
@@ -431,43 +411,10 @@ sealed class TdsConnection
 
     void RunProc(string proc, List<RpcParam> ps, bool more)
     {
-        string bare = proc.Trim().TrimStart('[').TrimEnd(']');
-        if (bare.StartsWith("sys.", StringComparison.OrdinalIgnoreCase) || bare.StartsWith("sys].[", StringComparison.OrdinalIgnoreCase))
-            bare = bare.Substring(bare.IndexOf('.') + 1).TrimStart('[');
-
-        if (bare.Equals("sp_reset_connection", StringComparison.OrdinalIgnoreCase))
-        {
-            bool open = session.InTransaction;
-            session.Reset();
-            TransactionChanged(open, true);
-            w.ReturnStatus(0);
-            FinalDone(TokDoneProc, false, more);
-            return;
-        }
-
-        string sql;
-        int first; // index of the first parameter passed to the statement
-        if (bare.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
-        {
-            if (ps.Count == 0) throw new SqlErrorException(201, "Procedure or function 'sp_executesql' expects parameter '@statement', which was not supplied.");
-            sql = ps[0].Value as string ?? "";
-            first = ps.Count > 1 ? 2 : 1;
-        }
-        else if (proc.StartsWith('#'))
-            throw new NotSupportedException($"RPC procedure id {proc.Substring(1)} is not supported by this stand-in");
-        else
-        {
-            // A stored procedure called by name (CommandType.StoredProcedure): run it as an EXEC statement.
-            var sb = new StringBuilder("EXEC ").Append(proc);
-            for (int i = 0; i < ps.Count; i++)
-            {
-                if (string.IsNullOrEmpty(ps[i].Name)) throw new NotSupportedException("unnamed RPC parameters are not supported by this stand-in");
-                sb.Append(i == 0 ? " " : ", ").Append(ps[i].Name).Append(" = ").Append(ps[i].Name);
-                if (ps[i].Output) sb.Append(" OUTPUT");
-            }
-            sql = sb.ToString();
-            first = 0;
-        }
+        if (proc != "sp_executesql") throw new NotSupportedException($"RPC procedure {proc} is not supported by this stand-in");
+        if (ps.Count == 0) throw new SqlErrorException(201, "Procedure or function 'sp_executesql' expects parameter '@statement', which was not supplied.");
+        string sql = ps[0].Value as string ?? "";
+        int first = ps.Count > 1 ? 2 : 1; // index of the first parameter passed to the statement
 
         var args = new List<SqlParam>();
         var outputs = new List<(int ordinal, RpcParam p, SqlParam sp)>();
@@ -480,27 +427,21 @@ sealed class TdsConnection
                 Type = p.Type.SqlType,
                 Value = p.Value,
                 IsOutput = p.Output,
-                Precision = p.Type.Precision,
-                Scale = p.Type.Scale,
             };
             args.Add(sp);
             if (p.Output) outputs.Add((i, p, sp));
         }
 
-        bool had = session.InTransaction;
         var result = Execute(sql, args);
         Results(result, TokDoneInProc);
-        TransactionChanged(had, result.Error != null);
         if (result.Error == null)
         {
-            int status = 0;
-            if (result.OutputValues.TryGetValue("@RETURN_VALUE", out var rv) && rv != null) status = Convert.ToInt32(rv);
-            w.ReturnStatus(status);
+            w.ReturnStatus(0);
             foreach (var (ordinal, p, sp) in outputs)
             {
                 object value = result.OutputValues.TryGetValue(sp.Name, out var v) ? v : sp.Value;
                 if (value is DBNull) value = null;
-                var wire = TdsWire.For(sp.Type, sp.Type == SqlType.Decimal && sp.Precision == 0 ? (byte)18 : sp.Precision, sp.Scale, new[] { value });
+                var wire = TdsWire.For(sp.Type, 0, 0, new[] { value });
                 if (!wire.Plp && p.Type.Plp) wire.Plp = true;
                 w.ReturnValue(ordinal, p.Name, wire, value);
             }
@@ -530,10 +471,10 @@ sealed class TdsConnection
                 for (int i = 0; i < n; i++)
                 {
                     r.UInt(); r.UShort(); // user type, flags
-                    var t = TdsTypeInfo.Read(r, true);
+                    var t = TdsTypeInfo.Read(r);
                     string name = r.BVarChar();
                     types.Add(t);
-                    columns.Add(new ColumnInfo(name, t.SqlType) { Precision = t.Precision, Scale = t.Scale });
+                    columns.Add(new ColumnInfo(name, t.SqlType));
                 }
             }
             else if (token == 0xD1 || token == 0xD2)
@@ -541,14 +482,13 @@ sealed class TdsConnection
                 byte[] nulls = token == 0xD2 ? r.Bytes((types.Count + 7) / 8) : null;
                 var row = new object[types.Count];
                 for (int i = 0; i < types.Count; i++)
-                    row[i] = nulls != null && (nulls[i / 8] & (1 << (i % 8))) != 0 ? null : types[i].ReadValue(r, true);
+                    row[i] = nulls != null && (nulls[i / 8] & (1 << (i % 8))) != 0 ? null : types[i].ReadValue(r);
                 rows.Add(row);
             }
             else if (token == 0xFD) break; // DONE ends the rows (SqlClient writes it with a 4-byte count)
             else throw new InvalidDataException($"unexpected token 0x{token:X2} in bulk load");
         }
 
-        bool had = session.InTransaction;
         int count;
         try
         {
@@ -557,11 +497,9 @@ sealed class TdsConnection
         catch (SqlErrorException e)
         {
             w.Error(e.Number, e.Message, ServerName);
-            TransactionChanged(had, true);
             FinalDone(TokDone, true, false);
             return;
         }
-        TransactionChanged(had, false);
         ushort status = TdsWriter.DoneCount;
         if (session.InTransaction) status |= TdsWriter.DoneInXact;
         w.Done(TokDone, status, 0, count);

@@ -139,12 +139,9 @@ sealed class TdsWriter
         {
             case SqlType.Int: Byte(0x26); Byte(4); break;
             case SqlType.BigInt: Byte(0x26); Byte(8); break;
-            case SqlType.SmallInt: Byte(0x26); Byte(2); break;
-            case SqlType.TinyInt: Byte(0x26); Byte(1); break;
             case SqlType.Bit: Byte(0x68); Byte(1); break;
             case SqlType.Decimal: Byte(0x6A); Byte(17); Byte(w.Precision); Byte(w.Scale); break;
             case SqlType.Float: Byte(0x6D); Byte(8); break;
-            case SqlType.Real: Byte(0x6D); Byte(4); break;
             case SqlType.DateTime: Byte(0x6F); Byte(8); break;
             case SqlType.NVarChar: Byte(0xE7); UShort(w.Plp ? 0xFFFF : 8000); Bytes(Collation); break;
             case SqlType.VarBinary: Byte(0xA5); UShort(w.Plp ? 0xFFFF : 8000); break;
@@ -159,11 +156,8 @@ sealed class TdsWriter
         {
             case SqlType.Int: if (v == null) Byte(0); else { Byte(4); Int(Convert.ToInt32(v)); } break;
             case SqlType.BigInt: if (v == null) Byte(0); else { Byte(8); Long(Convert.ToInt64(v)); } break;
-            case SqlType.SmallInt: if (v == null) Byte(0); else { Byte(2); UShort(Convert.ToInt16(v)); } break;
-            case SqlType.TinyInt: if (v == null) Byte(0); else { Byte(1); Byte(Convert.ToByte(v)); } break;
             case SqlType.Bit: if (v == null) Byte(0); else { Byte(1); Byte(ToBool(v) ? (byte)1 : (byte)0); } break;
             case SqlType.Float: if (v == null) Byte(0); else { Byte(8); Bytes(BitConverter.GetBytes(Convert.ToDouble(v))); } break;
-            case SqlType.Real: if (v == null) Byte(0); else { Byte(4); Bytes(BitConverter.GetBytes(Convert.ToSingle(v))); } break;
             case SqlType.Decimal:
                 if (v == null) { Byte(0); break; }
                 var (neg, m) = TdsDecimal.ToWire(ToDecimal(v), w.Scale);
