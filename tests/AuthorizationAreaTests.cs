@@ -22,27 +22,12 @@ namespace SELVOLIN.MSS.Tests
     {
         private const string Op = "NHSYS";
 
-        private static string Ok(string answer)
-        {
-            var j = Json(answer);
-            Assert.True((int)j["status"] == 0, answer);
-            return (string)j["message"];
-        }
-
         private static string No(int person)
         {
             using (var db = new NHDbContext())
             {
                 return db.C002.Single(x => x.ID == person).C002001;
             }
-        }
-
-        /// <summary>A building node (A009) under parent code A009007, made by BuildingFloorService; answers its code.</summary>
-        private static int Building(int parent)
-        {
-            var ps = Edit<BuildingFloorDataRequestAddData>("A", out string col, out _, "A009002", "楼" + U(), "A009003", "1", "A009004", "1",
-                "A009007", parent.ToString(), "A009005", "1");
-            return int.Parse(Ok(new BuildingFloorService().AddBuildingFloor(col, ps, Op, "", "")));
         }
 
         // J28 AccreditDepartService
@@ -53,8 +38,8 @@ namespace SELVOLIN.MSS.Tests
             string code = U();
             int depart = AddDepart(code);
             int person = AddPerson(depart, null, "甲");
-            int top = Building(0);
-            int floor = Building(top);
+            int top = AddFloor("楼" + U(), 0);
+            int floor = AddFloor("楼" + U(), top);
             int point = AddPoint(U(), 7, floor, 1, "", AddDevice(U()));
 
             string[] free = { "B016016", "=,1", "Operator", Op };
@@ -75,7 +60,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(point, (int)row["ID"]);
             Assert.Equal(1, (int)row["B016007"]);
             Assert.Equal(1, (int)row["DeviceCount"]);
-            ps = Table<AccreditDepartRelatedDevicePointRequestTableData>(out bw, out _, out _, "B016011", "in," + Building(0));
+            ps = Table<AccreditDepartRelatedDevicePointRequestTableData>(out bw, out _, out _, "B016011", "in," + AddFloor("楼" + U(), 0));
             Assert.Empty(Data(service.GetAccreditDepartRelatedDevicePointTable(depart, bw, ps, 1, 10)));
 
             Assert.Contains(Data(service.GetAccreditDepartRelatedDevicePointBindTable(7)), r => (string)r["C001001"] == code);
@@ -94,8 +79,8 @@ namespace SELVOLIN.MSS.Tests
         public void PointListFiltersByBuildingSubtreeAndExports()
         {
             var service = new AccreditDevicePointService();
-            int top = Building(0);
-            int floor = Building(top);
+            int top = AddFloor("楼" + U(), 0);
+            int floor = AddFloor("楼" + U(), top);
             int point = AddPoint(U(), 7, floor, 1, "", AddDevice(U()), AddDevice(U()));
             AdminToken();
             int admin;
@@ -104,7 +89,7 @@ namespace SELVOLIN.MSS.Tests
                 admin = db.A004.Single(a => a.A004001 == "admin").ID;
             }
             int first = AddPoint(U(), 7, top, 1, admin.ToString());
-            AddPoint(U(), 7, Building(0), 1, "");
+            AddPoint(U(), 7, AddFloor("楼" + U(), 0), 1, "");
             string name;
             using (var db = new NHDbContext())
             {

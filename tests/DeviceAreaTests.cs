@@ -38,15 +38,6 @@ namespace SELVOLIN.MSS.Tests
             Assert.StartsWith(code, (string)j["message"]);
         }
 
-        /// <summary>Adds a building/floor node through BuildingFloorService; answers its ID (= its code A009001).</summary>
-        private static int AddFloor(string name, int parent)
-        {
-            var p = Edit<BuildingFloorDataRequestAddData>("A", out string c, out _, "A009002", name, "A009003", "1", "A009004", "0", "A009007", parent.ToString(), "A009005", "1");
-            var j = Json(new BuildingFloorService().AddBuildingFloor(c, p, Op, Ip, InterfacePath));
-            Assert.True((int)j["status"] == 0, j.ToString());
-            return (int)j["message"];
-        }
-
         /// <summary>Adds a transit time (time zone) through TransitTimesService; answers its ID.</summary>
         private static int AddTimes(string name, int protocol, string content = "")
         {

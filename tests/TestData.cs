@@ -4,9 +4,11 @@ using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Model;
 using SELVOLIN.MSS.Model.Device;
 using SELVOLIN.MSS.Model.Personnel;
+using SELVOLIN.MSS.Model.System;
 using SELVOLIN.MSS.Service;
 using SELVOLIN.MSS.Service.Device;
 using SELVOLIN.MSS.Service.Personnel;
+using SELVOLIN.MSS.Service.System;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -37,6 +39,13 @@ namespace SELVOLIN.MSS.Tests
         public static JArray Data(string answer)
         {
             return (JArray)Json(answer)["data"];
+        }
+
+        /// <summary>Checks that an answer is a success; answers its message.</summary>
+        public static string Ok(string answer)
+        {
+            Assert.True((int)Json(answer)["status"] == 0, answer);
+            return Msg(answer);
         }
 
         /// <summary>A unique text for names and codes.</summary>
@@ -107,9 +116,7 @@ namespace SELVOLIN.MSS.Tests
         {
             SqlParameter[] ps = Edit<DepartInfoRequestAddData>("A", out string column, out string where, "C001001", code, "C001002", name ?? "部门" + code,
                 "C001003", "1", "C001004", parent, "C001005", "1", "C001006", max.ToString(), "C001007", "0", "C001008", "", "C001009", "0");
-            var answer = Json(new DepartInfoService().AddDepartInfo(column, where, ps, "admin", "", ""));
-            Assert.True((int)answer["status"] == 0, answer.ToString());
-            return int.Parse((string)answer["message"]);
+            return int.Parse(Ok(new DepartInfoService().AddDepartInfo(column, where, ps, "admin", "", "")));
         }
 
         /// <summary>Enters a person through PersonnelEntryService; fields given as key, value override the
@@ -131,9 +138,7 @@ namespace SELVOLIN.MSS.Tests
         public static int AddPerson(int departId, string number = null, string name = null, params string[] fields)
         {
             number = number ?? "P" + U();
-            var answer = Json(Enter(departId, number, name ?? "name" + number, fields));
-            Assert.True((int)answer["status"] == 0, answer.ToString());
-            return int.Parse((string)answer["message"]);
+            return int.Parse(Ok(Enter(departId, number, name ?? "name" + number, fields)));
         }
 
         /// <summary>A device with the serial, made by DeviceInfoService; answers its ID.</summary>
@@ -142,12 +147,19 @@ namespace SELVOLIN.MSS.Tests
             SqlParameter[] ps2 = Edit<DeviceInfoRequestAddData_B002>("A", out string column2, out _, "B002002", "dev" + sn, "B002004", sn, "B002005", auth,
                 "B002006", kind.ToString(), "B002019", "0", "B002021", "0", "B002022", protocol.ToString(), "B002023", "0", "B002025", "0", "IsForAttendance", attendance.ToString());
             SqlParameter[] ps3 = Edit<DeviceInfoRequestAddData_B003>("A", out string column3, out _, "B002ID", "0", "B003001", "1", "B003011", "0", "B003012", "0", "B003013", push.ToString());
-            var answer = Json(new DeviceInfoService().AddDeviceInfo(column2, ps2, column3, ps3, "admin", "", ""));
-            Assert.True((int)answer["status"] == 0, answer.ToString());
+            Ok(new DeviceInfoService().AddDeviceInfo(column2, ps2, column3, ps3, "admin", "", ""));
             using (var db = new NHDbContext())
             {
                 return db.B002.Single(x => x.B002004 == sn).ID;
             }
+        }
+
+        /// <summary>A building or floor node (A009) under the parent code, made by BuildingFloorService; answers its code.</summary>
+        public static int AddFloor(string name, int parent)
+        {
+            SqlParameter[] ps = Edit<BuildingFloorDataRequestAddData>("A", out string column, out _, "A009002", name, "A009003", "1", "A009004", "0",
+                "A009007", parent.ToString(), "A009005", "1");
+            return int.Parse(Ok(new BuildingFloorService().AddBuildingFloor(column, ps, "admin", "", "")));
         }
 
         /// <summary>A device point named "pt" + code, of a type, in an area, with all staff (B016016 0) or not (1)
@@ -158,8 +170,7 @@ namespace SELVOLIN.MSS.Tests
                 "B016004", "0", "B016005", area.ToString(), "B016006", "0", "B016010", "", "B016011", "", "B016012", "", "B016013", "", "B016014", "", "B016015", "0",
                 "B016016", allStaff.ToString(), "B018001", admins);
             var points = new DevicePointService();
-            var answer = Json(points.AddDevicePoint(column, ps, "admin", "", ""));
-            Assert.True((int)answer["status"] == 0, answer.ToString());
+            Ok(points.AddDevicePoint(column, ps, "admin", "", ""));
             int id;
             using (var db = new NHDbContext())
             {
@@ -167,8 +178,7 @@ namespace SELVOLIN.MSS.Tests
             }
             if (devices.Length > 0)
             {
-                answer = Json(points.SaveDevicePointDeviceInfo(id, string.Join(",", devices), "admin", "", ""));
-                Assert.True((int)answer["status"] == 0, answer.ToString());
+                Ok(points.SaveDevicePointDeviceInfo(id, string.Join(",", devices), "admin", "", ""));
             }
             return id;
         }
