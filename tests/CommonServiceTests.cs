@@ -4,6 +4,7 @@ using SELVOLIN.MSS.Entity.System;
 using SELVOLIN.MSS.Service;
 using System;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using static SELVOLIN.MSS.Tests.TestData;
 
@@ -108,6 +109,22 @@ namespace SELVOLIN.MSS.Tests
             string second = (string)Json(service.GetDocumentNumber(type))["message"];
             Assert.Equal(type + day + "00001", first);
             Assert.Equal(type + day + "00002", second);
+        }
+
+        [Fact]
+        public void DocumentNumbersAskedAtOnceAreAllDifferent()
+        {
+            string type = "C" + (char)('A' + new Random().Next(26));
+            var numbers = new string[20];
+            var start = new Barrier(numbers.Length);
+            var threads = Enumerable.Range(0, numbers.Length).Select(i => new Thread(() =>
+            {
+                start.SignalAndWait();
+                numbers[i] = (string)Json(service.GetDocumentNumber(type))["message"];
+            })).ToList();
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+            Assert.Equal(numbers.Length, numbers.Distinct().Count());
         }
     }
 }

@@ -18,6 +18,8 @@ namespace SELVOLIN.MSS.Service
         /// </summary>
         private string UnionNameDB = BaseGlobals.UnionNameDB;
 
+        private static readonly object DocumentNumberLock = new object();
+
         /// <summary>
         /// 請求測試
         /// </summary>
@@ -74,7 +76,7 @@ namespace SELVOLIN.MSS.Service
                     //初始化系統用戶
                     if (db.A004.Where(i => i.A004001.ToUpper() == "NHSYS").FirstOrDefault() == null)
                     {
-                        string pwd = SHAHelper.EncryptPassword("123456");
+                        string pwd = SHAHelper.EncryptPassword(ConfigurationHelper.GetConfigurationValue("InitUserPassword"));
                         string userSql = "Insert Into A004(A002ID, A004001, A004002, A004003, A004004, A004005, A004006, A004007, A004008, A004009, A004010, A004011, A004012, A004013, A004014, A004015, A004016, Creator,CreateTime)\r\n                        Values(0, 'NHSYS', '系统维护员', '" + pwd + "', 'sysadmin@mail.example', getdate(), '2050-01-01', 1, 10, '', getdate(), '', '13899999999', 1, 0, '', 0, 'NHSYS',getdate());";
                         userSql = userSql + "Insert Into A004(A002ID, A004001, A004002, A004003, A004004, A004005, A004006, A004007, A004008, A004009, A004010, A004011, A004012, A004013, A004014, A004015, A004016, Creator,CreateTime)\r\n                        Values(0, 'admin', '超级管理员', '" + pwd + "', 'admin@mail.example', getdate(), '2050-01-01', 1, 10, '', getdate(), '', '13999999999', 1, 0, '', 0, 'NHSYS',getdate());";
                         db.Database.ExecuteSqlCommand(userSql);
@@ -116,10 +118,11 @@ namespace SELVOLIN.MSS.Service
                     sql = "select top 1 * from dbo.A011";
                     sql = sql.Replace("dbo.", UnionNameDB);
                     var cardInfo = db.Database.SqlQuery<A011>(sql).FirstOrDefault();
-                    // In union mode, no check is made for an empty A011 table, so a missing row
-                    // throws here.
-                    cardType = cardInfo.A011004;
-                    cardSector = cardInfo.A011005;
+                    if (cardInfo != null)
+                    {
+                        cardType = cardInfo.A011004;
+                        cardSector = cardInfo.A011005;
+                    }
                 }
 
                 PlatformParaResponseModel responseModel = new PlatformParaResponseModel()
@@ -155,7 +158,7 @@ namespace SELVOLIN.MSS.Service
         {
             using (var db = new NHDbContext())
             {
-                var user = db.A004.Where(i => i.A004001 == userCode).FirstOrDefault();
+                var user = db.Database.SqlQuery<A004>("select * from dbo.A004 where A004001=@userCode".Replace("dbo.", UnionNameDB), new SqlParameter("@userCode", userCode ?? "")).FirstOrDefault();
                 if(user == null)
                 {
                     //賬號不存在
@@ -177,7 +180,7 @@ namespace SELVOLIN.MSS.Service
                 // The token is date-time based, in the yyyyMMddHHmmss form. Storing it replaces
                 // the user's previous token, so an older session fails its next token check.
                 string token = GenerateRandomCode.CreateDateTimeRandomCode("yyyyMMddHHmmss", 14); //系統生成唯一的Token
-                db.Database.ExecuteSqlCommand("Update A004 Set A004015=@token,A004010=getdate() Where A004001=@userCode",
+                db.Database.ExecuteSqlCommand("Update dbo.A004 Set A004015=@token,A004010=getdate() Where A004001=@userCode".Replace("dbo.", UnionNameDB),
                     new SqlParameter("@token", token ?? ""), new SqlParameter("@userCode", userCode ?? ""));
                 
                 return ResponseSuccessInfo(token);
@@ -434,29 +437,33 @@ namespace SELVOLIN.MSS.Service
                 // each type on each calendar day.
                 string timeStamp = DateTime.Now.ToString("yyyyMMdd");
                 string documentNumber = "";
-                var code = NHRedisCache.Get("DocumentNumber:" + timeStamp + ":" + type);
-                // The first request of the day for a type, or one after the key has expired,
-                // starts again at 00001.
-                if (string.IsNullOrEmpty(code))
+                // One request at a time reads and writes the number, so no two callers get the same one.
+                lock (DocumentNumberLock)
                 {
-                    documentNumber = type + timeStamp + "00001";
-                }
-                else
-                {
-                    // Assumes the cached value is the previous number, so Substring(10) skips a
-                    // two-character type plus the eight-digit date; e.g. "AB2024010100007" gives
-                    // 7, then "0000008" is cut to its last five digits, "00008". Any other type
-                    // length shifts the cut.
-                    string temp = "00000" + (int.Parse(code.Substring(10)) + 1);
-                    documentNumber = type + timeStamp + temp.Substring(temp.Length - 5);
-                }
+                    var code = NHRedisCache.Get("DocumentNumber:" + timeStamp + ":" + type);
+                    // The first request of the day for a type, or one after the key has expired,
+                    // starts again at 00001.
+                    if (string.IsNullOrEmpty(code))
+                    {
+                        documentNumber = type + timeStamp + "00001";
+                    }
+                    else
+                    {
+                        // Assumes the cached value is the previous number, so Substring(10) skips a
+                        // two-character type plus the eight-digit date; e.g. "AB2024010100007" gives
+                        // 7, then "0000008" is cut to its last five digits, "00008". Any other type
+                        // length shifts the cut.
+                        string temp = "00000" + (int.Parse(code.Substring(10)) + 1);
+                        documentNumber = type + timeStamp + temp.Substring(temp.Length - 5);
+                    }
 
-                // The key holds the last number issued for this type and day and expires after
-                // 86400 seconds. If the cache write fails, an empty number is returned instead of
-                // one that was never recorded.
-                if (!NHRedisCache.Insert("DocumentNumber:" + timeStamp + ":" + type, documentNumber, 86400))
-                {
-                    documentNumber = "";
+                    // The key holds the last number issued for this type and day and expires after
+                    // 86400 seconds. If the cache write fails, an empty number is returned instead of
+                    // one that was never recorded.
+                    if (!NHRedisCache.Insert("DocumentNumber:" + timeStamp + ":" + type, documentNumber, 86400))
+                    {
+                        documentNumber = "";
+                    }
                 }
                 BaseResponseModel responseModel = new BaseResponseModel()
                 {

@@ -87,8 +87,8 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                         }
                         else if (item.type == 13)//打开调试模式
                         {
-                            //调试密码采用默认123456
-                            string pwd = SHAHelper.EncryptPassword("123456");
+                            //调试密码取自配置DeviceDebugPassword
+                            string pwd = SHAHelper.EncryptPassword(ConfigurationHelper.GetConfigurationValue("DeviceDebugPassword"));
                             item.content = "{\"passWord\":\"" + pwd + "\"}";
                         }
                     });
