@@ -273,7 +273,8 @@ namespace SELVOLIN.MSS.Tests
             IDatabase redis = ConnectionMultiplexer.Connect(ConfigurationManager.AppSettings["RedisServer"]).GetDatabase(1);
             redis.StringSet("LoginUser:" + name.ToUpper(), "{}");
             Assert.True(service.updateLoginUserRedis(change));
-            Assert.Equal("654321", (string)Json(redis.StringGet("LoginUser:" + name.ToUpper()))["newPdw"]);
+            var cached = Json(redis.StringGet("LoginUser:" + name.ToUpper()));
+            Assert.Equal(new[] { name, "P", null }, new[] { (string)cached["A004001"], (string)cached["A004002"], (string)cached["newPdw"] });
         }
 
         [Fact]
@@ -305,7 +306,8 @@ namespace SELVOLIN.MSS.Tests
                 // DateTime.Now is written as text, to the second.
                 Assert.InRange(updated, before.AddTicks(-before.Ticks % TimeSpan.TicksPerSecond), after);
             }
-            // The operator's own view: allotted menus (A005001 0 at the top, 1 below).
+            // The operator's own view: the allotted menus (A005001 1).
+            Ok(service.SaveOperatorInfoAllotMenuPermissions(menu[1] + "," + menu[2], id, Op, Ip, ""));
             node = Data(service.GetOperatorInfoMenuFunctionTree(id, name, menu[0])).Single();
             Assert.Equal(new[] { menu[1], menu[2] }, new[] { (int)node["ID"], (int)node["children"].Single()["ID"] });
 
@@ -315,6 +317,8 @@ namespace SELVOLIN.MSS.Tests
             var departs = Data(service.GetOperatorInfoDepartInfoTree(id));
             var mine = departs.Single(d => (int)d["ID"] == top);
             Assert.Equal(new[] { 0, sub, 1 }, new[] { (int)mine["IsCheck"], (int)mine["children"].Single()["ID"], (int)mine["children"][0]["IsCheck"] });
+            Assert.Equal("00000003", Msg(service.SaveOperatorInfoAuditDepart("", id, Op, Ip, "")));
+            Assert.Equal(0, (int)Data(service.GetOperatorInfoDepartInfoTree(id)).Single(d => (int)d["ID"] == top)["children"][0]["IsCheck"]);
         }
 
         [Fact]
@@ -440,6 +444,7 @@ namespace SELVOLIN.MSS.Tests
             var node = Data(service.GetDepartGroupDepartInfoTree(group)).Single(d => (int)d["ID"] == top);
             Assert.Equal(new[] { 0, sub, 1 }, new[] { (int)node["IsCheck"], (int)node["children"].Single()["ID"], (int)node["children"][0]["IsCheck"] });
             Assert.Equal("01050003", Msg(service.SaveDepartGroupRelatedDepart(group, "999999", Op, Ip, "")));
+            Assert.Equal(1, (int)Data(service.GetDepartGroupDepartInfoTree(group)).Single(d => (int)d["ID"] == top)["children"][0]["IsCheck"]);
 
             Assert.Equal("00000003", Msg(service.SaveDepartGroupRelatedDepart(group, sub.ToString(), Op, Ip, "")));
             Assert.Equal("00000014", Msg(service.DeleteDepartGroup(group.ToString(), Op, Ip, "")));

@@ -126,10 +126,12 @@ namespace SELVOLIN.MSS.Service.System
                 }
                 // 转换
                 byte[] excelData = ExcelExportHelper.ExportExcel(returnTable, "01050001", false, fieldNameArr);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(excelData, 0, excelData.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(excelData, 0, excelData.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace(@"\", @"/"));
             }
@@ -214,6 +216,7 @@ namespace SELVOLIN.MSS.Service.System
         public string SaveDepartGroupRelatedDepart(int A002ID, string ids, string Operator, string OperatorIP, string interfacePath)
         {
             using (var db = new NHDbContext())
+            using (var transaction = db.Database.BeginTransaction())
             {
                 string sql = $"DELETE FROM dbo.A003 WHERE A002ID=@A002ID";
                 db.Database.ExecuteSqlCommand(sql, new SqlParameter("@A002ID", A002ID));
@@ -230,6 +233,7 @@ namespace SELVOLIN.MSS.Service.System
                         return CommonService.ResponseErrorInfo("01050003");
                     }
                 }
+                transaction.Commit();
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo("00000003");
             }

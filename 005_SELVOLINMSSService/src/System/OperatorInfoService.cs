@@ -98,10 +98,12 @@ namespace SELVOLIN.MSS.Service.System
                 // 获取导出数据
                 byte[] data = ExcelExportHelper.ExportExcel(dt, "01040001", false, headers);
 
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(data, 0, data.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(data, 0, data.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 // 保存日志
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
@@ -287,7 +289,11 @@ namespace SELVOLIN.MSS.Service.System
             RedisHelper redisHelper = new RedisHelper(1);
             if (redisHelper.KeyExists("LoginUser:" + loginUser.A004001.ToUpper()))
             {
-                var lc = JsonHelper.ToJson(loginUser);
+                string lc;
+                using (NHDbContext context = new NHDbContext())
+                {
+                    lc = JsonHelper.ToJson(context.A004.Where(x => x.A004001 == loginUser.A004001).FirstOrDefault());
+                }
                 if (!redisHelper.StringSet("LoginUser:" + loginUser.A004001.ToUpper(), lc))
                 {
                     return false;
@@ -335,7 +341,7 @@ namespace SELVOLIN.MSS.Service.System
                 else if (userModel.A004013 == 1)
                 {
                     modelcolumns = modelcolumns.Replace("ID", "A001.ID as ID");
-                    queryStr = "select " + modelcolumns + ",(select count(*)  from A005 where A004ID=" + A004ID + " and A001ID=A001.ID) as IsCheck  from A005 left join A001 on A005.A001ID=A001.ID Where A005001=0 and A004ID=" + userModel.ID + " and A001002=" + A001002 + "  order by A001009";
+                    queryStr = "select " + modelcolumns + ",(select count(*)  from A005 where A004ID=" + A004ID + " and A001ID=A001.ID) as IsCheck  from A005 left join A001 on A005.A001ID=A001.ID Where A005001=1 and A004ID=" + userModel.ID + " and A001002=" + A001002 + "  order by A001009";
                 }
                 else
                 {
@@ -528,9 +534,12 @@ namespace SELVOLIN.MSS.Service.System
 
                         string queryStr = string.Format("DELETE FROM dbo.A025 WHERE A004ID IN({0})", A004ID);
                         context.Database.ExecuteSqlCommand(queryStr);
-                        string insertStr = "insert into dbo.A025(A004ID, C001ID, Creator, CreateTime) " +
+                        if (!string.IsNullOrEmpty(ids))
+                        {
+                            string insertStr = "insert into dbo.A025(A004ID, C001ID, Creator, CreateTime) " +
                                                 "select " + A004ID + ", ID, @Operator, getdate() from C001 where ID in(" + string.Join(",", Array.ConvertAll(authorityArr, int.Parse)) + ")";
-                        context.Database.ExecuteSqlCommand(insertStr, new SqlParameter("@Operator", Operator ?? ""));
+                            context.Database.ExecuteSqlCommand(insertStr, new SqlParameter("@Operator", Operator ?? ""));
+                        }
                         transaction.Commit();
 
                         OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
