@@ -60,10 +60,12 @@ namespace SELVOLIN.MSS.Service.System
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 var excelBytes = ExcelExportHelper.ExportExcel(dtTable, "00000008", false, columnNames);
-                var fs = new global::System.IO.FileStream(excelExportFile, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write);
-                fs.Write(excelBytes, 0, excelBytes.Length);
-                fs.Flush();
-                fs.Close();
+                using (var fs = new global::System.IO.FileStream(excelExportFile, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write))
+                {
+                    fs.Write(excelBytes, 0, excelBytes.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 //添加操作日志
                 OperationLogService.AddOperationLog(Operator, 0, string.Empty, string.Empty, string.Empty, interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));

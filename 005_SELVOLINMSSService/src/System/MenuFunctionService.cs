@@ -39,7 +39,7 @@ namespace SELVOLIN.MSS.Service.System
                                       a.A001001_EN,
                                       a.A001001_ZH_TW,
 	                                  a.A001002,
-                                      (CASE WHEN a.A001002=0 THEN '父級' ELSE A001005 END)[A001002Text],    
+                                      (CASE WHEN a.A001002=0 THEN '父級' ELSE b.A001001 END)[A001002Text],    
 	                                  a.A001003,
 	                                  a.A001004,
 	                                  a.A001005,
@@ -150,10 +150,12 @@ namespace SELVOLIN.MSS.Service.System
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 var excelBytes = ExcelExportHelper.ExportExcel(dtTable, "01060001", false, columnNames);
-                var fs = new global::System.IO.FileStream(excelExportFile, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write);
-                fs.Write(excelBytes, 0, excelBytes.Length);
-                fs.Flush();
-                fs.Close();
+                using (var fs = new global::System.IO.FileStream(excelExportFile, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write))
+                {
+                    fs.Write(excelBytes, 0, excelBytes.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 //添加操作日志
                 OperationLogService.AddOperationLog(Operator, 0, string.Empty, string.Empty, string.Empty, interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));

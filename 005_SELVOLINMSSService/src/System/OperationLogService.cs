@@ -89,10 +89,12 @@ namespace SELVOLIN.MSS.Service.System
                 }
                 var stream = ExcelExportHelper.ExportExcel(result, "", false, fieldNameArray);
                 //创建Excel文件
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(stream, 0, stream.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(stream, 0, stream.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 //记录日志
                 AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));

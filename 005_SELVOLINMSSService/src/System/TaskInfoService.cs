@@ -77,10 +77,12 @@ namespace SELVOLIN.MSS.Service.System
 
 
                 byte[] excelFileBytes = ExcelExportHelper.ExportExcel(dt, "01070001", false, arrfieldNamesValue);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(excelFileBytes, 0, excelFileBytes.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(excelFileBytes, 0, excelFileBytes.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, OperationLogType.Export, "", "", "", interfacePath, OperatorIP);
 
