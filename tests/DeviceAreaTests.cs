@@ -390,6 +390,30 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, isAdmin(b));
         }
 
+        [Fact]
+        public void TriggerSendsTenDigitAndLetteredCardNumbers()
+        {
+            AdminToken();
+            string u = U(), v = U();
+            int zk = AddDevice(U(), protocol: 2), board = AddDevice(U(), protocol: 3), board2 = AddDevice(U(), protocol: 3);
+            int point = AddPoint(u, 3, AddFloor("b" + u, 0), 1, "", zk, board), point2 = AddPoint(v, 3, AddFloor("b" + v, 0), 1, "", board2);
+            int depart = AddDepart(U()), ten = AddPerson(depart), lettered = AddPerson(depart);
+            using (var db = new NHDbContext())
+            {
+                db.C005.Add(new C005 { C002ID = ten, C005002 = "3000000000", C005003 = "", C005005 = DateTime.Now, C005013 = DateTime.Now, C005014 = DateTime.Now, Creator = "t", CreateTime = DateTime.Now });
+                db.C005.Add(new C005 { C002ID = lettered, C005002 = "12AB34", C005003 = "", C005005 = DateTime.Now, C005013 = DateTime.Now, C005014 = DateTime.Now, Creator = "t", CreateTime = DateTime.Now });
+                db.SaveChanges();
+            }
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, ten, 0, 0, "A", "", Op);
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point2, 0, lettered, 0, 0, "A", "", Op);
+            using (var db = new NHDbContext())
+            {
+                Assert.EndsWith("\tCard=[005ed0b200]", db.B008.Single(x => x.B002ID == zk && x.B008003 == "ADDUSER").B008008);
+                Assert.StartsWith("DATA UPDATE user CardNo=3000000000\t", db.B008.Single(x => x.B002ID == board && x.B008003 == "ADDUSER").B008008);
+                Assert.StartsWith("DATA UPDATE user CardNo=12AB34\t", db.B008.Single(x => x.B002ID == board2 && x.B008003 == "ADDUSER").B008008);
+            }
+        }
+
         /// <summary>One record in B010 and one in B011 for the person at the point; answers the record mark.</summary>
         private static string AddRecords(int device, int person, string pointCode, string departCode, int type, DateTime time)
         {

@@ -423,7 +423,7 @@ namespace SELVOLIN.MSS.Service.Device
                             }
                         }
                         if (string.IsNullOrEmpty(card)) { card = "00000000"; }
-                        string hexcard = Convert.ToString(Convert.ToInt32(card), 16);
+                        string hexcard = Convert.ToString(Convert.ToInt64(card), 16);
                         if (B003012 == 1)
                         {
                             hexcard = hexcard.Substring(Math.Max(0, hexcard.Length - 6));
@@ -456,7 +456,7 @@ namespace SELVOLIN.MSS.Service.Device
                         }
                         if (B003011 == 2 || B003011 == 4 || B003011 == 5 || B003011 == 6)
                         {
-                            ip = "DATA UPDATE FACE PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C009001)+char(9)+'SIZE='+convert(nvarchar(10),C009002)+char(9)+'VAlLD=1'+char(9)+'TMP='+C009003+'";
+                            ip = "DATA UPDATE FACE PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C009001)+char(9)+'SIZE='+convert(nvarchar(10),C009002)+char(9)+'VALID=1'+char(9)+'TMP='+C009003+'";
                             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                     SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFACE',0,0,0,'','" + ip + "',0,0,0 FROM C009(NOLOCK) WHERE C002ID=@ryid and C009002>0 and C009001<>99 order by C009002");
                             db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
@@ -594,12 +594,13 @@ namespace SELVOLIN.MSS.Service.Device
                         }
                         if (B003012 == 2 && door != "")
                         {
-                            hexcard = Convert.ToString(Convert.ToInt32(card), 16);
+                            hexcard = Convert.ToString(Convert.ToInt64(card), 16);
                             hexcard = hexcard.Substring(Math.Max(0, hexcard.Length - 6));
                             card = Convert.ToInt32(hexcard, 16).ToString();
                         }
                         if (string.IsNullOrEmpty(card)) { card = "0"; }
-                        ip = @"DATA UPDATE user CardNo='+CONVERT(varchar," + card + @")+char(9)+'Pin='+convert(nvarchar(10),@ryid)+char(9)+'Password='+char(9)+'Group=0'+char(9)+'StartTime=0'+char(9)+'EndTime=0";
+                        parameter.Add(new SqlParameter("@card", card));
+                        ip = @"DATA UPDATE user CardNo='+CONVERT(varchar,@card)+char(9)+'Pin='+convert(nvarchar(10),@ryid)+char(9)+'Password='+char(9)+'Group=0'+char(9)+'StartTime=0'+char(9)+'EndTime=0";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
                                                  VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
