@@ -3,7 +3,10 @@ using Quartz.Impl;
 using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Entity.Device;
 using SELVOLIN.MSS.Jobs;
+using SELVOLIN.MSS.Service.Device;
 using System;
+using System.Data.Common;
+using System.Data.Entity.Infrastructure.Interception;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -69,6 +72,50 @@ namespace SELVOLIN.MSS.Tests
                     return !db.B010.Any() && db.B011.Count(r => r.B011001 == mark) == 2;
                 }
             }));
+        }
+
+        /// <summary>Writes a card record on the archive's connection right after the archive has copied B010.</summary>
+        private class RecordAfterCopy : DbCommandInterceptor
+        {
+            public string Mark;
+
+            public override void NonQueryExecuted(DbCommand command, DbCommandInterceptionContext<int> context)
+            {
+                if (Mark != null && command.CommandText.Contains("INSERT INTO B011"))
+                {
+                    DbCommand insert = command.Connection.CreateCommand();
+                    insert.Transaction = command.Transaction;
+                    insert.CommandText = "INSERT INTO B010(Creator,CreateTime,B002ID,C002ID,B010001,B010005,B010007,B010008,B010009,B010011,B010012) VALUES('t',GETDATE(),0,0,'" + Mark + "',GETDATE(),0,0,0,0,0)";
+                    Mark = null;
+                    insert.ExecuteNonQuery();
+                }
+            }
+        }
+
+        [Fact]
+        public void ArchiveKeepsRecordsWrittenBetweenCopyAndDelete()
+        {
+            string mark = Guid.NewGuid().ToString("N"), late = Guid.NewGuid().ToString("N");
+            using (var db = new NHDbContext())
+            {
+                db.B010.Add(new B010 { B010001 = mark, B010005 = DateTime.Now, Creator = "t", CreateTime = DateTime.Now });
+                db.SaveChanges();
+            }
+            var interceptor = new RecordAfterCopy { Mark = late };
+            DbInterception.Add(interceptor);
+            try
+            {
+                new DeviceInfoService().SetRecordArchive();
+            }
+            finally
+            {
+                DbInterception.Remove(interceptor);
+            }
+            using (var db = new NHDbContext())
+            {
+                Assert.Equal(1, db.B011.Count(r => r.B011001 == mark));
+                Assert.Equal(1, db.B010.Count(r => r.B010001 == late));
+            }
         }
 
         [Fact]

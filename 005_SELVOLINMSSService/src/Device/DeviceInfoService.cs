@@ -914,12 +914,13 @@ namespace SELVOLIN.MSS.Service.Device
                     try
                     {
                         //归档表B011
+                        int maxId = db.Database.SqlQuery<int?>("SELECT MAX(ID) FROM B010").FirstOrDefault() ?? 0;
                         string sql = @"INSERT INTO B011(Creator,CreateTime,B002ID,C002ID,B011001,B011002,B011003,B011004,B011005,B011006,B011007,B011008,B011009,B011010,B011011,B011012) 
-                                          SELECT Creator,CreateTime,B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006,B010007,B010008,B010009,B010010,B010011,B010012 FROM B010(NOLOCK)";
-                        if (db.Database.ExecuteSqlCommand(sql) > 0)
+                                          SELECT Creator,CreateTime,B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006,B010007,B010008,B010009,B010010,B010011,B010012 FROM B010(NOLOCK) WHERE ID<=@maxId";
+                        if (db.Database.ExecuteSqlCommand(sql, new SqlParameter("@maxId", maxId)) > 0)
                         {
-                            sql = @"DELETE FROM dbo.B010";
-                            db.Database.ExecuteSqlCommand(sql);
+                            sql = @"DELETE FROM dbo.B010 WHERE ID<=@maxId";
+                            db.Database.ExecuteSqlCommand(sql, new SqlParameter("@maxId", maxId));
                         }
                         transaction.Commit();
                     }
