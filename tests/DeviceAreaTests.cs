@@ -130,8 +130,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(2, (int)all["totalPage"]);
             Assert.Equal("reboot", (string)all["data"][0]["B008008"]);
             Assert.Equal(sn, (string)all["data"][0]["B008001"]);
-            Assert.Equal(1, (int)commands("=,0")["totalRecords"]);
-            Assert.Equal("success", (string)commands("=,0")["data"][0]["B008013"]);
+            // 0 asks for all commands, the successful one and the pending one.
+            Assert.Equal(2, (int)commands("=,0")["totalRecords"]);
 
             Err(devices.DeleteDeviceInfoCommandSearch(" where 1=1 ", new SqlParameter[0], Op, Ip, InterfacePath), "03010012");
             var sp = Table<DeviceInfoCommandSearchRequestTableData>(out string sw, out _, out _, "B002ID", "=," + id, "B008003", "=,2");
@@ -481,6 +481,7 @@ namespace SELVOLIN.MSS.Tests
             int type = new Random().Next(100000, 999999);
             string t = type.ToString(), u = U();
             Err(home.GetDeviceHomePageDetails(t, "nobody" + u), "01040009");
+            Assert.All(((JObject)Json(home.GetDeviceHomePageDetails("x", Op))["data"]).Properties(), c => Assert.Equal(0, (int)c.Value));
             int device = AddDevice(U(), kind: type);
             int person = AddPerson(AddDepart(U()), null, "home" + u);
             AddPoint(u, type, AddFloor("b" + u, 0), 0, AdminId().ToString());
@@ -523,7 +524,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, (int)failed["totalRecords"]);
             Assert.Equal("timeout", (string)failed["data"][0]["B008013"]);
             fp = Table<DeviceInfoCommandRequestTableData>(out fw, out _, out _, "B008013", "=,0");
-            Assert.Equal(0, (int)Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10))["totalRecords"]);
+            Assert.Equal(1, (int)Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10))["totalRecords"]);
 
             var dp = Table<DeviceHomePageRequestTableData>(out string dw, out _, out _, "pageSize", "1000");
             var diff = Json(home.GetDifferenceInstructions(dw, "0", dp, 1, 1000));

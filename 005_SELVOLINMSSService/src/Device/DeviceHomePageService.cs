@@ -55,6 +55,8 @@ namespace SELVOLIN.MSS.Service.Device
                 // The cleaned list replaces the caller's text before it is spliced into every IN
                 // clause of the query below.
                 B002006 = ToIntList(B002006);
+                // With no numeric type the IN lists hold NULL, which matches no row, so every count is 0.
+                if (B002006 == "") { B002006 = "NULL"; }
                 
                 // Each CTE returns exactly one COUNT row, so the comma cross join in the final
                 // SELECT yields one row that holds all thirteen counts. T11 counts distinct C002ID
@@ -234,11 +236,11 @@ namespace SELVOLIN.MSS.Service.Device
                 var tmp1 = parameters.FirstOrDefault(x => x.ParameterName == "@B008013");
                 if (tmp1 != null)
                 {
-                    // B008013 is offered as 0 or 1 but stored as text. 0 becomes an equality test
-                    // against "success", and 1 becomes a not-equal test against "success".
+                    // B008013 is offered as 0 or 1 but stored as text. 0 (all) drops the test, and
+                    // 1 becomes a not-equal test against "success".
                     if (tmp1.Value.ToString() == "0")
                     {
-                        parameters.FirstOrDefault(x => x.ParameterName == "@B008013").Value = "success";
+                        where = where.Replace("B008013=@B008013", "1=1");
                     }
                     else if(tmp1.Value.ToString() == "1")
                     {

@@ -498,7 +498,7 @@ namespace SELVOLIN.MSS.Service.Device
                 {
                     if (B008013.Value.ToString() == "0")
                     {
-                        parameters.FirstOrDefault(x => x.ParameterName == "@B008013").Value = "success";
+                        where = where.Replace("B008013=@B008013", "1=1");
                     }
                     else if (B008013.Value.ToString() == "1")
                     {
