@@ -465,10 +465,16 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { "in", "out" }, rows.Skip(1).Select(r => r[1]).OrderBy(x => x));
             Assert.Equal(new[] { personCode, "in", "pt" + u, departCode }, rows.Single(r => r[1] == "in"));
             Err(new CardRecordDataService().ExportCardRecordDataTable(ew, Export<CardRecordDataRequestExportData>(out _, "fieldKeys", "B010006;drop", "fieldNames", "x"), "x", Op, Ip, InterfacePath, ""), "00000005");
+            ep = Export<CardRecordDataRequestExportData>(out ew, "fieldKeys", "CreateTime,B010006", "fieldNames", "时间,CreateTime", "B010001", "=," + mark, "B010006", "=,in");
+            rows = Xlsx(f => new CardRecordDataService().ExportCardRecordDataTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
+            Assert.Equal(new[] { new[] { "时间", "CreateTime" }, new[] { new DateTime(2023, 5, 6, 7, 8, 9).ToString(), "in" } }, rows);
 
             ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "B010010,d.B016001", "fieldNames", "照片,点位", "B010001", "=," + mark, "B010009", "=,1");
             rows = Xlsx(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
             Assert.Equal(new[] { new[] { "照片", "点位" }, new[] { "photo1", pointCode } }, rows);
+            ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "CreateTime,B010010", "fieldNames", "时间,CreateTime", "B010001", "=," + mark, "B010009", "=,2");
+            rows = Xlsx(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
+            Assert.Equal(new[] { new[] { "时间", "CreateTime" }, new[] { new DateTime(2023, 5, 6, 7, 8, 9).ToString(), "photo2" } }, rows);
             ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "B010010", "fieldNames", "照片", "B010001", "=,none");
             Err(new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, "x", Op, Ip, InterfacePath, ""), "00000006");
         }
