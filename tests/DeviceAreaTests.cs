@@ -365,6 +365,9 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { 1, 2, 3 }, rows.Select(r => (int)r["B004001"]));
             Assert.Equal(new[] { 5, 6, 7 }, rows.Select(r => (int)r["B004005"]));
             Assert.Equal("z", (string)rows[2]["B004008"]);
+            var page = Json(gating.GetGatingInfo(device, 2, 2));
+            Assert.Equal(new[] { 3, 2 }, new[] { (int)page["totalRecords"], (int)page["totalPage"] });
+            Assert.Single(page["data"]);
             Ok(gating.SaveGatingInfo(device, details.Take(1).ToList(), Op, Ip, InterfacePath));
             Assert.Equal(new[] { 5 }, Data(gating.GetGatingInfo(device, 1, 10)).Select(r => (int)r["B004005"]));
         }

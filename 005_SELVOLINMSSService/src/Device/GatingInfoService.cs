@@ -31,13 +31,14 @@ namespace SELVOLIN.MSS.Service.Device
                 int totalRecords = 0;
                 string strSql = "SELECT " + fieldKeys + " FROM B004 WHERE B002ID=" + B002ID + "";
 
-                var table = db.Database.SqlQuery<GatingInfoResponseTableData>(strSql);
+                var table = db.Database.SqlQuery<GatingInfoResponseTableData>(strSql).ToList();
+                totalRecords = table.Count;
 
                 GatingInfoResponseTableModel responseTable = new GatingInfoResponseTableModel();
                 responseTable.pageIndex = pageIndex;
                 responseTable.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
                 responseTable.totalRecords = totalRecords;
-                responseTable.data = table != null ? table.ToList() : null;
+                responseTable.data = table != null ? table.Skip((pageIndex - 1) * pageSize).Take(pageSize).ToList() : null;
 
                 return JsonHelper.JsonConvertString(responseTable);
             }
