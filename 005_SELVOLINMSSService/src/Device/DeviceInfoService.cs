@@ -170,7 +170,7 @@ namespace SELVOLIN.MSS.Service.Device
                             return CommonService.ResponseErrorInfo("00000009");
                         }
                         //生成编号
-                        string sql = "Update B002 Set B002001='1'+RIGHT('0000000'+CAST(ID as varchar),4) WHERE ID=" + id;
+                        string sql = "Update B002 Set B002001='1'+CASE WHEN ID>9999 THEN CAST(ID as varchar) ELSE RIGHT('0000000'+CAST(ID as varchar),4) END WHERE ID=" + id;
                         db.Database.ExecuteSqlCommand(sql);
 
                         //将自动生成的主键ID赋值

@@ -41,14 +41,14 @@ namespace SELVOLIN.MSS.Service.Device
                 #region parms
 
                 // Narrows by building only when the filter has this exact clause. It swaps in the
-                // codes of the chosen A009 node and all its descendants, matched on B016005.
+                // IDs of the chosen A009 node and all its descendants, matched on B016005.
                 if (where.IndexOf("B016011 in") > -1)
                 {
                     // Reads the A009001 code of the starting node from @B016_1. If that parameter
                     // is absent, the Value access throws.
                     string ID = parameters.FirstOrDefault(x => x.ParameterName == "@B016011_1").Value.ToString();
                     // The recursive step follows children: a row is a child when its A009007
-                    // equals the parent's A009001. STUFF with FOR XML PATH joins all codes into
+                    // equals the parent's A009001. STUFF with FOR XML PATH joins all IDs into
                     // one comma list, e.g. 10,11,12.
                     string parmSql = string.Format(@";WITH T AS
                                     (       
@@ -57,7 +57,7 @@ namespace SELVOLIN.MSS.Service.Device
                                          SELECT c.ID, c.A009001, c.A009002, c.A009007 FROM T b
                                          INNER JOIN dbo.A009(NOLOCK) c ON b.A009001 = c.A009007
                                     )
-                                    SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),A009001) FROM T for xml path('')),1,1,'') ");
+                                    SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),ID) FROM T for xml path('')),1,1,'') ");
                     string IDs = db.Database.SqlQuery<string>(parmSql, new SqlParameter("@ID", ID)).FirstOrDefault();
                     where = where.Replace("and B016011 in (@B016011_1)", "and B016005 in (" + IDs + ")");
                 }
@@ -214,14 +214,14 @@ namespace SELVOLIN.MSS.Service.Device
                             {
                                 // B016001 is the type digit followed by the ID padded to four
                                 // digits. Type 1 with ID 37 gives "10037"; any other type gives
-                                // "20037". Only the last four digits of the ID are kept, so ID
-                                // 12345 yields "12345" for type 1.
-                                string sql = "Update B016 Set B016001='1'+RIGHT('0000'+CAST(ID as varchar),4) WHERE ID=" + ID;
+                                // "20037". A longer ID is kept whole, so ID 12345 yields "112345"
+                                // for type 1.
+                                string sql = "Update B016 Set B016001='1'+CASE WHEN ID>9999 THEN CAST(ID as varchar) ELSE RIGHT('0000'+CAST(ID as varchar),4) END WHERE ID=" + ID;
                                 db.Database.ExecuteSqlCommand(sql);
                             }
                             else
                             {
-                                string sql = "Update B016 Set B016001='2'+RIGHT('0000'+CAST(ID as varchar),4) WHERE ID=" + ID;
+                                string sql = "Update B016 Set B016001='2'+CASE WHEN ID>9999 THEN CAST(ID as varchar) ELSE RIGHT('0000'+CAST(ID as varchar),4) END WHERE ID=" + ID;
                                 db.Database.ExecuteSqlCommand(sql);
                             }
 
@@ -726,6 +726,7 @@ namespace SELVOLIN.MSS.Service.Device
                                               LEFT JOIN dbo.B003(NOLOCK) c ON b.ID = c.B002ID 
                                               LEFT JOIN dbo.B001(NOLOCK) d ON b.B002024=d.B001001 WHERE a.B016ID={B016ID}";
                 var rwsm = db.Database.SqlQuery<DevicePointDeviceInfoBindResponseTableData>(sql).ToList();
+                recordCount = rwsm.Count;
 
                 DevicePointDeviceInfoBindResponseTableModel dto = new DevicePointDeviceInfoBindResponseTableModel()
                 {
