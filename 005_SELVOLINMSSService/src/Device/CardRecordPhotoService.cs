@@ -134,12 +134,13 @@ namespace SELVOLIN.MSS.Service.Device
                 }
 
                 var buffer = ExcelExportHelper.ExportExcel(dataTable, "03090001", false, arrFieldNames); //获取二进制数据
-                // FileMode.Create overwrites any existing file. The stream is not disposed if
-                // Write throws.
-                FileStream fsObj = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fsObj.Write(buffer, 0, buffer.Length); //写入excel文件
-                fsObj.Flush();
-                fsObj.Close();
+                // FileMode.Create overwrites any existing file.
+                using (FileStream fsObj = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fsObj.Write(buffer, 0, buffer.Length); //写入excel文件
+                    fsObj.Flush();
+                    fsObj.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 // The file path must contain "ExcelExport", otherwise Substring throws; the part

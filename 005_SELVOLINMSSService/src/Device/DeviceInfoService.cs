@@ -115,10 +115,12 @@ namespace SELVOLIN.MSS.Service.Device
 
                 byte[] resultBytes = ExcelExportHelper.ExportExcel(deviceInfoTable, "03010002", false, _name);
 
-                FileStream objFile = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                objFile.Write(resultBytes, 0, resultBytes.Length);
-                objFile.Flush();
-                objFile.Close();
+                using (FileStream objFile = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    objFile.Write(resultBytes, 0, resultBytes.Length);
+                    objFile.Flush();
+                    objFile.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0, string.Empty, string.Empty,string.Empty, interfacePath, OperatorIP);
 

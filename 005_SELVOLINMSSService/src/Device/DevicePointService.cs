@@ -133,10 +133,12 @@ namespace SELVOLIN.MSS.Service.Device
                 byte[] buffer = ExcelExportHelper.ExportExcel(dt, "03020002", false, names);
 
                 // FileMode.Create overwrites any file already at this path.
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(buffer, 0, buffer.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(buffer, 0, buffer.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
 
