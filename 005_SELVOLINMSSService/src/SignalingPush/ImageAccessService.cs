@@ -384,7 +384,7 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                     sql = "Insert Into B010(B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006," +
                 "B010007,B010008,B010009,B010010,B010011,B010012,Creator,CreateTime)Values(" +
                 b002id + "," + content.uId + ",@sn,@pointNo,'','',@times,@cardNo," +
-                b003.B003040 + "," + content.rType + "," + content.flag + ",@imgUrl,0,@temperature, 'Dev', getdate());";
+                (b003 != null ? b003.B003040 : 0) + "," + content.rType + "," + content.flag + ",@imgUrl,0,@temperature, 'Dev', getdate());";
                 }
                 if (db002.B002006 == 1 || db002.B002006 == 2)
                 {
@@ -395,7 +395,7 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                     }
                     sql += "Insert Into B010(B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006,B010007,B010008,B010009,B010010,B010011,B010012,Creator,CreateTime)Values(" +
                          b002id + "," + content.uId + ",@sn,@pointNo,'','',@times,@cardNo," +
-                         b003.B003040 + "," + content.rType + "," + content.flag + ",@imgUrl," + direction + ",@temperature,'Dev', getdate());";
+                         (b003 != null ? b003.B003040 : 0) + "," + content.rType + "," + content.flag + ",@imgUrl," + direction + ",@temperature,'Dev', getdate());";
                 }
                 int exeCount = 0;
                 if (!string.IsNullOrEmpty(sql))
