@@ -130,8 +130,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(2, (int)all["totalPage"]);
             Assert.Equal("reboot", (string)all["data"][0]["B008008"]);
             Assert.Equal(sn, (string)all["data"][0]["B008001"]);
-            Assert.Equal(1, (int)commands("=,0")["totalRecords"]);
-            Assert.Equal("success", (string)commands("=,0")["data"][0]["B008013"]);
+            // 0 asks for all commands, the successful one and the pending one.
+            Assert.Equal(2, (int)commands("=,0")["totalRecords"]);
 
             Err(devices.DeleteDeviceInfoCommandSearch(" where 1=1 ", new SqlParameter[0], Op, Ip, InterfacePath), "03010012");
             var sp = Table<DeviceInfoCommandSearchRequestTableData>(out string sw, out _, out _, "B002ID", "=," + id, "B008003", "=,2");
@@ -365,6 +365,9 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { 1, 2, 3 }, rows.Select(r => (int)r["B004001"]));
             Assert.Equal(new[] { 5, 6, 7 }, rows.Select(r => (int)r["B004005"]));
             Assert.Equal("z", (string)rows[2]["B004008"]);
+            var page = Json(gating.GetGatingInfo(device, 2, 2));
+            Assert.Equal(new[] { 3, 2 }, new[] { (int)page["totalRecords"], (int)page["totalPage"] });
+            Assert.Single(page["data"]);
             Ok(gating.SaveGatingInfo(device, details.Take(1).ToList(), Op, Ip, InterfacePath));
             Assert.Equal(new[] { 5 }, Data(gating.GetGatingInfo(device, 1, 10)).Select(r => (int)r["B004005"]));
         }
@@ -388,6 +391,30 @@ namespace SELVOLIN.MSS.Tests
             };
             Assert.Equal(0, isAdmin(a));
             Assert.Equal(1, isAdmin(b));
+        }
+
+        [Fact]
+        public void TriggerSendsTenDigitAndLetteredCardNumbers()
+        {
+            AdminToken();
+            string u = U(), v = U();
+            int zk = AddDevice(U(), protocol: 2), board = AddDevice(U(), protocol: 3), board2 = AddDevice(U(), protocol: 3);
+            int point = AddPoint(u, 3, AddFloor("b" + u, 0), 1, "", zk, board), point2 = AddPoint(v, 3, AddFloor("b" + v, 0), 1, "", board2);
+            int depart = AddDepart(U()), ten = AddPerson(depart), lettered = AddPerson(depart);
+            using (var db = new NHDbContext())
+            {
+                db.C005.Add(new C005 { C002ID = ten, C005002 = "3000000000", C005003 = "", C005005 = DateTime.Now, C005013 = DateTime.Now, C005014 = DateTime.Now, Creator = "t", CreateTime = DateTime.Now });
+                db.C005.Add(new C005 { C002ID = lettered, C005002 = "12AB34", C005003 = "", C005005 = DateTime.Now, C005013 = DateTime.Now, C005014 = DateTime.Now, Creator = "t", CreateTime = DateTime.Now });
+                db.SaveChanges();
+            }
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point, 0, ten, 0, 0, "A", "", Op);
+            using (var db = new NHDbContext()) DeviceTriggerService.RelatedDeviceTrigger(db, point2, 0, lettered, 0, 0, "A", "", Op);
+            using (var db = new NHDbContext())
+            {
+                Assert.EndsWith("\tCard=[005ed0b200]", db.B008.Single(x => x.B002ID == zk && x.B008003 == "ADDUSER").B008008);
+                Assert.StartsWith("DATA UPDATE user CardNo=3000000000\t", db.B008.Single(x => x.B002ID == board && x.B008003 == "ADDUSER").B008008);
+                Assert.StartsWith("DATA UPDATE user CardNo=12AB34\t", db.B008.Single(x => x.B002ID == board2 && x.B008003 == "ADDUSER").B008008);
+            }
         }
 
         /// <summary>One record in B010 and one in B011 for the person at the point; answers the record mark.</summary>
@@ -441,10 +468,16 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new[] { "in", "out" }, rows.Skip(1).Select(r => r[1]).OrderBy(x => x));
             Assert.Equal(new[] { personCode, "in", "pt" + u, departCode }, rows.Single(r => r[1] == "in"));
             Err(new CardRecordDataService().ExportCardRecordDataTable(ew, Export<CardRecordDataRequestExportData>(out _, "fieldKeys", "B010006;drop", "fieldNames", "x"), "x", Op, Ip, InterfacePath, ""), "00000005");
+            ep = Export<CardRecordDataRequestExportData>(out ew, "fieldKeys", "CreateTime,B010006", "fieldNames", "时间,CreateTime", "B010001", "=," + mark, "B010006", "=,in");
+            rows = Xlsx(f => new CardRecordDataService().ExportCardRecordDataTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
+            Assert.Equal(new[] { new[] { "时间", "CreateTime" }, new[] { new DateTime(2023, 5, 6, 7, 8, 9).ToString(), "in" } }, rows);
 
             ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "B010010,d.B016001", "fieldNames", "照片,点位", "B010001", "=," + mark, "B010009", "=,1");
             rows = Xlsx(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
             Assert.Equal(new[] { new[] { "照片", "点位" }, new[] { "photo1", pointCode } }, rows);
+            ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "CreateTime,B010010", "fieldNames", "时间,CreateTime", "B010001", "=," + mark, "B010009", "=,2");
+            rows = Xlsx(f => new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, f, Op, Ip, InterfacePath, "http://web"));
+            Assert.Equal(new[] { new[] { "时间", "CreateTime" }, new[] { new DateTime(2023, 5, 6, 7, 8, 9).ToString(), "photo2" } }, rows);
             ep = Export<CardRecordPhotoRequestExportData>(out ew, "fieldKeys", "B010010", "fieldNames", "照片", "B010001", "=,none");
             Err(new CardRecordPhotoService().ExportCardRecordPhotoTable(ew, ep, "x", Op, Ip, InterfacePath, ""), "00000006");
         }
@@ -457,6 +490,7 @@ namespace SELVOLIN.MSS.Tests
             int type = new Random().Next(100000, 999999);
             string t = type.ToString(), u = U();
             Err(home.GetDeviceHomePageDetails(t, "nobody" + u), "01040009");
+            Assert.All(((JObject)Json(home.GetDeviceHomePageDetails("x", Op))["data"]).Properties(), c => Assert.Equal(0, (int)c.Value));
             int device = AddDevice(U(), kind: type);
             int person = AddPerson(AddDepart(U()), null, "home" + u);
             AddPoint(u, type, AddFloor("b" + u, 0), 0, AdminId().ToString());
@@ -499,7 +533,7 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(1, (int)failed["totalRecords"]);
             Assert.Equal("timeout", (string)failed["data"][0]["B008013"]);
             fp = Table<DeviceInfoCommandRequestTableData>(out fw, out _, out _, "B008013", "=,0");
-            Assert.Equal(0, (int)Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10))["totalRecords"]);
+            Assert.Equal(1, (int)Json(home.GetExecuteFailedInstructions(fw, t, fp, 1, 10))["totalRecords"]);
 
             var dp = Table<DeviceHomePageRequestTableData>(out string dw, out _, out _, "pageSize", "1000");
             var diff = Json(home.GetDifferenceInstructions(dw, "0", dp, 1, 1000));

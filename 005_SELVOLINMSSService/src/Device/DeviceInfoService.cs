@@ -115,10 +115,12 @@ namespace SELVOLIN.MSS.Service.Device
 
                 byte[] resultBytes = ExcelExportHelper.ExportExcel(deviceInfoTable, "03010002", false, _name);
 
-                FileStream objFile = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                objFile.Write(resultBytes, 0, resultBytes.Length);
-                objFile.Flush();
-                objFile.Close();
+                using (FileStream objFile = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    objFile.Write(resultBytes, 0, resultBytes.Length);
+                    objFile.Flush();
+                    objFile.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0, string.Empty, string.Empty,string.Empty, interfacePath, OperatorIP);
 
@@ -170,7 +172,7 @@ namespace SELVOLIN.MSS.Service.Device
                             return CommonService.ResponseErrorInfo("00000009");
                         }
                         //生成编号
-                        string sql = "Update B002 Set B002001='1'+RIGHT('0000000'+CAST(ID as varchar),4) WHERE ID=" + id;
+                        string sql = "Update B002 Set B002001='1'+CASE WHEN ID>9999 THEN CAST(ID as varchar) ELSE RIGHT('0000000'+CAST(ID as varchar),4) END WHERE ID=" + id;
                         db.Database.ExecuteSqlCommand(sql);
 
                         //将自动生成的主键ID赋值
@@ -498,7 +500,7 @@ namespace SELVOLIN.MSS.Service.Device
                 {
                     if (B008013.Value.ToString() == "0")
                     {
-                        parameters.FirstOrDefault(x => x.ParameterName == "@B008013").Value = "success";
+                        where = where.Replace("B008013=@B008013", "1=1");
                     }
                     else if (B008013.Value.ToString() == "1")
                     {
@@ -914,12 +916,13 @@ namespace SELVOLIN.MSS.Service.Device
                     try
                     {
                         //归档表B011
+                        int maxId = db.Database.SqlQuery<int?>("SELECT MAX(ID) FROM B010").FirstOrDefault() ?? 0;
                         string sql = @"INSERT INTO B011(Creator,CreateTime,B002ID,C002ID,B011001,B011002,B011003,B011004,B011005,B011006,B011007,B011008,B011009,B011010,B011011,B011012) 
-                                          SELECT Creator,CreateTime,B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006,B010007,B010008,B010009,B010010,B010011,B010012 FROM B010(NOLOCK)";
-                        if (db.Database.ExecuteSqlCommand(sql) > 0)
+                                          SELECT Creator,CreateTime,B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006,B010007,B010008,B010009,B010010,B010011,B010012 FROM B010(NOLOCK) WHERE ID<=@maxId";
+                        if (db.Database.ExecuteSqlCommand(sql, new SqlParameter("@maxId", maxId)) > 0)
                         {
-                            sql = @"DELETE FROM dbo.B010";
-                            db.Database.ExecuteSqlCommand(sql);
+                            sql = @"DELETE FROM dbo.B010 WHERE ID<=@maxId";
+                            db.Database.ExecuteSqlCommand(sql, new SqlParameter("@maxId", maxId));
                         }
                         transaction.Commit();
                     }
