@@ -1,3 +1,4 @@
+using SELVOLIN.MSS.Common;
 using SELVOLIN.MSS.Model;
 using System;
 using System.Collections;
@@ -45,7 +46,7 @@ namespace SELVOLIN.MSS.Context
                 if (tableSql.ToUpper().IndexOf("SELECT ") < 0)
                 {
                     nmae = ConvertModelHelper.GetModeColumns<T>();
-                    sqlTotal = "select count(*) total from " + tableSql + where + "";
+                    sqlTotal = "select count(*) total from " + tableSql + " " + where + "";
                     sqlData = "select " + nmae + " from " + tableSql + " " + where;
                 }
                 else
@@ -131,38 +132,43 @@ namespace SELVOLIN.MSS.Context
         {
             try
             {
-                SqlConnection thisConnection = new SqlConnection();
-                thisConnection.ConnectionString = db.Connection.ConnectionString;
-                if (thisConnection.State != ConnectionState.Open)
+                using (SqlConnection thisConnection = new SqlConnection())
                 {
-                    thisConnection.Open();
-                }
-
-                SqlCommand cmd = new SqlCommand();
-                cmd.Connection = thisConnection;
-                cmd.CommandText = sql;
-
-                if (parameters != null && parameters.Length > 0)
-                {
-                    foreach (var item in parameters)
+                    thisConnection.ConnectionString = db.Connection.ConnectionString;
+                    if (thisConnection.State != ConnectionState.Open)
                     {
-                        cmd.Parameters.Add(item);
+                        thisConnection.Open();
+                    }
+
+                    using (SqlCommand cmd = new SqlCommand())
+                    {
+                        cmd.Connection = thisConnection;
+                        cmd.CommandText = sql;
+
+                        if (parameters != null && parameters.Length > 0)
+                        {
+                            foreach (var item in parameters)
+                            {
+                                cmd.Parameters.Add(item);
+                            }
+                        }
+
+                        DataTable dataTable = new DataTable();
+                        DataSet ds = new DataSet();
+                        using (var da = DbProviderFactories.GetFactory(thisConnection).CreateDataAdapter())
+                        {
+                            da.SelectCommand = cmd;
+                            da.Fill(ds);
+                            dataTable = ds.Tables[0];
+                        }
+
+                        return dataTable;
                     }
                 }
-
-                DataTable dataTable = new DataTable();
-                DataSet ds = new DataSet();
-                using (var da = DbProviderFactories.GetFactory(thisConnection).CreateDataAdapter())
-                {
-                    da.SelectCommand = cmd;
-                    da.Fill(ds);
-                    dataTable = ds.Tables[0];
-                }
-
-                return dataTable;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogHelper.Error("sqlQueryString===》" + ex.Message);
                 return null;
             }
         }
