@@ -1,9 +1,14 @@
+using SELVOLIN.MSS.Context;
 using SELVOLIN.MSS.Model;
+using SELVOLIN.MSS.Model.Device;
 using SELVOLIN.MSS.Model.System;
+using SELVOLIN.MSS.Service.Device;
+using SELVOLIN.MSS.Service.System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using Xunit;
+using static SELVOLIN.MSS.Tests.TestData;
 
 namespace SELVOLIN.MSS.Tests
 {
@@ -56,6 +61,40 @@ namespace SELVOLIN.MSS.Tests
             dict["Operator"] = "NHSYS";
             ConvertModelHelper.GetTableRequestModelData<OperatorInfoRequestTableData>(dict, out pageIndex, out pageSize, out where, out parameters);
             Assert.Equal(" where 1=1 ", where);
+        }
+
+        [Fact]
+        public void ExportRequestFiltersByAPlainValue()
+        {
+            string no = "P" + U();
+            AddPerson(AddDepart(U()), no);
+            var ps = Export<AccreditPersonRequestExportData>(out string where, "fieldKeys", "a.C002001", "fieldNames", "编号", "C002001", no);
+            var rows = Xlsx(f => new AccreditPersonService().ExportAccreditPersonTable(where, ps, f, "admin", "", "", "http://web"));
+            Assert.Equal(new[] { new[] { "编号" }, new[] { no } }, rows);
+        }
+
+        [Fact]
+        public void ExportRequestKeepsTheOperatorsDepartments()
+        {
+            string u = U(), no = "P" + u;
+            int depart = AddDepart(u);
+            AddPerson(depart, no);
+            var groups = new DepartGroupService();
+            var gp = Edit<DepartGroupDataRequestAddData>("A", out string gc, out _, "A002001", "G" + u);
+            Ok(groups.AddDepartGroup(gc, gp, "admin", "", ""));
+            int group;
+            using (var db = new NHDbContext())
+            {
+                group = db.A002.Single(g => g.A002001 == "G" + u).ID;
+            }
+            Ok(groups.SaveDepartGroupRelatedDepart(group, depart.ToString(), "admin", "", ""));
+            var op = Edit<OperatorInfoDataRequestAddData>("A", out string oc, out _, "A002ID", group.ToString(), "A004001", "op" + u, "A004002", "n",
+                "A004005", "2024-01-01", "A004006", "2099-12-31", "A004007", "1");
+            Ok(new OperatorInfoService().AddOperatorInfo(oc, op, "admin", "", ""));
+            var ps = Export<AccreditPersonRequestExportData>(out string where, "fieldKeys", "a.C002001", "fieldNames", "编号", "C002001", "=," + no,
+                "Operator", "op" + u, "DepartPowers", "True");
+            var rows = Xlsx(f => new AccreditPersonService().ExportAccreditPersonTable(where, ps, f, "op" + u, "", "", "http://web"));
+            Assert.Equal(new[] { new[] { "编号" }, new[] { no } }, rows);
         }
     }
 }

@@ -286,9 +286,8 @@ namespace SELVOLIN.MSS.Model
                 }
                 string compare="=";
                  string[] strCompare= propValue.Split(',');
-                // Unlike the paged version, a value without a comma keeps "=" as the operator.
-                // Later, strCompare[1] is read from a single-part array, which throws
-                // IndexOutOfRangeException.
+                // Unlike the paged version, a value without a comma keeps "=" as the operator
+                // and the whole value as its operand.
                 if(strCompare!=null&& strCompare.Count()>1)
                 {
                     compare=strCompare[0];
@@ -361,7 +360,7 @@ namespace SELVOLIN.MSS.Model
                 else
                 {
                     whereStr += " and " + propName + compare+"@" + propName + "";
-                    propValue=strCompare[1];
+                    propValue=strCompare.Count()>1?strCompare[1]:propValue;
                     parlist.Add(new SqlParameter("@" + propName + "", propValue));
                 }             
             }
@@ -398,9 +397,7 @@ namespace SELVOLIN.MSS.Model
             parlist.Add(new SqlParameter("@DepartPowers", DepartPowers));
             if (DepartPowers == "True" && Operator!= "NHSYS")
             {
-                // The subquery uses the literal 'NHSYS' and not @Operator, so this differs from
-                // the paged version.
-                whereStr += @" and C001ID In(select C001ID from A003,A004 where A003.A002ID=A004.A002ID and A004001='NHSYS') ";
+                whereStr += @" and C001ID In(select C001ID from A003,A004 where A003.A002ID=A004.A002ID and A004001=@Operator) ";
             }                           
             #endregion
 
@@ -522,14 +519,14 @@ namespace SELVOLIN.MSS.Model
             {
                 // For example,
                 // "(A009002,Creator,CreateTime)values(@A009002,@loginUser,getdate())". If only ID
-                // is present, the list starts with a stray comma.
-                column = "(" + columnCheck + ",Creator,CreateTime)values(" + columnValue + ",@loginUser,getdate())";
+                // is present, the list holds only Creator and CreateTime.
+                column = "(" + columnCheck + (columnCheck.Length > 0 ? "," : "") + "Creator,CreateTime)values(" + columnValue + (columnValue.Length > 0 ? "," : "") + "@loginUser,getdate())";
                 where = "";
             }
             else
             {
                 // Without an ID the where clause is just " where 1=1 ", which matches every row.
-                column = columnCheck + ",Updater=@loginUser,UpdateTime=getdate()";
+                column = columnCheck + (columnCheck.Length > 0 ? "," : "") + "Updater=@loginUser,UpdateTime=getdate()";
                 where = " where 1=1 " + checkStr;
             }
             // A null loginUser is stored as "".
