@@ -13,7 +13,7 @@ namespace SELVOLIN.MSS.Model.Device
         /// <summary>
         ///请求数据
         /// </summary>
-        public AccreditPersonRestrictionPointRequestTableData data { get; set; }
+        public AccreditPersonRestrictionPersonRequestTableData data { get; set; }
 
     }
 

@@ -35,11 +35,7 @@ namespace SELVOLIN.MSS.Model.Personnel
         [Display(Name = "状态类型")]
         public string C003002 { get; set; }
 
-        /// <summary>
-        /// The label reads 职位, but the code is C003011, which is labelled 职务 in every other shape;
-        /// C003012 carries 职位 elsewhere.
-        /// </summary>
-        [Display(Name = "职位")]
+        [Display(Name = "职务")]
         public string C003011 { get; set; }
 
         [Display(Name = "入职日期")]

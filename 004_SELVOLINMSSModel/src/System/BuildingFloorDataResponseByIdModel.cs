@@ -12,7 +12,7 @@ namespace SELVOLIN.MSS.Model.System
         /// <summary>
         /// This holds one record from a lookup by key, not a list.
         /// </summary>
-        public DictionaryDataResponseByIdData data { get; set; }
+        public BuildingFloorDataResponseByIdData data { get; set; }
     }
 
     /// <summary>
