@@ -56,7 +56,9 @@ namespace SELVOLIN.MSS.Tests
             }
 
             ps = Table<AccreditDepartRelatedDevicePointRequestTableData>(out string bw, out _, out _, "B016011", "in," + top);
-            var row = Data(service.GetAccreditDepartRelatedDevicePointTable(depart, bw, ps, 1, 10)).Single();
+            var related = Json(service.GetAccreditDepartRelatedDevicePointTable(depart, bw, ps, 1, 10));
+            Assert.Equal(1, (int)related["totalPage"]);
+            var row = related["data"].Single();
             Assert.Equal(point, (int)row["ID"]);
             Assert.Equal(1, (int)row["B016007"]);
             Assert.Equal(1, (int)row["DeviceCount"]);
@@ -148,6 +150,12 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext())
             {
                 db.Database.ExecuteSqlCommand("UPDATE B016 SET B016016=1 WHERE ID=@p0", point);
+            }
+            Assert.Equal("00000003", Ok(service.SaveAccreditDevicePointDepartInfo(point, null, Op, "", "")));
+            using (var db = new NHDbContext())
+            {
+                Assert.False(db.B020.Any(x => x.B016ID == point));
+                Assert.False(db.B024.Any(x => x.B016ID == point && x.C002ID == p2));
             }
         }
 

@@ -52,7 +52,7 @@ namespace SELVOLIN.MSS.Service.Device
                                     )
                                     SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),A009001) FROM T for xml path('')),1,1,'') ";
                     string arrDepart = context.Database.SqlQuery<string>(StrSqlA009, new SqlParameter("@B016011_1", B016011_1)).FirstOrDefault();
-                    where = where.Replace(@"and B016011 in (@B016011_1)", @"and B016005 in (" + arrDepart + ")");
+                    where = where.Replace(@"and B016011 in (@B016011_1)", @"and B016005 in (" + (arrDepart ?? "NULL") + ")");
                 }
                 #endregion
                 where = where + " AND a.C001ID=" + C001ID;
@@ -62,11 +62,11 @@ namespace SELVOLIN.MSS.Service.Device
                                               FROM B020(NOLOCK) a
                                               LEFT JOIN B016(NOLOCK) b on a.B016ID=b.ID " + where + "", columns);
 
-                var _data = context.Database.SqlQuery<AccreditDepartRelatedDevicePointResponseTableData>(sql, parameters.ToArray()).ToList();
+                var _data = SQLHelper<AccreditDepartRelatedDevicePointResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
                 AccreditDepartRelatedDevicePointResponseTableModel _ret = new AccreditDepartRelatedDevicePointResponseTableModel();
                 _ret.pageIndex = pageIndex;
                 _ret.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
-                _ret.totalRecords = _data == null ? 0 : _data.Count;
+                _ret.totalRecords = totalRecords;
                 _ret.data = _data;
                 return JsonHelper.JsonConvertString(_ret);
             }

@@ -39,7 +39,7 @@ namespace SELVOLIN.MSS.Service.Device
                                     )
                                     SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),A009001) FROM T for xml path('')),1,1,'') ";
                     string ids = context.Database.SqlQuery<string>(unionSql, new SqlParameter("@A009001", id)).FirstOrDefault();
-                    where = where.Replace("and B016011 in (@B016011_1)", "and B016005 in (" + ids + ")");
+                    where = where.Replace("and B016011 in (@B016011_1)", "and B016005 in (" + (ids ?? "NULL") + ")");
                 }
                 if (parameters.FirstOrDefault(x => x.ParameterName == "@Operator").Value.ToString().ToUpper() != "NHSYS")
                 {
@@ -87,10 +87,12 @@ namespace SELVOLIN.MSS.Service.Device
                 }
                 Byte[] content = ExcelExportHelper.ExportExcel(data, "03030002",false, names);//导出Excel，文件
                 //将返回的结果字节流转换成文件，并保存到ExportResult文件夹下面
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(content, 0, content.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(content, 0, content.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 //写入操作日志
                 Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));
@@ -264,7 +266,7 @@ namespace SELVOLIN.MSS.Service.Device
                         }
                         #region
                         string[] olstsArray = olds.Split(',');
-                        string[] newsArray = ids.Split(',');
+                        string[] newsArray = (ids ?? "").Split(',');
                         if (olds != "")
                         {
                             string[] ol = olstsArray.Except(newsArray).ToArray();//移除
@@ -274,7 +276,7 @@ namespace SELVOLIN.MSS.Service.Device
                                 DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, 0, idTest2, 0, "D", "", Operator);
                             }
                         }
-                        if (ids != "")
+                        if (!string.IsNullOrEmpty(ids))
                         {
                             string[] ol = newsArray.Except(olstsArray).ToArray();//新增
                             foreach (string o in ol)

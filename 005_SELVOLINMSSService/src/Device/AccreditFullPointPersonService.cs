@@ -83,10 +83,12 @@ namespace SELVOLIN.MSS.Service.Device
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 byte[] excel = ExcelExportHelper.ExportExcel(dt, "03060002", false, fieldNameList);
-                FileStream stream = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                stream.Write(excel, 0, excel.Length);
-                stream.Flush();
-                stream.Close();
+                using (FileStream stream = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    stream.Write(excel, 0, excel.Length);
+                    stream.Flush();
+                    stream.Close();
+                }
                 //添加日志
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace(@"\", "/"));
@@ -190,6 +192,7 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID=b.ID
                                                 LEFT JOIN dbo.C003(NOLOCK) c ON b.ID=c.C002ID
                                                 LEFT JOIN dbo.C001(NOLOCK) d ON c.C003015=d.C001001 WHERE a.ID=" + CodeID, tableColumns);
+                SqlQuery = SqlQuery.Replace("dbo.", UnionNameDB);//替换联合数据库
                 var list = dbcontext.Database.SqlQuery<AccreditFullPointPersonResponseByIdData>(SqlQuery).FirstOrDefault();
                 AccreditFullPointPersonResponseByIdModel model = new AccreditFullPointPersonResponseByIdModel()
                 {

@@ -110,10 +110,12 @@ namespace SELVOLIN.MSS.Service.Device
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 var buff = ExcelExportHelper.ExportExcel(dt, "03070002",false, nameArr);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(buff, 0, buff.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(buff, 0, buff.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace(@"\", "/"));
             }

@@ -133,12 +133,14 @@ namespace SELVOLIN.MSS.Service.Device
                 }
 
                 var buffer = ExcelExportHelper.ExportExcel(dataTable, "03040001", false, arrFieldNames); //获取二进制数据
-                // FileMode.Create overwrites any existing file at this path. The stream is not in
-                // a using block, so if Write throws it stays open.
-                FileStream fsObj = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fsObj.Write(buffer, 0, buffer.Length); //写入excel文件
-                fsObj.Flush();
-                fsObj.Close();
+                // FileMode.Create overwrites any existing file at this path. The stream is in a
+                // using block, so it is closed even if Write throws.
+                using (FileStream fsObj = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fsObj.Write(buffer, 0, buffer.Length); //写入excel文件
+                    fsObj.Flush();
+                    fsObj.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 // The path must contain "ExcelExport", otherwise IndexOf returns -1 and Substring
@@ -174,15 +176,15 @@ namespace SELVOLIN.MSS.Service.Device
 		                                      b.ID,{0}
                                               FROM dbo.B019(NOLOCK) a
                                               LEFT JOIN dbo.B016(NOLOCK) b on a.B016ID=b.ID " + where, modelColumns);
-                // This query has no paging and no "dbo." rewrite. totalRecord is never set here,
-                // so totalPage is always 0, and totalRecords is the number of rows returned.
-                var dataList = context.Database.SqlQuery<AccreditPersonRelatedDevicePointResponseTableData>(sqlStr, parameters).ToList();
+                // This query has no "dbo." rewrite. The helper pages it and writes the full row
+                // count into totalRecord by ref.
+                var dataList = SQLHelper<AccreditPersonRelatedDevicePointResponseTableData>.sqlQueryString(context, sqlStr, where, ref totalRecord, parameters).ToList();
 
                 var model = new AccreditPersonRelatedDevicePointResponseTableModel
                 {
                     pageIndex = pageIndex,
                     totalPage = totalRecord / pageSize + (totalRecord % pageSize > 0 ? 1 : 0),
-                    totalRecords = dataList == null ? 0 : dataList.Count,
+                    totalRecords = totalRecord,
                     data = dataList
                 };
 
@@ -317,6 +319,7 @@ namespace SELVOLIN.MSS.Service.Device
                         // non-numeric or empty entry, such as one left by a trailing comma,
                         // throws, and the catch rolls the transaction back.
                         var idList = string.Join(",", Array.ConvertAll(ids.Split(','), int.Parse));
+                        var boundIds = context.Database.SqlQuery<int>("SELECT B016ID FROM B019 WHERE C002ID=@C002ID", new SqlParameter("@C002ID", C002ID)).ToList();
                         var sqlAdd = $@"INSERT INTO B019(C002ID,B016ID,B019001,B019002,Creator,CreateTime)
                                           SELECT @C002ID[C002ID],a.ID[B016ID],0,0,@operators[Creator],GETDATE()[CreateTime] FROM B016(NOLOCK) a
                                           WHERE a.ID IN({idList}) AND a.ID NOT IN
@@ -330,10 +333,9 @@ namespace SELVOLIN.MSS.Service.Device
                             #region 生成触发器
                             var B016IDs = Array.ConvertAll(ids.Split(','), int.Parse);
                             var personId = Convert.ToInt32(C002ID);
-                            // An "A" trigger is raised for every requested id, including ids that
-                            // the INSERT skipped because they were already bound, as long as at
-                            // least one row was inserted.
-                            foreach (var B016ID in B016IDs)
+                            // An "A" trigger is raised for every requested id that was not bound
+                            // before, as long as at least one row was inserted.
+                            foreach (var B016ID in B016IDs.Except(boundIds))
                             {
                                 DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, personId, 0, 0, "A", "", Operator);
                             }

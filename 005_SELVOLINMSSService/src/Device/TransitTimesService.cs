@@ -89,10 +89,12 @@ namespace SELVOLIN.MSS.Service.Device
                 }
 
                 byte[] fileBuffer = ExcelExportHelper.ExportExcel(dt, "03110001", false, fieldNames.Split(','));
-                global::System.IO.FileStream fs = new global::System.IO.FileStream(excelExportFile, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write);
-                fs.Write(fileBuffer, 0, fileBuffer.Length);
-                fs.Flush();
-                fs.Close();
+                using (global::System.IO.FileStream fs = new global::System.IO.FileStream(excelExportFile, global::System.IO.FileMode.Create, global::System.IO.FileAccess.Write))
+                {
+                    fs.Write(fileBuffer, 0, fileBuffer.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 //插入操作日志
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
