@@ -104,6 +104,7 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C003(NOLOCK) c ON b.ID=c.C002ID
                                                 LEFT JOIN dbo.C001(NOLOCK) d ON c.C003015=d.C001001
                                                 LEFT JOIN B016(NOLOCK) e ON a.B016ID=e.ID" + where, selectCol.TrimEnd(','));
+                sqlselect = sqlselect.Replace("dbo.", UnionNameDB);
                 var dt = SQLHelper.sqlQueryString(db.Database, sqlselect,parameters);
                 if (dt == null || dt.Rows.Count < 1)
                 {
