@@ -104,16 +104,19 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C003(NOLOCK) c ON b.ID=c.C002ID
                                                 LEFT JOIN dbo.C001(NOLOCK) d ON c.C003015=d.C001001
                                                 LEFT JOIN B016(NOLOCK) e ON a.B016ID=e.ID" + where, selectCol.TrimEnd(','));
+                sqlselect = sqlselect.Replace("dbo.", UnionNameDB);
                 var dt = SQLHelper.sqlQueryString(db.Database, sqlselect,parameters);
                 if (dt == null || dt.Rows.Count < 1)
                 {
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 var buff = ExcelExportHelper.ExportExcel(dt, "03070002",false, nameArr);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(buff, 0, buff.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(buff, 0, buff.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace(@"\", "/"));
             }
