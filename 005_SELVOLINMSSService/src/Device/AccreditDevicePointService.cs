@@ -37,7 +37,7 @@ namespace SELVOLIN.MSS.Service.Device
                                          SELECT c.ID, c.A009001, c.A009002, c.A009007 FROM T b
                                          INNER JOIN dbo.A009(NOLOCK) c ON b.A009001 = c.A009007
                                     )
-                                    SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),A009001) FROM T for xml path('')),1,1,'') ";
+                                    SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),ID) FROM T for xml path('')),1,1,'') ";
                     string ids = context.Database.SqlQuery<string>(unionSql, new SqlParameter("@A009001", id)).FirstOrDefault();
                     where = where.Replace("and B016011 in (@B016011_1)", "and B016005 in (" + (ids ?? "NULL") + ")");
                 }

@@ -59,7 +59,7 @@ namespace SELVOLIN.MSS.Service.Device
                                     )
                                     SELECT STUFF((SELECT ','+CONVERT(NVARCHAR(10),ID) FROM T for xml path('')),1,1,'') ");
                     string IDs = db.Database.SqlQuery<string>(parmSql, new SqlParameter("@ID", ID)).FirstOrDefault();
-                    where = where.Replace("and B016011 in (@B016011_1)", "and B016005 in (" + IDs + ")");
+                    where = where.Replace("and B016011 in (@B016011_1)", "and B016005 in (" + (IDs ?? "NULL") + ")");
                 }
 
                 // Any operator except NHSYS (case-insensitive) sees only points where B018 lists
