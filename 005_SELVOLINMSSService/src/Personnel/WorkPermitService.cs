@@ -87,10 +87,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                 }
 
                 var result = ExcelExportHelper.ExportExcel(dt, "02090001", false, fieldNamesArr);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(result, 0, result.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(result, 0, result.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 #region 记录操作日志
 
@@ -308,15 +310,20 @@ namespace SELVOLIN.MSS.Service.Personnel
                 //读取Model文件
                 string path = global::System.Web.HttpContext.Current.Server.MapPath("~");
                 int startIndex = C025004.LastIndexOf("UploadFiles");
+                if (startIndex < 0) return CommonService.ResponseErrorInfo("00000007");
                 C025004 = C025004.Substring(startIndex, C025004.Length - startIndex);
-                StreamReader reader = new StreamReader(path + C025004, global::System.Text.Encoding.GetEncoding("utf-8"));
+                string file = Path.GetFullPath(path + C025004);
+                if (!file.StartsWith(Path.GetFullPath(path + "UploadFiles") + Path.DirectorySeparatorChar, StringComparison.Ordinal)) return CommonService.ResponseErrorInfo("00000007");
                 string line;
                 string Content = "";
-                while ((line = reader.ReadLine()) != null)
+                using (StreamReader reader = new StreamReader(file, global::System.Text.Encoding.GetEncoding("utf-8")))
                 {
-                    Content += line.ToString();
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        Content += line.ToString();
+                    }
+                    reader.Close();
                 }
-                reader.Close();
 
                 var ResultModel = new BaseResponseModel() { status = 0, message = Content };
                 return JsonHelper.JsonConvertString(ResultModel);
