@@ -93,10 +93,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                 }
                 //根据表格模型数据生成Excel的Sheet页
                 byte[] fileBuffer = ExcelExportHelper.ExportExcel(dt, "02060001", false, fieldName);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(fileBuffer, 0, fileBuffer.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(fileBuffer, 0, fileBuffer.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));
             }

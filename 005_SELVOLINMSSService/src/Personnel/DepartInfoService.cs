@@ -224,8 +224,8 @@ namespace SELVOLIN.MSS.Service.Personnel
                         {
                             foreach (var item in c003List)
                             {
-                                sql = "UPDATE dbo.C003 SET C003015=@Code,C003016=@Name,C003017=@Code,C003018=@Name,C003019=@Code,C003020=@Name,C003021=@Code,C003022=@Name WHERE ID =@ItemID";
-                                db.Database.ExecuteSqlCommand(sql, new SqlParameter("@Code", C001001), new SqlParameter("@Name", C001002), new SqlParameter("@ItemID", item.ID));
+                                string itemSql = "UPDATE dbo.C003 SET C003015=@Code,C003016=@Name,C003017=@Code,C003018=@Name,C003019=@Code,C003020=@Name,C003021=@Code,C003022=@Name WHERE ID =@ItemID";
+                                db.Database.ExecuteSqlCommand(itemSql, new SqlParameter("@Code", C001001), new SqlParameter("@Name", C001002), new SqlParameter("@ItemID", item.ID));
                             }
                         }
                         #endregion
@@ -364,10 +364,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 byte[] fileContent = ExcelExportHelper.ExportExcel(dt, "02010003", false, fieldKeysTemp);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(fileContent, 0, fileContent.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(fileContent, 0, fileContent.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0,"", "", "", interfacePath, OperatorIP);                
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace(@"\", @"/"));
