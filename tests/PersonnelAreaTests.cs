@@ -193,8 +193,9 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal("02020006", Msg(Enter(departId, "E" + U(), "满员")));
         }
 
-        [Fact]
-        public void PersonnelNumberFollowsTheLastNumericNumber()
+        /// <summary>Saves the system parameters (A011) given as key, value through SystemParameterService, runs the
+        /// body and puts the row back.</summary>
+        private static void WithSysParameters(Action body, params string[] kv)
         {
             var system = new SystemParameterService();
             system.GetSysParameter("");
@@ -202,13 +203,9 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext()) kept = db.A011.AsNoTracking().Single();
             try
             {
-                SqlParameter[] ps = Edit<SystemParameterRequestSaveData>("S", out string column, out string where, "ID", kept.ID.ToString(), "A011002", "8", "A011003", "1");
+                SqlParameter[] ps = Edit<SystemParameterRequestSaveData>("S", out string column, out string where, new[] { "ID", kept.ID.ToString() }.Concat(kv).ToArray());
                 Assert.Equal("00000003", Msg(system.SaveSysParameter(column, where, ps, "admin", "", "")));
-                string number = new Random().Next(100000, 999999).ToString();
-                AddPerson(AddDepart("D" + U(), "R" + U()), number);
-                Assert.Equal("00" + (int.Parse(number) + 1), (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
-                AddPerson(AddDepart("D" + U(), "R" + U()), "X" + U());
-                Assert.Equal("", (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+                body();
             }
             finally
             {
@@ -218,6 +215,19 @@ namespace SELVOLIN.MSS.Tests
                     db.SaveChanges();
                 }
             }
+        }
+
+        [Fact]
+        public void PersonnelNumberFollowsTheLastNumericNumber()
+        {
+            WithSysParameters(() =>
+            {
+                string number = new Random().Next(100000, 999999).ToString();
+                AddPerson(AddDepart("D" + U(), "R" + U()), number);
+                Assert.Equal("00" + (int.Parse(number) + 1), (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+                AddPerson(AddDepart("D" + U(), "R" + U()), "X" + U());
+                Assert.Equal("", (string)Json(entry.GetPersonnelNumber())["data"]["C002001"]);
+            }, "A011002", "8", "A011003", "1");
         }
 
         // ---- J15 personnel records ----
@@ -261,7 +271,17 @@ namespace SELVOLIN.MSS.Tests
         [Fact]
         public void PersonnelSectionsAreModifiedAndReadBack()
         {
-            int id = AddPerson(AddDepart("D" + U(), "R" + U()));
+            int spare, departId = AddDepart("D" + U(), "R" + U());
+            using (var db = new NHDbContext())
+            {
+                // A position row of no person, so that the person's C003 ID differs from its C002 ID.
+                spare = db.Database.SqlQuery<int>("INSERT INTO C003(C002ID) VALUES (0); SELECT CAST(scope_identity() AS INT)").Single();
+            }
+            int id = AddPerson(departId);
+            using (var db = new NHDbContext())
+            {
+                db.Database.ExecuteSqlCommand("DELETE FROM C003 WHERE ID=" + spare);
+            }
             string i = id.ToString();
             Assert.Equal("00000003", Section<PersonnelInfoTenureRequestModifyData>(persons.ModifyPersonnelInfoTenure, "C003004", "2021-02-03", "C003006", "临时", "C003007", "社招", "C003008", "网络", "id", i));
             Assert.Equal("00000003", Section<PersonnelInfoCertRequestModifyData>(persons.ModifyPersonnelInfoCert, "C002002", "王五五", "C002003", "1", "C002004", "1985-01-02", "C002005", "40", "C002008", "ID" + i, "id", i));
@@ -284,6 +304,7 @@ namespace SELVOLIN.MSS.Tests
             using (var db = new NHDbContext())
             {
                 Assert.Equal("1", db.C003.Single(c => c.C002ID == id).C003025);
+                Assert.Equal(1, db.C010.Count(c => c.C002ID == id && c.C010001 == 5));
             }
             Assert.Equal("02030002", Section<PersonnelInfoRoleRequestModifyData>(persons.ModifyPersonnelInfoRole, "C003010", "x", "id", "999999"));
             Assert.Equal("02030002", Section<PersonnelInfoContactRequestModifyData>(persons.ModifyPersonnelInfoContact, "C002021", "x", "id", "999999"));
@@ -358,9 +379,9 @@ namespace SELVOLIN.MSS.Tests
 
             new SELVOLIN.MSS.Service.CommonService().GetPlatformPara();
             ps = Edit<EmployeeReinstatementRequestData>("A", out string column, out where, "C002ID", id.ToString(), "A004003", "bad");
-            Assert.Equal("02040004", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
-            ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", id.ToString(), "A004003", "123456");
-            Assert.Equal("00000003", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", "")));
+            Assert.Equal("02040004", Msg(departure.SetEmployeeReinstatement(column, where, ps, Clerk(), "", "")));
+            ps = Edit<EmployeeReinstatementRequestData>("A", out column, out where, "C002ID", id.ToString(), "A004003", "bad");
+            Assert.Equal("00000003", Msg(departure.SetEmployeeReinstatement(column, where, ps, "admin", "", ""))); // admin gives no password
             var data = Json(persons.GetPersonnelInfoByID(id))["data"];
             Assert.Equal(1, (int)data["C003001"]);
             Assert.Null((DateTime?)data["C003005"]);
@@ -399,10 +420,19 @@ namespace SELVOLIN.MSS.Tests
             return Msg(media.SendMediumInfoByCard(column, where, ps, "admin", "", "", "1"));
         }
 
-        private string CardLoss(int card, int action, string password)
+        private string CardLoss(int card, int action, string password, string op = "admin")
         {
             SqlParameter[] ps = Edit<PersonnelCardRequestSetLossData>("A", out string column, out string where, "ID", card.ToString(), "C002ID", "0", "A004003", password, "C007001", action.ToString(), "C007004", "丢失");
-            return Msg(media.SetMediumInfoByCardLoss(column, where, ps, "admin", "", ""));
+            return Msg(media.SetMediumInfoByCardLoss(column, where, ps, op, "", ""));
+        }
+
+        /// <summary>An operator other than NHSYS and admin (password 123456), made by OperatorInfoService; answers its account.</summary>
+        private static string Clerk()
+        {
+            string name = "op" + U();
+            SqlParameter[] ps = Edit<OperatorInfoDataRequestAddData>("A", out string column, out _, "A002ID", "0", "A004001", name, "A004002", name, "A004005", "2024-01-01", "A004006", "2099-12-31");
+            Assert.Equal("00000003", Msg(new OperatorInfoService().AddOperatorInfo(column, ps, "admin", "", "")));
+            return name;
         }
 
         [Fact]
@@ -433,8 +463,8 @@ namespace SELVOLIN.MSS.Tests
             Assert.Equal(new DateTime(2024, 1, 1), (DateTime)history["C006005"]);
             int cardId = (int)Json(media.GetMediumInfoByCard(person))["data"]["C005ID"];
 
-            Assert.Equal("02050006", CardLoss(cardId, 0, "bad"));
-            Assert.Equal("00000003", CardLoss(cardId, 0, "123456"));
+            Assert.Equal("02050006", CardLoss(cardId, 0, "bad", Clerk()));
+            Assert.Equal("00000003", CardLoss(cardId, 0, "bad")); // admin gives no password
             SqlParameter[] ps = Table<MediumInfoRequestTableData>(out string where, out int pageIndex, out int pageSize, "C002001", "like," + mark, "sortField", "C002001", "sortType", "ASC");
             var rows = Json(media.GetMediumInfoTable(where, ps, pageIndex, pageSize));
             Assert.Equal(2, (int)rows["totalRecords"]);
@@ -463,6 +493,22 @@ namespace SELVOLIN.MSS.Tests
 
             ps = Export<MediumInfoRequestExportData>(out where, "fieldKeys", "a.C002002,d.C005003", "fieldNames", "姓名,卡号", "C002001", "like," + mark);
             Assert.Equal(new[] { new[] { "姓名", "卡号" }, new[] { "持卡人", second }, new[] { "他人", "" } }, Xlsx(file => media.ExportMediumInfoTable(where, ps, file, "admin", "", "", "http://web")));
+        }
+
+        [Fact]
+        public void HexCardTypeIssuesCardsWithHexUids()
+        {
+            int person = AddPerson(AddDepart("D" + U(), "R" + U()));
+            // The device pushes read a card's UID as a decimal number: this person is kept off the terminals
+            // (B006), and the card is logged out afterwards.
+            using (var db = new NHDbContext()) db.Database.ExecuteSqlCommand("DELETE FROM B006 WHERE C002ID=" + person);
+            WithSysParameters(() => Assert.Equal("00000003", SendCard(person, "1A2B3C4D", "N" + U())), "A011004", "2");
+            using (var db = new NHDbContext())
+            {
+                var card = db.C005.Single(c => c.C002ID == person);
+                Assert.Equal("0669915437", card.C005004);
+                Assert.Equal("00000003", Msg(media.SetMediumInfoByCardLogout(card.ID, "admin", "", "")));
+            }
         }
 
         [Fact]

@@ -38,10 +38,9 @@ namespace SELVOLIN.MSS.Entity.Personnel
         public int C010004 { get; set; }
 
         /// <summary>
-        /// DisplayAttribute gives this property the label exactly as written here, and that is what
-        /// any view reading Display names will show. Unlike its neighbours, it has no summary.
+        /// 备注
         /// </summary>
-        [Display(Name = "nvarchar(MAX)")]
+        [Display(Name = "备注")]
         public string C010005 { get; set; }
 
         /// <summary>

@@ -100,10 +100,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 var exportResponseData = ExcelExportHelper.ExportExcel(dt, "02050001", false, name_Array);
-                FileStream outLog = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                outLog.Write(exportResponseData, 0, exportResponseData.Length);
-                outLog.Flush();
-                outLog.Close();
+                using (FileStream outLog = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    outLog.Write(exportResponseData, 0, exportResponseData.Length);
+                    outLog.Flush();
+                    outLog.Close();
+                }
 
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl +"/"+ excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace(@"\", @"/"));
@@ -220,7 +222,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         //下卡动作会根据卡类型进行操作
                         //三指和ID卡按 UID转换方法进行转换
                         string C005004 = "";
-                        uint C005002Uint = uint.Parse(C005002);
+                        uint C005002Uint = IsSZ == 0 || IsSZ == 1 ? uint.Parse(C005002) : 0;
                         if (IsSZ == 0)
                         {
                             string firstPart = "00000" + (C005002Uint / 65536);
@@ -383,7 +385,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         string A004003 = parameters.FirstOrDefault(x => x.ParameterName == "@A004003").Value.ToString();
                         int C007001 = Convert.ToInt32(parameters.FirstOrDefault(x => x.ParameterName == "@C007001").Value.ToString());
                         A004 a004Model = dbContext.A004.FirstOrDefault(i => i.A004001 == Operator);
-                        if (a004Model.A004001 != "NHSYS" || a004Model.A004001 != "Admin")
+                        if (a004Model.A004001 != "NHSYS" && a004Model.A004001 != "admin")
                         {
                             if (a004Model.A004003 != null)
                             {

@@ -118,10 +118,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 byte[] bytes = ExcelExportHelper.ExportExcel(dt, "02040001", false, fieldNameList);
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(bytes, 0, bytes.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(bytes, 0, bytes.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));
             }
@@ -147,13 +149,13 @@ namespace SELVOLIN.MSS.Service.Personnel
                             return CommonService.ResponseErrorInfo("02040002");
                         }
                         C003 c003Model = context.C003.SingleOrDefault(x => x.C002ID == c002Model.ID);
-                        if (c003Model.C003001 != 0)
+                        if (c003Model == null || c003Model.C003001 != 0)
                         {
                             return CommonService.ResponseErrorInfo("02040003");
                         }
                         string password = parameters.FirstOrDefault(x => x.ParameterName == "@A004003").Value.ToString();
                         A004 a004 = context.A004.FirstOrDefault(i => i.A004001 == Operator);
-                        if (a004.A004001 != "NHSYS" || a004.A004001 != "Admin")
+                        if (a004.A004001 != "NHSYS" && a004.A004001 != "admin")
                         {
                             if (a004.A004003 != null)
                             {

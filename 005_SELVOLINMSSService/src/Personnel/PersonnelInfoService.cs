@@ -133,10 +133,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                 }
                 byte[] sorce = SELVOLIN.MSS.Common.ExcelExportHelper.ExportExcel(dtSource, "02030001", false, fieldNameList);
 
-                FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write);
-                fs.Write(sorce, 0, sorce.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                {
+                    fs.Write(sorce, 0, sorce.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
 
                 Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "","", interfacePath, OperatorIP);
                 return SELVOLIN.MSS.Service.CommonService.ResponseSuccessInfo(webApiUrl + "/" + excelExportFile.Substring(excelExportFile.IndexOf("ExcelExport")).Replace("\\", "/"));
@@ -274,6 +276,8 @@ namespace SELVOLIN.MSS.Service.Personnel
                     return Service.CommonService.ResponseErrorInfo("02030003");
                 }
 
+                where = where.Replace("  and id=@id", "  and ID=" + targetC003.ID);
+
                 int execute_result = iContext.Database.ExecuteSqlCommand("UPDATE C003 SET " + updateColumn + where, parameters);
                 if (execute_result <= 0)
                 {
@@ -379,12 +383,12 @@ namespace SELVOLIN.MSS.Service.Personnel
 
                 updateColumn = updateColumn.Replace(",C003025=@C003025", "");
                 int execute_result = iContext.Database.ExecuteSqlCommand("UPDATE C002 SET " + updateColumn + where, parameters);
-                int execute_result_1 = iContext.Database.ExecuteSqlCommand("UPDATE C003 SET C003025=@C003025 WHERE ID=" + targetC003.ID, new SqlParameter("@C003025", isJobCertificate));
                 if (execute_result <= 0)
                 {
                     Common.LogHelper.Error("ModifyPersonnelInfoEducation===》" + execute_result, null);
                     return Service.CommonService.ResponseErrorInfo("00000010");
                 }
+                int execute_result_1 = iContext.Database.ExecuteSqlCommand("UPDATE C003 SET C003025=@C003025 WHERE ID=" + targetC003.ID, new SqlParameter("@C003025", isJobCertificate));
 
                 Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return Service.CommonService.ResponseSuccessInfo("00000003");
@@ -415,7 +419,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                             return Service.CommonService.ResponseErrorInfo("02030002");
                         }
                         int execute_result = db.Database.ExecuteSqlCommand("UPDATE C002 SET " + updateColumn + where, parameters);
-                        if (execute_result <= 0)
+                        if (execute_result > 0)
                         {
                             //插入操作信息
                             var OperatorModel = new C010
@@ -436,18 +440,18 @@ namespace SELVOLIN.MSS.Service.Personnel
                                 return Service.CommonService.ResponseErrorInfo("00000009");
                             }
 
-                            Common.LogHelper.Error("ModifyPersonnelInfoPhoto===》" + execute_result, null);
-                            return Service.CommonService.ResponseErrorInfo("00000010");
+                            tran.Commit();
+                            Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
+                            return Service.CommonService.ResponseSuccessInfo("00000003");
                         }
 
-                        tran.Commit();
-                        Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
-                        return Service.CommonService.ResponseSuccessInfo("00000003");
+                        Common.LogHelper.Error("ModifyPersonnelInfoPhoto===》" + execute_result, null);
+                        return Service.CommonService.ResponseErrorInfo("00000010");
                     }
                     catch (Exception ex)
                     {
                         tran.Rollback();
-                        return Service.CommonService.ResponseErrorInfo("00000003");
+                        return Service.CommonService.ResponseErrorInfo("00000010：" + ex.Message);
                     }
                 }
 
