@@ -8,7 +8,7 @@ set -e
 cd "$(dirname "$0")"
 ROOT="$PWD"
 RUN="$ROOT/.run"
-SCHEMA="$ROOT/001_SELVOLINMSSContext/sql/schema.sql"
+SCHEMA="$ROOT/SELVOLIN.MSS.Context/sql/schema.sql"
 export MONO_IOMAP=all
 
 build() {
@@ -67,7 +67,7 @@ sys.exit(1 if e + f or not m else 0)'
 }
 
 start() {
-    local web="$ROOT/008_SELVOLINMSSWebApi"
+    local web="$ROOT/SELVOLIN.MSS.WebApi"
     stopall
     mkdir -p "$RUN" "$web/UploadFiles" "$web/ExcelExport"
     sqlserver 14330 "$RUN/NH.db" "$RUN/sqlserver.log"
