@@ -42,12 +42,12 @@ namespace SELVOLIN.MSS.Context
             string sql = "";
             if (!isWithTable && !isExportData)
             {
-                string nmae = "";
+                string columns = "";
                 if (tableSql.ToUpper().IndexOf("SELECT ") < 0)
                 {
-                    nmae = ConvertModelHelper.GetModeColumns<T>();
+                    columns = ConvertModelHelper.GetModeColumns<T>();
                     sqlTotal = "select count(*) total from " + tableSql + " " + where + "";
-                    sqlData = "select " + nmae + " from " + tableSql + " " + where;
+                    sqlData = "select " + columns + " from " + tableSql + " " + where;
                 }
                 else
                 {
@@ -66,8 +66,7 @@ namespace SELVOLIN.MSS.Context
                     sql = tableSql + withMoreSql + (isWithTable ? searchWithSql : "");
             }
             total = isExportData ? 0 : db.Database.SqlQuery<int>(sqlTotal, param).ToList().FirstOrDefault();
-            IList<T> result = db.Database.SqlQuery<T>(sql, param.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
-            return result;
+            return db.Database.SqlQuery<T>(sql, param.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
         }
 
         /// <summary>
