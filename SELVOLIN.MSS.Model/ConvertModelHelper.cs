@@ -412,8 +412,8 @@ namespace SELVOLIN.MSS.Model
         /// </summary>
         public static String GetEditRequestModelData<T>(Dictionary<string, string> dict, string type, out String column, out SqlParameter[] parameters, out String where, string loginUser = "")
         {
-            string checkStr = "";
-            string columnCheck = "";
+            string keyCondition = "";
+            string columnList = "";
             string columnValue = "";
 
             List<SqlParameter> parlist = new List<SqlParameter>();
@@ -489,16 +489,16 @@ namespace SELVOLIN.MSS.Model
                     if (type == "A" && propName.ToUpper() != "ID")
                     {
 
-                        columnCheck = columnCheck + "," + propName;
+                        columnList = columnList + "," + propName;
                         columnValue = columnValue + ",@" + propName;
                     }
                     else if (propName.ToUpper() == "ID")
                     {
-                        checkStr = " and " + propName + "=@" + propName;
+                        keyCondition = " and " + propName + "=@" + propName;
                     }
                     else
                     {
-                        columnCheck = columnCheck + "," + propName + "=@" + propName;
+                        columnList = columnList + "," + propName + "=@" + propName;
                     }
 
 
@@ -507,9 +507,9 @@ namespace SELVOLIN.MSS.Model
                 }
             }
 
-            if (columnCheck.Length > 0)
+            if (columnList.Length > 0)
             {
-                columnCheck = columnCheck.Substring(1);
+                columnList = columnList.Substring(1);
             }
             if (columnValue.Length > 0)
             {
@@ -520,14 +520,14 @@ namespace SELVOLIN.MSS.Model
                 // For example,
                 // "(A009002,Creator,CreateTime)values(@A009002,@loginUser,getdate())". If only ID
                 // is present, the list holds only Creator and CreateTime.
-                column = "(" + columnCheck + (columnCheck.Length > 0 ? "," : "") + "Creator,CreateTime)values(" + columnValue + (columnValue.Length > 0 ? "," : "") + "@loginUser,getdate())";
+                column = "(" + columnList + (columnList.Length > 0 ? "," : "") + "Creator,CreateTime)values(" + columnValue + (columnValue.Length > 0 ? "," : "") + "@loginUser,getdate())";
                 where = "";
             }
             else
             {
                 // Without an ID the where clause is just " where 1=1 ", which matches every row.
-                column = columnCheck + (columnCheck.Length > 0 ? "," : "") + "Updater=@loginUser,UpdateTime=getdate()";
-                where = " where 1=1 " + checkStr;
+                column = columnList + (columnList.Length > 0 ? "," : "") + "Updater=@loginUser,UpdateTime=getdate()";
+                where = " where 1=1 " + keyCondition;
             }
             // A null loginUser is stored as "".
             parlist.Add(new SqlParameter("@loginUser", loginUser ?? ""));
