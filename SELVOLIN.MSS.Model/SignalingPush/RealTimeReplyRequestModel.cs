@@ -1,114 +1,54 @@
-using System;
-using System.Collections.Generic;
-
 namespace SELVOLIN.MSS.Model.SignalingPush
 {
     /// <summary>
-    /// One face terminal report. Events is a list, so a single message can carry several events,
-    /// and consumers have to walk all of them.
+    /// 实时指挥回复 请求报文Model
     /// </summary>
-    public class EventFace
+    public class RealTimeReplyRequestModel : BaseRequestModel
     {
-        public int Channel { get; set; }
-        public List<Event> Events { get; set; }
-        public string PicID { get; set; }
-        public int SendTimes { get; set; }
-        public string Transfer { get; set; }
-    }
-
-    public class Event
-    {
-        public AccessList AccessInfo { get; set; }
-        public string Action { get; set; }
-        public string Class { get; set; }
-        public string Code { get; set; }
         /// <summary>
-        /// The event time is split across two ints, UTC and UTCMS, which must be read together to
-        /// rebuild one timestamp.
+        /// 请求报文内容
         /// </summary>
-        public int UTC { get; set; }
-        public int UTCMS { get; set; }
-        public string TimeZone { get; set; }
-        public int ObjectID { get; set; }
+        public RealTimeReplyRequestData data { get; set; }
+
+    }
+
+    /// <summary>
+    /// 实时指挥回复 请求报文内容Model
+    /// </summary>
+    public class RealTimeReplyRequestData
+    {
         /// <summary>
-        /// Object holds the detected face attributes, and ObjectID is sent beside it as a separate
-        /// number.
+        /// 硬件设备序号
         /// </summary>
-        public FaceInfo Object { get; set; }
-        public int Pass { get; set; }
+        public string sn { get; set; }
+
         /// <summary>
-        /// Each recognition result has its own AccessInfo, apart from the event-level AccessInfo,
-        /// so the two pass results can differ.
+        /// 要求回复的关注人员信息
         /// </summary>
-        public List<FaceRecognizeInfo> RecognizeResults { get; set; }
-        public CardInfo Card { get; set; }
-        public string Image { get; set; }
-        
+        public RealTimeReplyRequestDataContent content { get; set; }
+
     }
 
-    public class CardInfo
+    /// <summary>
+    /// 实时指挥回复 请求报文内容下的content
+    /// </summary>
+    public class RealTimeReplyRequestDataContent
     {
-        public int AccessResult { get; set; }
-        public string CardNo { get; set; }
-        public string CardType { get; set; }
-    }
-
-    public class IDCardInfo
-    {
-        public string ID { get; set; }
         /// <summary>
-        /// These property names are lower case, unlike the other classes here. Renaming them
-        /// changes the member names that are serialized.
+        /// 人员ID
         /// </summary>
-        public string name { get; set; }
-        public string sex { get; set; }
-        public string nation { get; set; }
-        public string number { get; set; }
-        public string address { get; set; }
-        public string office { get; set; }
-        public string validTimeStart { get; set; }
-        public string validTimeStop { get; set; }
-        public string ProfilePic { get; set; }
-    }
-    public class FaceInfo
-    {
-        public string Sex { get; set; }
-        public int Age { get; set; }
-        public int Minority { get; set; }
+        public int uId { get; set; }
+
+        /// <summary>
+        /// 人员编号
+        /// </summary>
+        public string uCode { get; set; }
+
+        /// <summary>
+        /// 卡号
+        /// </summary>
+        public string cardNo { get; set; }
 
 
-    }
-
-    public class FaceRecognizeInfo
-    {
-        public PersonInfo PersonInfo { get; set; }
-        public AccessList AccessInfo { get; set; }
-    }
-
-
-    public class AccessList
-    {
-        public int PassResult { get; set; }
-    }
-
-    public class PersonInfo
-    {
-        public string Name { get; set; }
-
-        public string Birthday { get; set; }
-
-        public string Sex { get; set; }
-
-        public string CertificateType { get; set; }
-
-        public string ID { get; set; }
-
-        public string Country { get; set; }
-
-        public string Province { get; set; }
-
-        public string City { get; set; }
-
-        public int PersonType { get; set; }
     }
 }
