@@ -56,13 +56,13 @@ namespace SELVOLIN.MSS.Service.Device
 
                 List<DeviceInfoResponseTableData> allRecords = SQLHelper<DeviceInfoResponseTableData>.sqlQueryString(db, selectSql, where, ref records, parameters).ToList();
 
-                DeviceInfoResponseTableModel reponseModel = new DeviceInfoResponseTableModel();
-                reponseModel.pageIndex = pageIndex;
-                reponseModel.totalPage = (records / pageSize) + ((records % pageSize) > 0 ? 1 : 0);
-                reponseModel.totalRecords = records;
-                reponseModel.data = allRecords;
+                DeviceInfoResponseTableModel responseModel = new DeviceInfoResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = (records / pageSize) + ((records % pageSize) > 0 ? 1 : 0);
+                responseModel.totalRecords = records;
+                responseModel.data = allRecords;
 
-                return reponseModel.JsonConvertString<DeviceInfoResponseTableModel>();
+                return responseModel.JsonConvertString<DeviceInfoResponseTableModel>();
             }
         }
         #endregion
@@ -91,20 +91,20 @@ namespace SELVOLIN.MSS.Service.Device
                     return CommonService.ResponseErrorInfo("00000004");//参数不完整
                 }
 
-                string[] _key = fieldKeys.Split(',');
-                string[] _name = fieldNames.Split(',');
+                string[] keys = fieldKeys.Split(',');
+                string[] names = fieldNames.Split(',');
 
-                if (_key.Count() != _name.Count())
+                if (keys.Count() != names.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");//参数不完整
                 }
 
-                string __field = "";
-                for (int i = 0; i < _key.Count(); i++)
+                string fields = "";
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    __field += string.Join(".", _key[i].Split('.').Select(p => QuoteName(p.Trim()))) + " as " + QuoteName(_name[i].Trim()) + ",";
+                    fields += string.Join(".", keys[i].Split('.').Select(p => QuoteName(p.Trim()))) + " as " + QuoteName(names[i].Trim()) + ",";
                 }
-                string sql = "SELECT " + __field.TrimEnd(',') + " FROM B002 a LEFT JOIN  B003 b on a.ID=b.B002ID " + where;
+                string sql = "SELECT " + fields.TrimEnd(',') + " FROM B002 a LEFT JOIN  B003 b on a.ID=b.B002ID " + where;
 
                 DataTable deviceInfoTable = SQLHelper.sqlQueryString(db.Database, sql, parameters);
 
@@ -113,7 +113,7 @@ namespace SELVOLIN.MSS.Service.Device
                     return CommonService.ResponseErrorInfo("00000006"); //无结果记录
                 }
 
-                byte[] resultBytes = ExcelExportHelper.ExportExcel(deviceInfoTable, "03010002", false, _name);
+                byte[] resultBytes = ExcelExportHelper.ExportExcel(deviceInfoTable, "03010002", false, names);
 
                 using (FileStream objFile = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
@@ -149,8 +149,8 @@ namespace SELVOLIN.MSS.Service.Device
                 {
                     try
                     {
-                        //C002004
-                        string C002004 = parameters_2.FirstOrDefault(t => t.ParameterName == "@B002004").Value.ToString();
+                        //B002004
+                        string B002004 = parameters_2.FirstOrDefault(t => t.ParameterName == "@B002004").Value.ToString();
                         string B002006 = parameters_2.FirstOrDefault(t => t.ParameterName == "@B002006").Value.ToString();
                         string IsForAttendance = parameters_2.FirstOrDefault(x => x.ParameterName == "@IsForAttendance").Value.ToString();
 
@@ -159,7 +159,7 @@ namespace SELVOLIN.MSS.Service.Device
                             parameters_2.FirstOrDefault(x => x.ParameterName == "@B002006").Value = 2;
                         }
 
-                        int devCount = db.Database.SqlQuery<int>("SELECT COUNT(0)[obj] FROM dbo.B002(NOLOCK) WHERE B002004=@B002004", new SqlParameter("@B002004", C002004)).FirstOrDefault();
+                        int devCount = db.Database.SqlQuery<int>("SELECT COUNT(0)[obj] FROM dbo.B002(NOLOCK) WHERE B002004=@B002004", new SqlParameter("@B002004", B002004)).FirstOrDefault();
                         if (devCount > 0)
                         {
                             return CommonService.ResponseErrorInfo("03010003");
@@ -200,10 +200,10 @@ namespace SELVOLIN.MSS.Service.Device
                         //插入成功
                         return CommonService.ResponseSuccessInfo("00000003");
                     }
-                    catch (Exception x)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
-                        LogHelper.Error("AddDeviceInfo===》" + x.Message);//事务回滚
+                        LogHelper.Error("AddDeviceInfo===》" + ex.Message);//事务回滚
                         return CommonService.ResponseErrorInfo("00000009");
 
                     }
@@ -232,10 +232,10 @@ namespace SELVOLIN.MSS.Service.Device
 
                 var allRecords = db.Database.SqlQuery<DeviceInfoResponseByIdData>(sql).FirstOrDefault();
 
-                DeviceInfoResponseByIdModel reponseModel = new DeviceInfoResponseByIdModel();
-                reponseModel.data = allRecords;
+                DeviceInfoResponseByIdModel responseModel = new DeviceInfoResponseByIdModel();
+                responseModel.data = allRecords;
 
-                return reponseModel.JsonConvertString<DeviceInfoResponseByIdModel>();
+                return responseModel.JsonConvertString<DeviceInfoResponseByIdModel>();
             }
         }
         #endregion
@@ -276,8 +276,7 @@ namespace SELVOLIN.MSS.Service.Device
                             }
                         }
 
-                        string sql = string.Empty;
-                        sql = "UPDATE dbo.B002 SET " + updateColumn_2.Replace(",IsForAttendance=@IsForAttendance", "") + " WHERE ID=@ID";
+                        string sql = "UPDATE dbo.B002 SET " + updateColumn_2.Replace(",IsForAttendance=@IsForAttendance", "") + " WHERE ID=@ID";
 
                         if (db.Database.ExecuteSqlCommand(sql, parameters_2) == 0)
                         {
@@ -328,8 +327,8 @@ namespace SELVOLIN.MSS.Service.Device
                 }
 
                 string sql = string.Format(@"SELECT COUNT(0) FROM dbo.B017(NOLOCK) WHERE B002ID IN ({0})", ids);
-                var deviCount = db.Database.SqlQuery<int>(sql).FirstOrDefault();
-                if (deviCount > 0)
+                var bindingCount = db.Database.SqlQuery<int>(sql).FirstOrDefault();
+                if (bindingCount > 0)
                 {
                     return CommonService.ResponseErrorInfo("03010004");
                 }
@@ -377,13 +376,13 @@ namespace SELVOLIN.MSS.Service.Device
 
                 List<DeviceInfoAuthPersonResponseTableData> allRecords = SQLHelper<DeviceInfoAuthPersonResponseTableData>.sqlQueryString(db, selectSql, where, ref records, parameters).ToList();
 
-                DeviceInfoAuthPersonResponseTableModel reponseModel = new DeviceInfoAuthPersonResponseTableModel();
-                reponseModel.pageIndex = pageIndex;
-                reponseModel.totalPage = (records / pageSize) + ((records % pageSize) > 0 ? 1 : 0);
-                reponseModel.totalRecords = records;
-                reponseModel.data = allRecords;
+                DeviceInfoAuthPersonResponseTableModel responseModel = new DeviceInfoAuthPersonResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = (records / pageSize) + ((records % pageSize) > 0 ? 1 : 0);
+                responseModel.totalRecords = records;
+                responseModel.data = allRecords;
 
-                return reponseModel.JsonConvertString<DeviceInfoAuthPersonResponseTableModel>();
+                return responseModel.JsonConvertString<DeviceInfoAuthPersonResponseTableModel>();
             }
         }
         #endregion
@@ -519,13 +518,13 @@ namespace SELVOLIN.MSS.Service.Device
 
                 List<DeviceInfoCommandResponseTableData> allRecords = SQLHelper<DeviceInfoCommandResponseTableData>.sqlQueryString(db, selectSql, where, ref records, parameters).ToList();
 
-                DeviceInfoCommandResponseTableModel reponseModel = new DeviceInfoCommandResponseTableModel();
-                reponseModel.pageIndex = pageIndex;
-                reponseModel.totalPage = (records / pageSize) + ((records % pageSize) > 0 ? 1 : 0);
-                reponseModel.totalRecords = records;
-                reponseModel.data = allRecords;
+                DeviceInfoCommandResponseTableModel responseModel = new DeviceInfoCommandResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = (records / pageSize) + ((records % pageSize) > 0 ? 1 : 0);
+                responseModel.totalRecords = records;
+                responseModel.data = allRecords;
 
-                return reponseModel.JsonConvertString<DeviceInfoCommandResponseTableModel>();
+                return responseModel.JsonConvertString<DeviceInfoCommandResponseTableModel>();
             }
         }
         #endregion
@@ -617,10 +616,10 @@ namespace SELVOLIN.MSS.Service.Device
 
                 var allRecords = db.Database.SqlQuery<DeviceInfoAuthInfoResponseTableData>(sql).FirstOrDefault();
 
-                DeviceInfoAuthInfoResponseTableModel reponseModel = new DeviceInfoAuthInfoResponseTableModel();
-                reponseModel.data = allRecords;
+                DeviceInfoAuthInfoResponseTableModel responseModel = new DeviceInfoAuthInfoResponseTableModel();
+                responseModel.data = allRecords;
 
-                return reponseModel.JsonConvertString<DeviceInfoAuthInfoResponseTableModel>();
+                return responseModel.JsonConvertString<DeviceInfoAuthInfoResponseTableModel>();
             }
         }
         #endregion
