@@ -44,7 +44,7 @@ namespace SELVOLIN.MSS.Service.Device
                 // IDs of the chosen A009 node and all its descendants, matched on B016005.
                 if (where.IndexOf("B016011 in") > -1)
                 {
-                    // Reads the A009001 code of the starting node from @B016_1. If that parameter
+                    // Reads the A009001 code of the starting node from @B016011_1. If that parameter
                     // is absent, the Value access throws.
                     string ID = parameters.FirstOrDefault(x => x.ParameterName == "@B016011_1").Value.ToString();
                     // The recursive step follows children: a row is a child when its A009007
@@ -643,24 +643,24 @@ namespace SELVOLIN.MSS.Service.Device
                         int[] Ids = Array.ConvertAll(ids.Split(','), int.Parse);
                         for (int i = 0; i < Ids.Length; i++)
                         {
-                            string sqh;
+                            string authCode;
                             int B002ID = Ids[i];
                             //更新授权码
                             var B002 = db.B002.Where(x => x.ID == B002ID).FirstOrDefault();
                             // The code is the MD5 of B002004, B002005 and a fixed suffix. Two
                             // devices with the same B002004 and B002005 would get the same code.
-                            sqh = MD5Helper.MD5(B002.B002004 + B002.B002005 + "AUTH_CODE_SALT_PLACEHOLDER");
+                            authCode = MD5Helper.MD5(B002.B002004 + B002.B002005 + "AUTH_CODE_SALT_PLACEHOLDER");
                             // The code must not already exist in B017. The check runs before this
                             // device's own rows get the code, so a clash rolls back the whole
                             // batch.
-                            if (db.B017.Where(x => x.B017005 == sqh).Count() > 0)
+                            if (db.B017.Where(x => x.B017005 == authCode).Count() > 0)
                             {
                                 return CommonService.ResponseErrorInfo("03020017");
                             }
                             // Sets the code on every B017 row of this device, not only the row
                             // just inserted.
                             db.Database.ExecuteSqlCommand(string.Format("UPDATE B017 SET B017005=@B017005 WHERE B002ID=@B002ID"),
-                           new SqlParameter("@B017005", sqh),
+                           new SqlParameter("@B017005", authCode),
                            new SqlParameter("@B002ID", B002ID));
                         }
 
@@ -727,15 +727,15 @@ namespace SELVOLIN.MSS.Service.Device
                                               LEFT JOIN dbo.B002(NOLOCK) b on a.B002ID=b.ID
                                               LEFT JOIN dbo.B003(NOLOCK) c ON b.ID = c.B002ID 
                                               LEFT JOIN dbo.B001(NOLOCK) d ON b.B002024=d.B001001 WHERE a.B016ID={B016ID}";
-                var rwsm = db.Database.SqlQuery<DevicePointDeviceInfoBindResponseTableData>(sql).ToList();
-                recordCount = rwsm.Count;
+                var realData = db.Database.SqlQuery<DevicePointDeviceInfoBindResponseTableData>(sql).ToList();
+                recordCount = realData.Count;
 
                 DevicePointDeviceInfoBindResponseTableModel dto = new DevicePointDeviceInfoBindResponseTableModel()
                 {
                     pageIndex = pageIndex,
                     totalPage = (recordCount / pageSize) + ((recordCount % pageSize) > 0 ? 1 : 0),
-                    totalRecords = rwsm == null ? 0 : rwsm.Count,
-                    data = rwsm
+                    totalRecords = realData == null ? 0 : realData.Count,
+                    data = realData
                 };
 
                 return JsonHelper.JsonConvertString(dto);
@@ -842,15 +842,15 @@ namespace SELVOLIN.MSS.Service.Device
                 {
                     // Returns every B001 row whose B001005 equals the device's B002022. SqlQuery
                     // gives an empty list, not null, when nothing matches.
-                    var List = db.Database.SqlQuery<TransitTimesResponseTableData>($@"SELECT {columns} FROM dbo.B001(NOLOCK) WHERE B001005={entity.B002022}").ToList();
-                    if (List == null)
+                    var list = db.Database.SqlQuery<TransitTimesResponseTableData>($@"SELECT {columns} FROM dbo.B001(NOLOCK) WHERE B001005={entity.B002022}").ToList();
+                    if (list == null)
                     {
                         return CommonService.ResponseErrorInfo("00000016");
                     }
 
                     TransitTimesResponseTableModel dto = new TransitTimesResponseTableModel()
                     {
-                        data = List
+                        data = list
                     };
 
                     return JsonHelper.JsonConvertString(dto);
