@@ -255,9 +255,9 @@ namespace SELVOLIN.MSS.Service.Device
                 new SqlParameter("@Creator",operators),
                 new SqlParameter("@B002ID",macid)
             };
-            string B002024 = ConvertModelHelper.GetModeColumns<DevicecdataModel>();
-            B002024 = B002024.Replace(",ID", "");
-            sql = string.Format(@"SELECT a.ID,a.B002004,a.B002022,a.B002023,b.B003013 FROM B002(NOLOCK) a LEFT JOIN B003 b ON a.ID=b.B002ID WHERE a.ID=" + macid, B002024);
+            string columns = ConvertModelHelper.GetModeColumns<DevicecdataModel>();
+            columns = columns.Replace(",ID", "");
+            sql = string.Format(@"SELECT a.ID,a.B002004,a.B002022,a.B002023,b.B003013 FROM B002(NOLOCK) a LEFT JOIN B003 b ON a.ID=b.B002ID WHERE a.ID=" + macid, columns);
             DevicecdataModel device = db.Database.SqlQuery<DevicecdataModel>(sql).FirstOrDefault();
             if (device == null) { return; }
             B002022 = device.B002022;
@@ -372,9 +372,9 @@ namespace SELVOLIN.MSS.Service.Device
                     string c002002 = "";
                     string door = "";
                     string card = "";
-                    string ip = "DATA UPDATE USERINFO PIN='+convert(nvarchar(10)," + ryid + ")";
+                    string cmd = "DATA UPDATE USERINFO PIN='+convert(nvarchar(10)," + ryid + ")";
                     c002002 = db.C002.Where(x => x.ID == ryid).FirstOrDefault().C002002;
-                    ip = ip + "+char(9)+'Name=" + (c002002 ?? "").Replace("'", "''") + "'";
+                    cmd = cmd + "+char(9)+'Name=" + (c002002 ?? "").Replace("'", "''") + "'";
                     if (db.B005.Where(x => x.C002ID == ryid && x.B005001 == macsn).FirstOrDefault() != null)
                     {
                         operate = "0";
@@ -383,7 +383,7 @@ namespace SELVOLIN.MSS.Service.Device
                     {
                         operate = "14";
                     }
-                    ip = ip + "+char(9)+'Pri=" + operate + "'";
+                    cmd = cmd + "+char(9)+'Pri=" + operate + "'";
                     int B003011 = 0;
                     int B003012 = 0;
                     card = "";
@@ -429,36 +429,36 @@ namespace SELVOLIN.MSS.Service.Device
                             hexcard = hexcard.Substring(Math.Max(0, hexcard.Length - 6));
                         }
                         int i = 1;
-                        ip = ip + "+char(9)+'Card=[";
-                        string A002008 = "";
+                        cmd = cmd + "+char(9)+'Card=[";
+                        string cardBytes = "";
                         for (; i <= (hexcard.Length + 1) / 2; i++)
                         {
                             if (2 * i > hexcard.Length)
                             {
-                                A002008 = A002008 + Left("0" + hexcard, 2);
+                                cardBytes = cardBytes + Left("0" + hexcard, 2);
                             }
                             else
                             {
-                                A002008 = A002008 + Left(Right(hexcard, 2 * i), 2);
+                                cardBytes = cardBytes + Left(Right(hexcard, 2 * i), 2);
                             }
                         }
-                        ip = ip + A002008.PadRight(10, '0') + "]";
+                        cmd = cmd + cardBytes.PadRight(10, '0') + "]";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                         SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", ryid);
+                                         SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDUSER',0,0,0,'','" + cmd + "',0,0,0 FROM dbo.C002(NOLOCK) WHERE ID IN ({0})", ryid);
                         sql = sql.Replace("dbo.", UnionNameDB);
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         if (B003011 == 1 || B003011 == 3 || B003011 == 5 || B003011 == 6)
                         {
-                            ip = "DATA UPDATE FINGERTMP PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C008001)+char(9)+'Size='+convert(nvarchar(10),len(C008002))+char(9)+'Valid=1'+char(9)+'TMP='+C008002+'";
+                            cmd = "DATA UPDATE FINGERTMP PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C008001)+char(9)+'Size='+convert(nvarchar(10),len(C008002))+char(9)+'Valid=1'+char(9)+'TMP='+C008002+'";
                             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                    SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFINGER',0,0,0,'','" + ip + "',0,0,0 FROM C008(NOLOCK) WHERE C002ID=@ryid order by C008001 ");
+                                                    SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFINGER',0,0,0,'','" + cmd + "',0,0,0 FROM C008(NOLOCK) WHERE C002ID=@ryid order by C008001 ");
                             db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         }
                         if (B003011 == 2 || B003011 == 4 || B003011 == 5 || B003011 == 6)
                         {
-                            ip = "DATA UPDATE FACE PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C009001)+char(9)+'SIZE='+convert(nvarchar(10),C009002)+char(9)+'VALID=1'+char(9)+'TMP='+C009003+'";
+                            cmd = "DATA UPDATE FACE PIN='+convert(nvarchar(10)," + ryid + ")+char(9)+'FID='+convert(nvarchar(2),C009001)+char(9)+'SIZE='+convert(nvarchar(10),C009002)+char(9)+'VALID=1'+char(9)+'TMP='+C009003+'";
                             sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                    SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFACE',0,0,0,'','" + ip + "',0,0,0 FROM C009(NOLOCK) WHERE C002ID=@ryid and C009002>0 and C009001<>99 order by C009002");
+                                                    SELECT @Creator,GETDATE(),@macid,ID,@macsn,0,'ADDFACE',0,0,0,'','" + cmd + "',0,0,0 FROM C009(NOLOCK) WHERE C002ID=@ryid and C009002>0 and C009001<>99 order by C009002");
                             db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         }
                     }
@@ -477,9 +477,9 @@ namespace SELVOLIN.MSS.Service.Device
                       new SqlParameter("@macsn",macsn),
                       new SqlParameter("@ryid",ryid)
                    };
-                    string ip = "DATA DELETE USERINFO PIN='+convert(nvarchar(10)," + ryid + ")+'";
+                    string cmd = "DATA DELETE USERINFO PIN='+convert(nvarchar(10)," + ryid + ")+'";
                     sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                         SELECT @Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELUSE',0,0,0,'','" + ip + "',0,0,0", string.Join(",", ryidList.ToArray()));
+                                         SELECT @Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELUSE',0,0,0,'','" + cmd + "',0,0,0", string.Join(",", ryidList.ToArray()));
                     db.Database.ExecuteSqlCommand(sql, parameter.ToArray());
                 }
             }
@@ -558,9 +558,9 @@ namespace SELVOLIN.MSS.Service.Device
                     int B003012 = 0;
                     string card = "";
                     string door = "";
-                    string ip = "";
+                    string cmd = "";
                     string hexcard = "";
-                    int hk_flag = 2;
+                    int doorId = 2;
                     sql = string.Format(@"SELECT a.ID,a.B002004,a.B002022,a.B002023,b.B003011,b.B003012 FROM B002(NOLOCK) a LEFT JOIN B003 b ON a.ID=b.B002ID WHERE a.ID=" + macid);
                     DeviceInfoResponseTableData deviceInfo = db.Database.SqlQuery<DeviceInfoResponseTableData>(sql).FirstOrDefault();
                     if (deviceInfo != null)
@@ -600,29 +600,29 @@ namespace SELVOLIN.MSS.Service.Device
                         }
                         if (string.IsNullOrEmpty(card)) { card = "0"; }
                         parameter.Add(new SqlParameter("@card", card));
-                        ip = @"DATA UPDATE user CardNo='+CONVERT(varchar,@card)+char(9)+'Pin='+convert(nvarchar(10),@ryid)+char(9)+'Password='+char(9)+'Group=0'+char(9)+'StartTime=0'+char(9)+'EndTime=0";
+                        cmd = @"DATA UPDATE user CardNo='+CONVERT(varchar,@card)+char(9)+'Pin='+convert(nvarchar(10),@ryid)+char(9)+'Password='+char(9)+'Group=0'+char(9)+'StartTime=0'+char(9)+'EndTime=0";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDUSER',0,0,0,'','" + ip + "',0,0,0)");
+                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDUSER',0,0,0,'','" + cmd + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                         if (macjz == 3)
                         {
-                            hk_flag = 4;
+                            doorId = 4;
                         }
                         else if (macjz == 4)
                         {
-                            hk_flag = 8;
+                            doorId = 8;
                         }
                         else
                         {
-                            hk_flag = macjz;
+                            doorId = macjz;
                         }
-                        ip = @"DATA UPDATE userauthorize AuthorizeDoorid='+convert(nvarchar(1)," + hk_flag + @")+char(9)+'AuthorizeTimezoneId='+convert(nvarchar(2)," + B006003 + @")+char(9)+'Pin='+convert(nvarchar(10)," + ryid + @")+'";
+                        cmd = @"DATA UPDATE userauthorize AuthorizeDoorid='+convert(nvarchar(1)," + doorId + @")+char(9)+'AuthorizeTimezoneId='+convert(nvarchar(2)," + B006003 + @")+char(9)+'Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDMK',0,0,0,'','" + ip + "',0,0,0)");
+                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDMK',0,0,0,'','" + cmd + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
-                        ip = @"DATA UPDATE userauthorize AuthorizeDoorid='+convert(nvarchar(1),2)+char(9)+'AuthorizeTimezoneId='+convert(nvarchar(2)," + B006003 + @")+char(9)+'Pin='+convert(nvarchar(10)," + ryid + @")+'";
+                        cmd = @"DATA UPDATE userauthorize AuthorizeDoorid='+convert(nvarchar(1),2)+char(9)+'AuthorizeTimezoneId='+convert(nvarchar(2)," + B006003 + @")+char(9)+'Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDMK',0,0,0,'','" + ip + "',0,0,0)");
+                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'ADDMK',0,0,0,'','" + cmd + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                 }
@@ -631,7 +631,7 @@ namespace SELVOLIN.MSS.Service.Device
             {
                 foreach (int ryid in ryidList)
                 {
-                    string ip = "";
+                    string cmd = "";
                     int fzid = 0;
                     B006 b006 = db.B006.Where(x => x.B002ID == macid && x.C002ID == ryid).FirstOrDefault();
                     if (b006 != null)
@@ -647,37 +647,37 @@ namespace SELVOLIN.MSS.Service.Device
                         new SqlParameter("@sjdbh",fzid),
                         new SqlParameter("@ryid",ryid)
                     };
-                    int xhdlpd = 0;
+                    int doorId = 0;
                     sql = @"SELECT COUNT(a.ID) FROM (SELECT B017.B016ID ID FROM B017,B002 
                                WHERE B017.B002ID = B002.ID and B002024 = @sjdbh and B017002<> @macjz) a left join B024 on a.ID = B024.B016ID and B024.C002ID = @ryid where B024.C002ID is not null";
                     if (db.Database.SqlQuery<int>(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray()).FirstOrDefault() == 0)
                     {
-                        ip = @"DATA DELETE userauthorize Pin='+convert(nvarchar(10)," + ryid + @")+'";
+                        cmd = @"DATA DELETE userauthorize Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELMK',0,0,0,'','" + ip + "',0,0,0)");
+                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELMK',0,0,0,'','" + cmd + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
-                        ip = @"DATA DELETE user Pin='+convert(nvarchar(10)," + ryid + @")+'";
+                        cmd = @"DATA DELETE user Pin='+convert(nvarchar(10)," + ryid + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELUSER',0,0,0,'','" + ip + "',0,0,0)");
+                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELUSER',0,0,0,'','" + cmd + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                     else
                     {
                         if (macjz == 3)
                         {
-                            xhdlpd = 4;
+                            doorId = 4;
                         }
                         else if (macjz == 4)
                         {
-                            xhdlpd = 8;
+                            doorId = 8;
                         }
                         else
                         {
-                            xhdlpd = macjz;
+                            doorId = macjz;
                         }
-                        ip = @"DATA DELETE userauthorize Pin='+convert(nvarchar(10)," + ryid + @")+char(9)+'AuthorizeDoorid='+convert(nvarchar(10)," + xhdlpd + @")+'";
+                        cmd = @"DATA DELETE userauthorize Pin='+convert(nvarchar(10)," + ryid + @")+char(9)+'AuthorizeDoorid='+convert(nvarchar(10)," + doorId + @")+'";
                         sql = string.Format(@"INSERT INTO B008(Creator,CreateTime,B002ID,C002ID,B008001,B008002,B008003,B008004,B008005,B008006,B008007,B008008,B008012,B008014,B008015)
-                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELMK',0,0,0,'','" + ip + "',0,0,0)");
+                                                 VALUES(@Creator,GETDATE(),@macid,@ryid,@macsn,0,'DELMK',0,0,0,'','" + cmd + "',0,0,0)");
                         db.Database.ExecuteSqlCommand(sql, parameter.Select(x => ((ICloneable)x).Clone()).ToArray());
                     }
                 }
