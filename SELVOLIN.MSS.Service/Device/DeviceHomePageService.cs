@@ -233,16 +233,16 @@ namespace SELVOLIN.MSS.Service.Device
                 int.TryParse(B002006, out deviceType);
                 where = where + " AND a.B008002=1 AND a.B008012=3 AND d.B002006=" + deviceType;
                 // parameters must not be null, since FirstOrDefault is called on it directly.
-                var tmp1 = parameters.FirstOrDefault(x => x.ParameterName == "@B008013");
-                if (tmp1 != null)
+                var B008013 = parameters.FirstOrDefault(x => x.ParameterName == "@B008013");
+                if (B008013 != null)
                 {
                     // B008013 is offered as 0 or 1 but stored as text. 0 (all) drops the test, and
                     // 1 becomes a not-equal test against "success".
-                    if (tmp1.Value.ToString() == "0")
+                    if (B008013.Value.ToString() == "0")
                     {
                         where = where.Replace("B008013=@B008013", "1=1");
                     }
-                    else if(tmp1.Value.ToString() == "1")
+                    else if(B008013.Value.ToString() == "1")
                     {
                         // The swap to != only happens when the caller's filter contains exactly
                         // "B008013=@B008013". Any other spacing leaves it as an equality test.
