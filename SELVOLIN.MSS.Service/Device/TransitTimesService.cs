@@ -75,13 +75,13 @@ namespace SELVOLIN.MSS.Service.Device
                     return CommonService.ResponseErrorInfo("00000005");
                 }
 
-                string fieldKey = "";
+                string columns = "";
                 for (int i = 0; i < fields.Count(); i++)
                 {
-                    fieldKey += QuoteName(fields[i]) + " as " + QuoteName(fieldNames.Split(',')[i]) + ",";
+                    columns += QuoteName(fields[i]) + " as " + QuoteName(fieldNames.Split(',')[i]) + ",";
                 }
 
-                string strSql = "select " + fieldKey.TrimEnd(',') + " from dbo.B001 " + where;
+                string strSql = "select " + columns.TrimEnd(',') + " from dbo.B001 " + where;
                 global::System.Data.DataTable dt = SQLHelper.sqlQueryString(db.Database, strSql, parameters);
                 if (dt == null || dt.Rows.Count < 1)
                 {
@@ -189,9 +189,9 @@ namespace SELVOLIN.MSS.Service.Device
             {
                 string fieldKeys = ConvertModelHelper.GetModeColumns<TransitTimesResponseByIdData>();
                 string strSql = "select " + fieldKeys + " from B001 Where ID=" + CodeID + "";
-                var TransitTimesResponseByIdData = db.Database.SqlQuery<TransitTimesResponseByIdData>(strSql).FirstOrDefault();
+                var row = db.Database.SqlQuery<TransitTimesResponseByIdData>(strSql).FirstOrDefault();
 
-                TransitTimesResponseByIdModel response = new TransitTimesResponseByIdModel() { data = TransitTimesResponseByIdData };
+                TransitTimesResponseByIdModel response = new TransitTimesResponseByIdModel() { data = row };
                 return JsonHelper.JsonConvertString(response);
             }
         }
