@@ -62,13 +62,13 @@ namespace SELVOLIN.MSS.Service.Device
                                               FROM B020(NOLOCK) a
                                               LEFT JOIN B016(NOLOCK) b on a.B016ID=b.ID " + where + "", columns);
 
-                var _data = SQLHelper<AccreditDepartRelatedDevicePointResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
-                AccreditDepartRelatedDevicePointResponseTableModel _ret = new AccreditDepartRelatedDevicePointResponseTableModel();
-                _ret.pageIndex = pageIndex;
-                _ret.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
-                _ret.totalRecords = totalRecords;
-                _ret.data = _data;
-                return JsonHelper.JsonConvertString(_ret);
+                var data = SQLHelper<AccreditDepartRelatedDevicePointResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
+                AccreditDepartRelatedDevicePointResponseTableModel responseModel = new AccreditDepartRelatedDevicePointResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
+                responseModel.totalRecords = totalRecords;
+                responseModel.data = data;
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
         #endregion
@@ -158,13 +158,13 @@ namespace SELVOLIN.MSS.Service.Device
 		                                      a.ID,{0}
                                               FROM dbo.B016(NOLOCK) a" + where + "", columns);
 
-                var _data = SQLHelper<AccreditPersonDevicePointResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
-                AccreditPersonDevicePointResponseTableModel _ret = new AccreditPersonDevicePointResponseTableModel();
-                _ret.pageIndex = pageIndex;
-                _ret.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
-                _ret.totalRecords = totalRecords;
-                _ret.data = _data;
-                return JsonHelper.JsonConvertString(_ret);
+                var data = SQLHelper<AccreditPersonDevicePointResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
+                AccreditPersonDevicePointResponseTableModel responseModel = new AccreditPersonDevicePointResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
+                responseModel.totalRecords = totalRecords;
+                responseModel.data = data;
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
         #endregion
