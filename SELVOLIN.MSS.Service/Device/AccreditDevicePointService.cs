@@ -114,8 +114,8 @@ namespace SELVOLIN.MSS.Service.Device
                 string columns = ConvertModelHelper.GetModeColumns<DepartInfoTreeResponseItem>();
                 string sql = @"select " + columns + ",(select count(*)  from B020 where B016ID=" + B016ID + " and C001ID=C001.ID) as IsCheck from dbo.C001 Where C001004='0'";//获取父节点为0的子节点信息
                 sql = sql.Replace("dbo.", UnionNameDB);
-                var menuList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql).ToList();//查找公司下面的所有部门列表
-                foreach (var item in menuList)
+                var departList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql).ToList();//查找公司下面的所有部门列表
+                foreach (var item in departList)
                 {
                     DepartInfoTreeResponseData node = new DepartInfoTreeResponseData();
                     node.ID = item.ID;
@@ -148,8 +148,8 @@ namespace SELVOLIN.MSS.Service.Device
                 string columns = ConvertModelHelper.GetModeColumns<DepartInfoTreeResponseItem>();
                 string sql = @"select " + columns + ",(select count(*)  from B020 where B016ID=" + B016ID + " and C001ID=C001.ID) as IsCheck from dbo.C001 Where C001004=@C001004";
                 sql = sql.Replace("dbo.", UnionNameDB);
-                var menuList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql, new SqlParameter("@C001004", C001001 ?? "")).ToList();
-                foreach (var item in menuList)
+                var departList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql, new SqlParameter("@C001004", C001001 ?? "")).ToList();
+                foreach (var item in departList)
                 {
                     DepartInfoTreeResponseData node = new DepartInfoTreeResponseData();
                     node.ID = item.ID;
@@ -175,8 +175,8 @@ namespace SELVOLIN.MSS.Service.Device
                 string columns = ConvertModelHelper.GetModeColumns<DepartInfoTreeResponseItem>();
                 string sql = @"select " + columns + ",(select count(*)  from B020 where B016ID=" + B016ID + " and C001ID=C001.ID) as IsCheck from dbo.C001 Where C001004='0'";//获取父节点为0的子节点信息
                 sql = sql.Replace("dbo.", UnionNameDB);
-                var menuList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql).ToList();//查找公司下面的所有部门列表
-                foreach (var item in menuList)
+                var departList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql).ToList();//查找公司下面的所有部门列表
+                foreach (var item in departList)
                 {
                     DepartInfoTreeResponseData node = new DepartInfoTreeResponseData();
                     node.ID = item.ID;
@@ -209,8 +209,8 @@ namespace SELVOLIN.MSS.Service.Device
                 string columns = ConvertModelHelper.GetModeColumns<DepartInfoTreeResponseItem>();
                 string sql = @"select " + columns + ",(select count(*)  from B020 where B016ID=" + B016ID + " and C001ID=C001.ID) as IsCheck from dbo.C001 Where C001004=@C001004";
                 sql = sql.Replace("dbo.", UnionNameDB);
-                var menuList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql, new SqlParameter("@C001004", C001001 ?? "")).ToList();
-                foreach (var item in menuList)
+                var departList = context.Database.SqlQuery<DepartInfoTreeResponseItem2>(sql, new SqlParameter("@C001004", C001001 ?? "")).ToList();
+                foreach (var item in departList)
                 {
                     DepartInfoTreeResponseData node = new DepartInfoTreeResponseData();
                     node.ID = item.ID;
@@ -236,9 +236,9 @@ namespace SELVOLIN.MSS.Service.Device
                     try
                     {
                         #region 授权设备所有人是否变更。
-                        var w = context.B016.Where(x => x.ID == B016ID).FirstOrDefault();
+                        var devicePoint = context.B016.Where(x => x.ID == B016ID).FirstOrDefault();
                         string olds = "";
-                        if (w != null && w.B016016 == 0)//授权设备  权限状态（0-未授权、1-已授权）
+                        if (devicePoint != null && devicePoint.B016016 == 0)//授权设备  权限状态（0-未授权、1-已授权）
                         {
                             return CommonService.ResponseErrorInfo("03030008");
                         }
@@ -265,24 +265,24 @@ namespace SELVOLIN.MSS.Service.Device
                             }
                         }
                         #region
-                        string[] olstsArray = olds.Split(',');
-                        string[] newsArray = (ids ?? "").Split(',');
+                        string[] oldIds = olds.Split(',');
+                        string[] newIds = (ids ?? "").Split(',');
                         if (olds != "")
                         {
-                            string[] ol = olstsArray.Except(newsArray).ToArray();//移除
-                            foreach (string o in ol)
+                            string[] removedIds = oldIds.Except(newIds).ToArray();//移除
+                            foreach (string o in removedIds)
                             {
-                                int idTest2 = Convert.ToInt32(o);
-                                DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, 0, idTest2, 0, "D", "", Operator);
+                                int departId = Convert.ToInt32(o);
+                                DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, 0, departId, 0, "D", "", Operator);
                             }
                         }
                         if (!string.IsNullOrEmpty(ids))
                         {
-                            string[] ol = newsArray.Except(olstsArray).ToArray();//新增
-                            foreach (string o in ol)
+                            string[] addedIds = newIds.Except(oldIds).ToArray();//新增
+                            foreach (string o in addedIds)
                             {
-                                int idTest2 = Convert.ToInt32(o);
-                                DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, 0, idTest2, 0, "A", "", Operator);
+                                int departId = Convert.ToInt32(o);
+                                DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, 0, departId, 0, "A", "", Operator);
                             }
                         }
 #endregion
@@ -390,8 +390,8 @@ namespace SELVOLIN.MSS.Service.Device
                             return CommonService.ResponseErrorInfo("03030004");
                         }
                         #region 授权设备所有人是否变更。
-                        var w = context.B016.Where(x => x.ID == B016ID).FirstOrDefault();
-                        if (w != null && w.B016016 == 0)//授权设备  权限状态（0-未授权、1-已授权）
+                        var devicePoint = context.B016.Where(x => x.ID == B016ID).FirstOrDefault();
+                        if (devicePoint != null && devicePoint.B016016 == 0)//授权设备  权限状态（0-未授权、1-已授权）
                         {
                             return CommonService.ResponseErrorInfo("03030008");
                         }
@@ -409,10 +409,10 @@ namespace SELVOLIN.MSS.Service.Device
                             LogHelper.Error("SaveAccreditDevicePointPerson===》" + sqlStr, null);
                             return CommonService.ResponseErrorInfo("03030005");
                         }
-                        var idarrs = Array.ConvertAll(ids.Split(','), int.Parse);
-                        foreach (var idTest2 in idarrs)
+                        var personIds = Array.ConvertAll(ids.Split(','), int.Parse);
+                        foreach (var personId in personIds)
                         {
-                            DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, idTest2, 0, 0, "A", "", Operator);
+                            DeviceTriggerService.RelatedDeviceTrigger(context, B016ID, 0, personId, 0, 0, "A", "", Operator);
                         }
                         transaction.Commit();
                         //写入操作日志
@@ -445,8 +445,8 @@ namespace SELVOLIN.MSS.Service.Device
                     try
                     {
                         #region 授权设备所有人是否变更。
-                        var w = context.B016.Where(x => x.ID == B016ID).FirstOrDefault();
-                        if (w != null && w.B016016 == 0)//授权设备  权限状态（0-未授权、1-已授权）
+                        var devicePoint = context.B016.Where(x => x.ID == B016ID).FirstOrDefault();
+                        if (devicePoint != null && devicePoint.B016016 == 0)//授权设备  权限状态（0-未授权、1-已授权）
                         {
                             return CommonService.ResponseErrorInfo("03030008");
                         }
@@ -530,14 +530,14 @@ namespace SELVOLIN.MSS.Service.Device
                             LogHelper.Error("DeleteAccreditDevicePointRelatedPerson===》" + sqlStr, null);
                             return CommonService.ResponseErrorInfo("03030006");
                         }
-                        var li = context.B024.Where(x => x.ID == ID).FirstOrDefault();
-                        string sqls = "SELECT B002ID FROM B017 WHERE B016ID=" + li.B016ID;
+                        var relation = context.B024.Where(x => x.ID == ID).FirstOrDefault();
+                        string sqls = "SELECT B002ID FROM B017 WHERE B016ID=" + relation.B016ID;
                         var list = context.Database.SqlQuery<int>(sqls).ToList();
-                        List<int> idstest = new List<int>();
-                        idstest.Add(li.C002ID); string times = B024001 == 0 ? "A" : "D";
+                        List<int> personIds = new List<int>();
+                        personIds.Add(relation.C002ID); string adFlag = B024001 == 0 ? "A" : "D";
                         foreach (int i in list)
                         {
-                            DeviceTriggerService.right_command(context, 0, times, Operator, i, idstest);
+                            DeviceTriggerService.right_command(context, 0, adFlag, Operator, i, personIds);
                         }
                         transaction.Commit();
                         //写入操作日志
@@ -608,18 +608,18 @@ namespace SELVOLIN.MSS.Service.Device
                         context.Database.ExecuteSqlCommand(sqlStr, parameters);
                         int ID = Convert.ToInt32(parameters.FirstOrDefault(t => t.ParameterName == "@id").Value.ToString());
                         var b024bll = context.B024.Where(x => x.ID == ID).FirstOrDefault();
-                        List<SqlParameter> Parameters = new List<SqlParameter>() {
+                        List<SqlParameter> b006Parameters = new List<SqlParameter>() {
                             new SqlParameter("@B006003",b024bll.B024002),
                             new SqlParameter("@B016ID",b024bll.B016ID),
                             new SqlParameter("@C002ID",b024bll.C002ID)};
                         sqlStr = @"UPDATE dbo.B006 SET B006003=@B006003 WHERE C002ID=@C002ID AND EXISTS (SELECT * FROM B017 a LEFT JOIN B002 b ON A.B002ID=B.ID WHERE a.B016ID=@B016ID AND B006.B002ID=B.ID)";
-                        context.Database.ExecuteSqlCommand(sqlStr, Parameters.ToArray());
-                        List<int> idstest = new List<int>();
-                        idstest.Add(b024bll.C002ID); string times = "A";
+                        context.Database.ExecuteSqlCommand(sqlStr, b006Parameters.ToArray());
+                        List<int> personIds = new List<int>();
+                        personIds.Add(b024bll.C002ID); string adFlag = "A";
                         var list = context.B017.Where(i => i.B016ID == b024bll.B016ID).Select(i => i.B002ID).ToList();
                         foreach (int i in list)
                         {
-                            DeviceTriggerService.right_command(context, 0, times, Operator, i, idstest);
+                            DeviceTriggerService.right_command(context, 0, adFlag, Operator, i, personIds);
                         }
                         transaction.Commit();
                         //写入操作日志
@@ -741,28 +741,27 @@ namespace SELVOLIN.MSS.Service.Device
                         context.Database.ExecuteSqlCommand(sqlStr, new List<SqlParameter>() {
                         new SqlParameter("@B016ID",B016ID),
                         new SqlParameter("@operators",Operator)}.ToArray());
-                        var idarrs = Array.ConvertAll(ids.Split(','), int.Parse);
-                        List<int> idstest = new List<int>();
-                        var strings = idarrs.ToList();
-                        foreach (var v in strings)
+                        var idArray = Array.ConvertAll(ids.Split(','), int.Parse);
+                        List<int> personIds = new List<int>();
+                        foreach (var v in idArray)
                         {
-                            idstest.Add(v);
+                            personIds.Add(v);
                         }
-                        string times = "A";
+                        string adFlag = "A";
                         var list = context.B017.Where(i => i.B016ID == B016ID).Select(i => i.B002ID).ToList();
                         foreach (int i in list)
                         {
-                            DeviceTriggerService.right_command(context, 0, times, Operator, i, idstest);
+                            DeviceTriggerService.right_command(context, 0, adFlag, Operator, i, personIds);
                         }
                         transaction.Commit();
                         //写入操作日志
                         Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                         return CommonService.ResponseSuccessInfo("00000003");
                     }
-                    catch (Exception X)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
-                        return CommonService.ResponseErrorInfo("00000009：" + X.Message);
+                        return CommonService.ResponseErrorInfo("00000009：" + ex.Message);
                     }
                 }
             }
@@ -786,23 +785,23 @@ namespace SELVOLIN.MSS.Service.Device
                     {
                         string sqlStr = string.Format(@"DELETE FROM B021 WHERE B016ID={0} AND C002ID={1}", B016ID, C002ID);
                         context.Database.ExecuteSqlCommand(sqlStr);
-                        List<int> idstest = new List<int>();
-                        idstest.Add(C002ID); string times = "A";
+                        List<int> personIds = new List<int>();
+                        personIds.Add(C002ID); string adFlag = "A";
                         var list = context.B017.Where(i => i.B016ID == B016ID).Select(i => i.B002ID).ToList();
                         foreach (int i in list)
                         {
-                            DeviceTriggerService.right_command(context, 0, times, Operator, i, idstest);
+                            DeviceTriggerService.right_command(context, 0, adFlag, Operator, i, personIds);
                         }
                         transaction.Commit();
                         //写入操作日志
                         Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                         return CommonService.ResponseSuccessInfo("00000003");
                     }
-                    catch (Exception X)
+                    catch (Exception ex)
                     {
                         transaction.Rollback();
-                        LogHelper.Error("DeleteAccreditDevicePointPersonTwoTable===》" + X.Message, null);
-                        return CommonService.ResponseErrorInfo("00000009：" + X.Message);
+                        LogHelper.Error("DeleteAccreditDevicePointPersonTwoTable===》" + ex.Message, null);
+                        return CommonService.ResponseErrorInfo("00000009：" + ex.Message);
                     }
                 }
             }
