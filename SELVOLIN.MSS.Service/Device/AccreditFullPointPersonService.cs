@@ -193,10 +193,10 @@ namespace SELVOLIN.MSS.Service.Device
                                                 LEFT JOIN dbo.C003(NOLOCK) c ON b.ID=c.C002ID
                                                 LEFT JOIN dbo.C001(NOLOCK) d ON c.C003015=d.C001001 WHERE a.ID=" + CodeID, tableColumns);
                 SqlQuery = SqlQuery.Replace("dbo.", UnionNameDB);//替换联合数据库
-                var list = dbcontext.Database.SqlQuery<AccreditFullPointPersonResponseByIdData>(SqlQuery).FirstOrDefault();
+                var row = dbcontext.Database.SqlQuery<AccreditFullPointPersonResponseByIdData>(SqlQuery).FirstOrDefault();
                 AccreditFullPointPersonResponseByIdModel model = new AccreditFullPointPersonResponseByIdModel()
                 {
-                    data = list
+                    data = row
                 };
                 return JsonHelper.JsonConvertString(model);
             }
