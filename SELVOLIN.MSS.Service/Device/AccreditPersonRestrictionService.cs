@@ -322,15 +322,15 @@ namespace SELVOLIN.MSS.Service.Device
                         }
                         ids = string.Join(",", Array.ConvertAll(ids.Split(','), int.Parse));
                         //不可以删除下级权限的人员限制
-                        string sqlCount = string.Format(@"SELECT distinct B023006 FROM B023 WHERE ID IN({0})", ids);
-                        List<int> CountList = db.Database.SqlQuery<int>(sqlCount).ToList();
-                        if (CountList.Count > 1)
+                        string sqlSelect = string.Format(@"SELECT distinct B023006 FROM B023 WHERE ID IN({0})", ids);
+                        List<int> B023006List = db.Database.SqlQuery<int>(sqlSelect).ToList();
+                        if (B023006List.Count > 1)
                         {
                             return CommonService.ResponseErrorInfo("03060004");
                         }
                         int B023006 = 0;
                         string Action = "A";
-                        if (CountList[0] == 0)//当前机构 
+                        if (B023006List[0] == 0)//当前机构 
                         {
                             B023006 = 2;//删除
                             Action = "D";
@@ -338,8 +338,8 @@ namespace SELVOLIN.MSS.Service.Device
                         var sqlUpdate = string.Format(@"UPDATE B023 SET B023006={0} WHERE ID IN({1})", B023006, ids);
                         if (db.Database.ExecuteSqlCommand(sqlUpdate) > 0)
                         {
-                            sqlCount = string.Format(@"Select C002ID,B023001[B023001] FROM B023 WHERE ID IN({0})", ids);
-                            var InfoList = db.Database.SqlQuery<DeleteAccreditPersonRestrictionRequestData>(sqlCount).ToList();
+                            sqlSelect = string.Format(@"Select C002ID,B023001[B023001] FROM B023 WHERE ID IN({0})", ids);
+                            var InfoList = db.Database.SqlQuery<DeleteAccreditPersonRestrictionRequestData>(sqlSelect).ToList();
                             foreach(var model in InfoList)
                             {
                                 //修改人员信息状态为待同步
