@@ -123,10 +123,10 @@ namespace SELVOLIN.MSS.Service.Device
                 }
                 // The text is concatenated before string.Format runs, so any brace in where would
                 // break the Format call.
-                var sqlTableName = string.Format(@"SELECT " + fieldKeyAlias.TrimEnd(',') + " FROM dbo.C002 a LEFT JOIN dbo.C003 b ON a.ID=b.C002ID LEFT JOIN dbo.C001 c ON b.C003015=c.C001001" + where, fieldKeyAlias);
-                sqlTableName = sqlTableName.Replace("dbo.", UnionNameDB);
+                var sqlStr = string.Format(@"SELECT " + fieldKeyAlias.TrimEnd(',') + " FROM dbo.C002 a LEFT JOIN dbo.C003 b ON a.ID=b.C002ID LEFT JOIN dbo.C001 c ON b.C003015=c.C001001" + where, fieldKeyAlias);
+                sqlStr = sqlStr.Replace("dbo.", UnionNameDB);
 
-                var dataTable = SQLHelper.sqlQueryString(context.Database, sqlTableName, parameters);
+                var dataTable = SQLHelper.sqlQueryString(context.Database, sqlStr, parameters);
                 if (dataTable == null || dataTable.Rows.Count < 1)
                 {
                     return CommonService.ResponseErrorInfo("00000006");
@@ -381,19 +381,19 @@ namespace SELVOLIN.MSS.Service.Device
                             #region 人员发生变化
                             // The ids are treated as C002ID values to find the distinct B002ID
                             // devices, and the same ids are then passed to right_command as the
-                            // B016IDs list.
+                            // person id list.
                             var sql1 = string.Format(@"SELECT distinct B002ID FROM B006 WHERE C002ID IN ({0})", string.Join(",", Array.ConvertAll(ids.Split(','), int.Parse)));
-                            var ss1 = context.Database.SqlQuery<int>(sql1).ToList();
-                            var B016IDs = new List<int>();
+                            var deviceIds = context.Database.SqlQuery<int>(sql1).ToList();
+                            var personIds = new List<int>();
                             foreach (var m in Array.ConvertAll(ids.Split(','), int.Parse))
                             {
-                                B016IDs.Add(m);
+                                personIds.Add(m);
                             }
-                            foreach (var m in ss1)
+                            foreach (var m in deviceIds)
                             {
                                 // One "A" command is issued per distinct B002ID found, each
                                 // carrying the full id list.
-                                DeviceTriggerService.right_command(context, 0, "A", Operator, m, B016IDs);
+                                DeviceTriggerService.right_command(context, 0, "A", Operator, m, personIds);
                             }
                             #endregion
                         }
