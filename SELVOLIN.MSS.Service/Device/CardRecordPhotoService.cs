@@ -118,16 +118,16 @@ namespace SELVOLIN.MSS.Service.Device
                 // Only a key written exactly as "CreateTime" is qualified with a; an alias named
                 // CreateTime stays as it is.
                 fieldKeyAlias = ("," + fieldKeyAlias).Replace(",CreateTime as ", ",a.CreateTime as ").Substring(1);
-                var sqlTableName = string.Format(@"SELECT {0} 
+                var sqlStr = string.Format(@"SELECT {0} 
                                                       FROM (SELECT CreateTime,ID,B002ID,C002ID,B010001,B010002,B010003,B010004,B010005,B010006,B010007,B010008,B010009,B010010,B010011,B010012 FROM B010(NOLOCK) 
 	                                                        UNION ALL 
 	                                                        SELECT CreateTime,ID,B002ID,C002ID,B011001,B011002,B011003,B011004,B011005,B011006,B011007,B011008,B011009,B011010,B011011,B011012 FROM B011(NOLOCK)) a 
 			                                          LEFT JOIN dbo.C002 b ON a.C002ID=b.ID
 			                                          LEFT JOIN dbo.C001 c ON a.B010004=c.C001001
 			                                          LEFT JOIN B016 d ON a.B010002=d.B016001" + where, fieldKeyAlias.TrimEnd(','));
-                sqlTableName = sqlTableName.Replace("dbo.", UnionNameDB);
+                sqlStr = sqlStr.Replace("dbo.", UnionNameDB);
 
-                var dataTable = SQLHelper.sqlQueryString(context.Database, sqlTableName, parameters);
+                var dataTable = SQLHelper.sqlQueryString(context.Database, sqlStr, parameters);
                 if (dataTable == null || dataTable.Rows.Count < 1)
                 {
                     return CommonService.ResponseErrorInfo("00000006");
