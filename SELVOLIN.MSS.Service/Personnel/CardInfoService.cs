@@ -23,7 +23,7 @@ namespace SELVOLIN.MSS.Service.Personnel
     {
         public string GetCardInfoTable(string where, SqlParameter[] parameters, int pageIndex, int pageSize)
         {
-            using (var _dbContext = new NHDbContext())
+            using (var dbContext = new NHDbContext())
             {
                 int totalCounts = 0;
                 string sql = $@"SELECT 
@@ -46,21 +46,21 @@ namespace SELVOLIN.MSS.Service.Personnel
                                   LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID = b.ID
                                   LEFT JOIN dbo.C003(NOLOCK) c ON c.C002ID = a.C002ID 
                                   LEFT JOIN dbo.C001(NOLOCK) d ON b.C001ID = d.ID{where}";
-                List<CardInfoResponseTableData> data = SQLHelper<CardInfoResponseTableData>.sqlQueryString(_dbContext, sql, where, ref totalCounts, parameters, false, "", "", false, "").ToList();
+                List<CardInfoResponseTableData> data = SQLHelper<CardInfoResponseTableData>.sqlQueryString(dbContext, sql, where, ref totalCounts, parameters, false, "", "", false, "").ToList();
 
 
-                CardInfoResponseTableModel reaponseModel = new CardInfoResponseTableModel();
-                reaponseModel.pageIndex = pageIndex;
-                reaponseModel.totalPage = totalCounts / pageSize + (totalCounts % pageSize > 0 ? 1 : 0);
-                reaponseModel.totalRecords = totalCounts;
-                reaponseModel.data = data;
-                return JsonHelper.JsonConvertString(reaponseModel);
+                CardInfoResponseTableModel responseModel = new CardInfoResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = totalCounts / pageSize + (totalCounts % pageSize > 0 ? 1 : 0);
+                responseModel.totalRecords = totalCounts;
+                responseModel.data = data;
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
 
         public string ExportCardInfoTable(string where, SqlParameter[] parameters, string excelExportFile, string Operator, string OperatorIP, string interfacePath, string webApiUrl)
         {
-            using (var _dbContext = new NHDbContext())
+            using (var dbContext = new NHDbContext())
             {
                 string fieldKeys = parameters.FirstOrDefault(t => t.ParameterName == "@fieldKeys").Value.ToString();
                 string fieldNames = parameters.FirstOrDefault(t => t.ParameterName == "@fieldNames").Value.ToString();
@@ -68,31 +68,31 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     return CommonService.ResponseErrorInfo("00000004");
                 }
-                string[] fieldKey = fieldKeys.Split(',');
-                string[] fieldName = fieldNames.Split(',');
-                if (fieldKey.Count() != fieldName.Count())
+                string[] keys = fieldKeys.Split(',');
+                string[] names = fieldNames.Split(',');
+                if (keys.Count() != names.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");
                 }
-                if (fieldKey.Any(k => !Regex.IsMatch(k.Trim(), @"^[\w\.\[\]]+$")))
+                if (keys.Any(k => !Regex.IsMatch(k.Trim(), @"^[\w\.\[\]]+$")))
                 {
                     return CommonService.ResponseErrorInfo("00000004");
                 }
                 string orderFieldStr = "";
-                for (int i = 0; i < fieldKey.Count(); i++)
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    orderFieldStr = orderFieldStr + fieldKey[i] + " as [" + fieldName[i].Replace("]", "]]") + "],";
+                    orderFieldStr = orderFieldStr + keys[i] + " as [" + names[i].Replace("]", "]]") + "],";
                 }
                 string sqlString = @"SELECT " + orderFieldStr.TrimEnd(',') + " FROM C005 a LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID = b.ID " +
                                    " LEFT JOIN dbo.C003(NOLOCK) c ON c.C002ID = a.C002ID LEFT JOIN dbo.C001(NOLOCK) d ON b.C001ID = d.ID" + where;
 
-                DataTable dt = SQLHelper.sqlQueryString(_dbContext.Database, sqlString, parameters);
+                DataTable dt = SQLHelper.sqlQueryString(dbContext.Database, sqlString, parameters);
                 if (dt == null || dt.Rows.Count < 1)
                 {
                     return CommonService.ResponseErrorInfo("00000006");
                 }
                 //根据表格模型数据生成Excel的Sheet页
-                byte[] fileBuffer = ExcelExportHelper.ExportExcel(dt, "02060001", false, fieldName);
+                byte[] fileBuffer = ExcelExportHelper.ExportExcel(dt, "02060001", false, names);
                 using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
                     fs.Write(fileBuffer, 0, fileBuffer.Length);
