@@ -146,7 +146,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         }
 
                         OperationLogService.AddOperationLog(Operator, 0,"", "", "", interfacePath, OperatorIP);//添加接口日志
-                        dbtransaction.Commit(); ;
+                        dbtransaction.Commit();
                         return CommonService.ResponseSuccessInfo(id.ToString());
                     }
                     catch (Exception ex)
@@ -339,19 +339,19 @@ namespace SELVOLIN.MSS.Service.Personnel
                     return CommonService.ResponseErrorInfo("00000004");
                 }
                 //将勾选的字段及汉字名列表以字符串数组形式转换
-                string[] fieldNamesTemp = fieldKeys.Split(',');
-                string[] fieldKeysTemp = fieldNames.Split(',');
+                string[] keys = fieldKeys.Split(',');
+                string[] names = fieldNames.Split(',');
                 //判断所选字段和汉字名数量是否一致
-                if (fieldNamesTemp.Count() != fieldKeysTemp.Count())
+                if (keys.Count() != names.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");
                 }
 
                 //遍历所选字段，拼接SQL字段字符串
                 string modelColumns = "";
-                for (int i = 0; i < fieldNamesTemp.Count(); i++)
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    modelColumns += QuoteIdentifier(fieldNamesTemp[i]) + " as " + QuoteIdentifier(fieldKeysTemp[i]) + ",";
+                    modelColumns += QuoteIdentifier(keys[i]) + " as " + QuoteIdentifier(names[i]) + ",";
                 }
                 //拼接完整sql语句
                 string FieldCode = modelColumns.TrimEnd(',');
@@ -363,7 +363,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     return CommonService.ResponseErrorInfo("00000006");
                 }
-                byte[] fileContent = ExcelExportHelper.ExportExcel(dt, "02010003", false, fieldKeysTemp);
+                byte[] fileContent = ExcelExportHelper.ExportExcel(dt, "02010003", false, names);
                 using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
                     fs.Write(fileContent, 0, fileContent.Length);
@@ -600,8 +600,8 @@ namespace SELVOLIN.MSS.Service.Personnel
                       + string.Format(strsql2, "36-45", 36, 45," AND B.C003015 IN (SELECT C001001 FROM T1)")
                       + string.Format(strsql2, "46-55", 46, 55," AND B.C003015 IN (SELECT C001001 FROM T1)")
                       + string.Format(strsql2, "56-65", 56, 65," AND B.C003015 IN (SELECT C001001 FROM T1)");
-                var list1 = db.Database.SqlQuery<DepartInfoAgeNumberResponseData>(sql, new SqlParameter("@C001001", C001001)).ToList();
-                return JsonHelper.JsonConvertString(new DepartInfoAgeNumberResponseModel { data = list1 });
+                var list = db.Database.SqlQuery<DepartInfoAgeNumberResponseData>(sql, new SqlParameter("@C001001", C001001)).ToList();
+                return JsonHelper.JsonConvertString(new DepartInfoAgeNumberResponseModel { data = list });
             }
         }
 
