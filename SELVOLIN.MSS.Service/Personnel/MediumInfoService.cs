@@ -82,16 +82,16 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     return CommonService.ResponseErrorInfo("00000004");
                 }
-                string[] key_Array = fieldKeys.Split(',');
-                string[] name_Array = fieldNames.Split(',');
-                if (key_Array.Count() != name_Array.Count())
+                string[] keys = fieldKeys.Split(',');
+                string[] names = fieldNames.Split(',');
+                if (keys.Count() != names.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");
                 }
                 string columns = "";
-                for (int i = 0; i < key_Array.Count(); i++)
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    columns += QuoteColumnKey(key_Array[i]) + " as [" + name_Array[i].Replace("]", "]]") + "],";
+                    columns += QuoteColumnKey(keys[i]) + " as [" + names[i].Replace("]", "]]") + "],";
                 }
                 string sqlCommand = "SELECT " + columns.TrimEnd(',') + " FROM  dbo.C002(NOLOCK) a  LEFT JOIN dbo.C003(NOLOCK) b ON b.C002ID = a.ID  LEFT JOIN dbo.C001(NOLOCK) c ON a.C001ID = c.ID LEFT JOIN dbo.C005(NOLOCK) d ON d.C002ID = a.ID" + where;
                 DataTable dt = SQLHelper.sqlQueryString(dbContext.Database, sqlCommand, parameters);
@@ -99,12 +99,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     return CommonService.ResponseErrorInfo("00000006");
                 }
-                var exportResponseData = ExcelExportHelper.ExportExcel(dt, "02050001", false, name_Array);
-                using (FileStream outLog = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
+                var fileContent = ExcelExportHelper.ExportExcel(dt, "02050001", false, names);
+                using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
-                    outLog.Write(exportResponseData, 0, exportResponseData.Length);
-                    outLog.Flush();
-                    outLog.Close();
+                    fs.Write(fileContent, 0, fileContent.Length);
+                    fs.Flush();
+                    fs.Close();
                 }
 
                 OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
@@ -196,7 +196,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         }
                         //获取卡工厂等参数
                         A011 a011Model = dbContext.A011.FirstOrDefault();
-                        int IsSZ = a011Model != null && a011Model.ID > 0 ? a011Model.A011004 : 0;
+                        int chipType = a011Model != null && a011Model.ID > 0 ? a011Model.A011004 : 0;
                         string C005002 = parameters.FirstOrDefault(x => x.ParameterName == "@C005002").Value.ToString();
                         string C005003 = parameters.FirstOrDefault(x => x.ParameterName == "@C005003").Value.ToString();
                         //是否存在C005
@@ -222,20 +222,20 @@ namespace SELVOLIN.MSS.Service.Personnel
                         //下卡动作会根据卡类型进行操作
                         //三指和ID卡按 UID转换方法进行转换
                         string C005004 = "";
-                        uint C005002Uint = IsSZ == 0 || IsSZ == 1 ? uint.Parse(C005002) : 0;
-                        if (IsSZ == 0)
+                        uint C005002Uint = chipType == 0 || chipType == 1 ? uint.Parse(C005002) : 0;
+                        if (chipType == 0)
                         {
                             string firstPart = "00000" + (C005002Uint / 65536);
                             string secondPart = "00000" + (C005002Uint % 65536);
                             C005004 = firstPart.Substring(firstPart.Length - 5) + secondPart.Substring(secondPart.Length - 5);
                         }
                         //正证是 通过16进制字符串反转转成10进制
-                        else if (IsSZ == 1)
+                        else if (chipType == 1)
                         {
-                            string Str8 = ("00000000" + Convert.ToString(C005002Uint, 16)).Substring(("00000000" + Convert.ToString(C005002Uint, 16)).Length - 8);//转为16进制字符串
-                            string Str81 = Str8.Substring(6, 2) + Str8.Substring(4, 2);
-                            string Str82 = Str8.Substring(2, 2) + Str8.Substring(0, 2);
-                            C005004 = Convert.ToInt32(Str81, 16).ToString() + Convert.ToInt32(Str82, 16).ToString();
+                            string hex = ("00000000" + Convert.ToString(C005002Uint, 16)).Substring(("00000000" + Convert.ToString(C005002Uint, 16)).Length - 8);//转为16进制字符串
+                            string reversedLow = hex.Substring(6, 2) + hex.Substring(4, 2);
+                            string reversedHigh = hex.Substring(2, 2) + hex.Substring(0, 2);
+                            C005004 = Convert.ToInt32(reversedLow, 16).ToString() + Convert.ToInt32(reversedHigh, 16).ToString();
                             Sector = "0";
                         }
                         else //通达是以16进制字符串的方式进行转换
@@ -455,10 +455,10 @@ namespace SELVOLIN.MSS.Service.Personnel
                         }
                         parameters.FirstOrDefault(x => x.ParameterName == "@C002ID").Value = c005Model.C002ID;
                         insertColumn = insertColumn.Replace("@A004003,", "").Replace("A004003,", "");
-                        var dbParams = string.Format("INSERT INTO dbo.C007 " + insertColumn);
-                        if (dbContext.Database.ExecuteSqlCommand(dbParams, parameters) <= 0)
+                        var insertCommand = string.Format("INSERT INTO dbo.C007 " + insertColumn);
+                        if (dbContext.Database.ExecuteSqlCommand(insertCommand, parameters) <= 0)
                         {
-                            LogHelper.Error($"SetMediumInfoByCardLoss===》{dbParams}", null);
+                            LogHelper.Error($"SetMediumInfoByCardLoss===》{insertCommand}", null);
                             return CommonService.ResponseErrorInfo("00000009");
                         }
 
@@ -549,11 +549,11 @@ namespace SELVOLIN.MSS.Service.Personnel
                 modelColumn = modelColumn.Replace("ID", "a.ID");
                 modelFinger = modelFinger.Replace("ID", "a.ID");
                 MediumInfoFingerResponseGetData data = dbContext.Database.SqlQuery<MediumInfoFingerResponseGetData>($"SELECT {modelColumn} FROM dbo.C005(NOLOCK) a LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID=b.ID LEFT JOIN dbo.C003(NOLOCK) c ON c.C002ID=b.ID WHERE a.ID={ID}").FirstOrDefault();
-                List<MediumInfoFingerData> C008Model = dbContext.Database.SqlQuery<MediumInfoFingerData>($"SELECT {modelFinger} FROM dbo.C008(NOLOCK) a LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID=b.ID LEFT JOIN dbo.C005(NOLOCK) c ON c.C002ID=b.ID WHERE c.ID={ID}").ToList();
+                List<MediumInfoFingerData> c008List = dbContext.Database.SqlQuery<MediumInfoFingerData>($"SELECT {modelFinger} FROM dbo.C008(NOLOCK) a LEFT JOIN dbo.C002(NOLOCK) b ON a.C002ID=b.ID LEFT JOIN dbo.C005(NOLOCK) c ON c.C002ID=b.ID WHERE c.ID={ID}").ToList();
                 return JsonHelper.JsonConvertString(new MediumInfoFingerResponseGetModel()
                 {
                     data = data,
-                    C008List = C008Model
+                    C008List = c008List
                 });
             }
         }
