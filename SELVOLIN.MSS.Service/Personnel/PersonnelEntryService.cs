@@ -85,7 +85,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         {
                             return CommonService.ResponseErrorInfo("02020005");
                         }
-                        if (Convert.ToInt32(c001.C001006) < Convert.ToInt32(c001.C001007 + 1))
+                        if (c001.C001006 < c001.C001007 + 1)
                         {
                             return CommonService.ResponseErrorInfo("02020006");
                         }
@@ -100,12 +100,12 @@ namespace SELVOLIN.MSS.Service.Personnel
                         parameters1.FirstOrDefault(t => t.ParameterName == "@C003016").Value = c001.C001002;
 
                         var c003Sql = $@"INSERT INTO dbo.C003 " + insertColumn1;
-                        int c003Index = context.Database.ExecuteSqlCommand(c003Sql, parameters1);
+                        int c003Rows = context.Database.ExecuteSqlCommand(c003Sql, parameters1);
 
                         context.Database.ExecuteSqlCommand(@"UPDATE dbo.C001 SET C001007=(SELECT COUNT(0) FROM dbo.C002(NOLOCK) a LEFT JOIN dbo.C003(NOLOCK) b ON a.ID=b.C002ID WHERE b.C003015=@C003015 AND b.C003001=1) WHERE ID=@C001ID",
                             new List<SqlParameter>() { new SqlParameter("@C003015", c001.C001001), new SqlParameter("@C001ID", c001.ID) }.ToArray());
 
-                        if (c003Index <= 0 || ID <= 0)
+                        if (c003Rows <= 0 || ID <= 0)
                         {
                             LogHelper.Error("SavePersonnelEntry===》" + c003Sql, null);
                             return CommonService.ResponseErrorInfo("00000009");
@@ -142,8 +142,8 @@ namespace SELVOLIN.MSS.Service.Personnel
                     }
                     try
                     {
-                        long NO = Convert.ToInt64(LastNo) + 1;
-                        LastNo = "00000000000000000000" + NO;
+                        long nextNo = Convert.ToInt64(LastNo) + 1;
+                        LastNo = "00000000000000000000" + nextNo;
                         Data.C002001 = LastNo.Substring(LastNo.Length - a011.A011002, a011.A011002);
                     }
                     catch
