@@ -131,11 +131,11 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     return global::SELVOLIN.MSS.Service.CommonService.ResponseErrorInfo("00000006");
                 }
-                byte[] sorce = SELVOLIN.MSS.Common.ExcelExportHelper.ExportExcel(dtSource, "02030001", false, fieldNameList);
+                byte[] fileContent = SELVOLIN.MSS.Common.ExcelExportHelper.ExportExcel(dtSource, "02030001", false, fieldNameList);
 
                 using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
-                    fs.Write(sorce, 0, sorce.Length);
+                    fs.Write(fileContent, 0, fileContent.Length);
                     fs.Flush();
                     fs.Close();
                 }
@@ -163,17 +163,17 @@ namespace SELVOLIN.MSS.Service.Personnel
         {
             using (var db = new NHDbContext())
             {
-                string fileds = ConvertModelHelper.GetModeColumns<Model.Personnel.PersonnelInfoResponseGetData>();//获取所有查询和获取的字段
-                fileds = fileds.Replace(",ID", ",a.ID");
-                Model.Personnel.PersonnelInfoResponseGetData modelSQL = db.Database.SqlQuery<Model.Personnel.PersonnelInfoResponseGetData>("SELECT " + fileds + @" FROM dbo.C002(NOLOCK) a LEFT JOIN dbo.C003(NOLOCK) b ON b.C002ID = a.ID  WHERE a.ID=" + ID).FirstOrDefault();
-                if (modelSQL == null)
+                string fields = ConvertModelHelper.GetModeColumns<Model.Personnel.PersonnelInfoResponseGetData>();//获取所有查询和获取的字段
+                fields = fields.Replace(",ID", ",a.ID");
+                Model.Personnel.PersonnelInfoResponseGetData personnelInfo = db.Database.SqlQuery<Model.Personnel.PersonnelInfoResponseGetData>("SELECT " + fields + @" FROM dbo.C002(NOLOCK) a LEFT JOIN dbo.C003(NOLOCK) b ON b.C002ID = a.ID  WHERE a.ID=" + ID).FirstOrDefault();
+                if (personnelInfo == null)
                 {
                     return Service.CommonService.ResponseErrorInfo("02030002");
                 }
                 //获取数据
                 return Common.JsonHelper.JsonConvertString(new Model.Personnel.PersonnelInfoResponseGetModel()
                 {
-                    data = modelSQL
+                    data = personnelInfo
                 });
             }
         }
@@ -388,7 +388,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     Common.LogHelper.Error("ModifyPersonnelInfoEducation===》" + execute_result, null);
                     return Service.CommonService.ResponseErrorInfo("00000010");
                 }
-                int execute_result_1 = iContext.Database.ExecuteSqlCommand("UPDATE C003 SET C003025=@C003025 WHERE ID=" + targetC003.ID, new SqlParameter("@C003025", isJobCertificate));
+                iContext.Database.ExecuteSqlCommand("UPDATE C003 SET C003025=@C003025 WHERE ID=" + targetC003.ID, new SqlParameter("@C003025", isJobCertificate));
 
                 Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return Service.CommonService.ResponseSuccessInfo("00000003");
@@ -422,7 +422,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         if (execute_result > 0)
                         {
                             //插入操作信息
-                            var OperatorModel = new C010
+                            var c010Model = new C010
                             {
                                 C002ID = ID,
                                 C010001 = 5,
@@ -433,7 +433,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                                 Creator = Operator,
                                 CreateTime = DateTime.Now
                             };
-                            db.C010.Add(OperatorModel);
+                            db.C010.Add(c010Model);
                             //保存主表数据
                             if (db.SaveChanges() <= 0)
                             {
@@ -504,7 +504,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 foreach (int item in ids)
                 {
                     //插入操作信息
-                    var OperatorModel = new C010
+                    var c010Model = new C010
                     {
                         C002ID = item,
                         C010001 = 1,
@@ -515,9 +515,9 @@ namespace SELVOLIN.MSS.Service.Personnel
                         Creator = Operator,
                         CreateTime = DateTime.Now
                     };
-                    db.C010.Add(OperatorModel);
+                    db.C010.Add(c010Model);
                     db.SaveChanges();
-                    PersonnelTriggerService.PersonelTrigger(db, "M", OperatorModel.ID, item, "A", 0, Operator);
+                    PersonnelTriggerService.PersonelTrigger(db, "M", c010Model.ID, item, "A", 0, Operator);
                 }
                 Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
                 return Service.CommonService.ResponseSuccessInfo("00000003");
@@ -573,7 +573,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                         //判断照片是否修改，记录到操作日志
                         if (targetC002.C002027 != model.C002027)
                         {
-                            var OperatorModel = new C010
+                            var c010Model = new C010
                             {
                                 C002ID = model.id,
                                 C010001 = 5,
@@ -584,18 +584,18 @@ namespace SELVOLIN.MSS.Service.Personnel
                                 Creator = Operator,
                                 CreateTime = DateTime.Now
                             };
-                            iContext.C010.Add(OperatorModel);
+                            iContext.C010.Add(c010Model);
                             //保存主表数据
                             if (iContext.SaveChanges() <= 0)
                             {
                                 return Service.CommonService.ResponseErrorInfo("00000009");
                             }
-                            PersonnelTriggerService.PersonelTrigger(iContext, "M", OperatorModel.ID, model.id, "A", 0, Operator);
+                            PersonnelTriggerService.PersonelTrigger(iContext, "M", c010Model.ID, model.id, "A", 0, Operator);
                         }
                         //判断单位信息是否修改，记录到操作日志
                         if (targetC002.C001ID != model.C001ID)
                         {
-                            var OperatorModel = new C010
+                            var c010Model = new C010
                             {
                                 C002ID = model.id,
                                 C010001 = 0,
@@ -606,13 +606,13 @@ namespace SELVOLIN.MSS.Service.Personnel
                                 Creator = Operator,
                                 CreateTime = DateTime.Now
                             };
-                            iContext.C010.Add(OperatorModel);
+                            iContext.C010.Add(c010Model);
                             //保存主表数据
                             if (iContext.SaveChanges() <= 0)
                             {
                                 return Service.CommonService.ResponseErrorInfo("00000009");
                             }
-                            PersonnelTriggerService.PersonelTrigger(iContext, "M", OperatorModel.ID, model.id, "A", 0, Operator);
+                            PersonnelTriggerService.PersonelTrigger(iContext, "M", c010Model.ID, model.id, "A", 0, Operator);
                         }
                         tran.Commit();
                         Service.System.OperationLogService.AddOperationLog(Operator, 0, "", "", "", interfacePath, OperatorIP);
