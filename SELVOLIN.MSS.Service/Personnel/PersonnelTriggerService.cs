@@ -38,11 +38,11 @@ namespace SELVOLIN.MSS.Service.Personnel
                         case 0:
                             // For type 0, C010002 and C010003 must parse as ints; int.Parse throws
                             // on text or empty values.
-                            int tempid0 = int.Parse(c010.C010002);
-                            int tempid1 = int.Parse(c010.C010003);
+                            int oldDepartId = int.Parse(c010.C010002);
+                            int newDepartId = int.Parse(c010.C010003);
                             // The argument order looks swapped on purpose: C010003 goes into
                             // tempid1 (rights to add) and C010002 into tempid2 (rights to remove).
-                            right_auto(db, C002ID, 0, "A", tempid1, tempid0, 0, operators);
+                            right_auto(db, C002ID, 0, "A", newDepartId, oldDepartId, 0, operators);
                             break;
                         case 1:
                             // For type 1, "1" in C010003 grants and any other value revokes.
@@ -133,10 +133,10 @@ namespace SELVOLIN.MSS.Service.Personnel
                     sql = @"Select B016ID From B020(NOLOCK) where C001ID=@tempid1 and 
                                     (B016ID not in(select distinct ID FROM B016 where B016016=0)) and
                                     (B016ID not in(select distinct B016ID FROM B019 where C002ID=@ryid))";
-                    List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
+                    List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                     List<int> C002IdList = new List<int>();
                     C002IdList.Add(ryid);
-                    foreach (int doorId in doorIdList1)
+                    foreach (int doorId in doorIdList)
                     {
                         DeviceTriggerService.right_point(db, doorId, 0, "A", "T", operators, C002IdList);
                     }
@@ -241,10 +241,10 @@ namespace SELVOLIN.MSS.Service.Personnel
                         }
                         //再对门禁权限进行加法
                         sql = @"Select B016ID FROM B023 WHERE B023001=@B016003 AND C002ID=@ryid AND B023006=0";
-                        List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
+                        List<int> addDoorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                         C002IdList = new List<int>();
                         C002IdList.Add(ryid);
-                        foreach (int doorId in doorIdList1)
+                        foreach (int doorId in addDoorIdList)
                         {
                             DeviceTriggerService.right_point(db, doorId, 0, "A", "T", operators, C002IdList);
                         }
@@ -253,10 +253,10 @@ namespace SELVOLIN.MSS.Service.Personnel
                     {
                         // When removing, only the B023 rows with B023006=2 are revoked.
                         sql = @"Select B016ID FROM B023 WHERE B023001=@B016003 AND C002ID=@ryid AND B023006=2";
-                        List<int> doorIdList1 = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
+                        List<int> doorIdList = db.Database.SqlQuery<int>(sql, paraArr.Select(x => ((ICloneable)x).Clone()).ToArray()).ToList();
                         List<int> C002IdList = new List<int>();
                         C002IdList.Add(ryid);
-                        foreach (int doorId in doorIdList1)
+                        foreach (int doorId in doorIdList)
                         {
                             DeviceTriggerService.right_point(db, doorId, 0, "D", "T", operators, C002IdList);
                         }
