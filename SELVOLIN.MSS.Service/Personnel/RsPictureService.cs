@@ -92,11 +92,11 @@ namespace SELVOLIN.MSS.Service.Personnel
                             var user = dbhelper.C002.Where(i => i.C002001 == jobNum).FirstOrDefault();
                             if (user != null)
                             {
-                                var set = new[]{
+                                var updateParams = new[]{
                                     new SqlParameter("@C002027", imagepath),
                                     new SqlParameter("@ID", user.ID)
-                                }.ToArray();
-                                dbhelper.Database.ExecuteSqlCommand("UPDATE dbo.C002 SET Updater=GETDATE(),C002027=@C002027 WHERE ID=@ID", set);
+                                };
+                                dbhelper.Database.ExecuteSqlCommand("UPDATE dbo.C002 SET Updater=GETDATE(),C002027=@C002027 WHERE ID=@ID", updateParams);
 
                                 C010 model = new C010()
                                 {
@@ -146,7 +146,7 @@ namespace SELVOLIN.MSS.Service.Personnel
             using (NHDbContext dbhelper = new NHDbContext())
             {
                 // rSize is an int, so putting it into TOP cannot inject text.
-                string str = " Top " + rSize;
+                string topClause = " Top " + rSize;
                 if (rSize > 0)
                 {
                     string sqlWhere = "";
@@ -160,9 +160,8 @@ namespace SELVOLIN.MSS.Service.Personnel
                                                     C002027[imgPath]
                                                     FROM dbo.C002(NOLOCK) a
                                                     LEFT JOIN C003(NOLOCK) b ON a.ID=b.C002ID
-                                                    LEFT JOIN C005(NOLOCK) c ON a.ID=c.C002ID where a.ID>@ID and b.C003001=1" + sqlWhere + " Order By a.ID", str);
-                    var modList = dbhelper.Database.SqlQuery<RsPictureModel>(sql, new SqlParameter("@ID", maxId)).ToList();
-                    return modList;
+                                                    LEFT JOIN C005(NOLOCK) c ON a.ID=c.C002ID where a.ID>@ID and b.C003001=1" + sqlWhere + " Order By a.ID", topClause);
+                    return dbhelper.Database.SqlQuery<RsPictureModel>(sql, new SqlParameter("@ID", maxId)).ToList();
                 }
                 else
                     return null;
