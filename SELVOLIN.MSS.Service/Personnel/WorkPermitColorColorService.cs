@@ -19,9 +19,9 @@ namespace SELVOLIN.MSS.Service.Personnel
     {
         public string GetWorkPermitColorTable()
         {
-            using (var data = new NHDbContext())
+            using (var db = new NHDbContext())
             {
-                var dataSource = data.Database.SqlQuery<WorkPermitColorResponseTableData>("SELECT * FROM dbo.C026").ToList();
+                var dataSource = db.Database.SqlQuery<WorkPermitColorResponseTableData>("SELECT * FROM dbo.C026").ToList();
 
                 return JsonHelper.JsonConvertString(new WorkPermitColorResponseTableModel()
                 {
@@ -33,20 +33,20 @@ namespace SELVOLIN.MSS.Service.Personnel
 
         public string AddWorkPermitColor(string insertColumn, string where, SqlParameter[] parameters, string Operator, string OperatorIP, string interfacePath)
         {
-            using (var data = new NHDbContext())
+            using (var db = new NHDbContext())
             {
-                using (var ts = data.Database.BeginTransaction())
+                using (var ts = db.Database.BeginTransaction())
                 {
                     try
                     {
                         // The duplicate check runs before the insert; a matching C026001 returns
                         // 02100001.
-                        if (data.Database.SqlQuery<int>("SELECT COUNT(0)[obj] FROM dbo.C026(NOLOCK) WHERE C026001=@C026001", parameters).FirstOrDefault() > 0)
+                        if (db.Database.SqlQuery<int>("SELECT COUNT(0)[obj] FROM dbo.C026(NOLOCK) WHERE C026001=@C026001", parameters).FirstOrDefault() > 0)
                             return CommonService.ResponseErrorInfo("02100001");
                         var sql = string.Format("INSERT INTO dbo.C026 " + insertColumn);
                         // The same parameters were used by the count query, so they are cloned
                         // before reuse.
-                        if (data.Database.ExecuteSqlCommand(sql, parameters.Select(x => ((ICloneable)x).Clone()).ToArray()) <= 0)
+                        if (db.Database.ExecuteSqlCommand(sql, parameters.Select(x => ((ICloneable)x).Clone()).ToArray()) <= 0)
                         {
                             LogHelper.Error("AddWorkPermitColor===》" + sql);
                             return CommonService.ResponseErrorInfo("00000009");
@@ -67,12 +67,12 @@ namespace SELVOLIN.MSS.Service.Personnel
 
         public string GetWorkPermitColorByID(Int32 ID)
         {
-            using (var data = new NHDbContext())
+            using (var db = new NHDbContext())
             {
                 string tableColumns = ConvertModelHelper.GetModeColumns<WorkPermitColorResponseGetData>();
 
                 // ID is an int, so putting it into the SQL text keeps it numeric.
-                var dataSource = data.Database.SqlQuery<WorkPermitColorResponseGetData>("SELECT " + tableColumns + " FROM dbo.C026 WHERE ID=" + ID).FirstOrDefault();
+                var dataSource = db.Database.SqlQuery<WorkPermitColorResponseGetData>("SELECT " + tableColumns + " FROM dbo.C026 WHERE ID=" + ID).FirstOrDefault();
                 if (dataSource == null)
                 {
                     return CommonService.ResponseErrorInfo("02100002");
@@ -86,21 +86,21 @@ namespace SELVOLIN.MSS.Service.Personnel
 
         public string ModifyWorkPermitColor(string updateColumn, string where, SqlParameter[] parameters, string Operator, string OperatorIP, string interfacePath)
         {
-            using (var data = new NHDbContext())
+            using (var db = new NHDbContext())
             {
                 // parameters must contain @ID, otherwise this throws a NullReferenceException.
                 var id = Convert.ToInt32(parameters.FirstOrDefault(x => x.ParameterName == "@ID").Value.ToString());
-                if (data.C026.SingleOrDefault(x => x.ID == id) == null)
+                if (db.C026.SingleOrDefault(x => x.ID == id) == null)
                 {
                     return CommonService.ResponseErrorInfo("02100002");
                 }
                 // Another row (ID <> @ID) with the same C026001 is a duplicate.
-                if (data.Database.SqlQuery<int>("SELECT COUNT(0)[obj] FROM dbo.C026(NOLOCK) WHERE C026001=@C026001 AND ID<>@ID", parameters).FirstOrDefault() > 0)
+                if (db.Database.SqlQuery<int>("SELECT COUNT(0)[obj] FROM dbo.C026(NOLOCK) WHERE C026001=@C026001 AND ID<>@ID", parameters).FirstOrDefault() > 0)
                     return CommonService.ResponseErrorInfo("02100001");
 
                 // updateColumn and where are put into the SQL as is. This method runs without a
                 // transaction.
-                int result = data.Database.ExecuteSqlCommand("UPDATE dbo.C026 SET " + updateColumn + where, parameters.Select(x => ((ICloneable)x).Clone()).ToArray());
+                int result = db.Database.ExecuteSqlCommand("UPDATE dbo.C026 SET " + updateColumn + where, parameters.Select(x => ((ICloneable)x).Clone()).ToArray());
                 if (result <= 0)
                 {
                     LogHelper.Error("ModifyWorkPermitColor===》" + result);
@@ -113,7 +113,7 @@ namespace SELVOLIN.MSS.Service.Personnel
 
         public string DeleteWorkPermitColor(string Ids, string Operator, string OperatorIP, string interfacePath)
         {
-            using (var data = new NHDbContext())
+            using (var db = new NHDbContext())
             {
                 if (String.IsNullOrEmpty(Ids))
                 {
@@ -139,7 +139,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                     return CommonService.ResponseErrorInfo("00000007");
                 }
                 string sql = string.Format("DELETE FROM dbo.C026 WHERE ID IN({0})", string.Join(",", idParas.Select(x => x.ParameterName)));
-                int result = data.Database.ExecuteSqlCommand(sql, idParas.ToArray());
+                int result = db.Database.ExecuteSqlCommand(sql, idParas.ToArray());
                 // The request fails only when no rows are deleted; if some ids were missing, the
                 // call still succeeds.
                 if (result <= 0)
