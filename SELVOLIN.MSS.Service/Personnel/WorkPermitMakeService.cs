@@ -41,13 +41,13 @@ namespace SELVOLIN.MSS.Service.Personnel
                                   LEFT JOIN dbo.C003(NOLOCK) b ON b.C002ID = a.ID 
                                   LEFT JOIN dbo.C001(NOLOCK) c ON a.C001ID = c.ID" + where;
 
-                var _data = SQLHelper<WorkPermitMakeResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
-                WorkPermitMakeResponseTableModel _ret = new WorkPermitMakeResponseTableModel();
-                _ret.pageIndex = pageIndex;
-                _ret.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
-                _ret.totalRecords = totalRecords;
-                _ret.data = _data;
-                return JsonHelper.JsonConvertString(_ret);
+                var data = SQLHelper<WorkPermitMakeResponseTableData>.sqlQueryString(context, sql, where, ref totalRecords, parameters, false, "", "", false).ToList();
+                WorkPermitMakeResponseTableModel responseModel = new WorkPermitMakeResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = totalRecords / pageSize + (totalRecords % pageSize > 0 ? 1 : 0);
+                responseModel.totalRecords = totalRecords;
+                responseModel.data = data;
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
         #endregion
