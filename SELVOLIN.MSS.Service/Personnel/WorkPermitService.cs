@@ -125,20 +125,20 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     try
                     {
-                        string StrNewWorkPermitCode = @"SELECT COUNT(0)[obj] FROM dbo.C025(NOLOCK)";
-                        if (context.Database.SqlQuery<int>(string.Format(StrNewWorkPermitCode)).FirstOrDefault() == 0)
+                        string countSql = @"SELECT COUNT(0)[obj] FROM dbo.C025(NOLOCK)";
+                        if (context.Database.SqlQuery<int>(countSql).FirstOrDefault() == 0)
                         {
                             parameters.FirstOrDefault(x => x.ParameterName == "@C025001").Value = "01";
                         }
                         else
                         {
-                            var TableData = context.Database.SqlQuery<WorkPermitResponseTableData>(@"SELECT TOP 1 C025001 FROM C025(NOLOCK) ORDER BY CAST(C025001 AS INT) DESC").FirstOrDefault();
-                            int newCodeNum = Convert.ToInt32(TableData.C025001) + 1;
+                            var lastPermit = context.Database.SqlQuery<WorkPermitResponseTableData>(@"SELECT TOP 1 C025001 FROM C025(NOLOCK) ORDER BY CAST(C025001 AS INT) DESC").FirstOrDefault();
+                            int newCodeNum = Convert.ToInt32(lastPermit.C025001) + 1;
                             parameters.FirstOrDefault(x => x.ParameterName == "@C025001").Value = newCodeNum;
                         }
 
-                        string strWorkPermitCodeExit = @"SELECT COUNT(0)[obj] FROM dbo.C025(NOLOCK) WHERE C025001=@C025001";
-                        if (context.Database.SqlQuery<int>(strWorkPermitCodeExit, parameters).FirstOrDefault() > 0)
+                        string codeExistsSql = @"SELECT COUNT(0)[obj] FROM dbo.C025(NOLOCK) WHERE C025001=@C025001";
+                        if (context.Database.SqlQuery<int>(codeExistsSql, parameters).FirstOrDefault() > 0)
                         {
                             return CommonService.ResponseErrorInfo("02090002");
                         }
@@ -179,10 +179,10 @@ namespace SELVOLIN.MSS.Service.Personnel
             using (NHDbContext context = new NHDbContext())
             {
                 string columns = ConvertModelHelper.GetModeColumns<WorkPermitResponseGetData>();
-                var _data = context.Database.SqlQuery<WorkPermitResponseGetData>("SELECT " + columns + " FROM dbo.C025  WHERE ID=" + ID).FirstOrDefault();
-                if (_data == null) return CommonService.ResponseErrorInfo("02090003");
-                var _ret = new WorkPermitResponseGetModel() { data = _data };
-                return JsonHelper.JsonConvertString(_ret);
+                var data = context.Database.SqlQuery<WorkPermitResponseGetData>("SELECT " + columns + " FROM dbo.C025  WHERE ID=" + ID).FirstOrDefault();
+                if (data == null) return CommonService.ResponseErrorInfo("02090003");
+                var responseModel = new WorkPermitResponseGetModel() { data = data };
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
         #endregion
@@ -207,8 +207,8 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     return CommonService.ResponseErrorInfo("02090003");
                 }
-                string strWorkPermitCodeExit = @"SELECT COUNT(0)[obj] FROM dbo.C025(NOLOCK) WHERE C025001=@C025001 AND ID<>@ID";
-                if (context.Database.SqlQuery<int>(strWorkPermitCodeExit, parameters).FirstOrDefault() > 0)
+                string codeExistsSql = @"SELECT COUNT(0)[obj] FROM dbo.C025(NOLOCK) WHERE C025001=@C025001 AND ID<>@ID";
+                if (context.Database.SqlQuery<int>(codeExistsSql, parameters).FirstOrDefault() > 0)
                 {
                     return CommonService.ResponseErrorInfo("02090002");
                 }
@@ -244,8 +244,8 @@ namespace SELVOLIN.MSS.Service.Personnel
             using (NHDbContext context = new NHDbContext())
             {
                 if (string.IsNullOrEmpty(Ids)) return CommonService.ResponseErrorInfo("00000007");
-                var IDs = Array.ConvertAll(Ids.Split(','), int.Parse);
-                var strSql = string.Format("DELETE FROM dbo.C025 WHERE ID IN ({0})", string.Join(",", IDs));
+                var deleteIds = Array.ConvertAll(Ids.Split(','), int.Parse);
+                var strSql = string.Format("DELETE FROM dbo.C025 WHERE ID IN ({0})", string.Join(",", deleteIds));
                 if (context.Database.ExecuteSqlCommand(strSql) <= 0)
                 {
                     LogHelper.Error("DeleteWorkPermit===》" + strSql, null);
@@ -320,7 +320,7 @@ namespace SELVOLIN.MSS.Service.Personnel
                 {
                     while ((line = reader.ReadLine()) != null)
                     {
-                        Content += line.ToString();
+                        Content += line;
                     }
                     reader.Close();
                 }
