@@ -23,17 +23,17 @@ namespace SELVOLIN.MSS.Service.System
 
 				string sql = "select " + columns + " from A011";
 
-				var temp = _context.Database.SqlQuery<SystemParameterResponseGetData>(sql).FirstOrDefault();
+				var data = _context.Database.SqlQuery<SystemParameterResponseGetData>(sql).FirstOrDefault();
 
-				if (temp == null)
+				if (data == null)
 				{
 					string sqlInsert = "INSERT INTO A011(A011001,A011002,A011003,A011004,A011005,A011006,A011015,A011016,A011017,CreateTime,Creator) "+
 										"SELECT 0,0,0,0,0,0,0,0,0,GETDATE(),'nhsys'";
 					_context.Database.ExecuteSqlCommand(sqlInsert);
 
-					temp = _context.Database.SqlQuery<SystemParameterResponseGetData>(sql).FirstOrDefault();
+					data = _context.Database.SqlQuery<SystemParameterResponseGetData>(sql).FirstOrDefault();
 
-					if (temp == null)
+					if (data == null)
 					{
 						return CommonService.ResponseErrorInfo(BaseErrorCode.E01030001);
 					}
@@ -41,7 +41,7 @@ namespace SELVOLIN.MSS.Service.System
                     {
 						SystemParameterResponseTableModel responseModel = new SystemParameterResponseTableModel();
 
-						responseModel.data = temp;
+						responseModel.data = data;
 
 						return JsonHelper.JsonConvertString<SystemParameterResponseTableModel>(responseModel);
 					}
@@ -50,7 +50,7 @@ namespace SELVOLIN.MSS.Service.System
 				{
 					SystemParameterResponseTableModel responseModel = new SystemParameterResponseTableModel();
 
-					responseModel.data = temp;
+					responseModel.data = data;
 
 					return JsonHelper.JsonConvertString<SystemParameterResponseTableModel>(responseModel);
 				}
