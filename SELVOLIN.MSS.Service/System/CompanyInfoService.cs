@@ -22,15 +22,15 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext dbContext = new NHDbContext())
             {
-                string _columns = ConvertModelHelper.GetModeColumns<CompanyInfoResponseGetData>();
-                CompanyInfoResponseGetData m = dbContext.Database.SqlQuery<CompanyInfoResponseGetData>("select " + _columns + " from A010").FirstOrDefault();
-                if (m == null)
+                string columns = ConvertModelHelper.GetModeColumns<CompanyInfoResponseGetData>();
+                CompanyInfoResponseGetData data = dbContext.Database.SqlQuery<CompanyInfoResponseGetData>("select " + columns + " from A010").FirstOrDefault();
+                if (data == null)
                 {
                     return CommonService.ResponseErrorInfo("01010001");
                 }
-                CompanyInfoResponseGetModel resMd = new CompanyInfoResponseGetModel();
-                resMd.data = m;           
-                return JsonHelper.JsonConvertString(resMd);
+                CompanyInfoResponseGetModel responseModel = new CompanyInfoResponseGetModel();
+                responseModel.data = data;           
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
 
