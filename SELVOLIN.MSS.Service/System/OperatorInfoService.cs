@@ -50,13 +50,13 @@ namespace SELVOLIN.MSS.Service.System
                 List<OperatorInfoResponseTableData> OperatorInfoData = SQLHelper<OperatorInfoResponseTableData>
                     .sqlQueryString(context, sqlQuery, where, ref totalRecord, parameters).ToList();
 
-                OperatorInfoResponseTableModel reponseData = new OperatorInfoResponseTableModel();
-                reponseData.pageIndex = pageIndex;
-                reponseData.totalPage = totalRecord / pageSize + (totalRecord % pageSize > 0 ? 1 : 0);
-                reponseData.totalRecords = totalRecord;
-                reponseData.data = OperatorInfoData;
+                OperatorInfoResponseTableModel responseData = new OperatorInfoResponseTableModel();
+                responseData.pageIndex = pageIndex;
+                responseData.totalPage = totalRecord / pageSize + (totalRecord % pageSize > 0 ? 1 : 0);
+                responseData.totalRecords = totalRecord;
+                responseData.data = OperatorInfoData;
 
-                return JsonHelper.JsonConvertString<OperatorInfoResponseTableModel>(reponseData);
+                return JsonHelper.JsonConvertString<OperatorInfoResponseTableModel>(responseData);
             }
 
         }
@@ -150,10 +150,10 @@ namespace SELVOLIN.MSS.Service.System
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoResponseByIdData>();
                 OperatorInfoResponseByIdData OperatorInfoData = context.Database.SqlQuery<OperatorInfoResponseByIdData>("select " + modelcolumns + " from A004 Where ID=" + CodeID + "").FirstOrDefault();
 
-                OperatorInfoResponseByIdModel reponseData = new OperatorInfoResponseByIdModel();
-                reponseData.data = OperatorInfoData;
+                OperatorInfoResponseByIdModel responseData = new OperatorInfoResponseByIdModel();
+                responseData.data = OperatorInfoData;
 
-                return JsonHelper.JsonConvertString<OperatorInfoResponseByIdModel>(reponseData);
+                return JsonHelper.JsonConvertString<OperatorInfoResponseByIdModel>(responseData);
             }
         }
         /// <summary>
@@ -289,12 +289,12 @@ namespace SELVOLIN.MSS.Service.System
             RedisHelper redisHelper = new RedisHelper(1);
             if (redisHelper.KeyExists("LoginUser:" + loginUser.A004001.ToUpper()))
             {
-                string lc;
+                string loginUserJson;
                 using (NHDbContext context = new NHDbContext())
                 {
-                    lc = JsonHelper.ToJson(context.A004.Where(x => x.A004001 == loginUser.A004001).FirstOrDefault());
+                    loginUserJson = JsonHelper.ToJson(context.A004.Where(x => x.A004001 == loginUser.A004001).FirstOrDefault());
                 }
-                if (!redisHelper.StringSet("LoginUser:" + loginUser.A004001.ToUpper(), lc))
+                if (!redisHelper.StringSet("LoginUser:" + loginUser.A004001.ToUpper(), loginUserJson))
                 {
                     return false;
                 }
@@ -326,7 +326,7 @@ namespace SELVOLIN.MSS.Service.System
                     return CommonService.ResponseErrorInfo(ErrorCode.ERR01040009);
                 }
 
-                List<OperatorInfoMenuTreeResponseData> reponseData = new List<OperatorInfoMenuTreeResponseData>();
+                List<OperatorInfoMenuTreeResponseData> responseData = new List<OperatorInfoMenuTreeResponseData>();
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoMenuTreeResponseItem>();
                 string queryStr = "";
 
@@ -348,8 +348,8 @@ namespace SELVOLIN.MSS.Service.System
                     return CommonService.ResponseErrorInfo(ErrorCode.ERR01040011);
                 }
 
-                var mCompanyInfoData = context.Database.SqlQuery<OperatorInfoMenuTreeResponseItem2>(queryStr).ToList();
-                foreach (var item in mCompanyInfoData)
+                var data = context.Database.SqlQuery<OperatorInfoMenuTreeResponseItem2>(queryStr).ToList();
+                foreach (var item in data)
                 {
                     OperatorInfoMenuTreeResponseData temp = new OperatorInfoMenuTreeResponseData();
 
@@ -364,11 +364,11 @@ namespace SELVOLIN.MSS.Service.System
                     //递归遍历子数据
                     temp.children = MenuChildTreeData(A004ID, temp.A001008, Operator, userModel.ID, userModel.A004013);
 
-                    reponseData.Add(temp);
+                    responseData.Add(temp);
                 }
 
                 OperatorInfoMenuTreeResponseModel result = new OperatorInfoMenuTreeResponseModel();
-                result.data = reponseData;
+                result.data = responseData;
                 return JsonHelper.JsonConvertString<OperatorInfoMenuTreeResponseModel>(result);
             }
         }
@@ -376,7 +376,7 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext context = new NHDbContext())
             {
-                List<OperatorInfoMenuTreeResponseData> reponseData = new List<OperatorInfoMenuTreeResponseData>();
+                List<OperatorInfoMenuTreeResponseData> responseData = new List<OperatorInfoMenuTreeResponseData>();
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoMenuTreeResponseItem>();
                 string queryStr = "";
 
@@ -406,9 +406,9 @@ namespace SELVOLIN.MSS.Service.System
                     //递归遍历子数据
                     temp.children = MenuChildTreeData(A004ID, temp.A001008, Operator, opID, opA004013);
 
-                    reponseData.Add(temp);
+                    responseData.Add(temp);
                 }
-                return reponseData;
+                return responseData;
             }
         }
         /// <summary>
@@ -463,7 +463,7 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext context = new NHDbContext())
             {
-                List<OperatorInfoDepartInfoTreeResponseData> reponseData = new List<OperatorInfoDepartInfoTreeResponseData>();
+                List<OperatorInfoDepartInfoTreeResponseData> responseData = new List<OperatorInfoDepartInfoTreeResponseData>();
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoDepartInfoTreeResponseItem>();
                 var data = context.Database.SqlQuery<OperatorInfoDepartInfoTreeResponseItem2>("select " + modelcolumns + ",(select count(*)  from A025 where A004ID=" + A004ID + " and C001ID=C001.ID) as IsCheck from C001 Where C001004=@C001004 order by C001003", new SqlParameter("@C001004", C001001 ?? "")).ToList();
                 foreach (var item in data)
@@ -478,10 +478,10 @@ namespace SELVOLIN.MSS.Service.System
                     temp.IsCheck = item.IsCheck;
                     //递归遍历子数据
                     temp.children = DepartChildTreeData(A004ID, temp.C001001);
-                    reponseData.Add(temp);
+                    responseData.Add(temp);
                 }
                 OperatorInfoDepartInfoTreeResponseModel result = new OperatorInfoDepartInfoTreeResponseModel();
-                result.data = reponseData;
+                result.data = responseData;
                 return JsonHelper.JsonConvertString<OperatorInfoDepartInfoTreeResponseModel>(result);
             }
         }
@@ -489,7 +489,7 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext context = new NHDbContext())
             {
-                List<OperatorInfoDepartInfoTreeResponseData> reponseData = new List<OperatorInfoDepartInfoTreeResponseData>();
+                List<OperatorInfoDepartInfoTreeResponseData> responseData = new List<OperatorInfoDepartInfoTreeResponseData>();
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoDepartInfoTreeResponseItem>();
                 string queryStr = "select " + modelcolumns + ",(select count(*)  from A025 where A004ID=" + A004ID + " and C001ID=C001.ID) as IsCheck from C001 Where C001004=@C001004 order by C001003 ";
 
@@ -509,10 +509,10 @@ namespace SELVOLIN.MSS.Service.System
                     //递归遍历子数据
                     temp.children = DepartChildTreeData(A004ID, temp.C001001);
 
-                    reponseData.Add(temp);
+                    responseData.Add(temp);
                 }
 
-                return reponseData;
+                return responseData;
             }
         }
         /// <summary>
@@ -569,7 +569,7 @@ namespace SELVOLIN.MSS.Service.System
                 {
                     return CommonService.ResponseErrorInfo(ErrorCode.ERR01040015);
                 }
-                List<OperatorInfoAllotMenuFunctionTreeResponseData> reponseData = new List<OperatorInfoAllotMenuFunctionTreeResponseData>();
+                List<OperatorInfoAllotMenuFunctionTreeResponseData> responseData = new List<OperatorInfoAllotMenuFunctionTreeResponseData>();
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoAllotMenuFunctionTreeResponseItem>();
                 modelcolumns = modelcolumns.Replace("ID", "A001.ID as ID");
                 string queryStr = "select " + modelcolumns + " from A005 left join A001 on A005.A001ID=A001.ID Where A004ID=" + A004ID + " and A001002=" + A001002 + "  order by A001009";
@@ -590,11 +590,11 @@ namespace SELVOLIN.MSS.Service.System
                     //递归遍历子数据
                     temp.children = AllotMenuChildTreeData(A004ID, temp.A001008);
 
-                    reponseData.Add(temp);
+                    responseData.Add(temp);
                 }
 
                 OperatorInfoAllotMenuFunctionTreeResponseModel result = new OperatorInfoAllotMenuFunctionTreeResponseModel();
-                result.data = reponseData;
+                result.data = responseData;
                 return JsonHelper.JsonConvertString<OperatorInfoAllotMenuFunctionTreeResponseModel>(result);
             }
         }
@@ -602,7 +602,7 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext context = new NHDbContext())
             {
-                List<OperatorInfoAllotMenuFunctionTreeResponseData> reponseData = new List<OperatorInfoAllotMenuFunctionTreeResponseData>();
+                List<OperatorInfoAllotMenuFunctionTreeResponseData> responseData = new List<OperatorInfoAllotMenuFunctionTreeResponseData>();
                 string modelcolumns = ConvertModelHelper.GetModeColumns<OperatorInfoAllotMenuFunctionTreeResponseItem>();
                 modelcolumns = modelcolumns.Replace("ID", "A001.ID as ID");
                 string queryStr = "select " + modelcolumns + " from A005 left join A001 on A005.A001ID=A001.ID Where A004ID=" + A004ID + " and A001002=" + A001008 + "  order by A001009";
@@ -624,9 +624,9 @@ namespace SELVOLIN.MSS.Service.System
                     //递归遍历子数据
                     temp.children = AllotMenuChildTreeData(A004ID, temp.A001008);
 
-                    reponseData.Add(temp);
+                    responseData.Add(temp);
                 }
-                return reponseData;
+                return responseData;
             }
         }
 
