@@ -40,17 +40,17 @@ namespace SELVOLIN.MSS.Service.System
                 {
                     return CommonService.ResponseErrorInfo("00000004");
                 }
-                var fieldKey = fieldKeys.Split(',');
+                var keys = fieldKeys.Split(',');
                 var columnNames = fieldNames.Split(',');
-                if (fieldKey.Count() != columnNames.Count())
+                if (keys.Count() != columnNames.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");
                 }
 
                 var columns = "";
-                for (int i = 0; i < fieldKey.Count(); i++)
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    columns += QuoteIdentifier(fieldKey[i]) + " as " + QuoteIdentifier(columnNames[i]) + ",";
+                    columns += QuoteIdentifier(keys[i]) + " as " + QuoteIdentifier(columnNames[i]) + ",";
                 }
                 var sql = "SELECT " + columns.TrimEnd(',') + " FROM dbo.A008(NOLOCK) " + where;
                 DataTable dtTable = SQLHelper.sqlQueryString(db.Database, sql, parameters);
@@ -86,18 +86,18 @@ namespace SELVOLIN.MSS.Service.System
                     try
                     {
                         var sql = "INSERT INTO dbo.A008 " + insertColumn + "; SELECT CAST(scope_identity() AS INT);";
-                        var i = db.Database.SqlQuery<int>(sql, parameters).FirstOrDefault();
-                        if (i < 1)
+                        var newId = db.Database.SqlQuery<int>(sql, parameters).FirstOrDefault();
+                        if (newId < 1)
                         { 
                             LogHelper.Error("AddDictionaryData===》" + sql, null);
                             return CommonService.ResponseErrorInfo("00000009");
                         }
-                        sql= "Update A008 Set A008009=" + i + " where ID=" + i;
+                        sql= "Update A008 Set A008009=" + newId + " where ID=" + newId;
                         db.Database.ExecuteSqlCommand(sql);
                         //添加操作日志
                         OperationLogService.AddOperationLog(Operator, 0, string.Empty, string.Empty, string.Empty, interfacePath, OperatorIP);
                         transaction.Commit();
-                        return CommonService.ResponseSuccessInfo(i.ToString());
+                        return CommonService.ResponseSuccessInfo(newId.ToString());
                     }
                     catch (Exception ex)
                     {
@@ -127,8 +127,8 @@ namespace SELVOLIN.MSS.Service.System
             using (var db = new NHDbContext())
             {
                 var sql = "UPDATE dbo.A008 SET " + updateColumn + where;
-                var i = db.Database.ExecuteSqlCommand(sql, parameters);
-                if (i <= 0)
+                var rows = db.Database.ExecuteSqlCommand(sql, parameters);
+                if (rows <= 0)
                 {
                     LogHelper.Error("ModifyDictionaryData===》" + sql, null);
                     return CommonService.ResponseErrorInfo("00000010");
@@ -154,9 +154,9 @@ namespace SELVOLIN.MSS.Service.System
 
                     foreach (var id in idList)
                     {
-                        int A0008009 = db.A008.Where(i => i.ID == id).Select(i => i.A008009).FirstOrDefault();
-                        int[] RowId = db.A008.Where(i => i.A008010 == A0008009).Select(i => i.ID).ToArray();
-                        if (RowId.Count() > 0 && RowId.Except(idList).ToArray().Count() > 0)
+                        int A008009 = db.A008.Where(i => i.ID == id).Select(i => i.A008009).FirstOrDefault();
+                        int[] childIds = db.A008.Where(i => i.A008010 == A008009).Select(i => i.ID).ToArray();
+                        if (childIds.Count() > 0 && childIds.Except(idList).ToArray().Count() > 0)
                         {
                             return CommonService.ResponseErrorInfo("00000011");
                         }
