@@ -52,18 +52,18 @@ namespace SELVOLIN.MSS.Service.System
                     return CommonService.ResponseErrorInfo(BaseErrorCode.E00000004);
                 }
 
-                var arrfieldKeysValue = fieldKeysValue.Split(',');
-                var arrfieldNamesValue = fieldNamesValue.Split(',');
+                var keys = fieldKeysValue.Split(',');
+                var names = fieldNamesValue.Split(',');
 
-                if (arrfieldKeysValue.Count() != arrfieldNamesValue.Count())
+                if (keys.Count() != names.Count())
                 {
                     return CommonService.ResponseErrorInfo(BaseErrorCode.E00000005);
                 }
 
                 string fieldSql = "";
-                for (int i = 0; i < arrfieldKeysValue.Count(); i++)
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    fieldSql = fieldSql + QuoteIdentifier(arrfieldKeysValue[i]) + " as " + QuoteIdentifier(arrfieldNamesValue[i]) + ",";
+                    fieldSql = fieldSql + QuoteIdentifier(keys[i]) + " as " + QuoteIdentifier(names[i]) + ",";
                 }
 
                 string strSql = "select " + fieldSql.TrimEnd(',') + " from A007 " + where;
@@ -76,7 +76,7 @@ namespace SELVOLIN.MSS.Service.System
                 }
 
 
-                byte[] excelFileBytes = ExcelExportHelper.ExportExcel(dt, "01070001", false, arrfieldNamesValue);
+                byte[] excelFileBytes = ExcelExportHelper.ExportExcel(dt, "01070001", false, names);
                 using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
                     fs.Write(excelFileBytes, 0, excelFileBytes.Length);
