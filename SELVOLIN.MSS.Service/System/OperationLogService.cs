@@ -87,11 +87,11 @@ namespace SELVOLIN.MSS.Service.System
                 {
                     return CommonService.ResponseErrorInfo("00000006");
                 }
-                var stream = ExcelExportHelper.ExportExcel(result, "", false, fieldNameArray);
+                var excelBytes = ExcelExportHelper.ExportExcel(result, "", false, fieldNameArray);
                 //创建Excel文件
                 using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
-                    fs.Write(stream, 0, stream.Length);
+                    fs.Write(excelBytes, 0, excelBytes.Length);
                     fs.Flush();
                     fs.Close();
                 }
@@ -157,7 +157,7 @@ namespace SELVOLIN.MSS.Service.System
                 var userInfoId = db.A004.Where(i => i.A004001 == Operator).Select(i => i.ID).FirstOrDefault();
                 var sql = "Insert Into A006(A004ID, C002ID, A006001, A006002, A006003, A006004, A006005, A006006, A006007, A006008, A006009, A006010, Creator, CreateTime)\r\n" +
                     "                    Values(@A004ID, @C002ID, @A006001, @A006002, @A006003, @A006004, @A006005, @A006006, @A006007, @A006008, @A006009, '', 'System', getdate());";
-                var entities = db.Database.ExecuteSqlCommand(sql,
+                db.Database.ExecuteSqlCommand(sql,
                     new SqlParameter("@A004ID", userInfoId),
                     new SqlParameter("@C002ID", userId),
                     new SqlParameter("@A006001", (object)manageName ?? ""),
@@ -229,7 +229,7 @@ namespace SELVOLIN.MSS.Service.System
                 var userInfoId = db.A004.Where(i => i.A004001 == Operator).Select(i => i.ID).FirstOrDefault();
                 var sql = "Insert Into A006(A004ID, C002ID, A006001, A006002, A006003, A006004, A006005, A006006, A006007, A006008, A006009, A006010, Creator, CreateTime)\r\n" +
                     "                    Values(@A004ID, @C002ID, @A006001, @A006002, @A006003, @A006004, @A006005, @A006006, @A006007, @A006008, @A006009, '', 'System', getdate());";
-                var entities = db.Database.ExecuteSqlCommand(sql,
+                db.Database.ExecuteSqlCommand(sql,
                     new SqlParameter("@A004ID", userInfoId),
                     new SqlParameter("@C002ID", userId),
                     new SqlParameter("@A006001", (object)manageName ?? ""),
