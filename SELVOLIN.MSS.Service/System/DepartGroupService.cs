@@ -34,8 +34,7 @@ namespace SELVOLIN.MSS.Service.System
                 viewModel.totalPage = total / pageSize + ((total % pageSize) > 0 ? 1 : 0);
                 viewModel.totalRecords = total;
                 viewModel.data = returnTable;
-                string strResult = JsonHelper.JsonConvertString(viewModel);
-                return strResult;
+                return JsonHelper.JsonConvertString(viewModel);
             }
         }
 
@@ -51,8 +50,7 @@ namespace SELVOLIN.MSS.Service.System
                 DepartGroupResponseByIdData returnModel = db.Database.SqlQuery<DepartGroupResponseByIdData>($"select {modelField} from A002 Where ID={ CodeID}").FirstOrDefault();
                 DepartGroupResponseByIdModel viewModel = new DepartGroupResponseByIdModel();
                 viewModel.data = returnModel;
-                string strResult = JsonHelper.JsonConvertString(viewModel);
-                return strResult;
+                return JsonHelper.JsonConvertString(viewModel);
             }
         }
 
@@ -246,9 +244,9 @@ namespace SELVOLIN.MSS.Service.System
             {
                 List<DepartGroupDepartInfoTreeResponseData> responseData = new List<DepartGroupDepartInfoTreeResponseData>();
 
-                string SyntaxSql = ConvertModelHelper.GetModeColumns<DepartGroupDepartInfoTreeResponseItem>();
-                SyntaxSql = SyntaxSql.Replace(",label", ",C001002 as label");
-                List<DepartGroupDepartInfoTreeResponseItem2> returnData = db.Database.SqlQuery<DepartGroupDepartInfoTreeResponseItem2>("select " + SyntaxSql + ",(select count(*)  from A003 where A002ID=" + A002ID + " and C001ID=C001.ID) as IsCheck from C001 Where C001004='" + C001004 + "'").ToList();
+                string columns = ConvertModelHelper.GetModeColumns<DepartGroupDepartInfoTreeResponseItem>();
+                columns = columns.Replace(",label", ",C001002 as label");
+                List<DepartGroupDepartInfoTreeResponseItem2> returnData = db.Database.SqlQuery<DepartGroupDepartInfoTreeResponseItem2>("select " + columns + ",(select count(*)  from A003 where A002ID=" + A002ID + " and C001ID=C001.ID) as IsCheck from C001 Where C001004='" + C001004 + "'").ToList();
                 foreach (var item in returnData)
                 {
                     DepartGroupDepartInfoTreeResponseData model = new DepartGroupDepartInfoTreeResponseData();
@@ -263,8 +261,7 @@ namespace SELVOLIN.MSS.Service.System
                 }
                 DepartGroupDepartInfoTreeResponseModel response = new DepartGroupDepartInfoTreeResponseModel();
                 response.data = responseData;
-                string strResult = JsonHelper.JsonConvertString(response);
-                return strResult;
+                return JsonHelper.JsonConvertString(response);
             }
         }
 
@@ -273,9 +270,9 @@ namespace SELVOLIN.MSS.Service.System
             using (var db = new NHDbContext())
             {
                 List<DepartGroupDepartInfoTreeResponseData> responseData = new List<DepartGroupDepartInfoTreeResponseData>();
-                string SyntaxSql = ConvertModelHelper.GetModeColumns<DepartGroupDepartInfoTreeResponseItem>();
-                SyntaxSql = SyntaxSql.Replace(",label", ",C001002 as label");
-                List<DepartGroupDepartInfoTreeResponseItem2> returnData = db.Database.SqlQuery<DepartGroupDepartInfoTreeResponseItem2>("select " + SyntaxSql + ",(select count(*)  from A003 where A002ID=" + A002ID + " and C001ID=C001.ID) as IsCheck from C001 Where C001004=@C001004", new SqlParameter("@C001004", (object)C001001 ?? string.Empty)).ToList();
+                string columns = ConvertModelHelper.GetModeColumns<DepartGroupDepartInfoTreeResponseItem>();
+                columns = columns.Replace(",label", ",C001002 as label");
+                List<DepartGroupDepartInfoTreeResponseItem2> returnData = db.Database.SqlQuery<DepartGroupDepartInfoTreeResponseItem2>("select " + columns + ",(select count(*)  from A003 where A002ID=" + A002ID + " and C001ID=C001.ID) as IsCheck from C001 Where C001004=@C001004", new SqlParameter("@C001004", (object)C001001 ?? string.Empty)).ToList();
                 foreach (var item in returnData)
                 {
                     DepartGroupDepartInfoTreeResponseData model = new DepartGroupDepartInfoTreeResponseData();
