@@ -30,12 +30,12 @@ namespace SELVOLIN.MSS.Service.System
             {
                 int recordsCount = 0;
                 List<BuildingFloorResponseTableData> list = SQLHelper<BuildingFloorResponseTableData>.sqlQueryString(dbContext, "A009", where, ref recordsCount, parameters).ToList();
-                BuildingFloorResponseTableModel resMd = new BuildingFloorResponseTableModel();
-                resMd.pageIndex = pageIndex;
-                resMd.totalPage = recordsCount / pageSize + (recordsCount % pageSize > 0 ? 1 : 0);
-                resMd.totalRecords = recordsCount;
-                resMd.data = list;
-                return JsonHelper.JsonConvertString(resMd);
+                BuildingFloorResponseTableModel responseModel = new BuildingFloorResponseTableModel();
+                responseModel.pageIndex = pageIndex;
+                responseModel.totalPage = recordsCount / pageSize + (recordsCount % pageSize > 0 ? 1 : 0);
+                responseModel.totalRecords = recordsCount;
+                responseModel.data = list;
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
 
@@ -56,24 +56,24 @@ namespace SELVOLIN.MSS.Service.System
                 {
                     return CommonService.ResponseErrorInfo("00000004");
                 }
-                string[] model = modelColumn.Split(',');
-                string[] modelName = modelColumnName.Split(',');
-                if (model.Count() != modelName.Count())
+                string[] keys = modelColumn.Split(',');
+                string[] names = modelColumnName.Split(',');
+                if (keys.Count() != names.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");
                 }
-                string _fields = "";
-                for (int i = 0; i < model.Count(); i++)
+                string fields = "";
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    _fields += "[" + model[i].Replace("]", "]]") + "] as [" + modelName[i].Replace("]", "]]") + "],";
+                    fields += "[" + keys[i].Replace("]", "]]") + "] as [" + names[i].Replace("]", "]]") + "],";
                 }
-                string query = "select " + _fields.TrimEnd(',') + " from A009 " + where;
+                string query = "select " + fields.TrimEnd(',') + " from A009 " + where;
                 global::System.Data.DataTable dtSource = SQLHelper.sqlQueryString(dbContext.Database, query, parameters);
                 if (dtSource == null || dtSource.Rows.Count < 1)
                 {
                     return CommonService.ResponseErrorInfo("00000006");
                 }
-                byte[] bytes = ExcelExportHelper.ExportExcel(dtSource, "01020001", false, modelName);
+                byte[] bytes = ExcelExportHelper.ExportExcel(dtSource, "01020001", false, names);
                 using (FileStream fs = new FileStream(excelExportFile, FileMode.Create, FileAccess.Write))
                 {
                     fs.Write(bytes, 0, bytes.Length);
@@ -102,23 +102,23 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext dbContext = new NHDbContext())
             {
-                List<BuildingFloorDataTreeResponseData> _datas = new List<BuildingFloorDataTreeResponseData>();
-                string _columns = ConvertModelHelper.GetModeColumns<BuildingFloorDataTreeResponseItem>();
-                _columns = _columns.Replace(",label", ",A009002 as label");
-                foreach (BuildingFloorDataTreeResponseItem item in dbContext.Database.SqlQuery<BuildingFloorDataTreeResponseItem>("select " + _columns + " from A009 Where A009007=" + A009007 + " order by A009004").ToList())
+                List<BuildingFloorDataTreeResponseData> nodes = new List<BuildingFloorDataTreeResponseData>();
+                string columns = ConvertModelHelper.GetModeColumns<BuildingFloorDataTreeResponseItem>();
+                columns = columns.Replace(",label", ",A009002 as label");
+                foreach (BuildingFloorDataTreeResponseItem item in dbContext.Database.SqlQuery<BuildingFloorDataTreeResponseItem>("select " + columns + " from A009 Where A009007=" + A009007 + " order by A009004").ToList())
                 {
-                    BuildingFloorDataTreeResponseData _d = new BuildingFloorDataTreeResponseData();
-                    _d.ID = item.ID;
-                    _d.A009001 = item.A009001;
-                    _d.label = item.label;
-                    _d.A009003 = item.A009003;
-                    _d.A009006 = item.A009006;
-                    _d.A009007 = item.A009007;
-                    _d.children = ChildTreeData(_d.A009001);
-                    _datas.Add(_d);
+                    BuildingFloorDataTreeResponseData node = new BuildingFloorDataTreeResponseData();
+                    node.ID = item.ID;
+                    node.A009001 = item.A009001;
+                    node.label = item.label;
+                    node.A009003 = item.A009003;
+                    node.A009006 = item.A009006;
+                    node.A009007 = item.A009007;
+                    node.children = ChildTreeData(node.A009001);
+                    nodes.Add(node);
                 }
-                BuildingFloorDataTreeResponseModel resMd = new BuildingFloorDataTreeResponseModel() { data = _datas };
-                return JsonHelper.JsonConvertString(resMd);
+                BuildingFloorDataTreeResponseModel responseModel = new BuildingFloorDataTreeResponseModel() { data = nodes };
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
 
@@ -126,22 +126,22 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext dbContext = new NHDbContext())
             {
-                List<BuildingFloorDataTreeResponseData> _datas = new List<BuildingFloorDataTreeResponseData>();
-                string _columns = ConvertModelHelper.GetModeColumns<BuildingFloorDataTreeResponseItem>();
-                _columns = _columns.Replace(",label", ",A009002 as label");
-                foreach (BuildingFloorDataTreeResponseItem item in dbContext.Database.SqlQuery<BuildingFloorDataTreeResponseItem>("select " + _columns + " from A009 Where A009007=" + A009001 + " order by A009004").ToList())
+                List<BuildingFloorDataTreeResponseData> nodes = new List<BuildingFloorDataTreeResponseData>();
+                string columns = ConvertModelHelper.GetModeColumns<BuildingFloorDataTreeResponseItem>();
+                columns = columns.Replace(",label", ",A009002 as label");
+                foreach (BuildingFloorDataTreeResponseItem item in dbContext.Database.SqlQuery<BuildingFloorDataTreeResponseItem>("select " + columns + " from A009 Where A009007=" + A009001 + " order by A009004").ToList())
                 {
-                    BuildingFloorDataTreeResponseData _d = new BuildingFloorDataTreeResponseData();
-                    _d.ID = item.ID;
-                    _d.A009001 = item.A009001;
-                    _d.label = item.label;
-                    _d.A009003 = item.A009003;
-                    _d.A009006 = item.A009006;
-                    _d.A009007 = item.A009007;
-                    _d.children = ChildTreeData(_d.A009001);
-                    _datas.Add(_d);
+                    BuildingFloorDataTreeResponseData node = new BuildingFloorDataTreeResponseData();
+                    node.ID = item.ID;
+                    node.A009001 = item.A009001;
+                    node.label = item.label;
+                    node.A009003 = item.A009003;
+                    node.A009006 = item.A009006;
+                    node.A009007 = item.A009007;
+                    node.children = ChildTreeData(node.A009001);
+                    nodes.Add(node);
                 }
-                return _datas;
+                return nodes;
             }
         }
 
@@ -193,11 +193,11 @@ namespace SELVOLIN.MSS.Service.System
         {
             using (NHDbContext dbContext = new NHDbContext())
             {
-                string _columns = ConvertModelHelper.GetModeColumns<BuildingFloorResponseByIdData>();
-                BuildingFloorResponseByIdData tData = dbContext.Database.SqlQuery<BuildingFloorResponseByIdData>("select " + _columns + " from A009 Where ID=" + CodeID).FirstOrDefault();
+                string columns = ConvertModelHelper.GetModeColumns<BuildingFloorResponseByIdData>();
+                BuildingFloorResponseByIdData data = dbContext.Database.SqlQuery<BuildingFloorResponseByIdData>("select " + columns + " from A009 Where ID=" + CodeID).FirstOrDefault();
 
-                BuildingFloorResponseByIdModel resMd = new BuildingFloorResponseByIdModel() { data = tData };
-                return JsonHelper.JsonConvertString(resMd);
+                BuildingFloorResponseByIdModel responseModel = new BuildingFloorResponseByIdModel() { data = data };
+                return JsonHelper.JsonConvertString(responseModel);
             }
         }
 
@@ -243,12 +243,12 @@ namespace SELVOLIN.MSS.Service.System
                 }//判断是否有关联数据
                 try
                 {
-                    int[] Idss = Array.ConvertAll(Ids.Split(','), s => int.Parse(s));
-                    foreach(int item in Idss)
+                    int[] idList = Array.ConvertAll(Ids.Split(','), s => int.Parse(s));
+                    foreach(int item in idList)
                     {
                         int A009001 =  dbContext.A009.Where(i => i.ID == item).Select(i => i.A009001).FirstOrDefault();                                           
-                        int[] ids = dbContext.A009.Where(i => i.A009007 == A009001).Select(i => i.ID).ToArray();
-                        if (ids.Count()>0 && ids.Except(Idss).ToArray().Count() >0)
+                        int[] childIds = dbContext.A009.Where(i => i.A009007 == A009001).Select(i => i.ID).ToArray();
+                        if (childIds.Count()>0 && childIds.Except(idList).ToArray().Count() >0)
                         {
                             return CommonService.ResponseErrorInfo("00000011");
                         }
