@@ -130,17 +130,17 @@ namespace SELVOLIN.MSS.Service.System
                 {
                     return CommonService.ResponseErrorInfo("00000004");
                 }
-                var fieldKey = fieldKeys.Split(',');
+                var keys = fieldKeys.Split(',');
                 var columnNames = fieldNames.Split(',');
-                if (fieldKey.Count() != columnNames.Count())
+                if (keys.Count() != columnNames.Count())
                 {
                     return CommonService.ResponseErrorInfo("00000005");
                 }
 
                 var columns = "";
-                for (int i = 0; i < fieldKey.Count(); i++)
+                for (int i = 0; i < keys.Count(); i++)
                 {
-                    columns += QuoteIdentifier(fieldKey[i]) + " as " + QuoteIdentifier(columnNames[i]) + ",";
+                    columns += QuoteIdentifier(keys[i]) + " as " + QuoteIdentifier(columnNames[i]) + ",";
                 }
                 var sql = "select " + columns.TrimEnd(',') + " from A001 " + where;
                 DataTable dtTable = SQLHelper.sqlQueryString(db.Database, sql, parameters);
