@@ -260,8 +260,8 @@ namespace SELVOLIN.MSS.Service
                 //接口存在，檢查用戶是否有權限調用
                 sql = "select * from dbo.A005 where A001ID=" + function.ID + " and A004ID=" + user.ID;
                 sql = sql.Replace("dbo.", UnionNameDB);
-                var user_function = db.Database.SqlQuery<A005>(sql).FirstOrDefault();
-                if (user_function == null)
+                var userFunction = db.Database.SqlQuery<A005>(sql).FirstOrDefault();
+                if (userFunction == null)
                 {
                     //沒有權限調用此功能
                     return ResponseErrorInfo("00000029");
@@ -369,8 +369,8 @@ namespace SELVOLIN.MSS.Service
                 //接口存在，檢查用戶是否有權限調用
                 sql = "select * from dbo.A005 where A001ID=" + parentCode + " and A004ID =" + user.ID;
                 sql = sql.Replace("dbo.", UnionNameDB);
-                var user_function = db.Database.SqlQuery<A005>(sql).FirstOrDefault();
-                if (user_function == null)
+                var userFunction = db.Database.SqlQuery<A005>(sql).FirstOrDefault();
+                if (userFunction == null)
                 {
                     //沒有權限調用此功能
                     return ResponseErrorInfo("00000029");
@@ -440,10 +440,10 @@ namespace SELVOLIN.MSS.Service
                 // One request at a time reads and writes the number, so no two callers get the same one.
                 lock (DocumentNumberLock)
                 {
-                    var code = NHRedisCache.Get("DocumentNumber:" + timeStamp + ":" + type);
+                    var lastNumber = NHRedisCache.Get("DocumentNumber:" + timeStamp + ":" + type);
                     // The first request of the day for a type, or one after the key has expired,
                     // starts again at 00001.
-                    if (string.IsNullOrEmpty(code))
+                    if (string.IsNullOrEmpty(lastNumber))
                     {
                         documentNumber = type + timeStamp + "00001";
                     }
@@ -453,8 +453,8 @@ namespace SELVOLIN.MSS.Service
                         // two-character type plus the eight-digit date; e.g. "AB2024010100007" gives
                         // 7, then "0000008" is cut to its last five digits, "00008". Any other type
                         // length shifts the cut.
-                        string temp = "00000" + (int.Parse(code.Substring(10)) + 1);
-                        documentNumber = type + timeStamp + temp.Substring(temp.Length - 5);
+                        string sequence = "00000" + (int.Parse(lastNumber.Substring(10)) + 1);
+                        documentNumber = type + timeStamp + sequence.Substring(sequence.Length - 5);
                     }
 
                     // The key holds the last number issued for this type and day and expires after
