@@ -62,14 +62,14 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                     return CommonService.ResponseErrorInfo("不存在该序列号设备！");
                 }
                 string sql = "select top "+ taskNum + " id,C002ID uId,Convert(int,B008003) type,B008008 content from B008 where (B008012=0 or B008012=1) and B002ID=" + b002.ID+" order by id";
-                List<TaskListResponseData> tl = db.Database.SqlQuery<TaskListResponseData>(sql).ToList();
-                if(tl.Count>0)
+                List<TaskListResponseData> taskList = db.Database.SqlQuery<TaskListResponseData>(sql).ToList();
+                if(taskList.Count>0)
                 {
-                    tl.ForEach(item =>
+                    taskList.ForEach(item =>
                     {
                         if (item.type == 5)//人员基本信息
                         {
-                            SendPersonInfoResponseData sInfo = new SendPersonInfoResponseData();
+                            SendPersonInfoResponseData personInfo = new SendPersonInfoResponseData();
                             sql = "Select C002001 uCode,C002002 uName,C003015 departCode,C003016 departName," +
                                 "Convert(varchar,C003004,120) inf,C002027 imgUrl," +
                                 "(Select C005003 From dbo.C005 Where C002ID=a.ID) cardNo," +
@@ -77,8 +77,8 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                                 "(Select Count(*) From B021 Where C002ID=a.ID and B002ID=" + b002.ID + ") uGroup," +
                                 "'' gIDs From dbo.C002 a left join dbo.C003 b On a.ID=b.C002ID Where a.ID=" + item.uId +""; 
                             sql = sql.Replace("dbo.", BaseGlobals.UnionNameDB);
-                            sInfo = db.Database.SqlQuery<SendPersonInfoResponseData>(sql).FirstOrDefault();
-                            item.content = JsonHelper.JsonConvertString(sInfo);
+                            personInfo = db.Database.SqlQuery<SendPersonInfoResponseData>(sql).FirstOrDefault();
+                            item.content = JsonHelper.JsonConvertString(personInfo);
                         }
                         else if (item.type == 12)//心跳参数设置
                         {
@@ -94,15 +94,15 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                     });
 
                     //更新任务状态
-                    var ids = tl.Select(i => i.id).ToArray();
+                    var ids = taskList.Select(i => i.id).ToArray();
                     string sWhere = string.Join(",", ids);
                     sql = "Update B008 Set B008002=1,B008010=getdate(),B008012=1 where id in(" + sWhere + ")";
                     if (db.Database.ExecuteSqlCommand(sql)==0)
-                        tl.Clear();
+                        taskList.Clear();
                 }
                 TaskListResponseModel response = new TaskListResponseModel()
                 {
-                    data =tl
+                    data =taskList
                 };
                 return JsonHelper.JsonConvertString(response);
             }
@@ -388,7 +388,7 @@ namespace SELVOLIN.MSS.Service.SignalingPush
                 }
                 if (db002.B002006 == 1 || db002.B002006 == 2)
                 {
-                    int direction = 1; ;
+                    int direction = 1;
                     if (device != null)
                     {
                         direction = device.B016004 == 0 ? 1 : 2;
