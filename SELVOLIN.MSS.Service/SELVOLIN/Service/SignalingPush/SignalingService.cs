@@ -30,7 +30,7 @@ namespace SELVOLIN.Service.SignalingPush
                 string strSql = string.Format(@"SELECT TOP 100 a.ID,a.B008003,a.B008001,a.B008008,a.B008012,a.B008003 FROM B008(NOLOCK) a 
                                                 LEFT JOIN B002(NOLOCK) b ON a.B002ID=b.ID
                                                 WHERE a.B008001=@B008001 AND a.B008002=0 AND b.B002022=0",SerialNo);
-                 deviceCommands =db.Database.SqlQuery<DeviceCommandModel>(strSql.ToString(),
+                 deviceCommands =db.Database.SqlQuery<DeviceCommandModel>(strSql,
                         new SqlParameter("@B008001", SerialNo)).ToList();
             }
             return deviceCommands;
@@ -41,17 +41,17 @@ namespace SELVOLIN.Service.SignalingPush
             PersonnelInfoModel personnelInfo = null;
             using (var db = new NHDbContext())
             {
-                string C002_MODEL = string.Format(@"{0}", ConvertModelHelper.GetModeColumns<PersonnelInfoModel>());
+                string columns = ConvertModelHelper.GetModeColumns<PersonnelInfoModel>();
                 // The ID column is removed from the generated list because a.ID is already
                 // selected first, avoiding a duplicate column.
-                C002_MODEL = C002_MODEL.Replace(",ID", "");
+                columns = columns.Replace(",ID", "");
                 string strSql = string.Format(@"SELECT a.ID,{0} FROM C002 a 
                                                 LEFT JOIN C001 b ON a.C001ID=b.ID 
                                                 LEFT JOIN C003 c ON a.ID=c.C002ID 
-                                                LEFT JOIN C005 d ON a.ID=d.C002ID WHERE C002001=@C002001", C002_MODEL);
+                                                LEFT JOIN C005 d ON a.ID=d.C002ID WHERE C002001=@C002001", columns);
                 // Only the first row is returned when the joins yield several per person; null
                 // when the number is unknown.
-                personnelInfo = db.Database.SqlQuery<PersonnelInfoModel>(strSql.ToString(),
+                personnelInfo = db.Database.SqlQuery<PersonnelInfoModel>(strSql,
                         new SqlParameter("@C002001", C002001)).FirstOrDefault();
             }
             return personnelInfo;
@@ -65,12 +65,12 @@ namespace SELVOLIN.Service.SignalingPush
                 // caller reads 0 as success.
                 int resultV = 1;
                 string StrSql = @"UPDATE B008 SET B008002=1,B008012=@state,B008010=GETDATE(),B008013=@error,B008011=GETDATE() WHERE ID=@ID ";
-                int reuslt = db.Database.ExecuteSqlCommand(StrSql.ToString(),
+                int result = db.Database.ExecuteSqlCommand(StrSql,
                          new SqlParameter() { ParameterName = "@ID", Value = TaskID },
                          new SqlParameter() { ParameterName = "@state", Value = state },
                          new SqlParameter() { ParameterName = "@error", Value = error ?? "" }
                      );
-                if (reuslt > 0)
+                if (result > 0)
                 {
                     resultV = 0;
                     // Runs on the same context right after the task row is marked done, so B007
@@ -150,7 +150,7 @@ namespace SELVOLIN.Service.SignalingPush
                     return;
                 }
                 var b002 = b002s[0];
-                string B010002 = "";
+                string sql = "";
                 B002ID = b002.ID;
                 // The B017 lookup key is the MD5 of serial number, B002005 and a fixed suffix;
                 // exactly one match is required or the swipe is dropped.
@@ -165,8 +165,8 @@ namespace SELVOLIN.Service.SignalingPush
                 // record, so mode 2 produces two rows for one swipe.
                 if (b002.B002006 == 0 || b002.B002006 == 2)
                 {
-                    B010002 = "SELECT b.B016001,b.B016003,b.B016004 FROM B016(NOLOCK) b INNER JOIN B017(NOLOCK) a ON a.B016ID=b.ID WHERE a.B002ID=" + B002ID;
-                    var b016 = db.Database.SqlQuery<DevicePointResponseTableData>(B010002).FirstOrDefault();
+                    sql = "SELECT b.B016001,b.B016003,b.B016004 FROM B016(NOLOCK) b INNER JOIN B017(NOLOCK) a ON a.B016ID=b.ID WHERE a.B002ID=" + B002ID;
+                    var b016 = db.Database.SqlQuery<DevicePointResponseTableData>(sql).FirstOrDefault();
                     if (b016 != null)
                     {
                         command(db, sn, b016.B016001, B002ID, C002ID, slotcardtime, skkh, B010008, B010009, virpath, 0);
@@ -178,8 +178,8 @@ namespace SELVOLIN.Service.SignalingPush
                 }
                 if (b002.B002006 == 1 || b002.B002006 == 2)
                 {
-                    B010002 = "SELECT b.B016001,b.B016003,b.B016004 FROM B016(NOLOCK) b INNER JOIN B017(NOLOCK) a ON a.B016ID=b.ID WHERE a.B002ID=" + B002ID;
-                    var b016 = db.Database.SqlQuery<DevicePointResponseTableData>(B010002).FirstOrDefault();
+                    sql = "SELECT b.B016001,b.B016003,b.B016004 FROM B016(NOLOCK) b INNER JOIN B017(NOLOCK) a ON a.B016ID=b.ID WHERE a.B002ID=" + B002ID;
+                    var b016 = db.Database.SqlQuery<DevicePointResponseTableData>(sql).FirstOrDefault();
                     if (b016 != null)
                     {
                         // For the exit-side record B010011 is 1 when B016004 is 0, otherwise 2.
@@ -240,7 +240,7 @@ namespace SELVOLIN.Service.SignalingPush
                 // Records the contact time for every terminal with this serial and resets B002021
                 // to 0.
                 string StrSql = string.Format(@"UPDATE B002 SET B002020=GETDATE(),B002021=0 WHERE B002004=@sn ");
-                int reuslt = db.Database.ExecuteSqlCommand(StrSql.ToString(), par);
+                db.Database.ExecuteSqlCommand(StrSql, par);
             }
         }
 
