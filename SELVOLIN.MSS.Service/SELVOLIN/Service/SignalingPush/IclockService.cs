@@ -103,13 +103,13 @@ namespace SELVOLIN.Service.SignalingPush
             {
                 // The column list is built from the DevicecdataModel properties. ",ID" is removed
                 // because a.ID is selected explicitly, which avoids an ambiguous column with B003.
-                var deviceCommand = ConvertModelHelper.GetModeColumns<DevicecdataModel>();
-                deviceCommand = deviceCommand.Replace(",ID", "");
+                var columns = ConvertModelHelper.GetModeColumns<DevicecdataModel>();
+                columns = columns.Replace(",ID", "");
                 // SessionID is the current date converted to int in SQL Server, so it stays the
                 // same for the whole day.
                 string sqlstr = string.Format(@"SELECT a.ID,{0},CONVERT(int,GETDATE())[SessionID] FROM dbo.B002(NOLOCK) a 
-                                                LEFT JOIN B003(NOLOCK) b on a.ID=b.B002ID WHERE a.B002004 = @sn", deviceCommand);
-                return context.Database.SqlQuery<DevicecdataModel>(sqlstr.ToString(), new SqlParameter("@sn", sn)).FirstOrDefault();
+                                                LEFT JOIN B003(NOLOCK) b on a.ID=b.B002ID WHERE a.B002004 = @sn", columns);
+                return context.Database.SqlQuery<DevicecdataModel>(sqlstr, new SqlParameter("@sn", sn)).FirstOrDefault();
             }
         }
         #endregion
@@ -167,7 +167,7 @@ namespace SELVOLIN.Service.SignalingPush
                 string sqlstr = string.Format(@"SELECT TOP 50 a.ID,a.B008003,a.B008001,a.B008008,a.B008012,a.B008003 FROM B008(NOLOCK) a 
                                                 LEFT JOIN B002(NOLOCK) b ON a.B002ID=b.ID
                                                 WHERE a.B008001=@B008001 AND a.B008002=0 AND b.B002022=2");
-                return context.Database.SqlQuery<DeviceCommandModel>(sqlstr.ToString(), new SqlParameter("@B008001", sn)).ToList();
+                return context.Database.SqlQuery<DeviceCommandModel>(sqlstr, new SqlParameter("@B008001", sn)).ToList();
             }
         }
         /// <summary>
@@ -184,7 +184,7 @@ namespace SELVOLIN.Service.SignalingPush
                 string sqlstr = string.Format(@"SELECT TOP 1 a.ID,a.B008003,a.B008001,a.B008008,a.B008012,a.B008003 FROM B008(NOLOCK) a 
                                                 LEFT JOIN B002(NOLOCK) b ON a.B002ID=b.ID
                                                 WHERE a.B008001=@B008001 AND a.B008002=0 AND b.B002022=3");
-                return context.Database.SqlQuery<DeviceCommandModel>(sqlstr.ToString(), new SqlParameter("@B008001", sn)).FirstOrDefault();
+                return context.Database.SqlQuery<DeviceCommandModel>(sqlstr, new SqlParameter("@B008001", sn)).FirstOrDefault();
             }
         }
         #endregion
@@ -215,7 +215,7 @@ namespace SELVOLIN.Service.SignalingPush
                 // B008002=0. B008010 and B008011 both receive the same update time. Returns the
                 // rows changed, 0 when the ID is unknown.
                 string updatestr = string.Format(@"UPDATE B008 SET B008002=1,B008012=@B008012,B008010=GETDATE(),B008013=@B008013,B008011=GETDATE() WHERE ID=@ID ");
-                return context.Database.ExecuteSqlCommand(updatestr.ToString(), commandTextparms);
+                return context.Database.ExecuteSqlCommand(updatestr, commandTextparms);
             }
         }
         #endregion
@@ -225,15 +225,15 @@ namespace SELVOLIN.Service.SignalingPush
         {
             using (var context = new NHDbContext())
             {
-                bool flag = false;
+                bool hasCheck = false;
                 // True when any command anywhere has B008012=2 with B008008='CHECK'. The query is
                 // not limited to one terminal.
                 string sqlstr = @"SELECT COUNT(0)[num] FROM dbo.B008(NOLOCK) WHERE B008012=2 and B008008='CHECK'";
                 if (context.Database.SqlQuery<int>(sqlstr).FirstOrDefault() > 0)
                 {
-                    flag = true;
+                    hasCheck = true;
                 }
-                return flag;
+                return hasCheck;
             }
         }
         #endregion
