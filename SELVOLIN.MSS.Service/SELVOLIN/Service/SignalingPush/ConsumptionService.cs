@@ -37,7 +37,7 @@ namespace SELVOLIN.Service.SignalingPush
                                                 LEFT JOIN C001(NOLOCK) C ON b.C001ID=c.ID
                                                 WHERE a.C008001=@C008001 AND a.C008012=0 and a.C008002='F' AND (c.C001001='KQ912' or c.C001001='P600')", SerialNo);
                 // An empty list means no pending commands for this serial number.
-                return context.Database.SqlQuery<DeviceCommandModel>(sqlstr.ToString(), new SqlParameter("@C008001", SerialNo)).ToList();
+                return context.Database.SqlQuery<DeviceCommandModel>(sqlstr, new SqlParameter("@C008001", SerialNo)).ToList();
             }
         }
 
@@ -64,7 +64,7 @@ namespace SELVOLIN.Service.SignalingPush
                                                     WHERE a.B002001=@B002001");
                 // A person with several B003 rows gives several rows, and FirstOrDefault keeps
                 // only one of them. An unknown staff number returns null.
-                return context.Database.SqlQuery<addDevicePersonModel>(sqlstr.ToString(), new SqlParameter("@B002001", personno)).FirstOrDefault();
+                return context.Database.SqlQuery<addDevicePersonModel>(sqlstr, new SqlParameter("@B002001", personno)).FirstOrDefault();
             }
         }
         #endregion
@@ -83,7 +83,7 @@ namespace SELVOLIN.Service.SignalingPush
                                                     LEFT JOIN B001(NOLOCK) c ON a.B001ID=c.ID
                                                     WHERE a.B002001=@B002001");
                 // Returns null when no B002 row has this staff number.
-                return context.Database.SqlQuery<delDevicePersonModel>(sqlstr.ToString(), new SqlParameter("@B002001", personno)).FirstOrDefault();
+                return context.Database.SqlQuery<delDevicePersonModel>(sqlstr, new SqlParameter("@B002001", personno)).FirstOrDefault();
             }
         }
         #endregion
@@ -107,7 +107,7 @@ namespace SELVOLIN.Service.SignalingPush
                 string taskstr = string.Format(@"UPDATE C008 SET C008002='T',C008012=2,C008013=@C008013,C008011=GETDATE() WHERE ID=@ID ");
                 // A null error is stored as an empty string. A null or empty taskid is sent as an
                 // empty ID, which is expected to match no row, so the method returns 1.
-                if (context.Database.ExecuteSqlCommand(taskstr.ToString(), new SqlParameter("@C008013", error ?? ""), new SqlParameter("@ID", string.IsNullOrEmpty(taskid) ? "" : taskid)) > 0)
+                if (context.Database.ExecuteSqlCommand(taskstr, new SqlParameter("@C008013", error ?? ""), new SqlParameter("@ID", string.IsNullOrEmpty(taskid) ? "" : taskid)) > 0)
                 {
                     res = 0;
                 }
@@ -234,7 +234,7 @@ namespace SELVOLIN.Service.SignalingPush
                                                 'Hol3Time3='+convert(varchar(10),convert(int,dbo.f_hex2int(right('0000'+dbo.f_int2hex(substring(D002007,233,4)),4)+right('0000'+dbo.f_int2hex(substring(D002007,237,4)),4))))+char(9)[D002002]
                                                 FROM D002 WHERE D002005=0");
 
-                    return context.Database.SqlQuery<ConsumptionModel>(commandText.ToString(), new object[] { }).ToList();
+                    return context.Database.SqlQuery<ConsumptionModel>(commandText, new object[] { }).ToList();
                 }
                 return null;
 
