@@ -13,7 +13,7 @@ namespace SELVOLIN.MSS.Jobs
         /// <summary>   
         /// 任务调度   
         /// </summary>   
-        private static Task<IScheduler> task_scheduler = StdSchedulerFactory.GetDefaultScheduler();
+        private static Task<IScheduler> schedulerTask = StdSchedulerFactory.GetDefaultScheduler();
 
         /// <summary>   
         /// 调度器 
@@ -38,7 +38,7 @@ namespace SELVOLIN.MSS.Jobs
                 {
                     if (scheduler == null)
                     {
-                        scheduler = task_scheduler.Result;
+                        scheduler = schedulerTask.Result;
                     }
                 }
             }
